@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace Dorveza.Core.Helpers
+{
+    public class SmartCollection<T> : ObservableCollection<T>
+    {
+        public SmartCollection()
+            : base()
+        {
+
+        }
+
+        public SmartCollection(IEnumerable<T> collection)
+            : base(collection)
+        {
+
+        }
+
+        /// <summary>
+        /// Adds through Items, so no per-item CollectionChanged or property notifications are
+        /// raised.
+        /// </summary>
+        public void AddRange(IEnumerable<T> range)
+        {
+            foreach (var item in range)
+            {
+                Items.Add(item);
+            }
+        }
+
+        public void Reset(IEnumerable<T> range)
+        {
+            // Clear raises a Reset notification. A null range just leaves the collection empty.
+            this.Clear();
+
+            if (range != null)
+            {
+                this.AddRange(range);
+            }
+        }
+    }
+}

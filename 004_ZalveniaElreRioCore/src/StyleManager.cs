@@ -1,0 +1,5 @@
+using IOPath = System.IO.Path;
+
+namespace Zalvenia.ElreRio.Core
+{
+}

@@ -1,0 +1,30 @@
+using Dorveza.Core.Helpers;
+using Dorveza.Core.ViewModels;
+using Zalvenia.ElreRio.Core.Resources;
+
+namespace Zalvenia.ElreRio.Core.ViewModels
+{
+    public partial class AccompanimentEditViewModel : AccompanimentBaseViewModel
+    {
+        RelayCommandEx<string> _updateAccompaniment;
+
+        RelayCommandEx<string> UpdateAccompanimentCommand
+        {
+            get
+            {
+                return _updateAccompaniment ?? (_updateAccompaniment = new RelayCommandEx<string>(() =>
+                {
+                    // Sends the same Accompaniment object the base view model exposes for editing.
+                    return AccompanimentManager.UpdateAccompaniment(Accompaniment);
+                }));
+            }
+        }
+
+        public void UpdateAccompaniment()
+        {
+            // Completion handling is provided by UpdateAccompanimentCompleted, which receives the
+            // manager's string result.
+            UpdateAccompanimentCommand.ExecuteAsync(this, (obj) => UpdateAccompanimentCompleted(obj));
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using Dorveza.Core.Definition;
+using Dorveza.Core.Models;
+using Dorveza.Core.ViewModels;
+using Microsoft.Practices.ServiceLocation;
+using Zalvenia.ElreRio.Core.Models;
+using Zalvenia.ElreRio.Core.Resources;
+
+namespace Zalvenia.ElreRio.Core.ViewModels
+{
+    /// <summary>
+    /// Builds the offers screen's sub-tabs from branding feature flags.
+    /// </summary>
+    public class OffersViewModel : BaseViewModel
+    {
+        private IBrandingConfigs _configs;
+        public IBrandingConfigs Configs => _configs ?? (_configs = ServiceLocator.Current.GetInstance<IBrandingConfigs>());
+
+        /// <summary>
+        /// Tabs are added in a fixed order and only for enabled features, so the list can be empty
+        /// when none are enabled.
+        /// </summary>
+        public List<SubTabItem> GetTabItems()
+        {
+            var tabItems = new List<SubTabItem>();
+           
+            if (Configs.IsFeatureEnabled("101"))
+            {
+                tabItems.Add(new SubTabItem()
+                {
+                    Title = AppResources.OfftersTabOne,
+                    ContentType = PageKeys.NewsPromotions,
+                    Parameters = new object[] { NewsType.NewsAndOffers, NewsCategory.LifestyleInsurance }
+                });
+            }
+
+            if (Configs.IsFeatureEnabled("102"))
+            {
+                tabItems.Add(new SubTabItem()
+                {
+                    Title = AppResources.OfftersTabTwo,
+                    ContentType = PageKeys.LoyaltyProgram,
+                    Parameters = new object[] { NewsType.NewsAndOffers, NewsCategory.LifestyleInsurance }
+                });
+            }
+
+            if (Configs.IsFeatureEnabled("103"))
+            {
+                tabItems.Add(new SubTabItem()
+                {
+                    Title = Configs.Features["103"].Name,
+                    ContentType = PageKeys.LoyaltyProgramWinners,
+                    Parameters = new object[] { NewsType.NewsAndOffers, NewsCategory.LifestyleInsurance }
+                });
+            }
+            
+            return tabItems;
+        }
+
+
+    }
+}

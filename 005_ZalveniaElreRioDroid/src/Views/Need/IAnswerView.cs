@@ -1,0 +1,13 @@
+using Zalvenia.ElreRio.Core.Definition.Classes;
+
+namespace Zalvenia.ElreRio.Droid.Views.Need
+{
+    /// <summary>
+    /// A view that shows one KYCNeed answer and hands it back through GetData.
+    /// </summary>
+    interface IAnswerView
+    {
+        void SetData(KYCNeed.Answer answer);
+        KYCNeed.Answer GetData();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Zalvenia.ElreRio.Droid.Views
+{
+    /// <summary>
+    /// Whether a section sits at the top or the bottom of its screen.
+    /// </summary>
+    public enum SectionPosition
+    {
+        Top,
+        Bottom
+    }
+}
