@@ -1,0 +1,9 @@
+// Stand-in for PCLCrypto, which NuGet does not serve here: the members the project calls, handed on
+// to System.Security.Cryptography.
+namespace PCLCrypto
+{
+    public enum SymmetricAlgorithm
+    {
+        AesCbcPkcs7
+    }
+}
