@@ -1,5 +1,6 @@
 using Android.Views;
 using Zalvenia.ElreRio.Core.ViewModels;
+using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using System;
 using Android.Net;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Android.OS;
 using Android.Views;
 using Zalvenia.ElreRio.Core.ViewModels;
+using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using Zalvenia.ElreRio.Droid.Helper;
 

@@ -8,6 +8,7 @@ using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views;
+using Zalvenia.ElreRio.Droid.Views.DynamicItemsView;
 using System.Linq;
 using Param = Dorveza.Core.Models.Parameter;
 

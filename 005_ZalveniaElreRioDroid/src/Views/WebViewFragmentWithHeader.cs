@@ -2,6 +2,7 @@ using GalaSoft.MvvmLight.Helpers;
 using Microsoft.Practices.ServiceLocation;
 using System;
 using Zalvenia.ElreRio.Core.ViewModels;
+using Zalvenia.ElreRio.Droid.Screens;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using Android.OS;
 using Android.Support.V4.App;
