@@ -1,0 +1,67 @@
+// Stands in for android.content.Context: the app's package, resources, services and the start of
+// activities, for the one app that this host runs. Activities reach the host (ActivityThread)
+// through it.
+using System;
+using System.Collections.Generic;
+using Android.App;
+using Android.Content.Res;
+using Android.Util;
+
+namespace Android.Content
+{
+    public abstract class Context : Java.Lang.Object
+    {
+        public const string InputMethodService = "input_method";
+        public const string LayoutInflaterService = "layout_inflater";
+        public const string WindowService = "window";
+
+        private static readonly Dictionary<string, ISharedPreferences> _preferences = new Dictionary<string, ISharedPreferences>();
+
+        public virtual Resources Resources => Resources.App;
+
+        public virtual Context ApplicationContext => Application.Context;
+
+        public virtual string PackageName => ActivityThread.PackageName;
+
+        public virtual Resources.Theme Theme => Resources.NewTheme();
+
+        public string GetString(int resId) => Resources.GetString(resId);
+
+        public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
+
+        public virtual object GetSystemService(string name)
+        {
+            switch (name)
+            {
+                case InputMethodService:
+                    return new Views.InputMethods.InputMethodManager();
+                case LayoutInflaterService:
+                    return new Views.LayoutInflater(this);
+                default:
+                    return null;
+            }
+        }
+
+        public virtual void StartActivity(Intent intent) => ActivityThread.Current.StartActivity(intent, null, -1);
+
+        public virtual void StartActivity(Type type) => StartActivity(new Intent(this, type));
+
+        /// <summary>
+        /// One store per name for the process, kept in memory.
+        /// </summary>
+        public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode)
+        {
+            lock (_preferences)
+            {
+                if (!_preferences.TryGetValue(name, out var preferences))
+                {
+                    _preferences[name] = preferences = new SharedPreferences();
+                }
+
+                return preferences;
+            }
+        }
+
+        public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(Resources, set, attrs);
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for android.content.SharedPreferences (the interface).
+namespace Android.Content
+{
+    public interface ISharedPreferences
+    {
+    }
+}

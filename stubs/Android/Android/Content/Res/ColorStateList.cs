@@ -1,0 +1,7 @@
+// Stands in for android.content.res.ColorStateList (only the type so far).
+namespace Android.Content.Res
+{
+    public class ColorStateList : Java.Lang.Object
+    {
+    }
+}

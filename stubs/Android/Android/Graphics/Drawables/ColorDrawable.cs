@@ -1,0 +1,13 @@
+// Stands in for android.graphics.drawable.ColorDrawable: a plain colour.
+namespace Android.Graphics.Drawables
+{
+    public class ColorDrawable : Drawable
+    {
+        public ColorDrawable(Color color)
+        {
+            Color = color;
+        }
+
+        public Color Color { get; set; }
+    }
+}

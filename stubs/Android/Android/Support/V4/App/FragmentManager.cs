@@ -1,0 +1,257 @@
+// Stands in for the support library's FragmentManager: the fragments of an activity (or of a
+// parent fragment, the child manager). A transaction takes effect when committed; one added to
+// the back stack is undone by PopBackStack. Each fragment is moved to the state its host is in:
+// added ones follow the host, removed ones kept by the back stack lose only their view, and the
+// others are destroyed and detached.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Views;
+
+namespace Android.Support.V4.App
+{
+    public class FragmentManager : Java.Lang.Object
+    {
+        public const int PopBackStackInclusive = 1;
+
+        internal const int Initializing = 0;
+        internal const int Created = 1;
+        internal const int ViewCreated = 2;
+        internal const int Started = 3;
+        internal const int Resumed = 4;
+
+        private readonly FragmentActivity _activity;
+        private readonly List<Fragment> _added = new List<Fragment>();
+        private readonly List<Fragment> _active = new List<Fragment>();
+        private readonly List<FragmentTransaction> _backStack = new List<FragmentTransaction>();
+        private int _state;
+
+        internal FragmentManager(FragmentActivity activity, Fragment parent)
+        {
+            _activity = activity;
+            Parent = parent;
+        }
+
+        internal FragmentActivity Activity => _activity ?? Parent.Activity;
+
+        internal Fragment Parent { get; }
+
+        public int BackStackEntryCount => _backStack.Count;
+
+        public IList<Fragment> Fragments => _added.ToList();
+
+        public event EventHandler BackStackChanged;
+
+        public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+
+        public Fragment FindFragmentByTag(string tag) => _added.LastOrDefault(f => f.Tag == tag) ?? _active.LastOrDefault(f => f.Tag == tag);
+
+        /// <summary>
+        /// Commits take effect at once, so nothing is ever pending.
+        /// </summary>
+        public bool ExecutePendingTransactions() => false;
+
+        public void PopBackStack() => PopBackStackImmediate();
+
+        public bool PopBackStackImmediate() => PopBackStackImmediate(null, 0);
+
+        /// <summary>
+        /// Undoes back stack entries down to the one with the name (and it too when inclusive);
+        /// a null name undoes the top entry, or all of them when inclusive.
+        /// </summary>
+        public bool PopBackStackImmediate(string name, int flags)
+        {
+            var inclusive = (flags & PopBackStackInclusive) != 0;
+            int keep;
+            if (name == null)
+            {
+                keep = inclusive ? 0 : _backStack.Count - 1;
+            }
+            else
+            {
+                var index = _backStack.FindLastIndex(t => t.Name == name);
+                if (index < 0)
+                {
+                    return false;
+                }
+
+                keep = inclusive ? index : index + 1;
+            }
+
+            if (keep < 0 || keep >= _backStack.Count)
+            {
+                return false;
+            }
+
+            while (_backStack.Count > keep)
+            {
+                var transaction = _backStack[_backStack.Count - 1];
+                _backStack.RemoveAt(_backStack.Count - 1);
+                transaction.Undo();
+            }
+
+            Sync();
+            BackStackChanged?.Invoke(this, EventArgs.Empty);
+            return true;
+        }
+
+        internal bool IsAdded(Fragment fragment) => _added.Contains(fragment);
+
+        internal void Execute(FragmentTransaction transaction)
+        {
+            transaction.Apply();
+            if (transaction.AddedToBackStack)
+            {
+                _backStack.Add(transaction);
+            }
+
+            Sync();
+            if (transaction.AddedToBackStack)
+            {
+                BackStackChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        internal void Add(Fragment fragment)
+        {
+            if (fragment.FragmentManager != null && fragment.FragmentManager != this)
+            {
+                throw new Java.Lang.IllegalStateException("Fragment already added: " + fragment);
+            }
+
+            fragment.FragmentManager = this;
+            _added.Remove(fragment);
+            _added.Add(fragment);
+            if (!_active.Contains(fragment))
+            {
+                _active.Add(fragment);
+            }
+        }
+
+        internal void Remove(Fragment fragment) => _added.Remove(fragment);
+
+        internal IEnumerable<Fragment> AddedIn(int containerId) => _added.Where(f => f.ContainerId == containerId).ToList();
+
+        internal void SetHidden(Fragment fragment, bool hidden)
+        {
+            if (fragment.IsHidden == hidden)
+            {
+                return;
+            }
+
+            fragment.IsHidden = hidden;
+            if (fragment.View != null)
+            {
+                fragment.View.Visibility = hidden ? ViewStates.Gone : ViewStates.Visible;
+            }
+
+            fragment.OnHiddenChanged(hidden);
+        }
+
+        /// <summary>
+        /// The host (activity or parent fragment) has moved to the state.
+        /// </summary>
+        internal void DispatchState(int state)
+        {
+            _state = state;
+            Sync();
+        }
+
+        private void Sync()
+        {
+            foreach (var fragment in _active.ToList())
+            {
+                var target = Target(fragment);
+                if (fragment.State > target)
+                {
+                    MoveToState(fragment, target);
+                }
+            }
+
+            foreach (var fragment in _added.ToList())
+            {
+                if (_added.Contains(fragment) && fragment.State < Target(fragment))
+                {
+                    MoveToState(fragment, Target(fragment));
+                }
+            }
+
+            _active.RemoveAll(f => f.State == Initializing && !_added.Contains(f) && !InBackStack(f));
+        }
+
+        private int Target(Fragment fragment)
+        {
+            if (_added.Contains(fragment))
+            {
+                return _state;
+            }
+
+            return InBackStack(fragment) ? Math.Min(Created, _state) : Initializing;
+        }
+
+        private bool InBackStack(Fragment fragment) => _backStack.Any(t => t.Refers(fragment));
+
+        private void MoveToState(Fragment fragment, int target)
+        {
+            while (fragment.State < target)
+            {
+                switch (fragment.State++)
+                {
+                    case Initializing:
+                        fragment.PerformAttach();
+                        fragment.PerformCreate();
+                        fragment.DispatchChildState(Created);
+                        break;
+                    case Created:
+                        fragment.PerformCreateView(Container(fragment));
+                        fragment.DispatchChildState(ViewCreated);
+                        break;
+                    case ViewCreated:
+                        fragment.PerformStart();
+                        fragment.DispatchChildState(Started);
+                        break;
+                    default:
+                        fragment.PerformResume();
+                        fragment.DispatchChildState(Resumed);
+                        break;
+                }
+            }
+
+            while (fragment.State > target)
+            {
+                switch (fragment.State--)
+                {
+                    case Resumed:
+                        fragment.DispatchChildState(Started);
+                        fragment.PerformPause();
+                        break;
+                    case Started:
+                        fragment.DispatchChildState(ViewCreated);
+                        fragment.PerformStop();
+                        break;
+                    case ViewCreated:
+                        fragment.DispatchChildState(Created);
+                        fragment.PerformDestroyView();
+                        break;
+                    default:
+                        fragment.DispatchChildState(Initializing);
+                        fragment.PerformDestroy();
+                        fragment.FragmentManager = null;
+                        break;
+                }
+            }
+        }
+
+        private ViewGroup Container(Fragment fragment)
+        {
+            if (fragment.ContainerId == 0)
+            {
+                return null;
+            }
+
+            var root = Parent != null ? Parent.View : Activity.Window.DecorView;
+            return root?.FindViewById(fragment.ContainerId) as ViewGroup
+                ?? throw new Java.Lang.IllegalArgumentException("No view found for id 0x" + fragment.ContainerId.ToString("x") + " for fragment " + fragment.GetType().Name);
+        }
+    }
+}

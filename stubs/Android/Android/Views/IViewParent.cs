@@ -1,0 +1,7 @@
+// Stands in for android.view.ViewParent.
+namespace Android.Views
+{
+    public interface IViewParent
+    {
+    }
+}

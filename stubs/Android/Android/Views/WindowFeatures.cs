@@ -1,0 +1,8 @@
+// Stands in for Android.Views.WindowFeatures.
+namespace Android.Views
+{
+    public enum WindowFeatures
+    {
+        NoTitle = 1
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for java.lang.CharSequence.
+namespace Java.Lang
+{
+    public interface ICharSequence
+    {
+    }
+}
