@@ -24,6 +24,7 @@ namespace Dorveza.Core.Repository
                 return model;
 
             var secModel = model.CloneJson();
+            secModel.Id = model.Id;
 
             // Only properties declared on the runtime type itself are examined, so inherited
             // [Secure] properties stay as they are.
@@ -135,8 +136,11 @@ namespace Dorveza.Core.Repository
 
         public override int Save<T>(T item)
         {
-            item = this.Encrypt(item);
-            return base.Save(item);
+            var secItem = this.Encrypt(item);
+            var result = base.Save(secItem);
+            if (item != null)
+                item.Id = secItem.Id;
+            return result;
         }
 
         public override void Update<T>(IList<T> items)
