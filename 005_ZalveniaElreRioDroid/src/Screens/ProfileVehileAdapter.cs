@@ -8,7 +8,7 @@ using Dorveza.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Core.Models;
 
-using TheArtOfDev.DrawableToolbox;
+using Top.Defaults.Drawabletoolbox;
 using Android.Content;
 
 namespace Zalvenia.ElreRio.Droid.Screens

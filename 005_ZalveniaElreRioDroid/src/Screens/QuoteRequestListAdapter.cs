@@ -10,7 +10,7 @@ using Zalvenia.ElreRio.Droid.Views;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Support.V4.Content;
-using DrawableToolbox.Extensions;
+using Top.Defaults.Drawabletoolbox;
 using Android.Graphics;
 using Plugin.CurrentActivity;
 using Java.IO;

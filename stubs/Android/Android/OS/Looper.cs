@@ -24,11 +24,13 @@ namespace Android.OS
         internal bool IsCurrentThread => Thread == Thread.CurrentThread;
 
         /// <summary>
-        /// Makes the calling thread the app's UI thread.
+        /// Makes the calling thread the app's UI thread; as on Xamarin.Android, an await there
+        /// resumes on it.
         /// </summary>
         public static void PrepareMainLooper()
         {
             MainLooper = new Looper(Thread.CurrentThread);
+            SynchronizationContext.SetSynchronizationContext(new LooperSynchronizationContext(MainLooper));
         }
 
         public static Looper MyLooper() => MainLooper != null && MainLooper.IsCurrentThread ? MainLooper : null;
@@ -51,6 +53,40 @@ namespace Android.OS
         }
 
         internal void Post(Action action) => _queue.Add(action);
+
+        private class LooperSynchronizationContext : SynchronizationContext
+        {
+            private readonly Looper _looper;
+
+            public LooperSynchronizationContext(Looper looper)
+            {
+                _looper = looper;
+            }
+
+            public override void Post(SendOrPostCallback d, object state) => _looper.Post(() => d(state));
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                if (_looper.IsCurrentThread)
+                {
+                    d(state);
+                }
+                else
+                {
+                    using (var done = new ManualResetEventSlim())
+                    {
+                        _looper.Post(() =>
+                        {
+                            d(state);
+                            done.Set();
+                        });
+                        done.Wait();
+                    }
+                }
+            }
+
+            public override SynchronizationContext CreateCopy() => this;
+        }
 
         /// <summary>
         /// Runs what is queued now, on the calling thread, which must be this looper's.

@@ -48,6 +48,8 @@ namespace Android.Runtime
 
         public static unsafe IntPtr NewObject(IntPtr kls, IntPtr methodId, JValue* args = null) => throw NoClass(kls);
 
+        public static IntPtr NewObject(IntPtr kls, IntPtr methodId, params JValue[] args) => throw NoClass(kls);
+
         public static unsafe IntPtr CallObjectMethod(IntPtr instance, IntPtr methodId, JValue* args = null) => throw NoClass(instance);
 
         public static unsafe void CallVoidMethod(IntPtr instance, IntPtr methodId, JValue* args = null) => throw NoClass(instance);
