@@ -22,6 +22,11 @@ namespace Dorveza.Core.Services.RF
         NetworkError,
 
         UnknownError,
+
+        /// <summary>
+        /// The server knows the user but refuses the call (403), e.g. a sign-in with the wrong role.
+        /// </summary>
+        NotAuthorized,
     }
 
     public enum RequestBodyType
@@ -39,7 +44,8 @@ namespace Dorveza.Core.Services.RF
         Body = 0,
         Path = 1,
         File = 2,
-        FileX = 3
+        FileX = 3,
+        QueryString = 4
     }
 
     /// <summary>
