@@ -7,6 +7,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
     using Android.Support.V4.Widget;
     using Android.Support.V7.Widget;
     using Android.Views;
+    using Dorveza.Core.ViewModels;
     using Dorveza.Droid.Adapters;
     using Dorveza.Droid.Adapters.ViewHolders;
     using Dorveza.Droid.Definition.Attributes;
