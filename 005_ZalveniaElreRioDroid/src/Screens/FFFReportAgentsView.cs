@@ -48,7 +48,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 }
                 // Reapplies a selection stored before the adapter existed, so SelectedAgentIds may
                 // be set before Agents. Without this, an earlier selection would be lost.
-                if (_selectedAgentIds != null) _adapter.SelectedAgentIds = _selectedAgentIds;
+                if (_selectedAgentIds != null) _adapter.SelectedAgentUserIds = _selectedAgentIds;
             }
         }
 
@@ -58,13 +58,13 @@ namespace Zalvenia.ElreRio.Droid.Screens
             {
                 // Reads the live ticks from the adapter, so Agents must have been assigned first.
                 // The cached copy is also refreshed here.
-                _selectedAgentIds = _adapter.SelectedAgentIds;
+                _selectedAgentIds = _adapter.SelectedAgentUserIds;
                 return _selectedAgentIds;
             }
             set
             {
                 // Stored even without an adapter, so the Agents setter can apply it later.
-                if (_adapter != null) _adapter.SelectedAgentIds = value;
+                if (_adapter != null) _adapter.SelectedAgentUserIds = value;
                 _selectedAgentIds = value;
             }
         }

@@ -24,7 +24,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
         private readonly IMAgentSelectionAdapter _adapter = new IMAgentSelectionAdapter();
         private IEnumerable<Agent> _agents;
         private SectionView _sectionView;
-        private SelectionView.SelectionAgentView _selectAgentView;
+        private SelectionAgentView _selectAgentView;
         private AppCompatButton _okButton;
 
         protected override int LayoutResource => Resource.Layout.view_im_agent_selection;
@@ -102,9 +102,9 @@ namespace Zalvenia.ElreRio.Droid.Screens
             get => _sectionView ?? (_sectionView = FindViewById<SectionView>(Resource.Id.view_section));
         }
 
-        protected SelectionView.SelectionAgentView SelectAgentView
+        protected SelectionAgentView SelectAgentView
         {
-            get => _selectAgentView ?? (_selectAgentView = FindViewById<SelectionView.SelectionAgentView>(Resource.Id.view_select_agent));
+            get => _selectAgentView ?? (_selectAgentView = FindViewById<SelectionAgentView>(Resource.Id.view_select_agent));
         }
 
         protected AppCompatButton OkButton
