@@ -1,4 +1,4 @@
-using Zalvenia.ElreRio.Core.Definition.Classes;
+using KYCNeed = Zalvenia.ElreRio.Core.Definition.Classes.KYCNeed;
 
 namespace Zalvenia.ElreRio.Droid.Views.Need
 {
