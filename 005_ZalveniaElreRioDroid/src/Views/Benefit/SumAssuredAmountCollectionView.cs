@@ -25,21 +25,29 @@ namespace Zalvenia.ElreRio.Droid.Views.Benefit
             set
             {
                 _data = value;
-                RemoveAllViews();
-                var items = value?.ToList() ?? new List<ISumAssuredObject>();
-                var maxAmount = items.Count > 0 ? items.Max(item => item.Amount) : 0;
-                var color = ColorUtils.FromHex(App.Instance.Configs.MainColor1);
-                foreach (var item in items)
+                SetAmounts(value?.Select(item => (item.Name, item.Amount)));
+            }
+        }
+
+        /// <summary>
+        /// One bar per name and amount, in the given order.
+        /// </summary>
+        public void SetAmounts(IEnumerable<(string Name, double Amount)> amounts)
+        {
+            RemoveAllViews();
+            var items = amounts?.ToList() ?? new List<(string Name, double Amount)>();
+            var maxAmount = items.Count > 0 ? items.Max(item => item.Amount) : 0;
+            var color = ColorUtils.FromHex(App.Instance.Configs.MainColor1);
+            foreach (var item in items)
+            {
+                var itemView = new SumAssuredTotalAmountView(Context)
                 {
-                    var itemView = new SumAssuredTotalAmountView(Context)
-                    {
-                        Name = item.Name,
-                        TotalAmountText = string.Format(AppResources.CurrencyTextUnit, NumberUtils.GetLocalizedNumber(item.Amount)),
-                        Percent = maxAmount > 0 ? (float)(item.Amount / maxAmount) : 0,
-                        PercentColor = color
-                    };
-                    AddView(itemView, new LayoutParams(0, ViewGroup.LayoutParams.MatchParent, 1));
-                }
+                    Name = item.Name,
+                    TotalAmountText = string.Format(AppResources.CurrencyTextUnit, NumberUtils.GetLocalizedNumber(item.Amount)),
+                    Percent = maxAmount > 0 ? (float)(item.Amount / maxAmount) : 0,
+                    PercentColor = color
+                };
+                AddView(itemView, new LayoutParams(0, ViewGroup.LayoutParams.MatchParent, 1));
             }
         }
 
