@@ -131,14 +131,14 @@ namespace Zalvenia.ElreRio.Core
                     // throw comes before NavigateTo, no screen is opened.
                     var unauthorizedError = se;
 
-                    if (se.ErrorType == ErrorTypes.UnAuthorized)
+                    if (se.ErrorType == ErrorTypes.Unauthorized)
                     {
                         // The as cast yields null unless the registered handler is a
                         // ServiceErrorHandler, and then no logout happens.
                         var serviceErrorHandler = SimpleIoc.Default.GetInstance<IServiceErrorHandler>() as ServiceErrorHandler;
                         serviceErrorHandler?.LogoutWhenUnauthorized(unauthorizedError);
                     }
-                    else if (se.ErrorType == ErrorTypes.ConnectionError)
+                    else if (se.ErrorType == ErrorTypes.NoInternetConnection)
                     {
                         var dialogService = SimpleIoc.Default.GetInstance<IDialogServiceEx>();
                         // The empty second argument leaves the dialog without a title.

@@ -7,7 +7,6 @@ using GalaSoft.MvvmLight.Ioc;
 using Zalvenia.ElreRio.Core.Services;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Services.Request;
-using Zalvenia.ElreRio.Core.Constants;
 
 namespace Zalvenia.ElreRio.Core.Models
 {

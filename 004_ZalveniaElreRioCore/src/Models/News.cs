@@ -4,9 +4,6 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Ioc;
 using Zalvenia.ElreRio.Core.Services;
 using Zalvenia.ElreRio.Core.Services.Request;
-using Zalvenia.ElreRio.Core.Utilities;
-using Zalvenia.ElreRio.Core.Constants;
-using Zalvenia.ElreRio.Core.Utilities.Managers;
 
 namespace Zalvenia.ElreRio.Core.Models
 {

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Newtonsoft.Json;
-using Zalvenia.ElreRio.Core.Constants;
 using Zalvenia.ElreRio.Core.Definition.Classes;
 using Zalvenia.ElreRio.Core.Services;
 

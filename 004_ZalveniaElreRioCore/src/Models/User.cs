@@ -1,8 +1,6 @@
 using Dorveza.Core.Models;
-using Zalvenia.ElreRio.Core.Common;
 using Zalvenia.ElreRio.Core.Definition.Attributes;
 using Zalvenia.ElreRio.Core.Definition.Enums;
-using Zalvenia.ElreRio.Core.Extensions;
 using Zalvenia.ElreRio.Core.Resources;
 using System.Xml.Serialization;
 using SQLite;

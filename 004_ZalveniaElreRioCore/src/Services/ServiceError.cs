@@ -2,12 +2,10 @@ using Dorveza.Core.Definition.Interfaces.Service;
 using Dorveza.Core.Interfaces.Views;
 using Dorveza.Core.Services.RF;
 using Dorveza.Core.Services.RF.Clients;
-using Dorveza.Core.Utils;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Ioc;
 using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;
-using Zalvenia.ElreRio.Core.Definition.Extensions;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
@@ -75,7 +73,7 @@ namespace Zalvenia.ElreRio.Core.Services
             {
                 switch (serviceException.ErrorType)
                 {
-                    case ErrorTypes.UntrustedCertificate:
+                    case ErrorTypes.TrustFailure:
                         HandleUnstrustedCertificateError(exception);
                         break;
 
@@ -191,7 +189,7 @@ namespace Zalvenia.ElreRio.Core.Services
             this.HttpClient = AppData.Instance.HttpClient;
         }
 
-        protected override TResponse InvokeServiceWithRefreshToken<TRequest, TResponse>(TRequest modelRequest, ServiceMethod method = ServiceMethod.POST, string contentUrl = "")
+        protected override TResponse InvokeServiceWithRefreshToken<TRequest, TResponse>(TRequest modelRequest, ServiceMethod method = ServiceMethod.Post, string contentUrl = "")
         {
 
             // A RefreshRequest must not itself trigger a refresh, or a failed refresh would
@@ -201,11 +199,11 @@ namespace Zalvenia.ElreRio.Core.Services
                 var refreshTokenRequest = new RefreshRequest();
                 refreshTokenRequest.RefreshToken = modelRequest.TokenRefresh;
                 refreshTokenRequest.Uri = "/token";
-                refreshTokenRequest.Method = ServiceMethod.GET;
+                refreshTokenRequest.Method = ServiceMethod.Get;
 
                 // A null reply means the refresh failed, and control goes to the base handler
                 // instead.
-                var loginResponse = InvokeService<RefreshRequest, LoginResponse>(refreshTokenRequest, ServiceMethod.GET);
+                var loginResponse = InvokeService<RefreshRequest, LoginResponse>(refreshTokenRequest, ServiceMethod.Get);
                 if (loginResponse != null)
                 {
 
@@ -254,13 +252,13 @@ namespace Zalvenia.ElreRio.Core.Services
     /// </summary>
     public class SingPassLoginRequest : BaseRequest
     {
-        [RequestParam(Type = RequestParamType.Query, PropertyName = "Code")]
+        [RequestParam(Type = RequestParamType.QueryString, PropertyName = "Code")]
         public string Code { get; set; }
 
-        [RequestParam(Type = RequestParamType.Query, PropertyName = "State")]
+        [RequestParam(Type = RequestParamType.QueryString, PropertyName = "State")]
         public string State { get; set; }
 
-        [RequestParam(Type = RequestParamType.Query, PropertyName = "TenantId")]
+        [RequestParam(Type = RequestParamType.QueryString, PropertyName = "TenantId")]
         public string TenantId { get; set; }
     }
 }

@@ -44,7 +44,7 @@ namespace Zalvenia.ElreRio.Core.Services
         [JsonProperty("Status")]
         public VehicleStatus Status { get; set; } 
 
-        public override RequestBodyType BodyType => RequestBodyType.JSON;
+        public override RequestBodyType BodyType => RequestBodyType.Raw;
     
         /// <summary>
         /// Copies every field from the model in one pass. Model and Make come from VehicleModel and

@@ -358,7 +358,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             switch (serviceException.ErrorType)
             {
-                case ErrorTypes.SslError:
+                case ErrorTypes.TrustFailure:
                     DialogService.ShowError(BreachResources.InsecureConnection, BreachResources.Warning,
                         BreachResources.ButtonOK, null);
                     break;

@@ -96,7 +96,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             if (exception is ServiceException)
             {
-                if ((exception as ServiceException).ErrorType == ErrorTypes.CertificateValidationFail)
+                if ((exception as ServiceException).ErrorType == ErrorTypes.TrustFailure)
                 {
                     DialogService.ShowMessage(AppResources.InsecureConnection, AppResources.Warning, AppResources.ButtonOK,
                         AppResources.ButtonCancel, obj =>

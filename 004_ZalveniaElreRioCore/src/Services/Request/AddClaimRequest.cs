@@ -11,7 +11,7 @@ namespace Zalvenia.ElreRio.Core.Services.Request
     /// </summary>
     public class AddClaimRequest : BaseRequest
     {
-        [RequestParam(Type = RequestParamType.Attachment, PropertyName = "file", ContentType = "image/png")]
+        [RequestParam(Type = RequestParamType.File, PropertyName = "file", ContentType = "image/png")]
         public List<byte[]> DataFiles { get; set; }
 
         [RequestParam(PropertyName = "Amount")]
@@ -33,7 +33,7 @@ namespace Zalvenia.ElreRio.Core.Services.Request
         public string ClientNote { get; set; }
 
 
-        public override RequestBodyType BodyType => RequestBodyType.MultipartFormDataContent;
+        public override RequestBodyType BodyType => RequestBodyType.FormData;
 
         /// <summary>
         /// Copies a Claim into this request. The claim argument must not be null.

@@ -16,14 +16,14 @@ namespace Zalvenia.ElreRio.Core.Services.Request
         [RequestParam(PropertyName = "PostId")]
         public string PostId { get; set; }
         
-        [RequestParam(Type = RequestParamType.Attachment, PropertyName = "file", ContentType = "image/png")]
+        [RequestParam(Type = RequestParamType.File, PropertyName = "file", ContentType = "image/png")]
         public List<byte[]> DataFiles { get; set; }
         
         [RequestParam(PropertyName = "Content")]
         public string Content { get; set; }
 
 
-        public override RequestBodyType BodyType => RequestBodyType.MultipartFormDataContent;
+        public override RequestBodyType BodyType => RequestBodyType.FormData;
 
         /// <summary>
         /// set comment

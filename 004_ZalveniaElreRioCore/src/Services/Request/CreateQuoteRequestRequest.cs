@@ -42,6 +42,6 @@ namespace Zalvenia.ElreRio.Core.Services.Request
         /// <summary>
         /// Agent ids, product, answers and note all go in one JSON body.
         /// </summary>
-        public override RequestBodyType BodyType => RequestBodyType.JSON;
+        public override RequestBodyType BodyType => RequestBodyType.Raw;
     }
 }

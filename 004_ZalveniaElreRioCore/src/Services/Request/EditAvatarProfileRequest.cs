@@ -11,9 +11,9 @@ namespace Zalvenia.ElreRio.Core.Services.Request
     /// </summary>
     public class EditAvatarProfileRequest : BaseRequest
     {
-        public override RequestBodyType BodyType => RequestBodyType.MultipartFormDataContent;
+        public override RequestBodyType BodyType => RequestBodyType.FormData;
 
-        [RequestParam(Type = RequestParamType.Attachment, PropertyName = "Avatar", ContentType = "image/png")]
+        [RequestParam(Type = RequestParamType.File, PropertyName = "Avatar", ContentType = "image/png")]
         public List<byte[]> DataFiles { get; set; }
     }
 }

@@ -32,7 +32,7 @@ namespace Zalvenia.ElreRio.Core.Services.Request
         [JsonProperty("PhoneNumber")]
         public string PhoneNumber { get; set; }
 
-        public override RequestBodyType BodyType => RequestBodyType.JSON;
+        public override RequestBodyType BodyType => RequestBodyType.Raw;
 
         /// <summary>
         /// Copies a Dependant into this request. The dependant argument must not be null.

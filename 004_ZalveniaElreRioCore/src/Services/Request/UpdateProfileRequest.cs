@@ -50,7 +50,7 @@ namespace Zalvenia.ElreRio.Core.Services.Request
         [JsonProperty("EducationalLevel")]
         public string EducationalLevel { get; set; }
 
-        public override RequestBodyType BodyType => RequestBodyType.JSON;
+        public override RequestBodyType BodyType => RequestBodyType.Raw;
 
         /// <summary>
         /// Copies the user's profile into this request. The user argument must not be null.

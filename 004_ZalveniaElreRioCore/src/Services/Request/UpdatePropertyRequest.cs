@@ -38,7 +38,7 @@ namespace Zalvenia.ElreRio.Core.Services.Request
         [JsonProperty("Value")]
         public decimal? ValueRange { get; set; }
         
-        public override RequestBodyType BodyType => RequestBodyType.JSON;
+        public override RequestBodyType BodyType => RequestBodyType.Raw;
 
         /// <summary>
         /// Copies a Property model into this request. The property argument must not be null.

@@ -11,13 +11,13 @@ namespace Zalvenia.ElreRio.Core.Services.Request
     /// </summary>
     public class UploadClaimAttachmentRequest : BaseRequest
     {
-        [RequestParam(Type = RequestParamType.Attachment, PropertyName = "Claim", ContentType = "image/png")]
+        [RequestParam(Type = RequestParamType.File, PropertyName = "Claim", ContentType = "image/png")]
         public List<byte[]> DataFiles { get; set; }
 
         [RequestParam(Type = RequestParamType.QueryString, PropertyName = "claimCode")]
         public string ClaimCode { get; set; }
 
-        public override RequestBodyType BodyType => RequestBodyType.MultipartFormDataContent;
+        public override RequestBodyType BodyType => RequestBodyType.FormData;
 
     }
 }

@@ -13,12 +13,12 @@ namespace Zalvenia.ElreRio.Core.Services.Request
         /// Uploads files as multipart image/png parts named file, with fileModule in the query
         /// string.
         /// </summary>
-        [RequestParam(Type = RequestParamType.Attachment, PropertyName = "file", ContentType = "image/png")]
+        [RequestParam(Type = RequestParamType.File, PropertyName = "file", ContentType = "image/png")]
         public List<byte[]> DataFiles { get; set; }
 
         [RequestParam(Type = RequestParamType.QueryString, PropertyName = "fileModule")]
         public string FileModule { get; set; }
 
-        public override RequestBodyType BodyType => RequestBodyType.MultipartFormDataContent;
+        public override RequestBodyType BodyType => RequestBodyType.FormData;
     }
 }

@@ -9,13 +9,13 @@ namespace Zalvenia.ElreRio.Core.Services.Request
         /// <summary>
         /// Has the same shape as UploadFileRequest, except the parts are labelled application/pdf.
         /// </summary>
-        [RequestParam(Type = RequestParamType.Attachment, PropertyName = "file", ContentType = "application/pdf")]
+        [RequestParam(Type = RequestParamType.File, PropertyName = "file", ContentType = "application/pdf")]
         public List<byte[]> DataFiles { get; set; }
 
 
         [RequestParam(Type = RequestParamType.QueryString, PropertyName = "fileModule")]
         public string FileModule { get; set; }
 
-        public override RequestBodyType BodyType => RequestBodyType.MultipartFormDataContent;
+        public override RequestBodyType BodyType => RequestBodyType.FormData;
     }
 }

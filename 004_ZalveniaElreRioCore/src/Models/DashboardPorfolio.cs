@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Zalvenia.ElreRio.Core.Models
+{
+    /// <summary>
+    /// The customer's portfolio: policies per product category.
+    /// </summary>
+    public class DashboardPorfolio
+    {
+        public List<DashboardProductSummary> ListProductSummary { get; set; }
+    }
+}
