@@ -245,7 +245,7 @@ namespace Zalvenia.ElreRio.Droid.Views.Benefit
 
             // Palette comes first, since ApplyTheme and LightThemeTextColor both read it. An empty
             // palette would make Last() and the modulo throw.
-            ColorPalette = context.GetColors(Resource.Color.benefit_collection_view_default_pallete);
+            ColorPalette = context.GetColors(Resource.Attribute.benefit_collection_view_default_pallete);
             DarkThemeTextColor = Color.White;
             LightThemeTextColor = ColorPalette.Last();
 
