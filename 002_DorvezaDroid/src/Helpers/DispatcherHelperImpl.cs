@@ -6,8 +6,6 @@ using Dorveza.Core.Helpers;
 
 using Dorveza.Droid.Views;
 
-using GalaSoft.MvvmLight.Threading;
-
 using IC = GalaSoft.MvvmLight.Threading.DispatcherHelper;
 
 namespace Dorveza.Droid.Helpers

@@ -47,7 +47,7 @@ namespace Dorveza.Droid.Helpers
         /// Applies the EXIF orientation of the file at path and caps the size at the texture limit.
         /// The input bitmap may be recycled, so callers must use only the returned bitmap.
         /// </summary>
-        public static Bitmap RotateBitmap(Bitmap imageBitmap, string path)
+        public static Bitmap RotateBitmap(this Bitmap imageBitmap, string path)
         {
             try
             {

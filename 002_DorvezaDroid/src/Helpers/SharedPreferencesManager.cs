@@ -1,5 +1,4 @@
 using Android.Content;
-using Dorveza.Core.Managers.Interfaces;
 using Dorveza.Droid.Views;
 
 namespace Dorveza.Droid.Helpers

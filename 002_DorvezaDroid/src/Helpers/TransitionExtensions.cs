@@ -13,7 +13,7 @@ namespace Dorveza.Droid.Helpers
         /// </summary>
         public static Animator LoadAnimator(AnimationType animationType, FragmentTransit transit, bool isEnter)
         {
-            if (animationType == AnimationType.FadeIn)
+            if (animationType == AnimationType.Fade)
                 return GetFadeAnimation(transit, isEnter);
 
             return null;

@@ -6,7 +6,6 @@ using Android.Support.V7.App;
 using Android.Views;
 using Android.Widget;
 using Dorveza.Core.Interfaces.Helpers;
-using Dorveza.Core.Presenters;
 using Dorveza.Core.Services;
 using Dorveza.Droid.Helpers;
 using GalaSoft.MvvmLight.Ioc;

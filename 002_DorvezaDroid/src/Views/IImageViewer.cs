@@ -1,9 +1,5 @@
 using Dorveza.Core.Interfaces.Views;
 
-using Dorveza.Droid.AppCode.Views.Adapters;
-
-using Dorveza.Droid.AppCode.Views.Models.Items;
-
 using static Dorveza.Droid.Views.ImageViewer;
 
 namespace Dorveza.Droid.Views

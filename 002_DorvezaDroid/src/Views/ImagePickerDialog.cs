@@ -79,9 +79,9 @@ namespace Dorveza.Droid.Views
 
         /// <summary>
         /// Stores the callback and source, then shows the dialog. With Camera or Gallery, OnResume
-        /// starts that flow straight away; with Both, the user chooses with the buttons.
+        /// starts that flow straight away; with Auto, the user chooses with the buttons.
         /// </summary>
-        public void PickImage(Action<byte[], string> onPicked, Core.Definition.Enums.ImageSource source = Core.Definition.Enums.ImageSource.Both)
+        public void PickImage(Action<byte[], string> onPicked, Core.Definition.Enums.ImageSource source = Core.Definition.Enums.ImageSource.Auto)
         {
             _onPicked = onPicked;
             _imageSource = source;

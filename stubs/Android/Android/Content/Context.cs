@@ -25,6 +25,19 @@ namespace Android.Content
 
         public virtual Resources.Theme Theme => Resources.NewTheme();
 
+        public virtual Res.AssetManager Assets { get; } = new Res.AssetManager();
+
+        public virtual ContentResolver ContentResolver { get; } = new ContentResolver();
+
+        public virtual PM.PackageManager PackageManager { get; } = new PM.PackageManager();
+
+        /// <summary>
+        /// Grants another app access to a URI; the stand-in device has no other app.
+        /// </summary>
+        public virtual void GrantUriPermission(string toPackage, Android.Net.Uri uri, ActivityFlags modeFlags)
+        {
+        }
+
         public string GetString(int resId) => Resources.GetString(resId);
 
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);

@@ -39,7 +39,7 @@ namespace Android.Support.V4.App
 
         public Fragment ParentFragment => FragmentManager?.Parent;
 
-        public View View { get; private set; }
+        public Android.Views.View View { get; private set; }
 
         public Bundle Arguments { get; set; }
 
@@ -71,9 +71,9 @@ namespace Android.Support.V4.App
         {
         }
 
-        public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
+        public virtual Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
 
-        public virtual void OnViewCreated(View view, Bundle savedInstanceState)
+        public virtual void OnViewCreated(Android.Views.View view, Bundle savedInstanceState)
         {
         }
 
@@ -112,6 +112,12 @@ namespace Android.Support.V4.App
         public virtual void OnHiddenChanged(bool hidden)
         {
         }
+
+        /// <summary>
+        /// The animator for the fragment's view as it enters or leaves with a transaction's
+        /// transition; nothing is drawn, so it ends at once.
+        /// </summary>
+        public virtual Android.Animation.Animator OnCreateAnimator(int transit, bool enter, int nextAnim) => null;
 
         internal virtual void PerformAttach() => OnAttach(Context);
 

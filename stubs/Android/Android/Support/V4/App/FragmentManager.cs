@@ -83,22 +83,46 @@ namespace Android.Support.V4.App
                 return false;
             }
 
+            var popped = new List<FragmentTransaction>();
             while (_backStack.Count > keep)
             {
                 var transaction = _backStack[_backStack.Count - 1];
                 _backStack.RemoveAt(_backStack.Count - 1);
+                Animate(transaction, false, true);
                 transaction.Undo();
+                popped.Add(transaction);
             }
 
             Sync();
+            popped.ForEach(t => Animate(t, true, true));
             BackStackChanged?.Invoke(this, EventArgs.Empty);
             return true;
         }
 
         internal bool IsAdded(Fragment fragment) => _added.Contains(fragment);
 
+        /// <summary>
+        /// Asks the entering or leaving fragments that have a view for their animator; a popped
+        /// transaction runs the reverse transition (open and close swapped).
+        /// </summary>
+        private static void Animate(FragmentTransaction transaction, bool entering, bool undo)
+        {
+            var transit = transaction.Transition;
+            if (undo)
+            {
+                transit = transit == (int)Android.App.FragmentTransit.FragmentOpen ? (int)Android.App.FragmentTransit.FragmentClose
+                    : transit == (int)Android.App.FragmentTransit.FragmentClose ? (int)Android.App.FragmentTransit.FragmentOpen : transit;
+            }
+
+            foreach (var fragment in transaction.Moved(entering, undo).Where(f => f.View != null).ToList())
+            {
+                fragment.OnCreateAnimator(transit, entering, 0);
+            }
+        }
+
         internal void Execute(FragmentTransaction transaction)
         {
+            Animate(transaction, false, false);
             transaction.Apply();
             if (transaction.AddedToBackStack)
             {
@@ -106,6 +130,7 @@ namespace Android.Support.V4.App
             }
 
             Sync();
+            Animate(transaction, true, false);
             if (transaction.AddedToBackStack)
             {
                 BackStackChanged?.Invoke(this, EventArgs.Empty);

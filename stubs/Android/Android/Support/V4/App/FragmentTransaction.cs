@@ -21,6 +21,23 @@ namespace Android.Support.V4.App
 
         internal bool AddedToBackStack { get; private set; }
 
+        internal int Transition { get; private set; }
+
+        /// <summary>
+        /// The fragments this transaction adds (entering) or takes away (leaving); undone, the
+        /// other way round.
+        /// </summary>
+        internal IEnumerable<Fragment> Moved(bool entering, bool undo) => _operations.SelectMany(o =>
+            o.Command == Command.Add || o.Command == Command.Replace
+                ? (entering != undo ? new[] { o.Fragment } : o.Replaced.ToArray())
+                : o.Command == Command.Remove && entering == undo ? new[] { o.Fragment } : new Fragment[0]);
+
+        public FragmentTransaction SetTransition(int transit)
+        {
+            Transition = transit;
+            return this;
+        }
+
         public FragmentTransaction Add(int containerViewId, Fragment fragment) => Add(containerViewId, fragment, null);
 
         public FragmentTransaction Add(Fragment fragment, string tag) => Add(0, fragment, tag);

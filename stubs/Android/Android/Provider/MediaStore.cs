@@ -1,0 +1,18 @@
+// Stands in for android.provider.MediaStore (its names only; the stand-in device has no media
+// provider).
+namespace Android.Provider
+{
+    public static class MediaStore
+    {
+        public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
+        public const string ExtraOutput = "output";
+
+        public static class Images
+        {
+            public static class Media
+            {
+                public static Android.Net.Uri ExternalContentUri { get; } = Android.Net.Uri.Parse("content://media/external/images/media");
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Stands in for Android.Views.ShowAsAction (MenuItem.SHOW_AS_ACTION_*).
+using System;
+
+namespace Android.Views
+{
+    [Flags]
+    public enum ShowAsAction
+    {
+        Never = 0,
+        IfRoom = 1,
+        Always = 2,
+        WithText = 4,
+        CollapseActionView = 8
+    }
+}

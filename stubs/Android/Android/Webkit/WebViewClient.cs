@@ -1,0 +1,7 @@
+// Stands in for android.webkit.WebViewClient.
+namespace Android.Webkit
+{
+    public class WebViewClient : Java.Lang.Object
+    {
+    }
+}
