@@ -43,7 +43,9 @@ namespace Android.App
         /// <summary>
         /// The top activity's window, then the dialogs shown over it, oldest first.
         /// </summary>
-        public IEnumerable<View> Windows => _stack.Count == 0 ? Enumerable.Empty<View>() : new[] { TopActivity.Window.DecorView }.Concat(Window.Shown.Select(w => w.DecorView));
+        public IEnumerable<View> Windows => _stack.Count == 0 ? Enumerable.Empty<View>() : new[] { TopActivity.Window.DecorView }.Concat(Dialogs.Select(w => w.DecorView));
+
+        private IEnumerable<Window> Dialogs => Window.Shown.Where(w => w.Context == TopActivity);
 
         /// <summary>
         /// Starts the app in the assembly as the launcher does: the main looper on this thread,
@@ -81,7 +83,7 @@ namespace Android.App
         /// </summary>
         public void Back() => Run(() =>
         {
-            var dialog = Window.Shown.LastOrDefault()?.Dialog;
+            var dialog = Dialogs.LastOrDefault()?.Dialog;
             if (dialog != null)
             {
                 dialog.Cancel();
