@@ -538,6 +538,14 @@ namespace Zalvenia.ElreRio.Core.Services
         /// <summary>
         /// Sends an analytics tracking event; new members are added after this one.
         /// </summary>
-        AnalyticsTrack
+        AnalyticsTrack,
+        /// <summary>
+        /// SingPass sign-in with the user's own username and password plus the SingPass code.
+        /// </summary>
+        SingPassLogInWithPassword,
+        /// <summary>
+        /// Deletes one booking.
+        /// </summary>
+        DeleteBooking
     }
 }

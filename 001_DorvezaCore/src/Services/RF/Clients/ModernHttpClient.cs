@@ -21,9 +21,9 @@ namespace Dorveza.Core.Services.RF.Clients
     /// <see cref="IServiceClient"/> over HttpClient. The request's properties are placed by their
     /// RequestParam attribute: Path fills "{Name}" in Uri, QueryString goes in the query, File parts
     /// and Body values go in a JSON (Raw), url-encoded (FormUrlEncoded) or multipart (FormData)
-    /// body; a GET or DELETE sends its Body values in the query. The reply is a JSON object read
-    /// into TResponse, then RepairData is called. A failure comes back as ServiceException, and a
-    /// status other than success as HttpStatusCodeException with the server's "Message" /
+    /// body; a GET or DELETE sends its Body values in the query. The reply body is JSON read as
+    /// TResponse's Content, then RepairData is called. A failure comes back as ServiceException,
+    /// and a status other than success as HttpStatusCodeException with the server's "Message" /
     /// "error_description" and "ErrorCode".
     /// </summary>
     public class ModernHttpClient : IServiceClient
@@ -77,7 +77,7 @@ namespace Dorveza.Core.Services.RF.Clients
             {
                 try
                 {
-                    JsonConvert.PopulateObject(reply, response);
+                    response.ReadContent(reply);
                 }
                 catch (JsonException ex)
                 {
@@ -162,7 +162,7 @@ namespace Dorveza.Core.Services.RF.Clients
 
             foreach (var property in request.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (property.DeclaringType == typeof(BaseRequest) || property.GetIndexParameters().Length > 0
+                if (property.GetMethod?.GetBaseDefinition().DeclaringType == typeof(BaseRequest) || property.GetIndexParameters().Length > 0
                     || property.GetCustomAttribute<JsonIgnoreAttribute>() != null)
                 {
                     continue;
@@ -245,6 +245,10 @@ namespace Dorveza.Core.Services.RF.Clients
                 var contentType = file.Key.ContentType ?? "application/octet-stream";
                 for (var i = 0; i < parts.Length; i++)
                 {
+                    if (parts[i] == null)
+                    {
+                        continue;
+                    }
                     var part = new ByteArrayContent(parts[i]);
                     part.Headers.ContentType = new MediaTypeHeaderValue(contentType);
                     multipart.Add(part, file.Key.PropertyName, $"{file.Key.PropertyName}{i}.{contentType.Substring(contentType.IndexOf('/') + 1)}");
