@@ -5,24 +5,32 @@ using Zalvenia.ElreRio.Core.Models;
 namespace Zalvenia.ElreRio.Core.Managers
 {
     /// <summary>
-    /// The dashboard's portfolio and beneficiaries. Each server read replaces the stored copy that
-    /// the dashboard shows first.
+    /// The dashboard's portfolio and beneficiaries. Each server read replaces the copy that the
+    /// dashboard shows first; the copies are held for the session, as their nested lists do not
+    /// fit a table.
     /// </summary>
     public class DashboardManager : BaseManager
     {
+        #region Fields
+
+        private List<DashboardPorfolio> _porfolio = new List<DashboardPorfolio>();
+        private List<DashboardBeneficiary> _beneficiaries = new List<DashboardBeneficiary>();
+
+        #endregion
+
         #region Portfolio
 
         public List<DashboardPorfolio> GetPorfolioFromServer()
         {
-            return ReplaceLocal(ServiceManager.GetDashboardPorfolio());
+            return _porfolio = ServiceManager.GetDashboardPorfolio() ?? new List<DashboardPorfolio>();
         }
 
         /// <summary>
-        /// The stored portfolio, or an empty one (no Policy) when nothing is stored yet.
+        /// The last portfolio read, or an empty one (no Policy) before the first read.
         /// </summary>
         public DashboardPorfolio GetPorfolioFromLocal()
         {
-            return GetLocal<DashboardPorfolio>().FirstOrDefault() ?? new DashboardPorfolio();
+            return _porfolio.FirstOrDefault() ?? new DashboardPorfolio();
         }
 
         #endregion
@@ -39,12 +47,12 @@ namespace Zalvenia.ElreRio.Core.Managers
         /// </summary>
         public List<DashboardBeneficiary> GetBAPFromServer()
         {
-            return ReplaceLocal(ServiceManager.GetDashboardBAP());
+            return _beneficiaries = ServiceManager.GetDashboardBAP() ?? new List<DashboardBeneficiary>();
         }
 
         public List<DashboardBeneficiary> GetBAPFromLocal()
         {
-            return GetLocal<DashboardBeneficiary>();
+            return _beneficiaries;
         }
 
         #endregion

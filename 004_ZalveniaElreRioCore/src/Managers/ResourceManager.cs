@@ -1,3 +1,4 @@
+using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Services.DTOs;
 
 namespace Zalvenia.ElreRio.Core.Managers

@@ -136,8 +136,6 @@ namespace Zalvenia.ElreRio.Core.Managers
             Repository.DeleteAll<ChatMessage>();
             Repository.DeleteAll<ConciergeAndAssistance>();
             Repository.DeleteAll<NewPromotion>();
-            Repository.DeleteAll<DashboardPorfolio>();
-            Repository.DeleteAll<DashboardBeneficiary>();
             Repository.DeleteAll<Accompaniment>();
             _currentUser = null;
             SavedToLocal = false;

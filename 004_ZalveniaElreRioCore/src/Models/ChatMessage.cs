@@ -1,3 +1,4 @@
+using Dorveza.Core.Models;
 using System;
 using Newtonsoft.Json;
 
@@ -6,7 +7,7 @@ namespace Zalvenia.ElreRio.Core.Models
     /// <summary>
     /// A message between the customer and an agent; a file message carries FileId.
     /// </summary>
-    public class ChatMessage
+    public class ChatMessage : BaseAutoIncrease
     {
         [JsonProperty("Id")]
         public string ChatMessageId { get; set; }

@@ -1,3 +1,4 @@
+using Dorveza.Core.Models;
 using Newtonsoft.Json;
 
 namespace Zalvenia.ElreRio.Core.Models
@@ -6,7 +7,7 @@ namespace Zalvenia.ElreRio.Core.Models
     /// A concierge or assistance service; Type is the provider's name and IconUrl is built from
     /// IconId on arrival.
     /// </summary>
-    public class ConciergeAndAssistance
+    public class ConciergeAndAssistance : BaseAutoIncrease
     {
         [JsonProperty("Id")]
         public string ConciergeAndAssistanceId { get; set; }

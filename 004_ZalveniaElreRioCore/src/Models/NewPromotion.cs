@@ -1,3 +1,4 @@
+using Dorveza.Core.Models;
 using System;
 using Newtonsoft.Json;
 
@@ -7,7 +8,7 @@ namespace Zalvenia.ElreRio.Core.Models
     /// A news item, promotion, offer or user post; the server "Id" binds to NewPromotionId and
     /// ImageUrl is built from ImageId on arrival.
     /// </summary>
-    public class NewPromotion
+    public class NewPromotion : BaseAutoIncrease
     {
         [JsonProperty("Id")]
         public string NewPromotionId { get; set; }

@@ -54,12 +54,12 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         /// Adds one tile per enabled feature, in the fixed order below. A disabled feature gets no
         /// tile, so the list can be empty.
         /// </summary>
-        public List<Models.GridItem> GetGridItems()
+        public List<GridItem> GetGridItems()
         {
-            List<Models.GridItem> gridItems = new List<Models.GridItem>();
+            List<GridItem> gridItems = new List<GridItem>();
             if (Configs.IsFeatureEnabled("402"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features["402"].Name,
                     Icon = "ic_doctor",
@@ -75,7 +75,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             }
             if (Configs.IsFeatureEnabled("403"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features["403"].Name,
                     Icon = "ic_pin",
@@ -89,7 +89,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.IsFeatureEnabled("404"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features["404"].Name,
                     Icon = "ic_conceirge",
@@ -103,7 +103,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.IsFeatureEnabled("405"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features["405"].Name,
                     Icon = "ic_ada",
@@ -117,7 +117,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.IsFeatureEnabled("406"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features["406"].Name,
                     Icon = "ic_covid_res",
@@ -131,7 +131,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.IsFeatureEnabled("407"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features["407"].Name,
                     Icon = "ic_covid_res",
@@ -145,7 +145,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.IsFeatureEnabled("408"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features.GetNameOrDefault("408", "Functionality 1"),
                     Icon = "ic_health_function",
@@ -159,7 +159,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.IsFeatureEnabled("409"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features.GetNameOrDefault("409", "Functionality 2"),
                     Icon = "ic_health_function",
@@ -173,7 +173,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.IsFeatureEnabled("410"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features.GetNameOrDefault("410", "Functionality 3"),
                     Icon = "ic_health_function",
