@@ -98,7 +98,7 @@ namespace Zalvenia.ElreRio.Core
             var navigator = ServiceLocator.Current.GetInstance<INavigator>();
             if (isFirstUse)
             {
-                navigator.NavigateTo(ViewId.LanguageSelection);
+                navigator.NavigateTo((int)ScreenKey.FirstInstruction);
             }
             else
             {
@@ -118,11 +118,11 @@ namespace Zalvenia.ElreRio.Core
                             // A card counts as active only when the member number is non-empty.
                             Instance.MembershipCardActived = string.IsNullOrEmpty(membership.MemberNumber) ? false : true;
                         }
-                        navigator.NavigateTo(ViewId.Dashboard);
+                        navigator.NavigateTo((int)ScreenKey.Main);
                     }
                     else
                     {
-                        navigator.NavigateTo(ViewId.Login);
+                        navigator.NavigateTo((int)ScreenKey.Account);
                     }
                 }
                 catch (ServiceException se)

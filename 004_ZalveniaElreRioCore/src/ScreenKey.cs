@@ -179,6 +179,16 @@ namespace Zalvenia.ElreRio.Core
         NewsAddPost,
         NewsEditPost,
         MyBookings,
-        MyBookingDetails
+        MyBookingDetails,
+        AccompanimentDetailsAdd,
+        AccompanimentDetailsEdit,
+        SafeDriverTracker,
+        ToolBoxVehicleCheckUp,
+        RoadsideAssistanceOthers,
+        LoyaltyProgram,
+        LoyaltyProgramWinners,
+        WidgetNearbyClinics,
+        WidgetKYCPanel,
+        WidgetTandingFeeds
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using GalaSoft.MvvmLight;
 using Microsoft.Practices.ServiceLocation;
 using Dorveza.Core.Interfaces.Views;
@@ -17,7 +18,18 @@ namespace Dorveza.Core.ViewModels
         IDialogServiceEx _dialogService;
         bool _isBusy;
 
+        /// <summary>
+        /// Guards the lists a view model refills from callbacks on other threads.
+        /// </summary>
+        protected readonly object _locker = new object();
+
         #endregion
+
+        /// <summary>
+        /// Raised when a request ends without new data to show (it failed or changed nothing), so
+        /// the view can stop its refresh indicator.
+        /// </summary>
+        public event Action RequestingEnded;
 
         protected BaseViewModel()
         {
@@ -67,6 +79,11 @@ namespace Dorveza.Core.ViewModels
         public virtual void UnregisterMessages()
         {
             MessengerInstance.Unregister(this);
+        }
+
+        protected void OnRequestingEnded()
+        {
+            RequestingEnded?.Invoke();
         }
 
         #endregion

@@ -47,7 +47,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 return _navigateToAddTrustedIndividualCommand ?? (_navigateToAddTrustedIndividualCommand = new RelayCommand(() =>
                 {
-                    Navigator.NavigateTo(NavigationKey.AccompanimentAdd);
+                    Navigator.NavigateTo((int)ScreenKey.AccompanimentDetailsAdd);
                 }));
             }
         }
@@ -59,7 +59,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 return _navigateToEditTrustedIndividualCommand ?? (_navigateToEditTrustedIndividualCommand = new RelayCommand(() =>
                 {
-                    Navigator.NavigateTo(NavigationKey.AccompanimentEdit, CurrentAccompaniment);
+                    Navigator.NavigateTo((int)ScreenKey.AccompanimentDetailsEdit, CurrentAccompaniment);
                 }));
             }
         }

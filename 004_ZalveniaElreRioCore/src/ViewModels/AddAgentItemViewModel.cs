@@ -83,7 +83,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 _navigateToAgentDetailCommand ?? (_navigateToAgentDetailCommand = new RelayCommand(() =>
                 {
                     ServiceLocator.Current.GetInstance<INavigator>()
-                                  .NavigateTo((int)PageId.AgentDetails, Agent);
+                                  .NavigateTo((int)ScreenKey.AgentDetails, Agent);
                 }));
         }
     }

@@ -60,7 +60,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 return _navigateToReferAgent ?? (_navigateToReferAgent = new RelayCommand(() =>
                         {
-                            Navigator.NavigateTo(PageType.AgentRefer, false);
+                            Navigator.NavigateTo((int)ScreenKey.ReferAgent, false);
                         }));
             }
         }

@@ -94,7 +94,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 return _navigateToAddAgentCommand ?? (_navigateToAddAgentCommand = new RelayCommand(() =>
                 {
-                    Navigator.NavigateTo(PageNames.AddAgent);
+                    Navigator.NavigateTo((int)ScreenKey.AddAgent);
                 }));
             }
         }

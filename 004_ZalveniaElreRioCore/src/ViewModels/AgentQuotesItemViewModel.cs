@@ -85,7 +85,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     // before navigating, so the detail page gets both.
                     obj.QuoteId = _quote.QuoteId;
                     obj.AgentId = _quote.AgentId;
-                    Navigator.NavigateTo((int)PageId.MyQuoterList, obj);
+                    Navigator.NavigateTo((int)ScreenKey.AgentQuoteDetail, obj);
                 });
             }));
         }

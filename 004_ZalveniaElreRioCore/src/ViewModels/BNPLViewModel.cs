@@ -74,7 +74,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     AgentName = Agent.Name,
                     AgentRefId = Agent.RefNumber
                 };
-                Navigator.NavigateTo((int)ScreenKey.BNPLWebview, new Tuple<string, string, string, GrabPayResult>(initUrl, Agent.AgentId, txID, result));
+                Navigator.NavigateTo((int)ScreenKey.BNPLWeb, new Tuple<string, string, string, GrabPayResult>(initUrl, Agent.AgentId, txID, result));
             });
         }
         protected override void InitCommands()

@@ -59,7 +59,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     // PayResult must be set before this runs; the success screen gets the
                     // partner's transaction reference.
                     PayResult.TransactionReference = rp.Referraltransaction;
-                    Navigator.NavigateTo((int)ScreenKey.BNPLWebviewPaymentSuccess, PayResult);
+                    Navigator.NavigateTo((int)ScreenKey.PayAgentResult, PayResult);
                 }
                 else if (rp.Status == "failed")
                 {

@@ -18,7 +18,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             var result = GrabPayManager.SaveGrabPayCode(code);
             // move to binding result screen
-            Navigator.NavigateTo(AppScreens.GrabPayBindingResult, result);
+            Navigator.NavigateTo((int)ScreenKey.BindingResult, result);
 
         }));
 

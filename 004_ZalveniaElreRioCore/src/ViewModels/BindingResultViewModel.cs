@@ -33,21 +33,21 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 if (GrabPayManager.BindingFromPartner)
                 {
                     GrabPayManager.BindingFromPartner = false;
-                    Navigator.GoBack(AppScreens.PayWithGrab);
+                    Navigator.GoBack((int)ScreenKey.PayWithGrab);
                 }
                 else if (GrabPayManager.BindingFromWallet)
                 {
                     GrabPayManager.BindingFromWallet = false;
-                    Navigator.NavigateTo(AppScreens.WalletSetting);
+                    Navigator.NavigateTo((int)ScreenKey.Wallet);
                 }
                 else
                 {
-                    Navigator.GoBack(AppScreens.MembershipCard);
+                    Navigator.GoBack((int)ScreenKey.MembershipCard);
                 }
             }
             else
             {
-                Navigator.GoBack(AppScreens.MembershipCard);
+                Navigator.GoBack((int)ScreenKey.MembershipCard);
             }
 
         }));

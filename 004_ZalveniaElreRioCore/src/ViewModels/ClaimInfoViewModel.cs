@@ -42,7 +42,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 // edit screen receives the claim together with the calling screen so it can
                 // refresh that screen afterwards.
                 return _navigateToClaimEditScreenCommand ?? (_navigateToClaimEditScreenCommand = new GalaSoft.MvvmLight.Command.RelayCommand<IClaimScreen>(claimScreen =>
-                    Navigator.NavigateTo(ScreenEnum.ClaimEdit, new Tuple<Claim, IClaimScreen>(Model, claimScreen)))); // send Model with navigation
+                    Navigator.NavigateTo((int)ScreenKey.EditClaim, new Tuple<Claim, IClaimScreen>(Model, claimScreen)))); // send Model with navigation
             }
         }
 

@@ -21,7 +21,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         protected override void InitCommands()
         {
             base.InitCommands();
-            navigateToPolicyList = new RelayCommand(() => { Navigator.NavigateTo((int)ScreenKey.ClaimsPolicyList); });
+            navigateToPolicyList = new RelayCommand(() => { Navigator.NavigateTo((int)ScreenKey.PolicyList); });
         }
 
         /// <summary>

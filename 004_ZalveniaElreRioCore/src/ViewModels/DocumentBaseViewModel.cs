@@ -106,7 +106,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 			{
 				return _viewDocumentCommand ?? (_viewDocumentCommand = new RelayCommand<string>((url) =>
 				{
-					Navigator.NavigateTo((int)PageName.Document, url, false);
+					Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, url, false);
 				}));
 			}
 		}

@@ -95,7 +95,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 			{
 				return _navigateToAddDocument ?? (_navigateToAddDocument = new RelayCommand(() =>
 				{
-					Navigator.NavigateTo((int) PageName.DocumentAdd, false);
+					Navigator.NavigateTo((int)ScreenKey.MyDocumentCreate, false);
 				}));
 			}
 		}

@@ -22,7 +22,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 return _navigateToProductCategories ?? (_navigateToProductCategories = new RelayCommand(() =>
                 {                    
-                    Navigator.NavigateTo((int)PageId.ProductCategories);
+                    Navigator.NavigateTo((int)ScreenKey.ProductCategories);
                 }));
             }
         }
@@ -33,7 +33,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 return _navigateToPolicyList ?? (_navigateToPolicyList = new RelayCommand(() =>
                 {
-                    Navigator.NavigateTo((int)PageId.PolicyList);
+                    Navigator.NavigateTo((int)ScreenKey.PolicyList);
                 }));
             }
         }
@@ -43,6 +43,6 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         /// <summary>
         /// The command is created on first access and the same instance is returned from then on.
         /// </summary>
-        public RelayCommand NavigateToGuideLineQuoteRequest => _navigateToGuildeLineQuoteRequest ?? (_navigateToGuildeLineQuoteRequest = new RelayCommand(() => Navigator.NavigateTo((int)PageId.GuideLineQuoteRequest)));
+        public RelayCommand NavigateToGuideLineQuoteRequest => _navigateToGuildeLineQuoteRequest ?? (_navigateToGuildeLineQuoteRequest = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.QuoteRequestGuideline)));
     }
 }

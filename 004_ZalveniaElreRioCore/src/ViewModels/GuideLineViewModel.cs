@@ -11,10 +11,10 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 		#region command
 		private RelayCommand _navigateToGeneralGuide;
 		public RelayCommand NavigateToGeneralGuide => _navigateToGeneralGuide
-			?? (_navigateToGeneralGuide = new RelayCommand(() => Navigator.NavigateTo(AppViewModelLocator.GeneralGuideDef,false)));
+			?? (_navigateToGeneralGuide = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.GeneralGuideLine,false)));
 		private RelayCommand _navigateToUseMyQuotes;
 		public RelayCommand NavigateToUseMyQuotes => _navigateToUseMyQuotes
-			?? (_navigateToUseMyQuotes = new RelayCommand(() => Navigator.NavigateTo(AppViewModelLocator.MyQuoteDef, false)));
+			?? (_navigateToUseMyQuotes = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.MyQuotes, false)));
 		#endregion
 	}
 }

@@ -47,7 +47,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 tabItems.Add(new SubTabItem
                 {
                     Title = Configs.Features["201"].Name,
-                    ContentType = ContentType.ExternalWebContent,
+                    ContentType = (int)ScreenKey.ExternalPage,
                     Parameters = new object[] {Configs.HasConfig("PartnerLifeStyle")
                     ? Configs.GetExternalWebLink("PartnerLifeStyle")
                     : Configs.GetExternalWebLink("201")}
@@ -59,7 +59,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 tabItems.Add(new SubTabItem
                 {
                     Title = Configs.Features["202"].Name,
-                    ContentType = ContentType.ExternalWebContent,
+                    ContentType = (int)ScreenKey.ExternalPage,
                     Parameters = new object[] {Configs.HasConfig("PartnerMotor") 
                     ? Configs.GetExternalWebLink("PartnerMotor")
                     : Configs.GetExternalWebLink("202")}

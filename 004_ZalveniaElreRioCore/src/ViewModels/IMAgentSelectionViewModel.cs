@@ -37,7 +37,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 			{
 				// Token, market URL and agent id are passed in this order; the receiving screen
 				// reads them by position.
-				Navigator.NavigateTo(ScreenNames.InsuranceMarketScreen, new object[]{ imToken, SelectedProductCategory.IMUrl, agentId });
+				Navigator.NavigateTo((int)ScreenKey.InsuranceMarket, new object[]{ imToken, SelectedProductCategory.IMUrl, agentId });
 			});
 		}
 

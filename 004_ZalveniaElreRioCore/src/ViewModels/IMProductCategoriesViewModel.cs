@@ -35,7 +35,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 				{
 					if (obj)
 					{
-						Navigator.NavigateTo(ScreenNames.PersonalDetailsScreen);
+						Navigator.NavigateTo((int)ScreenKey.QAProfileEdit);
 					}
 				});
 				return;
@@ -45,7 +45,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 			{
 				// The category and loaded agents are passed in this order as navigation
 				// parameters.
-				Navigator.NavigateTo(ScreenNames.InsuranceMarketAgentSelectionScreen, new object[] { productCategory, agents });
+				Navigator.NavigateTo((int)ScreenKey.IMAgentSelection, new object[] { productCategory, agents });
 			});
 		}
 	}

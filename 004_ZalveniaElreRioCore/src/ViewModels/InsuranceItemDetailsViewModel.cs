@@ -20,7 +20,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 		public RelayCommand<string> ViewDocumentCommand => _viewDocumentCommand ?? (_viewDocumentCommand =
 			new RelayCommand<string>(url =>
 			{
-				Navigator.NavigateTo(Screens.ScreenType.PdfViewer, url);
+				Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, url);
 			}));
         #endregion
 

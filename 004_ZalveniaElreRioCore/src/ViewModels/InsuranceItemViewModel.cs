@@ -106,8 +106,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                                                                                ?.Find(i => i.UserId == AgentId);
                                                                        if (agentDetail != null)
                                                                        {
-                                                                           Navigator.NavigateTo(Screens
-                                                                               .ScreenType.AgentDetails, agentDetail);
+                                                                           Navigator.NavigateTo((int)ScreenKey.AgentDetails, agentDetail);
                                                                            return;
                                                                        }
 
@@ -115,8 +114,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                                                                            .ExecuteAsync(this,
                                                                                obj =>
                                                                                {
-                                                                                   Navigator.NavigateTo(Screens
-                                                                                       .ScreenType.AgentDetails, obj);
+                                                                                   Navigator.NavigateTo((int)ScreenKey.AgentDetails, obj);
                                                                                });
                                                                    }));
         #endregion

@@ -37,17 +37,17 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public void NavigateToInsurerPortals()
         {
-            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.InnerWebView, Configs.GetExternalWebLink("610"));
+            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.ExternalPage, Configs.GetExternalWebLink("610"));
         }
 
         public void NavigateInsuranceContainer()
         {
-            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.InsurancesContainer);
+            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.InsuranceContainer);
         }
 
         public void NavigateToContactAdvisors()
         {
-            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.SearchAdvisors, true);
+            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.AddAgent, true);
         }
 
         public void NavigateToMyPolicies()
@@ -62,12 +62,12 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public void NavigateToDownloadReport()
         {
-            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.DownloadReport);
+            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.FFFReport);
         }
 
         public void NavigateToFastPlanner()
         {
-            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.Planner);
+            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.MyPlanner);
         }
         
         /// <summary>
@@ -196,7 +196,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             var url = Configs.GetExternalWebLink(feature);
             if (Configs.Features[feature].InAppBrowser)
             {
-                base.Navigator.NavigateTo((int)ScreenKey.InnerWebView, url, false);
+                base.Navigator.NavigateTo((int)ScreenKey.ExternalPage, url, false);
                 return;
             }
             // When no OpenMobileBrowser handler is assigned, this does nothing and the click has

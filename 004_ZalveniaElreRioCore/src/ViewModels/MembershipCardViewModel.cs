@@ -93,7 +93,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             navigateToProfileCommand = new RelayCommand<int>((tabIndex) =>
             {
-                Navigator.NavigateTo(AppScreens.ProfileDetail, tabIndex);
+                Navigator.NavigateTo((int)ScreenKey.ProfileContainer, tabIndex);
             });
         }
 

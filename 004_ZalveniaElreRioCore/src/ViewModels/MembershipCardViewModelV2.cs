@@ -151,7 +151,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     AppData.Instance.User = user; // reset 'ChangePasswordRequired' to false avoid request password change many times
                     if (obj)
                     {
-                        Navigator.NavigateTo((int)ScreenKey.UpdatePassword, false);
+                        Navigator.NavigateTo((int)ScreenKey.Settings, false);
                     }
                 });
             }
@@ -198,7 +198,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public void BtnConfirmationDialogNoAction()
         {
-            Navigator.GoBack((int)LifeStageSettingsEnum.MyAccountPage);
+            Navigator.GoBack((int)ScreenKey.Account);
         }
 
         private void OnLogOutDialogButtonClicked(bool obj)
@@ -349,9 +349,9 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 return model;
             });
 
-            navigateToProfileCommand = new RelayCommand<int>(tabIndex => Navigator.NavigateTo((int)ScreenKey.Profile, tabIndex, alwaysFirstInstance: false));
+            navigateToProfileCommand = new RelayCommand<int>(tabIndex => Navigator.NavigateTo((int)ScreenKey.ProfileContainer, tabIndex, createNewInstance: false));
 
-            navigateToMyFinancialCommand = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.MyFinancial, FutureNeeds, alwaysFirstInstance: false));
+            navigateToMyFinancialCommand = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.KYCMyFinancials, FutureNeeds, createNewInstance: false));
 
             getFutureNeedsCommand = new RelayCommandEx<FutureNeeds>(() =>
             {
@@ -367,7 +367,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 // instead.
                 if (FutureNeeds.Health != null)
                 {
-                    Navigator.NavigateTo((int)ScreenKey.MyLifeStyle, FutureNeeds, alwaysFirstInstance: false);
+                    Navigator.NavigateTo((int)ScreenKey.KYCMyHealth, FutureNeeds, createNewInstance: false);
                 }
                 else
                 {
@@ -382,7 +382,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 }
             });
 
-            navigateToRiskProfileCommand = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.YourRiskProfile, false));
+            navigateToRiskProfileCommand = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.RiskProfile, false));
 
             navigateToNeedAssessmentCommand = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.NeedAssessment, false));
 
@@ -573,7 +573,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         private void NavigateToMyNeedsScreen(ScreenKey key, object param)
         {
-            Navigator.NavigateTo((Int32)key, param, alwaysFirstInstance: false);
+            Navigator.NavigateTo((Int32)key, param, createNewInstance: false);
         }
 
         public void NavigateToNeedAssessmentScreen()
@@ -657,7 +657,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         public RelayCommand NavigateToPartnerCommand => _navigateToPartnerCommand = _navigateToPartnerCommand ?? new RelayCommand(() =>
         {
             IBrandingConfigs branding = SimpleIoc.Default.GetInstance<IBrandingConfigs>();
-            Navigator.NavigateTo((int)ScreenKey.ExternalBrowser, branding.GetExternalWebLink("https://www.partner-benefits.example/memberbenefits"), alwaysFirstInstance: false);
+            Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, branding.GetExternalWebLink("https://www.partner-benefits.example/memberbenefits"), createNewInstance: false);
         });
     }
 

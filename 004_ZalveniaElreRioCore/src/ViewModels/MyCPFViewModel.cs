@@ -26,7 +26,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 		/// </summary>
 		public void NavigateToPCFWebScreen(int index)
 		{
-			Navigator.NavigateTo(ScreenNames.WebScreen, Urls[index]);
+			Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Urls[index]);
 		}
 	}
 }

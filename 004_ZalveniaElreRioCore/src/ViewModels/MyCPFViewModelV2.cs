@@ -44,7 +44,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         /// </summary>
         public void NavigateToPCFWebScreen(string url)
         {
-            Navigator.NavigateTo(PageName.WEB, url, false);
+            Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, url, false);
         }
     }
 }

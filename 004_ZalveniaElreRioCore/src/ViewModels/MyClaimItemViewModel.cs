@@ -59,7 +59,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         //Hack to mapping Product Name
                         claim.ProductCategory = Claim.ProductCategory;
 
-                        Navigator.NavigateTo((int)ViewModelType.ClaimDetailView, claim);
+                        Navigator.NavigateTo((int)ScreenKey.AgentClaimDetails, claim);
                     }
                 }); 
             }));

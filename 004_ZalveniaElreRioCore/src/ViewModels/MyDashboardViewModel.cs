@@ -30,7 +30,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 				return _navigateToProductCategories ?? (_navigateToProductCategories = new RelayCommand(
 							   () =>
 							   {
-								   Navigator.NavigateTo((int)ViewModelLocator.KEY.ProductCategoryViewModel);
+								   Navigator.NavigateTo((int)ScreenKey.ProductCategories);
 							   }));
 			}
 		}

@@ -13,7 +13,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         RelayCommand _navigateToDependantEditCommand;
         public Dependant Dependant { get; set; }
 
-        public RelayCommand NavigateToDependantEditCommand => _navigateToDependantEditCommand ?? (_navigateToDependantEditCommand = new RelayCommand(() => Navigator.NavigateTo((int)PageId.MyDependantDetails, Dependant)));
+        public RelayCommand NavigateToDependantEditCommand => _navigateToDependantEditCommand ?? (_navigateToDependantEditCommand = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.QADependantEdit, Dependant)));
 
     }
 }

@@ -37,7 +37,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels{
 		public RelayCommand NavigateToDependantAdd {
 			get {
 				return _navigateToDependantAdd ?? (_navigateToDependantAdd = new RelayCommand (() => {
-					Navigator.NavigateTo(PageType.AddEditAboutMeDependant, false);
+					Navigator.NavigateTo((int)ScreenKey.QADependantAdd, false);
 				}));
 			}
 		}

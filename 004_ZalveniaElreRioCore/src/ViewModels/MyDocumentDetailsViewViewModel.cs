@@ -17,7 +17,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             _viewDocumentCommand ?? (_viewDocumentCommand = new RelayCommand<string>(
                 (url) =>
                 {
-                    Navigator.NavigateTo((int) FragmentViewEnum.PdfViewer, url, false);
+                    Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, url, false);
                 }));
 
         public override void SubmitDocument(Document document)

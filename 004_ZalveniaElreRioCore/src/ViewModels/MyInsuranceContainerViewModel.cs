@@ -59,23 +59,23 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             base.InitCommands();
 
-            _navigateToBenefitScreenCommand = new RelayCommand(() => { _navigator.NavigateTo(PageName.MY_BENEFITS); });
-            _navigateToMyQuoteScreenCommand = new RelayCommand(() => { _navigator.NavigateTo(PageName.GENERATED_QUOTE); });
-            _navigateToIBuyScreenCommand = new RelayCommand(() => { _navigator.NavigateTo(PageName.I_BUY); });
-            _navigateToIQuoteScreenCommand = new RelayCommand(() => { _navigator.NavigateTo(PageName.I_QUOTE); });
+            _navigateToBenefitScreenCommand = new RelayCommand(() => { _navigator.NavigateTo((int)ScreenKey.MyBenefits); });
+            _navigateToMyQuoteScreenCommand = new RelayCommand(() => { _navigator.NavigateTo((int)ScreenKey.MyQuotesContainer); });
+            _navigateToIBuyScreenCommand = new RelayCommand(() => { _navigator.NavigateTo((int)ScreenKey.IBuyContainer); });
+            _navigateToIQuoteScreenCommand = new RelayCommand(() => { _navigator.NavigateTo((int)ScreenKey.IQuoteContainer); });
             // The search tile opens an external article site in the web view with the same final
             // flag used for the calculators.
-            _navigateToSearchScreenCommand = new RelayCommand(() => { _navigator.NavigateTo(PageName.WEB, "https://insurancemarket.sg/articles/", false); });
-            _navigateToDashboardScreenCommand = new RelayCommand(() => { _navigator.NavigateTo(PageName.DASHBOARD); });
-            _navigateToPoliciesScreenCommand = new RelayCommand(() => { _navigator.NavigateTo(PageName.POLICIES); });
-            _navigateToRenewalsScreenCommand = new RelayCommand(() => { _navigator.NavigateTo(PageName.RENEWALS); });
-            _navigateToClaimsScreenCommand = new RelayCommand(() => { _navigator.NavigateTo(PageName.CLAIMS); });
+            _navigateToSearchScreenCommand = new RelayCommand(() => { _navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, "https://insurancemarket.sg/articles/", false); });
+            _navigateToDashboardScreenCommand = new RelayCommand(() => { _navigator.NavigateTo((int)ScreenKey.DashboardContainer); });
+            _navigateToPoliciesScreenCommand = new RelayCommand(() => { _navigator.NavigateTo((int)ScreenKey.MyPoliciesContainer); });
+            _navigateToRenewalsScreenCommand = new RelayCommand(() => { _navigator.NavigateTo((int)ScreenKey.MyRenewalsContainer); });
+            _navigateToClaimsScreenCommand = new RelayCommand(() => { _navigator.NavigateTo((int)ScreenKey.MyClaimsContainer); });
             _getQuickBuyAgentsCommands = new RelayCommandEx<IEnumerable<Agent>>(() => { return AgentManager.GetQuickBuyAgents(); });
             // The only navigation that passes extra arguments, true then false, to the user
             // profile page.
-            _navigateToMyManagerCommand = new RelayCommand(() => { Navigator.NavigateTo(PageName.USER_PROFILE, true, false); });
-            _navigateToMyCPFCommand = new RelayCommand(() => { Navigator.NavigateTo(PageName.MY_CPF); });
-            _navigateToAddPolicy = new RelayCommand(() => { _navigator.NavigateTo(PageName.ADD_POLICY);});
+            _navigateToMyManagerCommand = new RelayCommand(() => { Navigator.NavigateTo((int)ScreenKey.ProfileContainer, true, false); });
+            _navigateToMyCPFCommand = new RelayCommand(() => { Navigator.NavigateTo((int)ScreenKey.MyCPF); });
+            _navigateToAddPolicy = new RelayCommand(() => { _navigator.NavigateTo((int)ScreenKey.AddPolicyContainer);});
         }
 
         public void NavigateToBenefitScreen()

@@ -23,7 +23,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 {
                     // A null or empty URL is ignored, so no navigation happens.
                     if (!string.IsNullOrEmpty(obj))
-                        Navigator.NavigateTo(AppScreen.NewsAndPromotionExternalWebScreen, obj);
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, obj);
                 }));
             }
         }

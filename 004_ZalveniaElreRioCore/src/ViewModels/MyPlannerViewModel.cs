@@ -67,7 +67,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             _navigateToNeedAssessmentCommand = new RelayCommand(() =>
             {
-                Navigator.NavigateTo((int)ScreenKey.NeedAssessmentQuestions);
+                Navigator.NavigateTo((int)ScreenKey.NeedAssessment);
             });
 
             // Reads the current user from AppData, so a signed-in user is required before this

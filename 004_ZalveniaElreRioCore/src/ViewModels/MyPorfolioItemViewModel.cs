@@ -18,7 +18,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 				return _navigateToProductCateCommand ?? (_navigateToProductCateCommand = new RelayCommand(
 							() =>
 							{
-								Navigator.NavigateTo((int)ViewModelLocator.KEY.ProductCategoryViewModel);
+								Navigator.NavigateTo((int)ScreenKey.ProductCategories);
 							}));
 			}
 		}

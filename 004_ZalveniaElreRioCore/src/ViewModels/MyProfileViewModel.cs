@@ -245,7 +245,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 return _navigatetToMyAgentsCommmand ?? (_navigatetToMyAgentsCommmand = new RelayCommand(() =>
                 {
-                    Navigator.NavigateTo(ScreenKey.AGENT_LIST, true);
+                    Navigator.NavigateTo(ScreenKey.AgentList, true);
                 }));
             }
         }
@@ -267,7 +267,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 return _navigatetToMyPoliciesCommmand ?? (_navigatetToMyPoliciesCommmand = new RelayCommand(() =>
                 {
-                    Navigator.NavigateTo(ScreenKey.MY_POLICIES, false);
+                    Navigator.NavigateTo(ScreenKey.MyPolicies, false);
                 }));
             }
         }
@@ -278,7 +278,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 return _navigatetToFFFReportCommmand ?? (_navigatetToFFFReportCommmand = new RelayCommand(() =>
                 {
-                    Navigator.NavigateTo(ScreenKey.FFF_REPORT_INDEX, false);
+                    Navigator.NavigateTo(ScreenKey.FFFReport, false);
                 }));
             }
         }
@@ -326,7 +326,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 target.Add(new SubTabItem
                 {
                     Title = AppResources.Profile,
-                    ContentType = (int)ScreenKey.MY_PROFILE_SUMMARY
+                    ContentType = (int)ScreenKey.QAProfileDetail
                 });
             }
             if (Configs.IsFeatureEnabled("606"))
@@ -334,7 +334,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 target.Add(new SubTabItem
                 {
                     Title = AppResources.Vehicles,
-                    ContentType = (int)ScreenKey.MY_VEHICLES
+                    ContentType = (int)ScreenKey.ProfileVehicle
                 });
             }
             if (Configs.IsFeatureEnabled("604"))
@@ -342,7 +342,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 target.Add(new SubTabItem
                 {
                     Title = AppResources.Property,
-                    ContentType = (int)ScreenKey.MY_PROPERTIES
+                    ContentType = (int)ScreenKey.ProfileProperty
                 });
             }
            if (Configs.IsFeatureEnabled("711"))
@@ -350,13 +350,13 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 target.Add(new SubTabItem
                 {
                     Title = AppResources.Dependants,
-                    ContentType = (int)ScreenKey.MY_DEPENDANTS
+                    ContentType = (int)ScreenKey.ProfileDependants
                 });
             }
             target.Add(new SubTabItem
             {
                 Title = AppResources.AccompanimentTab,
-                ContentType = (int)ScreenKey.MY_ACCOMPANIMENT_PERIOD,
+                ContentType = (int)ScreenKey.AccompanimentTab,
             });
             return target;
         }

@@ -31,7 +31,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             get => _navigateToPropertyEditCommand ?? (_navigateToPropertyEditCommand =
                 new RelayCommand(() =>
                 {
-                    Navigator.NavigateTo((int)PageId.MyPropertyDetails, Property);
+                    Navigator.NavigateTo((int)ScreenKey.QAPropertyEdit, Property);
                 }));
         }
 

@@ -39,7 +39,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels{
 		public RelayCommand NavigateToPropertyAdd {
 			get {
 				return _navigateToPropertyAdd ?? (_navigateToPropertyAdd = new RelayCommand (() => {
-					Navigator.NavigateTo(PageType.AddEditAboutMeProperty, false);
+					Navigator.NavigateTo((int)ScreenKey.QAPropertyAdd, false);
 				}));
 			}
 		}

@@ -238,7 +238,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                                     // result is used with the list item's code for the detail
                                     // page.
                                     renewal.PolicyCode=Renewal.PolicyCode;
-                                    Navigator.NavigateTo((int)PageId.MyRenewalDetailPageId, renewal);
+                                    Navigator.NavigateTo((int)ScreenKey.AgentRenewalDetails, renewal);
                                 }
                             });
                     }));

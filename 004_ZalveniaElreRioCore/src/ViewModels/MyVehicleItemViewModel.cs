@@ -31,7 +31,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             get => _navigateToVehicleDetailsCommand ?? (_navigateToVehicleDetailsCommand =
                 new RelayCommand(() =>
                 {
-                    Navigator.NavigateTo((int)PageId.MyVehicleDetails, Vehicle);
+                    Navigator.NavigateTo((int)ScreenKey.QAVehicleEdit, Vehicle);
                 }));
         }
 

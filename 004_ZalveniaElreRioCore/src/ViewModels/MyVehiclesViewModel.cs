@@ -35,7 +35,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels{
 		public RelayCommand NavigateToVehicleAdd {
 			get {
 				return _navigateToVehicleAdd ?? (_navigateToVehicleAdd = new RelayCommand (() => {
-					Navigator.NavigateTo(PageType.AddEditAboutMeVehicle, false);
+					Navigator.NavigateTo((int)ScreenKey.QAVehicleAdd, false);
 				}));
 			}
 		}

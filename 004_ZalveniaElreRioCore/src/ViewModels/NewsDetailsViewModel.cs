@@ -171,7 +171,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         public RelayCommand<string> NavigateToExternalCommand => _navigateToExternalCommand ??
             (_navigateToExternalCommand = new RelayCommand<string>((link) =>
             {
-                Navigator.NavigateTo(PageIndex.ExternalUrlPage, NewPromotion.Link);
+                Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, NewPromotion.Link);
             }));
 
         RelayCommand _shareCommand;
@@ -212,7 +212,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         public RelayCommand GoEditPostCommand => _goEditPostCommand ??
             (_goEditPostCommand = new RelayCommand(() =>
             {
-                Navigator.NavigateTo(PageIndex.CreateNewsPostPage, NewPromotion);
+                Navigator.NavigateTo((int)ScreenKey.NewsEditPost, NewPromotion);
             }));
 
         RelayCommand<string> interestNewsCommand;
@@ -221,7 +221,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         public RelayCommand<string> GoToBookingDetails => _goToBookingDetails ??
         (_goToBookingDetails = new RelayCommand<string>((bookingId) =>
         {
-            Navigator.NavigateTo(PageIndex.BookingDetailsPage, bookingId);
+            Navigator.NavigateTo((int)ScreenKey.MyBookingDetails, bookingId);
         }));
 
         RelayCommand<NewsPostComment, string> _addCommentCommand;
@@ -444,7 +444,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 // is changed locally and is not reloaded from the server.
                 InterestedString = NewPromotion.MaximumInterested.HasValue ? $"   {NewPromotion.InterestedCount}/{NewPromotion.MaximumInterested}" : "";
 
-                Navigator.NavigateTo(PageIndex.ViewWellnessClubMembershipPage, true);
+                Navigator.NavigateTo((int)ScreenKey.MembershipCard, true);
             }, (ex) =>
             {
                 // Only service errors with the limit code get a dialog. Other service errors end
@@ -462,7 +462,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     {
                         if (okClicked)
                         {
-                            Navigator.NavigateTo(PageIndex.WellnessClubMembershipPage, false);
+                            Navigator.NavigateTo((int)ScreenKey.MembershipCard, false);
                         }
                     });
                 }

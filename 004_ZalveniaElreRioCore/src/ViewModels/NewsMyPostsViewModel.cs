@@ -212,7 +212,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public void NavigateToAddPost()
         {
-            Navigator.NavigateTo(ViewModelLocator.NewsPostAdd);
+            Navigator.NavigateTo((int)ScreenKey.NewsAddPost);
         }
 
         private void SetNewsPosts(List<NewPromotion> newsPosts)

@@ -311,7 +311,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         AppData.Instance.User = user;
                         if (isConfirmed)
                         {
-                            Navigator.NavigateTo(AppScreen.ChangePasswordRequiredScreen);
+                            Navigator.NavigateTo((int)ScreenKey.Settings);
                         }
                     });
             }

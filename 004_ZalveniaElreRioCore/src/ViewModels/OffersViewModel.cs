@@ -29,7 +29,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 tabItems.Add(new SubTabItem()
                 {
                     Title = AppResources.OfftersTabOne,
-                    ContentType = PageKeys.NewsPromotions,
+                    ContentType = (int)ScreenKey.NewsAndPromotions,
                     Parameters = new object[] { NewsType.NewsAndOffers, NewsCategory.LifestyleInsurance }
                 });
             }
@@ -39,7 +39,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 tabItems.Add(new SubTabItem()
                 {
                     Title = AppResources.OfftersTabTwo,
-                    ContentType = PageKeys.LoyaltyProgram,
+                    ContentType = (int)ScreenKey.LoyaltyProgram,
                     Parameters = new object[] { NewsType.NewsAndOffers, NewsCategory.LifestyleInsurance }
                 });
             }
@@ -49,7 +49,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 tabItems.Add(new SubTabItem()
                 {
                     Title = Configs.Features["103"].Name,
-                    ContentType = PageKeys.LoyaltyProgramWinners,
+                    ContentType = (int)ScreenKey.LoyaltyProgramWinners,
                     Parameters = new object[] { NewsType.NewsAndOffers, NewsCategory.LifestyleInsurance }
                 });
             }

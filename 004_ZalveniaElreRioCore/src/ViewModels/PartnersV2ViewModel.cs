@@ -23,13 +23,13 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             // The feature key here is "400_" with a trailing underscore, unlike "401" below.
             if (this.Configs.IsFeatureEnabled("400_"))
             {
-                tabItems.Add(new SubTabItem { Title = AppResources.ToolBoxTabItem1, ContentType = (int)AppScreens.PartnersV2 });
+                tabItems.Add(new SubTabItem { Title = AppResources.ToolBoxTabItem1, ContentType = (int)ScreenKey.PartnerInfo });
             }
             if (this.Configs.IsFeatureEnabled("401"))
             {
                 // Indexes Features["401"] after the enabled check; this throws if the enabled
                 // check passes without a matching entry in Features.
-                tabItems.Add(new SubTabItem { Title = this.Configs.Features["401"].Name, ContentType = (int)AppScreens.ExternalWebview, Parameters = new object[] { this.Configs.GetExternalWebLink("401") } });
+                tabItems.Add(new SubTabItem { Title = this.Configs.Features["401"].Name, ContentType = (int)ScreenKey.ExternalPage, Parameters = new object[] { this.Configs.GetExternalWebLink("401") } });
             }
 
 

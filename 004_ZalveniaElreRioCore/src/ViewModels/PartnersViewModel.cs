@@ -68,7 +68,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     {
                         // The PartnerHealthFitness link, when configured, takes precedence over
                         // the feature's own link.
-                        Navigator.NavigateTo(AppScreen.GrabBrokerScreen,
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage,
                             Configs.HasConfig("PartnerHealthFitness") ? Configs.GetExternalWebLink("PartnerHealthFitness") : Configs.GetExternalWebLink("402"));
                     }
                 });
@@ -82,7 +82,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     IconUrl = Configs.GetLogoUrl("403"),
                     OnClick = () =>
                     {
-                        ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>().NavigateTo(AppScreen.ClinicScreen);
+                        ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>().NavigateTo((int)ScreenKey.LocateClinics);
                     }
                 });
             }
@@ -110,7 +110,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     IconUrl = Configs.GetLogoUrl("405"),
                     OnClick = () =>
                     {
-                        Navigator.NavigateTo(AppScreen.GrabBrokerScreen, Configs.GetExternalWebLink("405"));
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("405"));
                     }
                 });
             }
@@ -124,7 +124,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     IconUrl = Configs.GetLogoUrl("406"),
                     OnClick = () =>
                     {
-                        Navigator.NavigateTo(AppScreen.GrabBrokerScreen, Configs.GetExternalWebLink("406"));
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("406"));
                     }
                 });
             }
@@ -197,7 +197,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.Features[feature].InAppBrowser)
             {
-                Navigator.NavigateTo(AppScreen.GrabBrokerScreen, url);
+                Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, url);
             }
             else
             {

@@ -84,7 +84,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 // The tuple order (amount text, note, merchant) must match what
                 // BNPLViewModel.LoadData reads.
-                Navigator.NavigateTo((int)ScreenKey.BNPLPayment, new Tuple<string, string, AgentActiveBNPL>(amount, note, Agent));
+                Navigator.NavigateTo((int)ScreenKey.BNPL, new Tuple<string, string, AgentActiveBNPL>(amount, note, Agent));
             }
             else
             {
@@ -155,7 +155,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                                               {
                                                   GrabPayManager.BindingFromPartner = true;
                                                   GrabPayManager.BindingFromWallet = false;
-                                                  Navigator.NavigateTo((int)ScreenKey.InnerWebView, bindingUrl);
+                                                  Navigator.NavigateTo((int)ScreenKey.ExternalPage, bindingUrl);
                                               }
                                               else
                                               {

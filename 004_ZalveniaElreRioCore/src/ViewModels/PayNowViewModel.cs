@@ -87,12 +87,12 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             if(paymentInfo.Code == 0)
             {
                 var screenParameter = new GrabPayResult { Invoice = invoice, Fee = _totalFee, Amount = TotalAmount, TransactionReference = paymentInfo.TransactionReference };
-                Navigator.NavigateTo(AppScreens.GrabPayResult, screenParameter);
+                Navigator.NavigateTo((int)ScreenKey.PaymentResult, screenParameter);
             }
             else if(paymentInfo.Code == 2)
             {
                 var screenParameter = new GrabPayResult { Invoice = invoice, Fee = _totalFee, Amount = TotalAmount, TransactionReference = paymentInfo.TransactionReference };
-                Navigator.NavigateTo(AppScreens.GrabPayResult, screenParameter);
+                Navigator.NavigateTo((int)ScreenKey.PaymentResult, screenParameter);
             }
             else
             {

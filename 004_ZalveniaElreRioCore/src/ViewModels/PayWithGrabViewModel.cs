@@ -70,7 +70,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             // payment screen.
             if (amount != null && amount != "SGD 0.00")
             {
-                Navigator.NavigateTo(AppScreens.GrabPayInputAmount, new Tuple<string, string>(amount, note));
+                Navigator.NavigateTo((int)ScreenKey.PayNow, new Tuple<string, string>(amount, note));
             }
             else
             {
@@ -90,7 +90,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         // rather than the wallet.
                         GrabPayManager.BindingFromPartner = true;
                         GrabPayManager.BindingFromWallet = false;
-                        Navigator.NavigateTo(AppScreens.GrabPayWebview, bindingUrl);
+                        Navigator.NavigateTo((int)ScreenKey.GrabBinding, bindingUrl);
                     }
                     else
                     {

@@ -81,7 +81,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         public void BackToGetStartedScreen()
         {
             ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>().GoBack(
-                (int)FragmentViewEnum.SignUpView);
+                (int)ScreenKey.SignUp);
         }
 
         public void ResendConfirmationCode()
@@ -129,7 +129,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
                     onCompleted?.Invoke();
                     ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>().NavigateTo(
-                        (int)FragmentViewEnum.MainView, false);
+                        (int)ScreenKey.Main, false);
                 });
             }
             else

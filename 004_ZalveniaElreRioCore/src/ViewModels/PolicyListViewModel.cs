@@ -206,7 +206,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     DialogService?.HideLoading();
                     if (Policy != null)
                     {
-                        Navigator.NavigateTo((int)PageId.CreateClaimDetailPageId, Policy);
+                        Navigator.NavigateTo((int)ScreenKey.CreateClaim, Policy);
                     }
                 }));
             }

@@ -47,7 +47,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 		public RelayCommand<string> NavigateToExternalCommand => _navigateToExternalCommand
 			?? (_navigateToExternalCommand = new RelayCommand<string>((link) =>
 			{
-				Navigator.NavigateTo(AppViewModelLocator.InAppBrowseDef, link, false);
+				Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, link, false);
 			}));
 		private RelayCommand<string> _navigateToContentURLCommand;
 		/// <summary>
@@ -57,7 +57,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 		public RelayCommand<string> NavigateToContentURLCommand => _navigateToContentURLCommand
 			?? (_navigateToContentURLCommand = new RelayCommand<string>((link) =>
 			{
-			  Navigator.NavigateTo(AppViewModelLocator.InAppBrowseDef, Postcard.UrlContent, false);
+			  Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Postcard.UrlContent, false);
 			}));
 		#endregion
 		private void SetData(Postcard data)

@@ -97,7 +97,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     {
                         // ProductCategory is passed as the navigation parameter, so it must be set
                         // before this command runs.
-                        Navigator.NavigateTo((int)PageId.GeneralInfo, ProductCategory);
+                        Navigator.NavigateTo((int)ScreenKey.QuoteRequestCreate, ProductCategory);
                     }
                     ));
         }

@@ -41,7 +41,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 this,
                 policy =>
                 {
-                    Navigator.NavigateTo((int) FragmentViewEnum.MyPolicyDetailView, policy,
+                    Navigator.NavigateTo((int)ScreenKey.AgentPolicyDetail, policy,
                         false);
                 });
         }

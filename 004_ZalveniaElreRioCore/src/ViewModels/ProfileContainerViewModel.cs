@@ -127,7 +127,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 // The whole FutureNeeds object is passed, so the target screen sees whatever
                 // GetFutureNeeds last stored, or the empty default.
-                Navigator.NavigateTo((int)ScreenKey.KYCMyProfile, FutureNeeds);
+                Navigator.NavigateTo((int)ScreenKey.KYCMyFinancials, FutureNeeds);
             });
 
             getFutureNeedsCommand = new RelayCommandEx<FutureNeeds>(() =>
@@ -137,7 +137,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             navigateToMyCPFCommand = new RelayCommand(() =>
             {
-                Navigator.NavigateTo((int)ScreenKey.KYCMyCPF);
+                Navigator.NavigateTo((int)ScreenKey.MyCPF);
             });
 
             navigateToMyLifeStyleCommand = new RelayCommand(() =>
@@ -146,7 +146,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 // asked to complete it on the website instead.
                 if (FutureNeeds.Health != null)
                 {
-                    Navigator.NavigateTo((int)ScreenKey.KYCMyLifeStyle, FutureNeeds);
+                    Navigator.NavigateTo((int)ScreenKey.KYCMyHealth, FutureNeeds);
                 }
                 else
                 {
@@ -163,12 +163,12 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             navigateToRiskProfileCommand = new RelayCommand(() =>
             {
-                Navigator.NavigateTo((int)ScreenKey.KYCYourRiskProfile);
+                Navigator.NavigateTo((int)ScreenKey.RiskProfile);
             });
            
             navigateToNeedAssessmentCommand = new RelayCommand(() =>
             {
-                Navigator.NavigateTo((int)ScreenKey.KYCYourNeedAssessment);
+                Navigator.NavigateTo((int)ScreenKey.NeedAssessment);
             });
             
             // Each need screen opens only when its own section of FutureNeeds is present;
@@ -353,7 +353,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public void NavigateToMyDocumentsScreen()
         {
-            Navigator.NavigateTo((int)ScreenKey.DocumentList);
+            Navigator.NavigateTo((int)ScreenKey.MyDocumentList);
         }
 
         public void NavigateToPropertyScreen()
@@ -388,12 +388,12 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         
         public void NavigateToDocumentListScreen()
         {
-            Navigator.NavigateTo((int)ScreenKey.DocumentList);
+            Navigator.NavigateTo((int)ScreenKey.MyDocumentList);
         }
 
         public void NavigateToDownloadReportScreen()
         {
-            Navigator.NavigateTo((int)ScreenKey.DownloadReport);
+            Navigator.NavigateTo((int)ScreenKey.FFFReport);
         }
         #endregion
 

@@ -74,7 +74,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             // Opens profile editing. Saved changes come back through the "profile_detail_update"
             // message.
-            Navigator.NavigateTo(AppPages.ProfileEdit, false);
+            Navigator.NavigateTo((int)ScreenKey.ProfileEdit, false);
         }
     }
 }

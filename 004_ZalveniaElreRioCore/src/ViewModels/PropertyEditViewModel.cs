@@ -80,7 +80,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
 		public void NavigateToMyDocumentsScreen()
 		{
-			Navigator.NavigateTo(Screens.ScreenType.PolicyDocumentsScreen);
+			Navigator.NavigateTo((int)ScreenKey.MyDocumentList);
 		}
 		#endregion
 	}

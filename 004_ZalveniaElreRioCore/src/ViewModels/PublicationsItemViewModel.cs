@@ -37,11 +37,11 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
                 // Navigation does not wait for the view count, which runs as its own asynchronous
                 // command.
-                Navigator.NavigateTo(ViewModelLocator.NewsDetails, Publication);
+                Navigator.NavigateTo((int)ScreenKey.NewsPromotionDetails, Publication);
             }
             else if (Publication.PostType == PublicationType.Postcard && !string.IsNullOrEmpty(Publication.PostcardRelationId))
             {
-                Navigator.NavigateTo(ViewModelLocator.PostcardDetails, new PostcardNotificationData
+                Navigator.NavigateTo((int)ScreenKey.PostCardDetails, new PostcardNotificationData
                 {
                     PostcardId = Publication.NewPromotionId,
                     PostcardRelationId = Publication.PostcardRelationId

@@ -54,7 +54,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         _getConciergeAssistanceDetailCommand.ExecuteAsync(this, (conciergeAssistance) =>
                         {
                             if (conciergeAssistance != null)
-                                Navigator.NavigateTo(ApplicationPage.ServiceMore, conciergeAssistance);
+                                Navigator.NavigateTo((int)ScreenKey.ServiceDetails, conciergeAssistance);
                         });
                     }));
             }

@@ -125,7 +125,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             get
             {
                 return _navigatetToForgotPasswordCommmand ?? (
-                           _navigatetToForgotPasswordCommmand = new RelayCommand(() => Navigator.NavigateTo(PageNames.ForgetPassword)));
+                           _navigatetToForgotPasswordCommmand = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.ForgotPassword)));
             }
         }
 
@@ -199,15 +199,15 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     // Instructions are shown before the main tabs until they have been seen once.
                     if (!AppData.Instance.HasShowedInstructions)
                     {
-                        Navigator.NavigateTo(PageNames.RegisterInstruction);
+                        Navigator.NavigateTo((int)ScreenKey.LoginInstruction);
                         return;
                     }
 
-                    Navigator.NavigateTo(PageNames.TabItems);
+                    Navigator.NavigateTo((int)ScreenKey.Main);
                 }
                 else
                 {
-                    Navigator.NavigateTo(PageNames.Welcome, code);
+                    Navigator.NavigateTo((int)ScreenKey.SignInSingPass, code);
                 }
             }, CancellationToken.None, TaskContinuationOptions.NotOnFaulted, TaskScheduler.FromCurrentSynchronizationContext());
 
@@ -245,11 +245,11 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     AppData.Instance.MembershipCardActived = !string.IsNullOrEmpty(membershipData.MemberNumber);
                     if (!AppData.Instance.HasShowedInstructions)
                     {
-                        Navigator.NavigateTo(PageNames.RegisterInstruction);
+                        Navigator.NavigateTo((int)ScreenKey.LoginInstruction);
                         return;
                     }
 
-                    Navigator.NavigateTo(PageNames.TabItems);
+                    Navigator.NavigateTo((int)ScreenKey.Main);
                 }
             }, CancellationToken.None, TaskContinuationOptions.NotOnFaulted, TaskScheduler.FromCurrentSynchronizationContext());
 
@@ -302,11 +302,11 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
                     if (!AppData.Instance.HasShowedInstructions)
                     {
-                        Navigator.NavigateTo(PageNames.RegisterInstruction);
+                        Navigator.NavigateTo((int)ScreenKey.LoginInstruction);
                         return;
                     }
 
-                    Navigator.NavigateTo(PageNames.TabItems);
+                    Navigator.NavigateTo((int)ScreenKey.Main);
                 }
             }, CancellationToken.None, TaskContinuationOptions.NotOnFaulted, TaskScheduler.FromCurrentSynchronizationContext());
 
@@ -320,7 +320,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public void LoginWithSingPass()
         {
-            Navigator.NavigateTo(PageNames.SingPassLogin);
+            Navigator.NavigateTo((int)ScreenKey.SingPassPage);
         }
 
         /// <summary>
@@ -401,7 +401,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                                     // "error_uri" is read only once the user confirms, and it goes
                                     // with the model to OTP confirmation.
                                     var url = errorDataContent["error_uri"].Value<string>();
-                                    Navigator.NavigateTo(PageNames.HpOtpConfirmation, new object[] { model, url });
+                                    Navigator.NavigateTo((int)ScreenKey.PhoneNumberConfirmation, new object[] { model, url });
                                 }
                             });
                         break;

@@ -61,7 +61,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     Title = Configs.Features["312"].Name,
                     Icon = "icon_mypartnercontacts",
                     IconUrl = Configs.GetLogoUrl("312"),
-                    OnClick = () => Navigator.NavigateTo(PageNames.MyPartner, true)
+                    OnClick = () => Navigator.NavigateTo((int)ScreenKey.Partners, true)
                 });
             }
 
@@ -78,7 +78,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         // own feature code; the other tiles navigate without it.
                         ExecuteActionWithTracking(() =>
                         {
-                            Navigator.NavigateTo(PageNames.BrowserPage, Configs.GetExternalWebLink("303"));
+                            Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("303"));
                         }, "303");
                     }
                 });
@@ -95,7 +95,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     {
                         ExecuteActionWithTracking(() =>
                         {
-                            Navigator.NavigateTo(PageNames.BrowserPage, Configs.GetExternalWebLink("304"));
+                            Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("304"));
                         }, "304");
                     }
                 });
@@ -108,7 +108,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     Title = Configs.Features["305"].Name,
                     Icon = "ic_safe",
                     IconUrl = Configs.GetLogoUrl("305"),
-                    OnClick = () => Navigator.NavigateTo(PageNames.SafeDriverTracker)
+                    OnClick = () => Navigator.NavigateTo((int)ScreenKey.SafeDriverTracker)
                 });
             }
 
@@ -119,7 +119,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     Title = Configs.Features["306"].Name,
                     Icon = "ic_insurer_portal",
                     IconUrl = Configs.GetLogoUrl("306"),
-                    OnClick = () => Navigator.NavigateTo(PageNames.HomeTabs, "SET_MY_INSURANCE_TAB")
+                    OnClick = () => Navigator.NavigateTo((int)ScreenKey.Main, "SET_MY_INSURANCE_TAB")
                 });
             }
 
@@ -131,7 +131,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     Title = Configs.Features["308"].Name,
                     Icon = "ic_haze_map",
                     IconUrl = Configs.GetLogoUrl("308"),
-                    OnClick = () => { Navigator.NavigateTo(PageNames.BrowserPage, Configs.GetExternalWebLink("308")); }
+                    OnClick = () => { Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("308")); }
                 });
             }
 
@@ -142,7 +142,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     Title = Configs.Features["307"].Name,
                     Icon = "ic_toolbox",
                     IconUrl = Configs.GetLogoUrl("307"),
-                    OnClick = () => Navigator.NavigateTo(PageNames.ToolBoxVehicleCheckUp)
+                    OnClick = () => Navigator.NavigateTo((int)ScreenKey.ToolBoxVehicleCheckUp)
                 });
             }
 
@@ -153,7 +153,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     Title = Configs.Features.GetNameOrDefault("314", "My Bookings"),
                     Icon = "ic_booking",
                     IconUrl = Configs.GetLogoUrl("314"),
-                    OnClick = () => Navigator.NavigateTo(PageNames.MyBooking)
+                    OnClick = () => Navigator.NavigateTo((int)ScreenKey.MyBookings)
                 });
             }
 
@@ -222,7 +222,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             // name lookup above has a default.
             if (Configs.Features[feature].InAppBrowser)
             {
-                Navigator.NavigateTo(PageNames.BrowserPage, link);
+                Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, link);
             }
             else
             {
@@ -245,7 +245,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 result.Add(new SubTabItem
                 {
                     Title = Configs.Features["302"].ParentMenuName,
-                    ContentType = PageNames.RoadsideAssistanceOthers
+                    ContentType = (int)ScreenKey.RoadsideAssistanceOthers
                 });
             }
 
@@ -254,7 +254,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 result.Add(new SubTabItem
                 {
                     Title = Configs.Features["301"].Name,
-                    ContentType = PageNames.BrowserTab,
+                    ContentType = (int)ScreenKey.ExternalPage,
                     Parameters = new object[] {Configs.GetExternalWebLink("301")},
                     Feature = "301"
                 });

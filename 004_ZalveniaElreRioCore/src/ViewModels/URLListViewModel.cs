@@ -15,7 +15,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 // URL.
                 if (!string.IsNullOrEmpty(obj))
                 {
-                    Navigator.NavigateTo(AppViewModelLocator.InAppBrowseDef, obj, false);
+                    Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, obj, false);
                 }
             }));
         #endregion

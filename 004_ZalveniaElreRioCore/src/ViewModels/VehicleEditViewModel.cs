@@ -61,7 +61,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
 		public void NavigateToMyDocumentsScreen()
 		{
-			Navigator.NavigateTo(Screens.ScreenType.PolicyDocumentsScreen);
+			Navigator.NavigateTo((int)ScreenKey.MyDocumentList);
 		}
 
         public void UpdateVehicle()

@@ -41,7 +41,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     user.GrabPayCustomerId = string.Empty;
                     AppData.Instance.UpdateUserLocal(user);
                     // Returns to the membership card once the wallet is disconnected.
-                    Navigator.GoBack(AppScreens.MembershipCard);
+                    Navigator.GoBack((int)ScreenKey.MembershipCard);
                 }
                 else
                 {
