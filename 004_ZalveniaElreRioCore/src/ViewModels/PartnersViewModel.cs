@@ -54,12 +54,12 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         /// Adds one tile per enabled feature, in the fixed order below. A disabled feature gets no
         /// tile, so the list can be empty.
         /// </summary>
-        public List<Models.GridItem> GetGridItems()
+        public List<GridItem> GetGridItems()
         {
-            List<Models.GridItem> gridItems = new List<Models.GridItem>();
+            List<GridItem> gridItems = new List<GridItem>();
             if (Configs.IsFeatureEnabled("402"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features["402"].Name,
                     Icon = "ic_doctor",
@@ -68,28 +68,28 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     {
                         // The PartnerHealthFitness link, when configured, takes precedence over
                         // the feature's own link.
-                        Navigator.NavigateTo(AppScreen.GrabBrokerScreen,
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage,
                             Configs.HasConfig("PartnerHealthFitness") ? Configs.GetExternalWebLink("PartnerHealthFitness") : Configs.GetExternalWebLink("402"));
                     }
                 });
             }
             if (Configs.IsFeatureEnabled("403"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features["403"].Name,
                     Icon = "ic_pin",
                     IconUrl = Configs.GetLogoUrl("403"),
                     OnClick = () =>
                     {
-                        ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>().NavigateTo(AppScreen.ClinicScreen);
+                        ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>().NavigateTo((int)ScreenKey.LocateClinics);
                     }
                 });
             }
 
             if (Configs.IsFeatureEnabled("404"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features["404"].Name,
                     Icon = "ic_conceirge",
@@ -103,35 +103,35 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.IsFeatureEnabled("405"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features["405"].Name,
                     Icon = "ic_ada",
                     IconUrl = Configs.GetLogoUrl("405"),
                     OnClick = () =>
                     {
-                        Navigator.NavigateTo(AppScreen.GrabBrokerScreen, Configs.GetExternalWebLink("405"));
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("405"));
                     }
                 });
             }
 
             if (Configs.IsFeatureEnabled("406"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features["406"].Name,
                     Icon = "ic_covid_res",
                     IconUrl = Configs.GetLogoUrl("406"),
                     OnClick = () =>
                     {
-                        Navigator.NavigateTo(AppScreen.GrabBrokerScreen, Configs.GetExternalWebLink("406"));
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("406"));
                     }
                 });
             }
 
             if (Configs.IsFeatureEnabled("407"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features["407"].Name,
                     Icon = "ic_covid_res",
@@ -145,7 +145,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.IsFeatureEnabled("408"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features.GetNameOrDefault("408", "Functionality 1"),
                     Icon = "ic_health_function",
@@ -159,7 +159,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.IsFeatureEnabled("409"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features.GetNameOrDefault("409", "Functionality 2"),
                     Icon = "ic_health_function",
@@ -173,7 +173,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.IsFeatureEnabled("410"))
             {
-                gridItems.Add(new Models.GridItem()
+                gridItems.Add(new GridItem()
                 {
                     Title = Configs.Features.GetNameOrDefault("410", "Functionality 3"),
                     Icon = "ic_health_function",
@@ -197,7 +197,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             if (Configs.Features[feature].InAppBrowser)
             {
-                Navigator.NavigateTo(AppScreen.GrabBrokerScreen, url);
+                Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, url);
             }
             else
             {
