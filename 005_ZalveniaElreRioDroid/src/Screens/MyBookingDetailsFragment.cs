@@ -32,7 +32,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
         protected override void OnCreatedView(LayoutInflater inflater)
         {
             HeaderView.AddBackButton(Navigator);
-            TitleDetailItemView.Title = AppResources.Title;
+            TitleDetailItemView.Title = "Title";
             TypeDetailItemView.Title = "Type";
             TimeDetailItemView.Title = "When and where";
             OrganizerDetailItemView.Title = "Organizer";
