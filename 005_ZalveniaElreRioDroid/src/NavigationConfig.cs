@@ -34,90 +34,91 @@ namespace Zalvenia.ElreRio.Droid
             navi.Configure(ScreenKey.Dummy, typeof(DummyFragment));
             // Each call pairs one key with one fragment type. Adding a screen needs both a
             // ScreenKey entry and a line here, or the key has nothing to open.
-            navi.Configure(ScreenKey.MainTab, typeof(MainTabFragment));
+            navi.Configure(ScreenKey.Main, typeof(MainTabFragment));
             navi.Configure(ScreenKey.SignIn, typeof(SignInFragment));
             navi.Configure(ScreenKey.SignInSingPass, typeof(SignInSingPassFragment));
             navi.Configure(ScreenKey.SignUp, typeof(SignUpFragment));
             navi.Configure(ScreenKey.Account, typeof(AccountFragment));                                               
-            navi.Configure(ScreenKey.MyInsurances, typeof(MyInsurancesFragment));                                             
-            navi.Configure(ScreenKey.AgentPolicy, typeof(AgentPolicyFragment));                                                                                                                                                                                                   
-            navi.Configure(ScreenKey.AgentQuote, typeof(AgentQuoteFragment));                                                                                                                                                                                                  
+            navi.Configure(ScreenKey.ElreRio, typeof(MyInsurancesFragment));                                             
+            navi.Configure(ScreenKey.AgentPolicies, typeof(AgentPolicyFragment));                                                                                                                                                                                                   
+            navi.Configure(ScreenKey.AgentQuotes, typeof(AgentQuoteFragment));                                                                                                                                                                                                  
             navi.Configure(ScreenKey.AgentProfileForm, typeof(AgentProfileFormFragment));                                                                                                                                                                                                  
 
             navi.Configure(ScreenKey.ProductCategories, typeof(ProductCategoriesFragment));
 
-            navi.Configure(ScreenKey.QuoteInfo, typeof(QuoteInfoFragment));
-            navi.Configure(ScreenKey.PolicyInfo, typeof(PolicyInfoFragment));
-            navi.Configure(ScreenKey.ClaimInfo, typeof(ClaimInfoFragment));
-            navi.Configure(ScreenKey.RenewalInfo, typeof(RenewalInfoFragment));
+            navi.Configure(ScreenKey.AgentQuoteDetail, typeof(QuoteInfoFragment));
+            navi.Configure(ScreenKey.AgentPolicyDetail, typeof(PolicyInfoFragment));
+            navi.Configure(ScreenKey.AgentClaimDetails, typeof(ClaimInfoFragment));
+            navi.Configure(ScreenKey.AgentRenewalDetails, typeof(RenewalInfoFragment));
 
             navi.Configure(ScreenKey.AgentList, typeof(AgentListFragment));
             navi.Configure(ScreenKey.MyPolicies, typeof(MyPoliciesFragment));
             navi.Configure(ScreenKey.MyRenewals, typeof(MyRenewalsFragment));
             navi.Configure(ScreenKey.SumAssured, typeof(SumAssuredFragment));
             navi.Configure(ScreenKey.MyClaims, typeof(MyClaimsFragment));
-            navi.Configure(ScreenKey.ClaimEdit, typeof(ClaimEditFragment));
-            navi.Configure(ScreenKey.Profile, typeof(ProfileFragment));
+            navi.Configure(ScreenKey.EditClaim, typeof(ClaimEditFragment));
+            navi.Configure(ScreenKey.MyProfile, typeof(ProfileFragment));
             navi.Configure(ScreenKey.PolicyList, typeof(PolicyListFragment));
-            navi.Configure(ScreenKey.ClaimCreate, typeof(ClaimCreateFragment));
+            navi.Configure(ScreenKey.CreateClaim, typeof(ClaimCreateFragment));
             navi.Configure(ScreenKey.AddAgent, typeof(AddAgentFragment));
             navi.Configure(ScreenKey.ReferAgent, typeof(ReferAgentFragment));
-            navi.Configure(ScreenKey.AgentChat, typeof(AgentChatFragment));
+            navi.Configure(ScreenKey.Chatting, typeof(AgentChatFragment));
             navi.Configure(ScreenKey.QuoteRequestCreate, typeof(QuoteRequestCreateFragment));
             navi.Configure(ScreenKey.QuoteRequestEdit, typeof(QuoteRequestEditFragment));
             navi.Configure(ScreenKey.QuoteRequestList, typeof(QuoteRequestListFragment));
-            navi.Configure(ScreenKey.TermCondition, typeof(TermConditionFragment));
+            navi.Configure(ScreenKey.TermConditions, typeof(TermConditionFragment));
             navi.Configure(ScreenKey.MyDashboard, typeof(MyDashboardFragment));
-            navi.Configure(ScreenKey.NewsDetails, typeof(NewsDetailsFragment));
+            navi.Configure(ScreenKey.NewsPromotionDetails, typeof(NewsDetailsFragment));
             // Several keys without a version suffix point at V2 fragments, as here and for
             // MembershipCard, MyServices, IBuyProductCategories, KYCMyFinancials and MyCPF.
             // Callers keep the old key while the page shown is the V2 one.
             navi.Configure(ScreenKey.More, typeof(MoreFragmentV2));
-            navi.Configure(ScreenKey.VehicleDetailsEdit, typeof(VehicleDetailsEditFragment));
-            navi.Configure(ScreenKey.VehicleDetailsCreate, typeof(VehicleDetailsCreateFragment));
-            navi.Configure(ScreenKey.PropertyDetailsCreate, typeof(PropertyDetailsCreateFragment));
-            navi.Configure(ScreenKey.DependantDetailsCreate, typeof(DependantDetailsCreateFragment));
-            navi.Configure(ScreenKey.DependantDetailsEdit, typeof(DependantDetailsEditFragment));
-            navi.Configure(ScreenKey.PropertyDetailsEdit, typeof(PropertyDetailsEditFragment));
+            navi.Configure(ScreenKey.QAVehicleEdit, typeof(VehicleDetailsEditFragment));
+            navi.Configure(ScreenKey.QAVehicleAdd, typeof(VehicleDetailsCreateFragment));
+            navi.Configure(ScreenKey.QAPropertyAdd, typeof(PropertyDetailsCreateFragment));
+            navi.Configure(ScreenKey.QADependantAdd, typeof(DependantDetailsCreateFragment));
+            navi.Configure(ScreenKey.QADependantEdit, typeof(DependantDetailsEditFragment));
+            navi.Configure(ScreenKey.QAPropertyEdit, typeof(PropertyDetailsEditFragment));
             navi.Configure(ScreenKey.Settings, typeof(SettingsFragment));
             navi.Configure(ScreenKey.Home, typeof(HomeFragment));
             navi.Configure(ScreenKey.ForgotPassword, typeof(ForgotPasswordFragment));
-            navi.Configure(ScreenKey.ProfileDetails, typeof(ProfileDetailsFragment));
+            navi.Configure(ScreenKey.QAProfileDetail, typeof(ProfileDetailsFragment));
             navi.Configure(ScreenKey.ProfileVehicle, typeof(ProfileVehicleFragment));
             navi.Configure(ScreenKey.ProfileProperty, typeof(ProfilePropertyFragment));
             navi.Configure(ScreenKey.ProfileDependants, typeof(ProfileDependantsFragment));
-            navi.Configure(ScreenKey.AccompanimentDetails, typeof(AccompanimentDetailsFragment));
+            navi.Configure(ScreenKey.AccompanimentTab, typeof(AccompanimentDetailsFragment));
             // The key name and the type name differ. Search by type when tracing which key opens
             // this page.
             navi.Configure(ScreenKey.MembershipCard, typeof(MembershipCardFragmentV2));
             navi.Configure(ScreenKey.ProfileEdit, typeof(ProfileEditFragment));
+            navi.Configure(ScreenKey.QAProfileEdit, typeof(ProfileEditFragment));
             navi.Configure(ScreenKey.MyServices, typeof(MyServicesV2Fragment));
-            navi.Configure(ScreenKey.ServiceInfo, typeof(ServiceInfoFragment));
-            navi.Configure(ScreenKey.MyDocument, typeof(MyDocumentFragment));
-            navi.Configure(ScreenKey.MyDocumentDetailsCreate, typeof(MyDocumentDetailsCreateFragment));
-            navi.Configure(ScreenKey.MyDocumentDetailsEdit, typeof(MyDocumentDetailsEditFragment));
+            navi.Configure(ScreenKey.ServiceDetailsForm, typeof(ServiceInfoFragment));
+            navi.Configure(ScreenKey.MyDocumentList, typeof(MyDocumentFragment));
+            navi.Configure(ScreenKey.MyDocumentCreate, typeof(MyDocumentDetailsCreateFragment));
+            navi.Configure(ScreenKey.MyDocumentEdit, typeof(MyDocumentDetailsEditFragment));
             navi.Configure(ScreenKey.AgentDetails, typeof(AgentDetailsFragment));
             navi.Configure(ScreenKey.GuideLine, typeof(GuideLineFragment));
             navi.Configure(ScreenKey.URLList, typeof(URLListFragment));
             navi.Configure(ScreenKey.FirstInstruction, typeof(FirstInstructionFragment));
             navi.Configure(ScreenKey.LoginInstruction, typeof(LoginInstructionFragment));
-            navi.Configure(ScreenKey.GeneralGuide, typeof(GeneralGuideFragment));
-            navi.Configure(ScreenKey.PostcardDetails, typeof(PostcardDetailsFragment));
+            navi.Configure(ScreenKey.GeneralGuideLine, typeof(GeneralGuideFragment));
+            navi.Configure(ScreenKey.PostCardDetails, typeof(PostcardDetailsFragment));
             navi.Configure(ScreenKey.QuoteRequestGuideline, typeof(QuoteRequestGuidelineFragment));
             navi.Configure(ScreenKey.PolicyEdit, typeof(PolicyEditFragment));
             // BenefitsWallet opens MyBenefitsFragment, so the key and the class do not share a
             // name.
-            navi.Configure(ScreenKey.BenefitsWallet, typeof(MyBenefitsFragment));
+            navi.Configure(ScreenKey.MyBenefits, typeof(MyBenefitsFragment));
             navi.Configure(ScreenKey.PhoneNumberConfirmation, typeof(PhoneNumberConfirmationFragment));
             navi.Configure(ScreenKey.PhoneNumberConfirmationContainer, typeof(PhoneNumberConfirmationContainerFragment));
-            navi.Configure(ScreenKey.MyDocumentDetailsView, typeof(MyDocumentDetailsViewFragment));
+            navi.Configure(ScreenKey.MyDocumentView, typeof(MyDocumentDetailsViewFragment));
             navi.Configure(ScreenKey.BuyPolicy, typeof(BuyPolicyFragment));
 
-            navi.Configure(ScreenKey.IQuoteProductCategories, typeof(IQuoteProductCategoriesFragment));
+            navi.Configure(ScreenKey.IQuote, typeof(IQuoteProductCategoriesFragment));
             navi.Configure(ScreenKey.MyQuotes, typeof(MyQuotesFragment));
 
             navi.Configure(ScreenKey.ProductCategoryStatistic, typeof(ProductCategoryStatisticFragment));
-            navi.Configure(ScreenKey.IBuyProductCategories, typeof(IBuyProductCategoriesFragmentV2));
+            navi.Configure(ScreenKey.IBuy, typeof(IBuyProductCategoriesFragmentV2));
             navi.Configure(ScreenKey.ClaimDetails, typeof(ClaimDetailsFragment));
             navi.Configure(ScreenKey.ClaimComments, typeof(ClaimCommentsFragment));
             navi.Configure(ScreenKey.IMAgentSelection, typeof(IMAgentSelectionFragment));
@@ -128,39 +129,39 @@ namespace Zalvenia.ElreRio.Droid
             navi.Configure(ScreenKey.KYCMySavings, typeof(KYCMySavingsFragment));
             navi.Configure(ScreenKey.KYCMyRetirement, typeof(KYCMyRetirementFragment));
             navi.Configure(ScreenKey.KYCMyIncomeProtection, typeof(KYCMyIncomeProtectionFragment));
-            navi.Configure(ScreenKey.KYCMyBigInvestmentPlan, typeof(KYCMyBigInvestmentPlanFragment));
+            navi.Configure(ScreenKey.KYCMyBigInvestment, typeof(KYCMyBigInvestmentPlanFragment));
             navi.Configure(ScreenKey.KYCMyHealth, typeof(KYCMyHealthFragment));
             navi.Configure(ScreenKey.MyCPF, typeof(MyCPFFragmentV2));
             
             // The container keys are listed apart from their inner screens. For example,
             // PoliciesContainer and PolicyList are separate entries and can be opened on their
             // own.
-            navi.Configure(ScreenKey.MyInsuranceContainer, typeof(MyInsuranceContainerFragment));
+            navi.Configure(ScreenKey.InsuranceContainer, typeof(MyInsuranceContainerFragment));
             navi.Configure(ScreenKey.MyQuotesContainer, typeof(MyQuotesContainerFragment));
             navi.Configure(ScreenKey.IBuyContainer, typeof(IBuyContainerFragment));
             navi.Configure(ScreenKey.IQuoteContainer, typeof(IQuoteContainerFragment));
             navi.Configure(ScreenKey.DashboardContainer, typeof(DashboardContainerFragment));
-            navi.Configure(ScreenKey.PoliciesContainer, typeof(PoliciesContainerFragment));
-            navi.Configure(ScreenKey.RenewalsContainer, typeof(RenewalsContainerFragment));
-            navi.Configure(ScreenKey.ClaimsContainer, typeof(ClaimsContainerFragment));
+            navi.Configure(ScreenKey.MyPoliciesContainer, typeof(PoliciesContainerFragment));
+            navi.Configure(ScreenKey.MyRenewalsContainer, typeof(RenewalsContainerFragment));
+            navi.Configure(ScreenKey.MyClaimsContainer, typeof(ClaimsContainerFragment));
 
-            navi.Configure(ScreenKey.NewsListByTypeAndCategory, typeof(NewsListByTypeAndCategoryFragment));
+            navi.Configure(ScreenKey.NewsList, typeof(NewsListByTypeAndCategoryFragment));
             navi.Configure(ScreenKey.NewsFavourites, typeof(NewsFavouritesFragment));
             navi.Configure(ScreenKey.NewsMyPosts, typeof(NewsMyPostsFragment));
-            navi.Configure(ScreenKey.NewsMyPostAdd, typeof(NewsMyPostAddFragment));
-            navi.Configure(ScreenKey.NewsMyPostEdit, typeof(NewsMyPostEditFragment));
+            navi.Configure(ScreenKey.NewsAddPost, typeof(NewsMyPostAddFragment));
+            navi.Configure(ScreenKey.NewsEditPost, typeof(NewsMyPostEditFragment));
             // Partners opens the members tab and not a partners page. The namespace is written out
             // because Screens.Partners is not among the usings.
             navi.Configure(ScreenKey.Partners, typeof(Screens.Partners.MembersTabFragment));
             navi.Configure(ScreenKey.ProfileContainer, typeof(ProfileContainerFragment));
-            navi.Configure(ScreenKey.NeedRiskProfile, typeof(NeedRiskProfileFragment));
+            navi.Configure(ScreenKey.RiskProfile, typeof(NeedRiskProfileFragment));
             navi.Configure(ScreenKey.NeedAssessment, typeof(NeedAssessmentFragment));
             navi.Configure(ScreenKey.QuickAccess, typeof(QuickAccessFragment));
             navi.Configure(ScreenKey.Offers, typeof(OffersFragment));
             navi.Configure(ScreenKey.NotificationList, typeof(NotificationListFragment));
             // PartnerDetails is the key bound to the partners fragment, which lives in the
             // Screens.Partners namespace.
-            navi.Configure(ScreenKey.PartnerDetails, typeof(Screens.Partners.PartnersFragmentV2));
+            navi.Configure(ScreenKey.PartnerInfo, typeof(Screens.Partners.PartnersFragmentV2));
             navi.Configure(ScreenKey.PayWithGrab, typeof(PayWithGrabFragment));
             navi.Configure(ScreenKey.PayNow, typeof(PayNowFragment));
             navi.Configure(ScreenKey.PolicyDetails, typeof(PolicyDetailsFragment));
@@ -176,20 +177,20 @@ namespace Zalvenia.ElreRio.Droid
             navi.Configure(ScreenKey.Toolbox, typeof(Screens.Toolbox.ToolboxFragment));
 
             navi.Configure(ScreenKey.PayLater, typeof(PayLaterFragment));
-            navi.Configure(ScreenKey.PayLaterConfirm, typeof(PayLaterConfirmFragment));
+            navi.Configure(ScreenKey.BNPL, typeof(PayLaterConfirmFragment));
             navi.Configure(ScreenKey.BNPLWeb, typeof(BNPLWebFragment));
             navi.Configure(ScreenKey.BindingResult, typeof(BindingResultFragment));
             
             navi.Configure(ScreenKey.ExternalPage, typeof(ExternalPageFragment));
-            navi.Configure(ScreenKey.ConciergeAssistance, typeof(ConciergeAssistanceFragment));
+            navi.Configure(ScreenKey.Concierge, typeof(ConciergeAssistanceFragment));
 
             navi.Configure(ScreenKey.ExternalHeaderPage, typeof(ExternalHeaderPageFragment));
-            navi.Configure(ScreenKey.Wallets, typeof(WalletFragment));
-            navi.Configure(ScreenKey.BindingGrabPay, typeof(BindingGrabPayFragment));
+            navi.Configure(ScreenKey.Wallet, typeof(WalletFragment));
+            navi.Configure(ScreenKey.GrabBinding, typeof(BindingGrabPayFragment));
             navi.Configure(ScreenKey.PaymentResult, typeof(PaymentResultFragment));
-            navi.Configure(ScreenKey.PaymentAgentResult, typeof(PaymentAgentResultFragment));
+            navi.Configure(ScreenKey.PayAgentResult, typeof(PaymentAgentResultFragment));
             navi.Configure(ScreenKey.LocateClinics, typeof(LocateClinicsFragment));
-            navi.Configure(ScreenKey.CheckIn, typeof(CheckInFragment));
+            navi.Configure(ScreenKey.CheckInClinics, typeof(CheckInFragment));
             navi.Configure(ScreenKey.FFFReport, typeof(FFFReportFragment));
             navi.Configure(ScreenKey.AccompanimentDetailsAdd, typeof(AccompanimentDetailsAddFragment));
             navi.Configure(ScreenKey.AccompanimentDetailsEdit, typeof(AccompanimentDetailsEditFragment));
@@ -206,7 +207,7 @@ namespace Zalvenia.ElreRio.Droid
             navi.Configure(ScreenKey.HomeV2, typeof(HomeFragmentV2));
             // ToolboxWrapper is bound to a type named without the Fragment suffix. It is
             // registered in the same way as the fragments.
-            navi.Configure(ScreenKey.ToolboxWrapper, typeof(ToolboxWrapper));
+            navi.Configure(ScreenKey.ToolboxF, typeof(ToolboxWrapper));
             navi.Configure(ScreenKey.SingPassPage, typeof(SingPassPageFragment));
             // MyPlanner is qualified with its namespace, as with the other Screens.* subfolders.
             navi.Configure(ScreenKey.MyPlanner, typeof(Screens.MyPlanner.MyPlannerFragment));

@@ -80,13 +80,13 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 {
                     new Tuple<ScreenKey, string, string, string>(ScreenKey.Home, Configs.Features.GetNameOrDefault("100", AppResources.HomeTab, maxChar: maxChars),
                         "tab_icon_home", Configs.GetLogoUrl("100")),
-                    new Tuple<ScreenKey, string, string, string>(ScreenKey.Service, Configs.Features.GetNameOrDefault("200", AppResources.MainTabLifeStyleItem, maxChar: maxChars), 
+                    new Tuple<ScreenKey, string, string, string>(ScreenKey.Partners, Configs.Features.GetNameOrDefault("200", AppResources.MainTabLifeStyleItem, maxChar: maxChars), 
                         "ic_tab_benefits", Configs.GetLogoUrl("200")),
                     new Tuple<ScreenKey, string, string, string>(ScreenKey.MyServices, Configs.Features.GetNameOrDefault("300", AppResources.MyServicesTab, maxChar: maxChars), 
                        "ic_newspaper", Configs.GetLogoUrl("300")),
-                    new Tuple<ScreenKey, string, string, string>(ScreenKey.Consult, Configs.Features.GetNameOrDefault("400", AppResources.MainTabHealthItem, maxChar: maxChars), 
+                    new Tuple<ScreenKey, string, string, string>(ScreenKey.PartnerInfo, Configs.Features.GetNameOrDefault("400", AppResources.MainTabHealthItem, maxChar: maxChars), 
                         "ic_tab_partners", Configs.GetLogoUrl("400")),
-                    new Tuple<ScreenKey, string, string, string>(ScreenKey.Menu, Configs.Features.GetNameOrDefault("700", AppResources.MoreTab, maxChar: maxChars),
+                    new Tuple<ScreenKey, string, string, string>(ScreenKey.More, Configs.Features.GetNameOrDefault("700", AppResources.MoreTab, maxChar: maxChars),
                         "tab_icon_menu", Configs.GetLogoUrl("700")),
                 };
                 InitViews();
@@ -165,7 +165,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             // Index 3 is the Consult tab only when features "100" through "400" are all enabled.
             // If an earlier tab is disabled, this selects a different tab or a position that does
             // not exist.
-            SetCurrentTab(3, ScreenKey.Consult);
+            SetCurrentTab(3, ScreenKey.PartnerInfo);
         }
 
         private void InitTabBarItems()
@@ -175,7 +175,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             if (!AppData.Instance.MembershipCardActived)
             {
                 INavigator navigator = ServiceLocator.Current.GetInstance<INavigator>();
-                navigator.NavigateTo((int)ScreenKey.VisitorWelcome, false);
+                navigator.NavigateTo((int)ScreenKey.MembershipCard, false);
                 return;
             }
             if (!_initTabs)

@@ -92,10 +92,10 @@ namespace Zalvenia.ElreRio.Droid.Screens
             // button and a callback.
             return new SubTabItemEx[]
             {
-                new SubTabItemEx{TabItem = new SubTabItem { Title = AppResources.MyDashboard, ContentType = ScreenKey.HomeDashboard}},
-                new SubTabItemEx{TabItem = new SubTabItem { Title = AppResources.MyPolicies, ContentType = ScreenKey.PolicyListV2}},
-                new SubTabItemEx{TabItem = new SubTabItem { Title = AppResources.MyRenewals, ContentType = ScreenKey.Renewals}},
-                new SubTabItemEx{TabItem = new SubTabItem { Title = AppResources.MyClaims, ContentType = ScreenKey.Claims },
+                new SubTabItemEx{TabItem = new SubTabItem { Title = AppResources.MyDashboard, ContentType = (int)ScreenKey.MyDashboard}},
+                new SubTabItemEx{TabItem = new SubTabItem { Title = AppResources.MyPolicies, ContentType = (int)ScreenKey.MyPolicies}},
+                new SubTabItemEx{TabItem = new SubTabItem { Title = AppResources.MyRenewals, ContentType = (int)ScreenKey.MyRenewals}},
+                new SubTabItemEx{TabItem = new SubTabItem { Title = AppResources.MyClaims, ContentType = (int)ScreenKey.MyClaims },
                     IsAddButtonShown = true, CallbackHandler = () => ViewModel.NavigateToPolicyList.Execute(null) }
             };
         }

@@ -24,14 +24,14 @@ namespace Zalvenia.ElreRio.Droid.Views.Headers
 
         /// <summary>
         /// Each call builds a new button and replaces the right items. The add button always
-        /// reports ScreenKey.Scan.
+        /// reports ScreenKey.None.
         /// </summary>
         public void ShowAddButton()
         {
             _addButton = ZalveniaHeaderItem.CreateImageButton(Context, Resource.Drawable.ic_add2,
                () =>
                {
-                   OnItemButtonClicked?.Invoke(this, ScreenKey.Scan);
+                   OnItemButtonClicked?.Invoke(this, ScreenKey.None);
                });
 
             var rightHeaderItems = new List<ZalveniaHeaderItem> { _addButton };
