@@ -8,6 +8,8 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Metadata;
+using System.Reflection.PortableExecutable;
 using System.Text;
 using System.Xml.Linq;
 using Android.Runtime;
@@ -30,6 +32,7 @@ namespace Android.Content.Res
         private static Dictionary<string, (Assembly Assembly, string Resource, bool Qualified)> _files;
         private static Dictionary<string, (XElement Element, bool Qualified)> _values;
         private static int _scannedAssemblies = -1;
+        private static bool _folderLoaded;
 
         /// <summary>
         /// The parsed XML file of a resource (layout, animator, menu, drawable...), or null.
@@ -158,7 +161,7 @@ namespace Android.Content.Res
         {
             lock (_lock)
             {
-                var loaded = AppDomain.CurrentDomain.GetAssemblies();
+                var loaded = WithResourceAssemblies();
                 if (loaded.Length == _scannedAssemblies)
                 {
                     return;
@@ -205,6 +208,37 @@ namespace Android.Content.Res
                 _values = values;
                 _scannedAssemblies = loaded.Length;
             }
+        }
+
+        /// <summary>
+        /// The loaded assemblies, after loading those of the app's folder that embed resources, so a
+        /// library's resources are there before any of its classes is used.
+        /// </summary>
+        private static Assembly[] WithResourceAssemblies()
+        {
+            if (!_folderLoaded)
+            {
+                _folderLoaded = true;
+                foreach (var path in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+                {
+                    try
+                    {
+                        using (var pe = new PEReader(File.OpenRead(path)))
+                        {
+                            var metadata = pe.HasMetadata ? pe.GetMetadataReader() : null;
+                            if (metadata != null && metadata.ManifestResources.Any(r => metadata.GetString(metadata.GetManifestResource(r).Name).StartsWith("res/")))
+                            {
+                                Assembly.Load(AssemblyName.GetAssemblyName(path));
+                            }
+                        }
+                    }
+                    catch (BadImageFormatException)
+                    {
+                    }
+                }
+            }
+
+            return AppDomain.CurrentDomain.GetAssemblies();
         }
 
         private static void Put<T>(Dictionary<string, T> map, string key, T value, bool qualified, Func<T, bool> isQualified)
