@@ -1,0 +1,27 @@
+// Stands in for android.widget.RatingBar: a view of the app's layouts; nothing is drawn.
+using System;
+using Android.Content;
+using Android.Runtime;
+using Android.Util;
+
+namespace Android.Widget
+{
+    public class RatingBar : ProgressBar
+    {
+        public RatingBar(Context context) : base(context)
+        {
+        }
+
+        public RatingBar(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+        }
+
+        public RatingBar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
+        {
+        }
+
+        protected RatingBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+    }
+}
