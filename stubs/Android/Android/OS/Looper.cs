@@ -77,8 +77,14 @@ namespace Android.OS
                     {
                         _looper.Post(() =>
                         {
-                            d(state);
-                            done.Set();
+                            try
+                            {
+                                d(state);
+                            }
+                            finally
+                            {
+                                done.Set();
+                            }
                         });
                         done.Wait();
                     }
