@@ -12,12 +12,17 @@ namespace Zalvenia.ElreRio.Core.Configs
         private const string ContentPort = "";
         private const string SignalRPort = "";
 
+        /// <summary>
+        /// When set, ELRERIO_SERVICE_URL replaces the API, content and SignalR addresses.
+        /// </summary>
+        private static readonly string OverrideUrl = Environment.GetEnvironmentVariable("ELRERIO_SERVICE_URL");
+
         public int RequestTimeout => 30;
 
-        public string ServiceUrl => string.IsNullOrEmpty(UrlPort) ? $"{Protocols}://{DomainUrl}" : $"{Protocols}://{DomainUrl}:{UrlPort}";
+        public string ServiceUrl => OverrideUrl ?? (string.IsNullOrEmpty(UrlPort) ? $"{Protocols}://{DomainUrl}" : $"{Protocols}://{DomainUrl}:{UrlPort}");
 
-        public string ServiceContentUrl => string.IsNullOrEmpty(ContentPort) ? $"{Protocols}://{DomainUrl}".Replace("mobileapi", "access") : $"{Protocols}://{DomainUrl}:{UrlPort}".Replace("mobileapi", "access");
-        public string ServiceSignalRUrl => string.IsNullOrEmpty(SignalRPort) ? $"{Protocols}://{DomainUrl}".Replace("mobileapi", "signalr") : $"{Protocols}://{DomainUrl}:{UrlPort}".Replace("mobileapi", "signalr");
+        public string ServiceContentUrl => OverrideUrl ?? (string.IsNullOrEmpty(ContentPort) ? $"{Protocols}://{DomainUrl}".Replace("mobileapi", "access") : $"{Protocols}://{DomainUrl}:{UrlPort}".Replace("mobileapi", "access"));
+        public string ServiceSignalRUrl => OverrideUrl ?? (string.IsNullOrEmpty(SignalRPort) ? $"{Protocols}://{DomainUrl}".Replace("mobileapi", "signalr") : $"{Protocols}://{DomainUrl}:{UrlPort}".Replace("mobileapi", "signalr"));
 
 
         public ICertificateValidation CertificateValidation => SimpleIoc.Default.GetInstance<ICertificateValidation>();
