@@ -42,6 +42,12 @@ namespace Zalvenia.ElreRio.Core.Models
         [Ignore, JsonIgnore]
         public string FullName => FirstName + " " + LastName;
 
+        /// <summary>
+        /// How the dependant is named in answer lists.
+        /// </summary>
+        [Ignore, JsonIgnore]
+        public string Title => FullName;
+
         [Ignore, JsonIgnore]
         public string RelationshipText => string.IsNullOrEmpty(OtherRelationshipRole) ? RelationshipRole : OtherRelationshipRole;
     }
