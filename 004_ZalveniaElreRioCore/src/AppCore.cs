@@ -24,6 +24,7 @@ namespace Zalvenia.ElreRio.Core
         public void RegisterIoC()
         {
             RegisterManagers();
+            ViewModelLocator.RegisterViewModels();
         }
 
         private void RegisterManagers()

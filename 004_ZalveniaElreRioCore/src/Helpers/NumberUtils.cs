@@ -17,7 +17,7 @@ namespace Zalvenia.ElreRio.Core.Helpers
 		/// value rounded up to a multiple of step, e.g. 23 and 5 give 25; a step of 0 or less
 		/// leaves value as it is.
 		/// </summary>
-		public static int RoundOffTo (int value, int step)
+		public static int RoundOffTo (this int value, int step)
 		{
 			if (step <= 0) {
 				return value;

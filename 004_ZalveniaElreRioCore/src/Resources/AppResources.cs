@@ -19,6 +19,7 @@ namespace Zalvenia.ElreRio.Core.Resources
         public static string AccompanimentNote => "Our team will contact you to confirm the details of your accompaniment request.";
         public static string AccompanimentTab => "Accompaniment";
         public static string AccompanimentTitle => "Accompaniment";
+        public static string AccompanimentUpdated => "Your accompaniment request has been updated.";
         public static string AdditionalDescription => "Additional description";
         public static string AdditionNotes => "Additional notes";
         public static string AddMerchant => "Add merchant";
@@ -128,6 +129,7 @@ namespace Zalvenia.ElreRio.Core.Resources
         public static string DependantDeleteFailedTitle => "Delete failed";
         public static string DependantDetailsHeader => "Dependant details";
         public static string Dependants => "Dependants";
+        public static string DependantUpdated => "The dependant has been updated.";
         public static string Description => "Description";
         public static string Details => "Details";
         public static string DisclaimerSubtitle1 => "The offers shown are provided by our partners and their terms apply.";
@@ -409,6 +411,7 @@ namespace Zalvenia.ElreRio.Core.Resources
         public static string PropertyDeleteFailedTitle => "Delete failed";
         public static string PropertyDetailsHeader => "Property details";
         public static string PropertyType => "Property type";
+        public static string PropertyUpdated => "The property has been updated.";
         public static string ProtectYourMobilePhoneFor => "Protect your mobile phone for {0}";
         public static string Publications => "Publications";
         public static string PublishedNewsPost => "Post published";
@@ -522,6 +525,7 @@ namespace Zalvenia.ElreRio.Core.Resources
         public static string VehicleDeleteFailedContent => "The vehicle could not be deleted. Please try again.";
         public static string VehicleDeleteFailedTitle => "Delete failed";
         public static string Vehicles => "Vehicles";
+        public static string VehicleUpdated => "The vehicle has been updated.";
         public static string VeryConcerned => "Very concerned";
         public static string WaitingTimeTitle => "Waiting time";
         public static string Warning => "Warning";

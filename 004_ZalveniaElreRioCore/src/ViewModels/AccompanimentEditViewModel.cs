@@ -26,5 +26,17 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             // manager's string result.
             UpdateAccompanimentCommand.ExecuteAsync(this, (obj) => UpdateAccompanimentCompleted(obj));
         }
+
+        /// <summary>
+        /// A null or empty result counts as failure and shows nothing; any other result confirms
+        /// and returns to the previous screen.
+        /// </summary>
+        private void UpdateAccompanimentCompleted(string result)
+        {
+            if (!string.IsNullOrEmpty(result))
+            {
+                DialogService.ShowMessage(AppResources.AccompanimentUpdated, AppResources.AccompanimentTitle, AppResources.ButtonOK, () => Navigator.GoBack());
+            }
+        }
     }
 }

@@ -118,7 +118,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                                 GetAgentsServiceCommand.ExecuteAsync(obj =>
                                                         {
                                                             Agents = obj;
-                                                        }, forceRefresh: true);
+                                                        }, defaultErrorHandlerEnabled: true);
                             }
                         }));
             }
@@ -150,7 +150,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 var textWarning = (agents == null || agents.Count == 0) ? AppResources.NoResults : "";
                 OnTextSearchWarning?.Invoke(textWarning);
                 OnCompleted?.Invoke(agents);
-            }, forceRefresh: true);
+            }, defaultErrorHandlerEnabled: true);
         }
 
         public async System.Threading.Tasks.Task SearchSuggestionAgents(string agentName, System.Action<List<string>> OnCompleted, System.Action<string> OnTextSearchWarning)
@@ -184,7 +184,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         var textWarning = (agents == null || agents.Count == 0) ? AppResources.NoResults : "";
                         OnTextSearchWarning?.Invoke(textWarning);
                         OnCompleted?.Invoke(agents);
-                    }, forceRefresh: true);
+                    }, defaultErrorHandlerEnabled: true);
                 }
             }, TaskScheduler.FromCurrentSynchronizationContext());
         }

@@ -92,14 +92,14 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                                 {
                                     SetData(updatedData);
                                 }
-                            }, isBusy: true);
+                            }, defaultErrorHandlerEnabled: true);
                         }
                         else
                         {
                             SyncPoliciesCommand.ExecuteAsync(this, updatedData =>
                             {
                                 SetData(updatedData);
-                            }, isBusy: true);
+                            }, defaultErrorHandlerEnabled: true);
                         }
                     }));
             }
@@ -116,7 +116,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         SyncPoliciesCommand.ExecuteAsync(this, updatedData =>
                         {
                             SetData(updatedData);
-                        }, isBusy: true);
+                        }, defaultErrorHandlerEnabled: true);
                     }));
             }
         }

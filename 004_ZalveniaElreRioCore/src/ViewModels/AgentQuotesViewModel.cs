@@ -96,14 +96,14 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                                 {
                                     SetData(updatedData);
                                 }
-                            }, isBusy: true);
+                            }, defaultErrorHandlerEnabled: true);
                         }
                         else
                         {
                             SyncQuotesCommand.ExecuteAsync(this, updatedData =>
                             {
                                 SetData(updatedData);
-                            }, isBusy: true);
+                            }, defaultErrorHandlerEnabled: true);
                         }
                     }));
             }
@@ -118,7 +118,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         SyncQuotesCommand.ExecuteAsync(this, updatedData =>
                         {
                             SetData(updatedData);
-                        }, isBusy: true);
+                        }, defaultErrorHandlerEnabled: true);
                     }));
             }
         }

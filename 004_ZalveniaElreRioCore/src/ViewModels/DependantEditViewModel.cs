@@ -78,6 +78,18 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 					}
 				});
 		}
-       
-    }
+
+    
+        /// <summary>
+        /// A null or empty result counts as failure and shows nothing; any other result confirms
+        /// and returns to the previous screen.
+        /// </summary>
+        private void UpdateDependantCompleted(string result)
+        {
+            if (!string.IsNullOrEmpty(result))
+            {
+                DialogService.ShowMessage(AppResources.DependantUpdated, AppResources.DependantDetailsHeader, AppResources.ButtonOK, () => Navigator.GoBack());
+            }
+        }
+	}
 }

@@ -79,5 +79,16 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 			DocumentManager.EditDocument(document, documentAttachment);
 			DocumentManager.UpdateLocalDocument(document);
 		}
+
+		/// <summary>
+		/// Goes back once the document is gone; a failed delete leaves the screen open.
+		/// </summary>
+		private void OnDocumentDeleted(bool deleted)
+		{
+			if (deleted)
+			{
+				Navigator.GoBack();
+			}
+		}
 	}
 }

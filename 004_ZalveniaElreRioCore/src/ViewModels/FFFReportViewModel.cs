@@ -83,6 +83,11 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             });
         }
 
+        private void SetData(List<Agent> agents)
+        {
+            Agents = agents;
+        }
+
         public void GenerateFFFReport(List<string> ids)
         {
             // The completion callback ignores the returned string, so the limit message and "ok"

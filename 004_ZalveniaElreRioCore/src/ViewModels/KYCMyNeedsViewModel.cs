@@ -1,3 +1,4 @@
+using Dorveza.Core.Helpers;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using Zalvenia.ElreRio.Core.Managers;

@@ -192,7 +192,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     }
 
                     onCompleted?.Invoke();
-                }, showErrorOnDialog: true);
+                }, defaultErrorHandlerEnabled: true);
             });
         }
 
@@ -236,7 +236,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 // view model for the next session.
                 SimpleIoc.Default.Unregister<MembershipCardViewModelV2>(this);
                 NotificationManager.Instance.UnregisterItems();
-            }, null, showBusy: false);
+            }, null, defaultErrorHandlerEnabled: false);
         }
 
         /// <summary>
@@ -549,7 +549,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 AppData.Instance.MembershipCardActived = result.MissingFields == null || result.MissingFields.Count == 0;
 
                 Messenger.Default.Send(AppData.Instance.MembershipCardActived, "MESSAGE_KEY_GET_MEMBERSHIP_CARD_COMPLETED");
-            },  showErrorOnDialog: true);
+            },  defaultErrorHandlerEnabled: true);
         }
 
         #region NAVIGATION COMMANDS
@@ -586,7 +586,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             getFutureNeedsCommand.ExecuteAsync(this, futureNeeds =>
             {
                 FutureNeeds = futureNeeds;
-            }, showErrorOnDialog: true);
+            }, defaultErrorHandlerEnabled: true);
         }
 
         public void NavigateToProfileScreen()

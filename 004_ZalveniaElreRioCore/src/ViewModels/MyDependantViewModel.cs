@@ -67,7 +67,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels{
 				return _getDependantsFromServiceCommand??(_getDependantsFromServiceCommand=new RelayCommand(()=>{
 					GetDependantsServiceCommand.ExecuteAsync (this,dependants => {
 						SetData (dependants);
-					},forceRefresh:true);
+					},defaultErrorHandlerEnabled:true);
 				}));
 			}
 		}

@@ -76,7 +76,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         if (obj != null)
                         {
                             Policy = obj;
-                            Navigator.NavigateTo(ScreenKey.AgentPolicyDetail, Policy);
+                            Navigator.NavigateTo((int)ScreenKey.AgentPolicyDetail, Policy);
                         }
                     });
                 }));

@@ -245,7 +245,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 return _navigatetToMyAgentsCommmand ?? (_navigatetToMyAgentsCommmand = new RelayCommand(() =>
                 {
-                    Navigator.NavigateTo(ScreenKey.AgentList, true);
+                    Navigator.NavigateTo((int)ScreenKey.AgentList, true);
                 }));
             }
         }
@@ -267,7 +267,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 return _navigatetToMyPoliciesCommmand ?? (_navigatetToMyPoliciesCommmand = new RelayCommand(() =>
                 {
-                    Navigator.NavigateTo(ScreenKey.MyPolicies, false);
+                    Navigator.NavigateTo((int)ScreenKey.MyPolicies, false);
                 }));
             }
         }
@@ -278,7 +278,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 return _navigatetToFFFReportCommmand ?? (_navigatetToFFFReportCommmand = new RelayCommand(() =>
                 {
-                    Navigator.NavigateTo(ScreenKey.FFFReport, false);
+                    Navigator.NavigateTo((int)ScreenKey.FFFReport, false);
                 }));
             }
         }

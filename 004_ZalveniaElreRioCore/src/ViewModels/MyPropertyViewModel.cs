@@ -71,7 +71,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels{
 					// forceRefresh asks for a server fetch even when a result is already held.
 					SyncPropertiesCommand.ExecuteAsync (this,properties => {
 						SetData (properties);
-					},forceRefresh:true);
+					},defaultErrorHandlerEnabled:true);
 				}));
 			}
 		}

@@ -179,7 +179,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     obj.QuoteId = _quote.QuoteId;
                     obj.ProductIconURL = _quote.ProductIconURL;
                     obj.AgentId = _quote.AgentId;
-                    Navigator.NavigateTo(ScreenKey.AgentQuoteDetail, obj);
+                    Navigator.NavigateTo((int)ScreenKey.AgentQuoteDetail, obj);
                 });
             });
         }

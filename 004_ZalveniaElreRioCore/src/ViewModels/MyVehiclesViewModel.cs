@@ -66,7 +66,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels{
 					// forceRefresh asks for a server fetch even when a result is already held.
 					SyncVehiclesCommand.ExecuteAsync (this,vehicles => {
 						SetData (vehicles);
-					},forceRefresh:true);
+					},defaultErrorHandlerEnabled:true);
 				}));
 			}
 		}

@@ -27,7 +27,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                                 // Runs only when the user picks OK; Cancel leaves the draft
                                 // unsent.
                                 SyncPublishPostCommand.ExecuteAsync(obj, this, OnPublishNewsPostCompleted,
-                                    convertException: true);
+                                    defaultErrorHandlerEnabled: true);
                             }
                         });
                 }));

@@ -35,7 +35,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         {
                             if (result)
                             {
-                                SyncPublishPostCommand.ExecuteAsync(obj, this, OnPublishNewsPostCompleted, convertException: true);
+                                SyncPublishPostCommand.ExecuteAsync(obj, this, OnPublishNewsPostCompleted, defaultErrorHandlerEnabled: true);
                             }
                         });
                 }));
@@ -54,7 +54,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                             if (result)
                             {
                                 SyncDeletePostCommand.ExecuteAsync(postId, this, OnDeleteNewsPostCompleted,
-                                    convertException: true);
+                                    defaultErrorHandlerEnabled: true);
                             }
                         });
                 }));

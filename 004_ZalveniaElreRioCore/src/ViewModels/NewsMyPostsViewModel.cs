@@ -49,7 +49,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             set { Set(() => NewsPosts, ref _newsPosts, value); }
         }
 
-        public NewsType? NewsType { get; set; } = Models.NewsType.UserPosts;
+        public NewsType? NewsType { get; set; } = Core.Models.NewsType.UserPosts;
         /// <summary>
         /// Page size; both the request size and the unit that skip is rounded to.
         /// </summary>
@@ -99,7 +99,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                                         IsServiceFail = true;
                                         RaisePropertyChanged("IsServiceFail");
                                     },
-                                    convertException: true
+                                    defaultErrorHandlerEnabled: true
                             );
                         });
 
@@ -240,7 +240,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public void UpdateViewOfNews(string newsId)
         {
-            updateViewOfNews?.ExecuteAsync(newsId, convertException: true);
+            updateViewOfNews?.ExecuteAsync(newsId, defaultErrorHandlerEnabled: true);
         }
 
         public void GetNewsPostsFromServer(bool willShowLoading, Action onCompleted = null)
@@ -268,7 +268,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     },
                         
                     OnLoadNewsFromServerGetError,
-                    convertException: true
+                    defaultErrorHandlerEnabled: true
                     );
             }
             else
@@ -280,7 +280,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         onCompleted?.Invoke();
                     },
                         OnLoadNewsFromServerGetError,
-                    convertException: true
+                    defaultErrorHandlerEnabled: true
                     );
             }
         }
@@ -325,7 +325,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 // Removed from the list only after the delete call has completed without error.
                 NewsPosts.Remove(newPromotion);
                 RaisePropertyChanged("NewsPosts");
-            }, convertException: true);
+            }, defaultErrorHandlerEnabled: true);
         }
     }
 }

@@ -168,7 +168,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public void SendEmailGrabPay()
         {
-            _sendEmailGrabPay.ExecuteAsync(null);
+            _sendEmailGrabPay.ExecuteAsync();
         }
 
         protected override void InitCommands()

@@ -99,5 +99,18 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 DialogService.ShowMessage("Payment failed! We could not realise the transaction through GrabPay. Make sure you are connected to a Wi-Fi or mobile network and try again.", "");
             }
         }
+
+        /// <summary>
+        /// Charges only when the wallet holds the amount with its fee (both in cents).
+        /// </summary>
+        private void OnWalletBalanceReceived(int balance)
+        {
+            if (balance < TotalAmount)
+            {
+                DialogService.ShowMessage("Your GrabPay wallet balance is not enough for this payment. Please top up and try again.", "");
+                return;
+            }
+            PayWithGrabCommand.ExecuteAsync(this, HandlePaymentResult);
+        }
     }
 }

@@ -83,5 +83,17 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 			Navigator.NavigateTo((int)ScreenKey.MyDocumentList);
 		}
 		#endregion
+
+        /// <summary>
+        /// A null or empty result counts as failure and shows nothing; any other result confirms
+        /// and returns to the previous screen.
+        /// </summary>
+        private void UpdatePropertyCompleted(string result)
+        {
+            if (!string.IsNullOrEmpty(result))
+            {
+                DialogService.ShowMessage(AppResources.PropertyUpdated, AppResources.PropertyDetailsHeader, AppResources.ButtonOK, () => Navigator.GoBack());
+            }
+        }
 	}
 }

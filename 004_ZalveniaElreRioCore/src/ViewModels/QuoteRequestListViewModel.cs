@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Dorveza.Core.Helpers;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;

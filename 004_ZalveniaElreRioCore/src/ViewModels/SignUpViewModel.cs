@@ -171,7 +171,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         var membershipResult = membershipManager.GetMembership(AppData.Instance.User.UserId);
                         AppData.Instance.MembershipCardActived = !string.IsNullOrEmpty(membershipResult.MemberNumber);
                     }
-                    _registerNotificationCommand.ExecuteAsync(isRegistered => { }, isBusy: true);
+                    _registerNotificationCommand.ExecuteAsync(isRegistered => { }, defaultErrorHandlerEnabled: true);
                     _getNationalityCommand.ExecuteAsync(() => { }, null, true);
                     GlobalNavigator.NavigateTo(8, false);
                 }

@@ -102,5 +102,17 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 				});
 		}
         #endregion
-    }
+
+        /// <summary>
+        /// A null or empty result counts as failure and shows nothing; any other result confirms
+        /// and returns to the previous screen.
+        /// </summary>
+        private void UpdateVehicleCompleted(string result)
+        {
+            if (!string.IsNullOrEmpty(result))
+            {
+                DialogService.ShowMessage(AppResources.VehicleUpdated, AppResources.Vehicles, AppResources.ButtonOK, () => Navigator.GoBack());
+            }
+        }
+	}
 }
