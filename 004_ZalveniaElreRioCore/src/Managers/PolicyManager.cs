@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using Zalvenia.ElreRio.Core.Helpers;
 using Zalvenia.ElreRio.Core.Models;
 
 namespace Zalvenia.ElreRio.Core.Managers
@@ -81,9 +83,14 @@ namespace Zalvenia.ElreRio.Core.Managers
             return ServiceManager.GetProductTypes(categoryName);
         }
 
-        public List<Definition.Enums.PremiumType> GetPremiumTypes()
+        /// <summary>
+        /// The premium types the server offers, as id (the enum value) and localized name.
+        /// </summary>
+        public List<PremiumType> GetPremiumTypes()
         {
-            return ServiceManager.GetPremiumTypes();
+            return (ServiceManager.GetPremiumTypes() ?? new List<Definition.Enums.PremiumType>())
+                .Select(type => new PremiumType { Id = (int)type, Name = ("PremiumType" + type).GetPropertyValue(type.ToString()) })
+                .ToList();
         }
 
         #endregion

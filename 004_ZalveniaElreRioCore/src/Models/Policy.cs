@@ -44,7 +44,7 @@ namespace Zalvenia.ElreRio.Core.Models
             }
         }
         public string PremiumPaid { get; set; }
-        public PremiumType PremiumType { get; set; }
+        public Definition.Enums.PremiumType PremiumType { get; set; }
         /// <summary>
         /// Ignored members, including Benefits, SumAssureds and Documents, are not saved to SQLite
         /// and are empty after a local load.

@@ -37,7 +37,7 @@ namespace Zalvenia.ElreRio.Core.Models
         public string InsurerName { get; set; }
         public double Premium { get; set; }
 
-        public PremiumType PremiumType { get; set; }
+        public Definition.Enums.PremiumType PremiumType { get; set; }
 
         public string ProductType { get; set; }
 

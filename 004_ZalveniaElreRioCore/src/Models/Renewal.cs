@@ -29,7 +29,7 @@ namespace Zalvenia.ElreRio.Core.Models
 
         public double Premium { get; set; }
 
-        public PremiumType PremiumType { get; set; }
+        public Definition.Enums.PremiumType PremiumType { get; set; }
 
         public int PaymentTerm { get; set; }
 

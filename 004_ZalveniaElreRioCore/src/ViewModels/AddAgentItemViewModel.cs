@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Command;
 using Dorveza.Core.ViewModels;
 using Microsoft.Practices.ServiceLocation;
 using Dorveza.Core.Interfaces.Views;
-using Dorveza.Core.Utilities;
 using Zalvenia.ElreRio.Core.Resources;
 
 namespace Zalvenia.ElreRio.Core.ViewModels

@@ -5,11 +5,9 @@ using Dorveza.Core.ViewModels;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;
-using Zalvenia.ElreRio.Core.Helpers.AppLocalization;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
-using static Dorveza.Core.Helpers.CoreConstants;
 using Dorveza.Core.Helpers;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
@@ -63,7 +61,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         }
 
         public List<ProductType> ProductTypes { get; private set; }
-        public List<PremiumType> PremiumTypes { get; private set; }
+        public List<Core.Models.PremiumType> PremiumTypes { get; private set; }
         public List<Vehicle> Vehicles { get; private set; }
         public List<Property> Properties { get; private set; }
 

@@ -1,7 +1,6 @@
 using System.Net.Http;
 using Dorveza.Core.Helpers;
 using Dorveza.Core.Interfaces.Views;
-using Dorveza.Core.Utilities;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;

@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Core.Navigation;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
 {

@@ -1,5 +1,4 @@
 using Dorveza.Core.Models;
-using Dorveza.Core.Utilities;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 

@@ -3,7 +3,6 @@ using Dorveza.Core.Helpers;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Views;
 using Microsoft.Practices.ServiceLocation;
-using Zalvenia.ElreRio.Core.Core.DataService;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 using Zalvenia.ElreRio.Core.Helpers;

@@ -6,7 +6,6 @@ using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
-using Zalvenia.ElreRio.Core.Services.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;

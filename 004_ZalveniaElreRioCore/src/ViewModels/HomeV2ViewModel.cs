@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Dorveza.Core.Constants;
 using Dorveza.Core.Definition;
 using Dorveza.Core.Models;
-using Dorveza.Core.Utilities;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Ioc;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Microsoft.Practices.ServiceLocation;
 using Dorveza.Core.ViewModels;
 using Dorveza.Core.Helpers;
-using GalaSoft.MvvmLight.Threading;
 using GalaSoft.MvvmLight.Views;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;

@@ -26,7 +26,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         #region Methods
 
-        public string GetLocalizedPremiumTypeValue(PremiumType type)
+        public string GetLocalizedPremiumTypeValue(Definition.Enums.PremiumType type)
 		{
 			// The resource key is the prefix plus the enum name, e.g. PremiumType plus Monthly
 			// gives "PremiumTypeMonthly".

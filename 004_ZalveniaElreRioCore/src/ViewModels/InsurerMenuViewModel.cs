@@ -6,7 +6,6 @@ using Microsoft.Practices.ServiceLocation;
 using Dorveza.Core.ViewModels;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Core.Models.DTOs;
 using Dorveza.Core.Definition;
 using Dorveza.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;

@@ -4,7 +4,6 @@ using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.Managers;
 using System.Linq;
 using System;
-using GalaSoft.MvvmLight.Threading;
 using Dorveza.Core.Helpers;
 using Zalvenia.ElreRio.Core.Models;
 

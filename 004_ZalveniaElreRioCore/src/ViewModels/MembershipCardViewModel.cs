@@ -5,7 +5,6 @@ using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Core.Navigation;
 using Zalvenia.ElreRio.Core.Services;
 using Zalvenia.ElreRio.Core.Services.DTOs;
 using System;

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Views;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.Definition.Enums;
-using GalaSoft.MvvmLight.Threading;
 using Dorveza.Core.ViewModels;
 
 namespace Zalvenia.ElreRio.Core.ViewModels

@@ -1,8 +1,5 @@
 using Dorveza.Core.Definition;
 using Dorveza.Core.Helpers;
-using Dorveza.Core.Interfaces.Rest;
-using Dorveza.Core.Interfaces.Stats;
-using Dorveza.Core.Resources;
 using Dorveza.Core.ViewModels;
 using Zalvenia.ElreRio.Core.Resources;
 using GalaSoft.MvvmLight.Command;
@@ -10,7 +7,6 @@ using GalaSoft.MvvmLight.Ioc;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Services;
-using Zalvenia.ElreRio.Core.ViewModels.Details;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
 {

@@ -3,7 +3,6 @@ using GalaSoft.MvvmLight.Command;
 using Newtonsoft.Json;
 using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Definition.Enums;
-using Zalvenia.ElreRio.Core.Extensions;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 

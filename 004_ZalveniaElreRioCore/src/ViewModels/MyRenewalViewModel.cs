@@ -10,10 +10,8 @@ using Microsoft.Practices.ServiceLocation;
 using ServiceLocator = Microsoft.Practices.ServiceLocation.ServiceLocator;
 using Zalvenia.ElreRio.Core.Definition.Classes;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
-using Zalvenia.ElreRio.Core.Exceptions;
 using Zalvenia.ElreRio.Core.Helpers;
 using Zalvenia.ElreRio.Core.Managers;
-using Zalvenia.ElreRio.Core.Managers.Services;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 

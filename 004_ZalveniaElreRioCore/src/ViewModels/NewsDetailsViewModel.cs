@@ -17,7 +17,6 @@ using System.Threading.Tasks;
 using System.Threading;
 using Zalvenia.ElreRio.Core.Resources;
 using Xamarin.Essentials;
-using Zalvenia.ElreRio.Core.Utils;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
 {

@@ -10,7 +10,6 @@ using Zalvenia.ElreRio.Core.Helpers;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
-using Dorveza.Core.Repositories;
 using Zalvenia.ElreRio.Core.Services;
 
 namespace Zalvenia.ElreRio.Core.ViewModels

@@ -10,7 +10,6 @@ using Zalvenia.ElreRio.Core.Models;
 using Dorveza.Core.ViewModels;
 using Dorveza.Core.Helpers;
 using Zalvenia.ElreRio.Core.Helpers;
-using Zalvenia.ElreRio.Core.Utils;
 using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Resources;
 

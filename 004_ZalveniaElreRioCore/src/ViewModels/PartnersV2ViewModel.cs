@@ -3,7 +3,6 @@ using Dorveza.Core.Definition;
 using Dorveza.Core.Models;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Ioc;
-using Zalvenia.ElreRio.Core.Navigation;
 using Zalvenia.ElreRio.Core.Resources;
 
 namespace Zalvenia.ElreRio.Core.ViewModels

@@ -8,10 +8,8 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Views;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Helpers;
-using Zalvenia.ElreRio.Core.Interfaces;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Core.Models.DTOs;
 using Zalvenia.ElreRio.Core.Resources;
 
 namespace Zalvenia.ElreRio.Core.ViewModels

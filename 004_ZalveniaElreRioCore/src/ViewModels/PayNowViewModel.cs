@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Core.Navigation;
 using System.Text.RegularExpressions;
 
 namespace Zalvenia.ElreRio.Core.ViewModels

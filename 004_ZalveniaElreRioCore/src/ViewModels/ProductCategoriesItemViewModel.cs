@@ -2,7 +2,6 @@ using Dorveza.Core.ViewModels;
 using Zalvenia.ElreRio.Core.Models;
 using GalaSoft.MvvmLight.Command;
 using Dorveza.Core.Helpers;
-using Dorveza.Core.Utilities;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using Zalvenia.ElreRio.Core.Managers;

@@ -4,7 +4,6 @@ using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Models;
 using Dorveza.Core.Helpers;
 using Zalvenia.ElreRio.Core.Managers;
-using Dorveza.Core.Utilities;
 using Dorveza.Core.Interfaces.Views;
 using Zalvenia.ElreRio.Core.Resources;
 using Xamarin.Essentials;

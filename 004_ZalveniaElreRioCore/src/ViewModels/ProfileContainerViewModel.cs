@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Dorveza.Core;
 using Dorveza.Core.Definition;
-using Dorveza.Core.Extensions;
 using Dorveza.Core.Helpers;
 using Dorveza.Core.Models;
 using Dorveza.Core.Services.RF;

@@ -7,7 +7,6 @@ using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
-using Dorveza.Core.Defines;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
 {

@@ -3,7 +3,6 @@ using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Views;
 using Microsoft.Practices.ServiceLocation;
 using Dorveza.Core.Helpers;
-using Zalvenia.ElreRio.Core.Core.DataService;
 using Zalvenia.ElreRio.Core.Definition.Attributes;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;

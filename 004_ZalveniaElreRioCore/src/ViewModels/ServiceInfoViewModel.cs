@@ -6,8 +6,6 @@ using Zalvenia.ElreRio.Core.Models;
 using Microsoft.Practices.ServiceLocation;
 using Dorveza.Core.Helpers;
 using Zalvenia.ElreRio.Core.Resources;
-using Dorveza.Core.Logger;
-using ContentView = Zalvenia.ElreRio.Core.Models.ContentView;
 using Claim = Zalvenia.ElreRio.Core.Models.Claim;
 using Renewal = Zalvenia.ElreRio.Core.Models.Renewal;
 using Policy = Zalvenia.ElreRio.Core.Models.Policy;

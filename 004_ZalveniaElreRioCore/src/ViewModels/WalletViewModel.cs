@@ -2,7 +2,6 @@ using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Managers;
-using Zalvenia.ElreRio.Core.Navigation;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
 {
