@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using Dorveza.Core.Definition;
 using Dorveza.Core.Helpers;
 using Dorveza.Core.Interfaces.Views;
-using Dorveza.Core.ObjectModels;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
@@ -15,7 +14,6 @@ using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Definition.Classes;
-using Zalvenia.ElreRio.Core.Definition.Extensions;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 using Zalvenia.ElreRio.Core.Helpers;
 using Zalvenia.ElreRio.Core.Managers;
@@ -192,7 +190,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     }
 
                     onCompleted?.Invoke();
-                }, showErrorOnDialog: true);
+                }, defaultErrorHandlerEnabled: true);
             });
         }
 
@@ -236,7 +234,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 // view model for the next session.
                 SimpleIoc.Default.Unregister<MembershipCardViewModelV2>(this);
                 NotificationManager.Instance.UnregisterItems();
-            }, null, showBusy: false);
+            }, null, defaultErrorHandlerEnabled: false);
         }
 
         /// <summary>
@@ -549,7 +547,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 AppData.Instance.MembershipCardActived = result.MissingFields == null || result.MissingFields.Count == 0;
 
                 Messenger.Default.Send(AppData.Instance.MembershipCardActived, "MESSAGE_KEY_GET_MEMBERSHIP_CARD_COMPLETED");
-            },  showErrorOnDialog: true);
+            },  defaultErrorHandlerEnabled: true);
         }
 
         #region NAVIGATION COMMANDS
@@ -586,7 +584,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             getFutureNeedsCommand.ExecuteAsync(this, futureNeeds =>
             {
                 FutureNeeds = futureNeeds;
-            }, showErrorOnDialog: true);
+            }, defaultErrorHandlerEnabled: true);
         }
 
         public void NavigateToProfileScreen()
