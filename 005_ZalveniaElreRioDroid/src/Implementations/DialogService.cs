@@ -94,8 +94,7 @@ namespace Zalvenia.ElreRio.Droid.Implementations
         }
 
         /// <summary>
-        /// With no cancel text the dialog has one button. Closing it any other way counts as
-        /// cancel.
+        /// With no cancel text the dialog has one button; it closes only through its buttons.
         /// </summary>
         private static Task<bool> Show(string message, string title, string confirmText, string cancelText, Action<bool> afterHideCallback)
         {
@@ -112,7 +111,7 @@ namespace Zalvenia.ElreRio.Droid.Implementations
                     builder.SetNegativeButton(cancelText, (sender, e) => Close(result, false, afterHideCallback));
                 }
 
-                builder.SetOnCancelListener(new CancelListener(() => Close(result, false, afterHideCallback)));
+                builder.SetCancelable(false);
                 builder.Show();
             });
             return result.Task;
@@ -123,21 +122,6 @@ namespace Zalvenia.ElreRio.Droid.Implementations
             if (result.TrySetResult(isYes))
             {
                 afterHideCallback?.Invoke(isYes);
-            }
-        }
-
-        private class CancelListener : Java.Lang.Object, Android.Content.IDialogInterfaceOnCancelListener
-        {
-            private readonly Action _onCancel;
-
-            public CancelListener(Action onCancel)
-            {
-                _onCancel = onCancel;
-            }
-
-            public void OnCancel(Android.Content.IDialogInterface dialog)
-            {
-                _onCancel();
             }
         }
     }
