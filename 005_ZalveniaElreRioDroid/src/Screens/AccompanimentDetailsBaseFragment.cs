@@ -12,7 +12,6 @@ using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 
 using Zalvenia.ElreRio.Droid.Views;
-using Zalvenia.ElreRio.Droid.Extensions;
 using Zalvenia.ElreRio.Droid.Views.Headers;
 using Zalvenia.ElreRio.Droid.Views.InputFields;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;

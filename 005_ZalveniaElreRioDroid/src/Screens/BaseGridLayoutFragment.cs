@@ -5,7 +5,6 @@ using Dorveza.Core.Interfaces.Views;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Helpers;
 using Microsoft.Practices.ServiceLocation;
-using Zalvenia.ElreRio.Droid.Interfaces;
 using Zalvenia.ElreRio.Droid.Views.GridLayout;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using System;

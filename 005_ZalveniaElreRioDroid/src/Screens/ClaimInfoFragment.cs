@@ -4,7 +4,6 @@ using Android.Views;
 using Android.Widget;
 using Dorveza.Droid.Views;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Droid.Statics;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using GalaSoft.MvvmLight.Helpers; 

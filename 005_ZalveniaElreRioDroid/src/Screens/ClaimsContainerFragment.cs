@@ -2,7 +2,6 @@ using System;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.ScreenData;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Droid.FragmentNavigation;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views.Headers;
 

@@ -4,8 +4,6 @@ using Dorveza.Core.Helpers;
 using Dorveza.Core.Interfaces.Views;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Droid.Definition.Constants;
-using Zalvenia.ElreRio.Droid.Interfaces;
 using Zalvenia.ElreRio.Droid.Views;
 
 namespace Zalvenia.ElreRio.Droid.Screens

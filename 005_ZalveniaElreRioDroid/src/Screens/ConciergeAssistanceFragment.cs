@@ -10,8 +10,6 @@ using Zalvenia.ElreRio.Core.Interfaces.Views;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Droid.Definition.Constants;
-using Zalvenia.ElreRio.Droid.Interfaces;
 using Zalvenia.ElreRio.Droid.Views;
 using System;
 

@@ -1,6 +1,5 @@
 using System;
 using Zalvenia.ElreRio.Core.ScreenData;
-using Zalvenia.ElreRio.Droid.FragmentNavigation;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 

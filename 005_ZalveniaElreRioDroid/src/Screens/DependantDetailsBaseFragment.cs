@@ -20,7 +20,6 @@ namespace Zalvenia.ElreRio.Droid.Screens
     using Android.Support.V7.App;
     using Android.Content;
     using System;
-    using Zalvenia.ElreRio.Droid.ViewModels.Convertors;
     using Zalvenia.ElreRio.Core.Models;
     using Android.App;
 

@@ -17,7 +17,6 @@ using Zalvenia.ElreRio.Core.ViewModels;
 using Dorveza.Droid.Helpers;
 using Zalvenia.ElreRio.Core.Helpers;
 using Zalvenia.ElreRio.Core.Resources;
-using Zalvenia.ElreRio.Droid.Navigators;
 using Android.Support.V7.Widget;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;

@@ -6,16 +6,12 @@ using Dorveza.Core.Helpers;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.ViewModels;
 
-using Zalvenia.ElreRio.Droid.Definition;
-using Zalvenia.ElreRio.Droid.Extensions;
 using Zalvenia.ElreRio.Droid.Views.Headers;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
-using Zalvenia.ElreRio.Droid.Views.Renderers;
 
 using Fragment = Android.Support.V4.App.Fragment;
 using FragmentManager = Android.Support.V4.App.FragmentManager;
 using FragmentViewPager = Android.Support.V4.View.ViewPager;
-using Zalvenia.ElreRio.Droid.Decorations;
 using Android.Views.Animations;
 using Dorveza.Core.Models;
 using Zalvenia.ElreRio.Droid.Views;

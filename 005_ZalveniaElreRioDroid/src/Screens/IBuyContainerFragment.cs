@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Views;
 using Dorveza.Droid.Views;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Droid.FragmentNavigation;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views.Headers;
 

@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using Dorveza.Droid.Views;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Droid.FragmentNavigation;
 using Zalvenia.ElreRio.Droid.Helper;
 using Android.Support.V7.Widget;
 using Android.Graphics;

@@ -7,11 +7,9 @@ using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 
 using Zalvenia.ElreRio.Droid.Views;
-using Zalvenia.ElreRio.Droid.Extensions;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 
 using Android.Graphics.Drawables;
-using Zalvenia.ElreRio.Droid.Decorations;
 using Android.Graphics;
 using Zalvenia.ElreRio.Core.Services;
 using Dorveza.Droid.Definition.Attributes;

@@ -23,7 +23,6 @@ using Android.Text;
 using Android.Support.Design.Widget;
 using Android.Views.Animations;
 using Dorveza.Droid.Screens;
-using Zalvenia.ElreRio.Droid.Services;
 using Zalvenia.ElreRio.Core.Commons;
 
 namespace Zalvenia.ElreRio.Droid.Screens

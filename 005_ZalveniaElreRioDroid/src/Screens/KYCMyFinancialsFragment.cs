@@ -9,7 +9,6 @@ using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Implementations.MenuItem;
 using Zalvenia.ElreRio.Droid.Implementations.MenuItem.SimpleMenuItem;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
-using Zalvenia.ElreRio.Droid.Views.LayoutViews;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

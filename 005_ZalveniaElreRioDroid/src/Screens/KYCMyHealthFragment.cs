@@ -10,12 +10,11 @@ namespace Zalvenia.ElreRio.Droid.Screens
     using GalaSoft.MvvmLight.Helpers;
     using Zalvenia.ElreRio.Core.ViewModels;
     using Zalvenia.ElreRio.Droid.Views.HeaderViews;
-    using Zalvenia.ElreRio.Droid.Views.Slider;
+    using static Zalvenia.ElreRio.Droid.Views.Slider;
     using Android.Support.V7.Widget;
     using AutoFitTextView;
     using Zalvenia.ElreRio.Droid.Screens.KYCMyHealth;
     using Android.Content;
-    using Zalvenia.ElreRio.Droid.LanguageProvider;
 
     /// <summary>
     /// Health questionnaire screen. Three 0-to-MaximumScore habit sliders and height and weight

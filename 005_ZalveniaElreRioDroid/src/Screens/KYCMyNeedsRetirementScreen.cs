@@ -16,7 +16,6 @@ using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
-using Zalvenia.ElreRio.Droid.Configurations;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

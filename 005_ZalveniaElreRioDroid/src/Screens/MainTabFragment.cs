@@ -30,7 +30,6 @@ using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Resources;
-using Zalvenia.ElreRio.Droid.Views.Customized;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

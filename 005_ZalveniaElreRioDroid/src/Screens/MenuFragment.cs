@@ -17,7 +17,6 @@ using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Implementations.MenuItem;
 using Zalvenia.ElreRio.Droid.Implementations.MenuItem.SimpleMenuItem;
-using Zalvenia.ElreRio.Droid.Views.Banners;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using Color = Android.Graphics.Color;
 

@@ -4,7 +4,6 @@ using Android.Widget;
 using FFImageLoading.Cross;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Droid.Constants;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Implementations.MenuItem;
 using Zalvenia.ElreRio.Droid.Implementations.MenuItem.SimpleMenuItem;

@@ -10,7 +10,6 @@ using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Droid.Extensions;
 using Zalvenia.ElreRio.Droid.Views.Headers;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using System;

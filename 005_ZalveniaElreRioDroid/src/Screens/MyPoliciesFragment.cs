@@ -15,9 +15,7 @@ using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.Services;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Droid.Helpers;
 using Zalvenia.ElreRio.Droid.Views;
-using Zalvenia.ElreRio.Droid.Views.Dialog;
 using Xamarin.Essentials;
 
 namespace Zalvenia.ElreRio.Droid.Screens

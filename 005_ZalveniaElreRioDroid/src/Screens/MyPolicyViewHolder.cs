@@ -12,7 +12,6 @@ using Dorveza.Droid.Helpers;
 using Dorveza.Droid.Views;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Resources;
-using Zalvenia.ElreRio.Droid.Helpers;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

@@ -12,7 +12,6 @@ using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
-using Zalvenia.ElreRio.Droid.Interfaces;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.Headers;
 using System;

@@ -12,7 +12,7 @@ using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Screens.KYCMyHealth;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using Zalvenia.ElreRio.Droid.Views.Need;
-using Zalvenia.ElreRio.Droid.Views.Slider;
+using static Zalvenia.ElreRio.Droid.Views.Slider;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

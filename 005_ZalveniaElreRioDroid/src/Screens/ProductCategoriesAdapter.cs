@@ -5,7 +5,6 @@ using Android.Views;
 using Dorveza.Core.Interfaces.Views;
 using Zalvenia.ElreRio.Core.Constants;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Droid.Screens.Items;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

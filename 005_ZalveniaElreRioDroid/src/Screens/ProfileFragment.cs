@@ -3,7 +3,6 @@ using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views.Headers;
-using Zalvenia.ElreRio.Droid.Screens.BaseScreens;
 using Dorveza.Droid.Helpers;
 using Microsoft.Practices.ServiceLocation;
 using Android.OS;

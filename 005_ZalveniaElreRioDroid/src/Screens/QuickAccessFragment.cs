@@ -12,7 +12,6 @@ using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Droid.Definition;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Implementations;
 using Zalvenia.ElreRio.Droid.Views;

@@ -6,7 +6,6 @@ using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
-using Zalvenia.ElreRio.Droid.Views.Screens;
 using System;
 using System.Collections.Generic;
 

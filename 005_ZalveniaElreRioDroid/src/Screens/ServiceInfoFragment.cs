@@ -16,7 +16,6 @@ using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Services;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Core.Resources;
-using Zalvenia.ElreRio.Droid.Screens.Documents;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.Headers;
 

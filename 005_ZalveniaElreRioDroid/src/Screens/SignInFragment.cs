@@ -14,7 +14,6 @@ using Zalvenia.ElreRio.Core.Connectors;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Droid.Helpers;
 using Zalvenia.ElreRio.Droid.Views;
 using Android.Widget;
 using Android.Support.V7.Widget;

@@ -15,7 +15,6 @@ using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Core.ViewModels.Models.SignUp;
-using Zalvenia.ElreRio.Droid.Helpers;
 using Zalvenia.ElreRio.Droid.Views;
 using Android.Widget;
 using Android.Support.V7.Widget;

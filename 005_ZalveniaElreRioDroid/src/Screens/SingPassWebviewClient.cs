@@ -9,7 +9,6 @@ using Java.Interop;
 using Java.Lang;
 using Zalvenia.ElreRio.Core.Helpers;
 using Zalvenia.ElreRio.Droid.Screens;
-using Zalvenia.ElreRio.Droid.Views.Villages;
 using Zalvenia.ElreRio.Core.Messages;
 using Java.Net;
 using System;

@@ -16,7 +16,6 @@ using Android.Views;
 using Android.Webkit;
 using Android.Widget;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
-using Zalvenia.ElreRio.Droid.Screens.BaseScreens;
 using Java.IO;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Resources;

@@ -6,7 +6,6 @@ using Microsoft.AppCenter.Analytics;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Droid.Helpers;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using System;

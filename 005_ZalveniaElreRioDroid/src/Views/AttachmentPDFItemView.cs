@@ -7,7 +7,6 @@ using FFImageLoading;
 using FFImageLoading.Views;
 using Zalvenia.ElreRio.Core.Helpers;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Droid.Fragments;
 using Zalvenia.ElreRio.Droid.Helper;
 using System;
 using Android.Support.V7.Widget;

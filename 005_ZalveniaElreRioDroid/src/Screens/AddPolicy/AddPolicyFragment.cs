@@ -11,7 +11,6 @@ using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Screens.KYCMyHealth;
-using Zalvenia.ElreRio.Droid.Screens.NotificationCase;
 using Zalvenia.ElreRio.Droid.Screens.QuoteRequest;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using Zalvenia.ElreRio.Droid.Views;

@@ -19,7 +19,6 @@ using Zalvenia.ElreRio.Core.BusinessNextUWApi.APIs.Identity.External.Queries;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
-using Zalvenia.ElreRio.Droid.Screens.MyProfile;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.GridLayout;
 using Zalvenia.ElreRio.Droid.Views.Headers;
