@@ -4,7 +4,6 @@ using Android.Util;
 using Android.Views;
 using Android.Gms.Maps.Model;
 using Android.Widget;
-using Dorveza.Droid.ViewModels;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Dorveza.Droid.Helpers;
 using System;

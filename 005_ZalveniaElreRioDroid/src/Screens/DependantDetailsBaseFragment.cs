@@ -9,7 +9,6 @@ namespace Zalvenia.ElreRio.Droid.Screens
     using Zalvenia.ElreRio.Droid.Views.Headers;
     using Zalvenia.ElreRio.Droid.Views.HeaderViews;
     using Zalvenia.ElreRio.Droid.Views.InputFields;
-    using Dorveza.Droid.Fragments;
     using Android.OS;
     using Android.Views;
     using Android.Support.V4.Content;

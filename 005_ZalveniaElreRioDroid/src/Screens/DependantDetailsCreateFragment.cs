@@ -7,7 +7,6 @@ namespace Zalvenia.ElreRio.Droid.Screens
     using Zalvenia.ElreRio.Droid.Views.HeaderViews;
     using Android.Runtime;
     using Zalvenia.ElreRio.Droid.Views.InputFields;
-    using Dorveza.Droid.Fragments;
     using Android.OS;
     using Android.Views;
     using System;

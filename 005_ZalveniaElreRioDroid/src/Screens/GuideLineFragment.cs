@@ -9,7 +9,6 @@ namespace Zalvenia.ElreRio.Droid.Screens
     using Zalvenia.ElreRio.Core.ViewModels;
     using Zalvenia.ElreRio.Droid.Screens.GuideLine;
     using Zalvenia.ElreRio.Droid.Views.HeaderViews;
-    using Dorveza.Droid.Fragments;
     using Zalvenia.ElreRio.Droid.Views.Headers;
 
     /// <summary>

@@ -6,7 +6,6 @@ using Android.Widget;
 using GalaSoft.MvvmLight.Helpers;
 using GalaSoft.MvvmLight.Messaging;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Dorveza.Droid.Bases;
 using FFImageLoading;
 using FFImageLoading.Transformations;
 using ZXing;

@@ -10,7 +10,6 @@ using Dorveza.Core.Definition;
 using Dorveza.Core.Interfaces.Views;
 using Dorveza.Core.ViewModels;
 using Dorveza.Droid.Definition.Attributes;
-using Dorveza.Droid.Implementations;
 using GalaSoft.MvvmLight.Helpers;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Models;

@@ -9,7 +9,6 @@ using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
 using Dorveza.Core.ViewModels;
-using Dorveza.Droid.Implementations;
 using Dorveza.Droid.Views;
 using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Core.Models;

@@ -8,8 +8,6 @@ namespace Zalvenia.ElreRio.Droid.Screens
     using Android.Support.V7.Widget;
     using Android.Views;
     using Dorveza.Core.ViewModels;
-    using Dorveza.Droid.Adapters;
-    using Dorveza.Droid.Adapters.ViewHolders;
     using Dorveza.Droid.Definition.Attributes;
     using Dorveza.Droid.Helpers;
     using Dorveza.Droid.Views;

@@ -13,7 +13,6 @@ using Zalvenia.ElreRio.Core.ViewModels;
 using Dorveza.Core.Helpers;
 using Dorveza.Droid.Views;
 using Dorveza.Droid.Helpers;
-using Dorveza.Droid.Listeners;
 using Zalvenia.ElreRio.Droid.Views;
 using GalaSoft.MvvmLight.Messaging;
 

@@ -4,7 +4,6 @@ using Android.Views;
 using Dorveza.Core.Models;
 using Dorveza.Droid.Definition.Attributes;
 using Dorveza.Droid.Helpers;
-using Dorveza.Droid.Interfaces.Binding;
 using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Interfaces.Views;

@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Dorveza.Core.Extensions;
-using Dorveza.Droid.Extensions;
 using Dorveza.Droid.Helpers;
 using FFImageLoading.Cross;
 using FFImageLoading.Views;

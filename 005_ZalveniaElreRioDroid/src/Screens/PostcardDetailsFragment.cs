@@ -6,7 +6,6 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using Dorveza.Droid.Helpers;
-using Dorveza.Droid.NavigationService.Attributes;
 using FFImageLoading;
 using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Core.Definition.Enums;

@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using Dorveza.Core.ViewModels;
 using Dorveza.Droid.Helpers;
-using Dorveza.Droid.Listeners;
 using Dorveza.Droid.Views;
 using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Core.Resources;

@@ -1,8 +1,6 @@
 using Android.Views;
 using Android.Support.V7.Widget;
 using Dorveza.Core.Objects.Responses;
-using Dorveza.Droid.Diagnostics;
-using Dorveza.Droid.Services;
 using Dorveza.Droid.Views;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;

@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using Dorveza.Core.Interfaces.Views;
 using Dorveza.Core.Models;
-using Dorveza.Droid.Extensions;
 using Dorveza.Droid.Helpers;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.ServiceLocation;

@@ -10,7 +10,6 @@ using Dorveza.Core.Models;
 using Dorveza.Core.ViewModels;
 using Dorveza.Droid.Views;
 using Dorveza.Droid.Helpers;
-using Dorveza.Droid.Listeners;
 
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Services;

@@ -8,7 +8,6 @@ namespace Zalvenia.ElreRio.Droid.Screens
     using Zalvenia.ElreRio.Core.ViewModels;
     using Zalvenia.ElreRio.Droid.Screens.GuideLine;
     using Zalvenia.ElreRio.Droid.Views.HeaderViews;
-    using Dorveza.Droid.Fragments;
     using Android.App;
     using Android.Support.V4.Content;
     using Zalvenia.ElreRio.Droid.Views.Headers;

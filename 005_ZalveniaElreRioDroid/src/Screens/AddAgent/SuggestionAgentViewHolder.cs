@@ -4,7 +4,6 @@ using Android.Views;
 using Android.Support.V7.Widget;
 using Android.Widget;
 using Dorveza.Core.Helpers;
-using Dorveza.Droid.Views.RecyclerView;
 using static Android.Support.V7.Widget.RecyclerView;
 
 namespace Zalvenia.ElreRio.Droid.Screens.AddAgent

@@ -5,7 +5,6 @@ using Android.Widget;
 using Dorveza.Core.Interfaces;
 using Dorveza.Core.Interfaces.Views;
 using Dorveza.Droid.Helpers;
-using Dorveza.Droid.Views.RecyclerView;
 using GalaSoft.MvvmLight.Views;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;

@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using Dorveza.Droid.Definition.Attributes;
 using Dorveza.Droid.Helpers;
-using Dorveza.Droid.Interfaces;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views;
