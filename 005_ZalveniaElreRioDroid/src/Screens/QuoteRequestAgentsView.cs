@@ -13,6 +13,7 @@ using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views.QuoteRequest;
 using Zalvenia.ElreRio.Droid.Views.QuoteRequest.SelectionView;
 using static Android.Widget.LinearLayout;
+using EditText = Android.Widget.EditText;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

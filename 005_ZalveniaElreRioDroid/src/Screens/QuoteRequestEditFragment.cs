@@ -11,14 +11,14 @@ namespace Zalvenia.ElreRio.Droid.Screens
     /// Edit screen for an existing quote request. It loads the request by id and puts the saved
     /// agents and note back into page 2.
     /// </summary>
-    public class QuoteRequestEditFragment : QuoteRequestBaseFragment<QuoteRequestEditViewModel, QuoteRequest>
+    public class QuoteRequestEditFragment : QuoteRequestBaseFragment<QuoteRequestEditViewModel, Core.Models.QuoteRequest>
     {
         protected override void LoadData(object arg)
         {
             // With no argument nothing is loaded and the screen stays empty.
             if (arg != null)
             {
-                var item = arg as QuoteRequest;
+                var item = arg as Core.Models.QuoteRequest;
                 HeaderView.ProductName = item.ProductCategory;
                 ViewModel.QuoteRequestId = item.Id;
                 ViewModel.GetData(item.Id);

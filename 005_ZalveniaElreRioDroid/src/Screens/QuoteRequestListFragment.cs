@@ -178,7 +178,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             {
                 // Only id, category and product name travel to the quoting screen; the code shown
                 // in the row is not passed.
-                var quoterequest = new QuoteRequest
+                var quoterequest = new Core.Models.QuoteRequest
                 {
                     Id = _model.QuoteId,
                     ProductCategory = _model.ProductCategory,

@@ -9,6 +9,7 @@ using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views.QuoteRequest;
 using Color = Android.Graphics.Color;
+using EditText = Android.Widget.EditText;
 
 namespace Zalvenia.ElreRio.Droid.Screens.QuoteRequest
 {
