@@ -46,11 +46,11 @@ namespace Zalvenia.ElreRio.Core.Services
 
         #region Sending
 
-        private TResponse Send<TRequest, TResponse>(ServiceFunction function, TRequest request)
+        private TResponse Send<TRequest, TResponse>(ServiceFunction function, TRequest request, bool withToken = true)
             where TRequest : BaseRequest, new()
             where TResponse : BaseResponse, new()
         {
-            var user = _tokenUser ?? (_tokenUser = _repository?.GetAll<User>().FirstOrDefault());
+            var user = withToken ? _tokenUser ?? (_tokenUser = _repository?.GetAll<User>().FirstOrDefault()) : null;
             if (user != null && !string.IsNullOrEmpty(user.AccessToken))
             {
                 request.TokenAuthentication = user.AccessToken;
@@ -86,7 +86,7 @@ namespace Zalvenia.ElreRio.Core.Services
             where TRequest : BaseRequest, new()
         {
             ClearToken();
-            var user = Send<TRequest, LoginResponse>(function, request).Content;
+            var user = Send<TRequest, LoginResponse>(function, request, false).Content;
             _tokenUser = user;
             return user;
         }
@@ -296,7 +296,7 @@ namespace Zalvenia.ElreRio.Core.Services
         public User FacebookLogin(string token)
         {
             ClearToken();
-            var user = Send<FacebookLoginRequest, FacebookLoginResponse>(ServiceFunction.FacebookLogin, new FacebookLoginRequest { facebookAccessToken = token }).Data;
+            var user = Send<FacebookLoginRequest, FacebookLoginResponse>(ServiceFunction.FacebookLogin, new FacebookLoginRequest { facebookAccessToken = token }, false).Data;
             _tokenUser = user;
             return user;
         }
