@@ -37,9 +37,10 @@ namespace Dorveza.Droid.Views.Navigator
         }
 
         /// <summary>
-        /// There is a screen to go back to.
+        /// There is a screen to go back to, and this navigator's screen is still shown (a tab's
+        /// navigator outlives its tab).
         /// </summary>
-        public bool CanGoBack => _backStack.Count > 0;
+        public bool CanGoBack => _backStack.Count > 0 && (_current as Fragment)?.IsAdded == true;
 
         public void Initialize(Activity activity, FragmentManager fragmentManager, int containerId)
         {
