@@ -1,10 +1,8 @@
-// Stands in for android.os.Bundle: a map of saved or passed values.
-using System.Collections.Generic;
-
+// Stands in for android.os.Bundle (saved state); the stand-in device never saves or restores an
+// activity's state, so none is ever passed.
 namespace Android.OS
 {
     public class Bundle : Java.Lang.Object
     {
-        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
     }
 }
