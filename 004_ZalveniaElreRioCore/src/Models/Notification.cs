@@ -20,6 +20,6 @@ namespace Zalvenia.ElreRio.Core.Models
         public DateTime CreatedOnUtc { get; set; }
 
         [Ignore]
-        public NotificationData NotificationData { get; set; }
+        public string NotificationData { get; set; }
     }
 }

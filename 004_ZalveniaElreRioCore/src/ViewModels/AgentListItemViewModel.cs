@@ -230,7 +230,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     if (info != null)
                     {
                         AppData.Instance.CheckInId = info.Id;
-                        ClinicInfo clinicDetail = ClinicManager.GetClinicDetail(info.BraririoId);
+                        ClinicInfo clinicDetail = ClinicManager.GetClinicDetail(info.FullertonId);
                         AppData.Instance.ClinicInfo = clinicDetail;
                     }
                 });

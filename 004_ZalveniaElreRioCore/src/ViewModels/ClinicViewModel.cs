@@ -173,7 +173,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     // A new check-in is allowed when there is none, when it was on an earlier UTC
                     // day, or when it was at a different clinic. This assumes CheckInTime has a
                     // value whenever a check-in exists.
-                    if (checkIn == null || (checkIn.CheckInTime.Value.Date != DateTime.UtcNow.Date) || (checkIn.BraririoId != clinicId))
+                    if (checkIn == null || (checkIn.CheckInTime.Value.Date != DateTime.UtcNow.Date) || (checkIn.FullertonId != clinicId))
                     {
                         CheckIn(clinicInfo);
                         return;
@@ -231,7 +231,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             if (checkInResponse.IsSuccess)
             {
                 // A SessionId stands in for the check-in id when the response has no Id.
-                _currentCheckIn = new CheckIn { CheckInTime = checkInResponse.CheckInTime, ClinicName = checkInResponse.ClinicName, BraririoId = checkInResponse.BraririoId, ClinicAddress = checkInResponse.ClinicAddress, Id = checkInResponse.Id != null ? checkInResponse.Id : checkInResponse.SessionId };
+                _currentCheckIn = new CheckIn { CheckInTime = checkInResponse.CheckInTime, ClinicName = checkInResponse.ClinicName, FullertonId = checkInResponse.BraririoId, ClinicAddress = checkInResponse.ClinicAddress, Id = checkInResponse.Id != null ? checkInResponse.Id : checkInResponse.SessionId };
                 AppData.Instance.CheckInId = _currentCheckIn.Id;
                 OnShowingDialog?.Invoke();
                 Navigator.GoBack();

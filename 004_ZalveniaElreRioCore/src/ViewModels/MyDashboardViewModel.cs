@@ -51,7 +51,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 								   // With no stored policy there is nothing to show yet, so only
 								   // the server path runs; passing this lets the command report
 								   // the request to the view model.
-								   if (porfolio.Policy == null)
+								   if (porfolio.ListProductSummary == null)
 								   {
 									   // Beneficiaries are fetched only after the portfolio
 									   // succeeds, so both properties are set together and never

@@ -41,7 +41,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
 		private bool IsNewNotification(Notification notification)
 		{
-			return notification.Status == NotificationStatus.Received || notification.Status == NotificationStatus.Notified;
+			return notification.Status == NotificationStatus.New || notification.Status == NotificationStatus.Notified;
 		}
 	}
 }
