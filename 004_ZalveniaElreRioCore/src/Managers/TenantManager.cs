@@ -1,3 +1,6 @@
+using Dorveza.Core.Definition;
+using GalaSoft.MvvmLight.Ioc;
+using Zalvenia.ElreRio.Core.Configs;
 using Zalvenia.ElreRio.Core.Services.Response;
 
 namespace Zalvenia.ElreRio.Core.Managers
@@ -18,12 +21,23 @@ namespace Zalvenia.ElreRio.Core.Managers
         public GetTenantConfigsResponse.ConfigData Configs { get; private set; }
 
         /// <summary>
-        /// Asks the server which tenant this is, then for that tenant's configuration.
+        /// Asks the server which tenant this is, then for that tenant's configuration, which the
+        /// screens then read as IBrandingConfigs (registered here when the host has not).
         /// </summary>
         public void LoadTenantConfigs()
         {
             TenantKey = ServiceManager.GetTenantInfo();
             Configs = ServiceManager.GetTenantConfigs(TenantKey);
+            if (Configs == null)
+            {
+                return;
+            }
+            if (!SimpleIoc.Default.IsRegistered<IBrandingConfigs>())
+            {
+                var branding = new BrandingConfigs();
+                SimpleIoc.Default.Register<IBrandingConfigs>(() => branding);
+            }
+            (SimpleIoc.Default.GetInstance<IBrandingConfigs>() as BrandingConfigs)?.Apply(Configs);
         }
     }
 }
