@@ -3,7 +3,6 @@ using Android.App;
 using Android.Views;
 using Android.Widget;
 using Dorveza.Core;
-using Dorveza.Core.Constants;
 using Dorveza.Droid.Helpers;
 using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Core.Enums;

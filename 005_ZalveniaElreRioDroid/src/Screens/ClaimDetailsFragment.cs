@@ -13,7 +13,6 @@ using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.QuoteRequest;
 using EntryEmailPassword = Zalvenia.ElreRio.Droid.Views.EntryPassword;
 using GalaSoft.MvvmLight.Helpers;
-using Dorveza.Core.Statics;
 using Dorveza.Droid.Helpers;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 

@@ -6,7 +6,6 @@ using Android.Graphics.Drawables;
 using Android.Support.V7.Widget;
 
 using Dorveza.Droid.Helpers;
-using Dorveza.Security.Helpers;
 
 using FFImageLoading.Views;
 

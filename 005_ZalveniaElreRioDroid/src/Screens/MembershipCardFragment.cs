@@ -5,7 +5,6 @@ using Android.Text;
 using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
-using Dorveza.Core.Interfaces.Logging;
 using Dorveza.Core.Interfaces.Views;
 using Dorveza.Droid.Helpers;
 using Dorveza.Droid.Views;

@@ -1,7 +1,6 @@
 using System;
 using Android.Views;
 using Android.Widget;
-using Dorveza.Core.Constants;
 using Dorveza.Core.ViewModels;
 using Dorveza.Droid.Helpers;
 using GalaSoft.MvvmLight.Helpers;

@@ -1,4 +1,3 @@
-using Dorveza.Core.Models.Products;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 
 namespace Zalvenia.ElreRio.Droid.Screens

@@ -13,7 +13,6 @@ using GalaSoft.MvvmLight.Ioc;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Infrastructure.Servers;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
-using Dorveza.Core.Config;
 using Firebase;
 
 namespace Zalvenia.ElreRio.Droid.Screens

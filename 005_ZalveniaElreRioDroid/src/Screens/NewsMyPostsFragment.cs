@@ -20,7 +20,6 @@ using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using Android.Views.Animations;
-using Dorveza.Core.Extensions;
 using Android.Animation;
 using Android.Support.V4.View;
 using static Android.Views.GestureDetector;

@@ -3,7 +3,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Dorveza.Core.Extensions;
 using Dorveza.Droid.Helpers;
 using FFImageLoading.Cross;
 using FFImageLoading.Views;

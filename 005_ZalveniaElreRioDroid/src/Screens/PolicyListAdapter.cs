@@ -4,11 +4,9 @@ using Zalvenia.ElreRio.Core.Models;
 using Android.Views;
 using Dorveza.Core.Interfaces.Views;
 using Dorveza.Core.Helpers;
-using Dorveza.Core.Interfaces.Factories;
 using System.Linq;
 using Zalvenia.ElreRio.Droid.Views;
 using Dorveza.Droid.Views;
-using Dorveza.Core.Extensions;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

@@ -1,6 +1,5 @@
 using Android.Views;
 using Android.Support.V7.Widget;
-using Dorveza.Core.Objects.Responses;
 using Dorveza.Droid.Views;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;

@@ -10,7 +10,6 @@ using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.DynamicItemsView;
 using System.Linq;
-using Param = Dorveza.Core.Models.Parameter;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

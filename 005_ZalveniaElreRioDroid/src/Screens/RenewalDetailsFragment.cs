@@ -9,7 +9,6 @@ using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views;
 using System.Linq;
-using Param = Dorveza.Core.Models.Parameter;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

@@ -12,7 +12,6 @@ using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using Param = Dorveza.Core.Models.Parameter;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

@@ -5,7 +5,6 @@ using Android.Views;
 
 using GalaSoft.MvvmLight.Helpers;
 
-using Dorveza.Core.Messages;
 using Dorveza.Core.Models;
 using Dorveza.Core.ViewModels;
 using Dorveza.Droid.Views;

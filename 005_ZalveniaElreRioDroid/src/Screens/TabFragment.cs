@@ -6,8 +6,6 @@ using Android.Views;
 using Android.Widget;
 using Dorveza.Core.Definition;
 using Dorveza.Droid.Definition.Attributes;
-using Dorveza.MvvmBase;
-using Dorveza.MvvmBase.Models;
 using GalaSoft.MvvmLight.Ioc;
 using Plugin.Permissions;
 using Zalvenia.ElreRio.Core;

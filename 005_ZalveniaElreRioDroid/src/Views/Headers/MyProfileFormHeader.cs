@@ -16,7 +16,6 @@ using Android.Graphics.Drawables;
 using Dorveza.Core.Definition.Interfaces;
 using Microsoft.Practices.ServiceLocation;
 using Android.Support.V4.Content;
-using Dorveza.Core.Definition.Entities;
 using Dorveza.Core.Definition.Enums;
 using Android.Content.PM;
 using Android.Support.V7.App;
