@@ -11,7 +11,6 @@ using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.QuoteRequest;
-using EntryEmailPassword = Zalvenia.ElreRio.Droid.Views.EntryPassword;
 using GalaSoft.MvvmLight.Helpers;
 using Dorveza.Droid.Helpers;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;

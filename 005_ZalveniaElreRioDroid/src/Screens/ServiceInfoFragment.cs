@@ -17,7 +17,6 @@ using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.Headers;
 
-using ImageViewConstants = Dorveza.Droid.Controls.ImageViewConstants;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace Zalvenia.ElreRio.Droid.Screens
