@@ -5,7 +5,6 @@ using Android.Widget;
 using Dorveza.Core;
 using Dorveza.Droid.Helpers;
 using GalaSoft.MvvmLight.Helpers;
-using Zalvenia.ElreRio.Core.Enums;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Core.Resources;

@@ -7,8 +7,6 @@ using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views;
 using System;
-using Zalvenia.ElreRio.Core.Utils.StringUtils;
-using Zalvenia.ElreRio.Core.Utils;
 using Zalvenia.ElreRio.Core.Resources;
 using Dorveza.Core.Helpers;
 using Dorveza.Droid.Helpers;

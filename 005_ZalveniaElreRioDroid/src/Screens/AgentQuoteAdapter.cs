@@ -8,8 +8,6 @@ using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Droid.Views;
 using System.Linq;
 using Zalvenia.ElreRio.Core;
-using Zalvenia.ElreRio.Core.Utils.StringUtils;
-using Zalvenia.ElreRio.Core.Utils;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

@@ -8,7 +8,6 @@ using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views;
 using Android.Support.V4.Content;
-using Zalvenia.ElreRio.Core.Models.Enums;
 using Android.Support.V4.Widget;
 using Android.Content;
 using Android.Content.Res;

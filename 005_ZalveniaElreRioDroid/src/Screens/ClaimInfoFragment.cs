@@ -8,7 +8,6 @@ using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using GalaSoft.MvvmLight.Helpers; 
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Core.Models.Search;
 using Dorveza.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using System;

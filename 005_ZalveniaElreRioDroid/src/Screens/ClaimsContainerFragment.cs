@@ -1,6 +1,5 @@
 using System;
 using Zalvenia.ElreRio.Core;
-using Zalvenia.ElreRio.Core.ScreenData;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views.Headers;

@@ -10,8 +10,6 @@ using Android.Widget;
 using Dorveza.Core;
 using Zalvenia.ElreRio.Core.Helpers;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Core.Services.Repositories;
-using Zalvenia.ElreRio.Core.Validators;
 using Console = System.Console;
 using String = System.String;
 using System.Linq;

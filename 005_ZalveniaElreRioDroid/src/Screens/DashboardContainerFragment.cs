@@ -1,5 +1,4 @@
 using System;
-using Zalvenia.ElreRio.Core.ScreenData;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 

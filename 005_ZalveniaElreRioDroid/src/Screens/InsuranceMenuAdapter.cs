@@ -12,7 +12,6 @@ using FFImageLoading.Views;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Definition;
-using Zalvenia.ElreRio.Core.Security.Messages;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

@@ -22,7 +22,6 @@ using Android.Provider;
 using Android.Text;
 using Android.Support.Design.Widget;
 using Android.Views.Animations;
-using Zalvenia.ElreRio.Core.Commons;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

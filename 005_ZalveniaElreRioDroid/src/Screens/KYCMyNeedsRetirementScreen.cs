@@ -11,7 +11,6 @@ using Dorveza.Droid.Helpers;
 using Dorveza.Droid.Views;
 using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Core;
-using Zalvenia.ElreRio.Core.Interfaces;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views;

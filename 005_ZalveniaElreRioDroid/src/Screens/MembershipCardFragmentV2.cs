@@ -29,7 +29,6 @@ using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 using Microsoft.Practices.ServiceLocation;
 using Dorveza.Core.Interfaces.Views;
-using Zalvenia.ElreRio.Core.Interfaces.Services;
 using Android.Support.V4.View;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Implementations;

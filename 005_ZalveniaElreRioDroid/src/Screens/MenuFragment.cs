@@ -11,7 +11,6 @@ using Dorveza.Core.ViewModels;
 using Dorveza.Droid.Views;
 using GalaSoft.MvvmLight.Helpers;
 using Microsoft.Practices.ServiceLocation;
-using Zalvenia.ElreRio.Core.Interfaces;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;

@@ -10,7 +10,6 @@ using Microsoft.AppCenter.Crashes;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Definition;
-using Zalvenia.ElreRio.Core.Definition.Definitions;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;

@@ -6,7 +6,6 @@ using Dorveza.Droid.Definition.Attributes;
 using Dorveza.Droid.Helpers;
 using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Core.Definition.Enums;
-using Zalvenia.ElreRio.Core.Interfaces.Views;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;

@@ -8,10 +8,8 @@ using Android.Content;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Core.Models;
 using GalaSoft.MvvmLight.Helpers;
-using Zalvenia.ElreRio.Core.Config;
 using GalaSoft.MvvmLight.Ioc;
 using Zalvenia.ElreRio.Core;
-using Zalvenia.ElreRio.Core.Infrastructure.Servers;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using Firebase;
 

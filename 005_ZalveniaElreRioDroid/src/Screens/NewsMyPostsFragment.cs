@@ -24,7 +24,6 @@ using Android.Animation;
 using Android.Support.V4.View;
 using static Android.Views.GestureDetector;
 using Zalvenia.ElreRio.Core;
-using Zalvenia.ElreRio.Core.Services.Interfaces;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

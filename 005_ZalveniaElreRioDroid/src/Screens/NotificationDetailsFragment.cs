@@ -1,6 +1,5 @@
 using Android.Views;
 using Android.Support.V7.Widget;
-using Zalvenia.ElreRio.Core.Constants;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;

@@ -4,7 +4,6 @@ using Android.Views;
 using FFImageLoading;
 using FFImageLoading.Transformations;
 using FFImageLoading.Views;
-using Zalvenia.ElreRio.Core.Constants;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views;

@@ -3,7 +3,6 @@ using System.Linq;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Dorveza.Core.Interfaces.Views;
-using Zalvenia.ElreRio.Core.Constants;
 using Zalvenia.ElreRio.Core.Models;
 
 namespace Zalvenia.ElreRio.Droid.Screens

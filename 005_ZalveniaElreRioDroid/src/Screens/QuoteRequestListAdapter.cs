@@ -3,7 +3,6 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Dorveza.Core.Interfaces.Views;
 using Plugin.Connectivity;
-using Zalvenia.ElreRio.Core.Interfaces;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Droid.Implementations;
 using Zalvenia.ElreRio.Droid.Views;

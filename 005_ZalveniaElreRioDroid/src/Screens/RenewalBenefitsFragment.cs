@@ -5,7 +5,6 @@ using Dorveza.Droid.Helpers;
 using Dorveza.Droid.Views;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
-using Zalvenia.ElreRio.Core.ViewModels.Policies;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.Benefit;
 using Zalvenia.ElreRio.Droid.Views.QuoteRequest;

@@ -10,7 +10,6 @@ using Dorveza.Droid.Views;
 using GalaSoft.MvvmLight.Helpers;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.Practices.ServiceLocation;
-using Zalvenia.ElreRio.Core.Connectors;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;

@@ -9,7 +9,6 @@ using Java.Interop;
 using Java.Lang;
 using Zalvenia.ElreRio.Core.Helpers;
 using Zalvenia.ElreRio.Droid.Screens;
-using Zalvenia.ElreRio.Core.Messages;
 using Java.Net;
 using System;
 using Zalvenia.ElreRio.Core.Services;

@@ -1,7 +1,6 @@
 using Android.Support.V7.Widget;
 using Android.Views;
 using Dorveza.Core.Interfaces.Views;
-using Zalvenia.ElreRio.Core.Consts;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views;

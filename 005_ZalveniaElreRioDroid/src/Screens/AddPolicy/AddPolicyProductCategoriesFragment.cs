@@ -11,8 +11,6 @@ using Dorveza.Droid.Views;
 using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;
 using Zalvenia.ElreRio.Core;
-using Zalvenia.ElreRio.Core.BusinessNextUWApi.APIs.Booking.External.Queries;
-using Zalvenia.ElreRio.Core.BusinessNextUWApi.APIs.Identity.External.Queries;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
