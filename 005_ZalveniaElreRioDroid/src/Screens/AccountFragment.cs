@@ -129,7 +129,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                         _signUpNavigationFragment.View.Visibility = ViewStates.Gone;
                     break;
 
-                case ScreenKey.TabFragment:
+                case ScreenKey.SignUp:
                     if (_signUpNavigationFragment == null)
                     {
                         // The tab gets the host's navigator and key so its navigation can act on
@@ -144,7 +144,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
                         // Navigates only on first creation. Later switches back to the tab keep
                         // the page it already shows.
-                        _signUpNavigationFragment.NavigateTo(ScreenKey.TabFragment, App.Instance.Configs.Features["801"].Url);
+                        _signUpNavigationFragment.NavigateTo(ScreenKey.SignUp, App.Instance.Configs.Features["801"].Url);
                     }
 
                     if (_signUpNavigationFragment.View != null)

@@ -71,9 +71,7 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
             this.SignUpButton.Click += (sender, e) =>
             {
                 this.SetCurrentItem(ScreenKey.SignUp);
-                // Sign-up highlights the SignUp tab but raises SignUp_AccountDeactive to
-                // listeners.
-                this.OnItemButtonClicked?.Invoke(this, ScreenKey.SignUp_AccountDeactive);
+                this.OnItemButtonClicked?.Invoke(this, ScreenKey.SignUp);
             };
 
             var logo = FindViewById<ImageView>(Resource.Id.logo);
