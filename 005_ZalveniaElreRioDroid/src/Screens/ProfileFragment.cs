@@ -21,7 +21,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
         /// Selects the sub-tab opened on load, looked up by screen key; the int passed to the other
         /// constructor is stored but not used for selection here.
         /// </summary>
-        private ScreenKey _selectedTabScreenKeyPosition = ScreenKey.Profile_TermAndCondition;
+        private ScreenKey _selectedTabScreenKeyPosition = ScreenKey.QAProfileDetail;
 
         private SubTabView _subTabView;
         /// <summary>
