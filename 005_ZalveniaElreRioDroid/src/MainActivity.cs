@@ -74,7 +74,7 @@ namespace Zalvenia.ElreRio.Droid
             ioc.Register<ICertificateValidation, CertificateValidation>();
             ioc.Register<IServiceClient>(() => new MyServiceClient { ServiceConfig = ioc.GetInstance<IServiceConfig>() });
             ioc.Register<ISQLite, DroidSQLite>();
-            ioc.Register<IRepository, AppRepository>();
+            ioc.Register<IRepository, ElreRioRepository>();
             ioc.Register<IServiceManager, ServiceManager>();
             ioc.Register<IServiceErrorHandler, Implementations.ServiceErrorHandler>();
             ioc.Register<IDialogServiceEx, DialogService>();
