@@ -189,6 +189,7 @@ namespace Zalvenia.ElreRio.Core
         LoyaltyProgramWinners,
         WidgetNearbyClinics,
         WidgetKYCPanel,
-        WidgetTandingFeeds
+        WidgetTandingFeeds,
+        HomeV2
 	}
 }

@@ -8,5 +8,10 @@ namespace Zalvenia.ElreRio.Core.Models
     public class DashboardPorfolio
     {
         public List<DashboardProductSummary> ListProductSummary { get; set; }
+
+        /// <summary>
+        /// The policy that expires next, shown as the dashboard's next renewal.
+        /// </summary>
+        public Policy Policy { get; set; }
     }
 }
