@@ -2,7 +2,8 @@
 # Stands in for Xamarin.Android's Resource.designer.cs step (aapt's R class): writes the
 # C# Resource class of a Droid part from standard Android res folders. Each field asks
 # Android.Runtime.ResourceIdManager for its id, so the same name has the same id in every
-# assembly of the process and in the layouts that the stand-in's LayoutInflater reads.
+# assembly of the process and in the layouts that the stand-in's LayoutInflater reads; a name
+# that a <public> element pins gets the pinned id from ResourceIdManager.
 # usage: resgen.py OUT.cs NAMESPACE RESDIR [RESDIR...]   (the part's own folder first)
 import os, re, sys
 import xml.etree.ElementTree as ET
@@ -50,7 +51,7 @@ def scan_values(path):
                     attrs.append(a.get('name'))
                 if not a.get('name').startswith('android:'):
                     add('attr', a.get('name'))
-        elif el.tag == 'item' and el.get('type'):
+        elif el.tag in ('item', 'public') and el.get('type'):
             add(el.get('type'), name)
         elif el.tag in VALUE_TAGS and name:
             add(VALUE_TAGS[el.tag], name)

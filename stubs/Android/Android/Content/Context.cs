@@ -76,5 +76,7 @@ namespace Android.Content
         }
 
         public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(Resources, set, attrs);
+
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => Resources.GetDrawable(id);
     }
 }

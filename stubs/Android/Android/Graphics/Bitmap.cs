@@ -9,9 +9,25 @@ namespace Android.Graphics
     {
         private SKBitmap _bitmap;
 
-        internal Bitmap(SKBitmap bitmap)
+        internal Bitmap(SKBitmap bitmap, bool mutable = false)
         {
             _bitmap = bitmap;
+            IsMutable = mutable;
+        }
+
+        /// <summary>
+        /// Only a bitmap made with CreateBitmap(width, height, config) can be drawn on.
+        /// </summary>
+        public bool IsMutable { get; }
+
+        public static Bitmap CreateBitmap(int width, int height, Config config)
+        {
+            if (width <= 0 || height <= 0)
+            {
+                throw new Java.Lang.IllegalArgumentException("width and height must be > 0");
+            }
+
+            return new Bitmap(new SKBitmap(width, height, SKColorType.Bgra8888, SKAlphaType.Premul), true);
         }
 
         public int Width => Pixels.Width;

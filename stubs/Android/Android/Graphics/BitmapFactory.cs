@@ -28,6 +28,35 @@ namespace Android.Graphics
             return new Bitmap(bitmap);
         }
 
+        /// <summary>
+        /// Null when the bytes are not an image.
+        /// </summary>
+        public static Bitmap DecodeByteArray(byte[] data, int offset, int length)
+        {
+            var bitmap = data == null ? null : SKBitmap.Decode(new System.ReadOnlySpan<byte>(data, offset, length));
+            return bitmap == null ? null : new Bitmap(bitmap);
+        }
+
+        public static System.Threading.Tasks.Task<Bitmap> DecodeByteArrayAsync(byte[] data, int offset, int length) => System.Threading.Tasks.Task.Run(() => DecodeByteArray(data, offset, length));
+
+        public static Bitmap DecodeStream(System.IO.Stream stream)
+        {
+            var bitmap = stream == null ? null : SKBitmap.Decode(stream);
+            return bitmap == null ? null : new Bitmap(bitmap);
+        }
+
+        /// <summary>
+        /// An image file among the app's drawables; null for any other kind (an XML drawable).
+        /// </summary>
+        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id)
+        {
+            var (type, name) = Android.Content.Res.ResourceStore.Entry(id);
+            using (var stream = Android.Content.Res.ResourceStore.Open(type, name))
+            {
+                return DecodeStream(stream);
+            }
+        }
+
         public class Options : Java.Lang.Object
         {
             public Bitmap.Config InPreferredConfig { get; set; }

@@ -13,6 +13,21 @@ namespace Android.Graphics
             _argb = (uint)argb;
         }
 
+        public Color(int r, int g, int b) : this(r, g, b, 255)
+        {
+        }
+
+        public Color(int r, int g, int b, int a)
+        {
+            _argb = (uint)((a & 0xff) << 24 | (r & 0xff) << 16 | (g & 0xff) << 8 | (b & 0xff));
+        }
+
+        public static Color Red => new Color(unchecked((int)0xFFFF0000));
+
+        public static Color Gray => new Color(unchecked((int)0xFF888888));
+
+        public static Color LightGray => new Color(unchecked((int)0xFFCCCCCC));
+
         public static Color White => new Color(unchecked((int)0xFFFFFFFF));
 
         public static Color Black => new Color(unchecked((int)0xFF000000));

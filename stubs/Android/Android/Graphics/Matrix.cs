@@ -7,6 +7,17 @@ namespace Android.Graphics
     {
         internal SKMatrix Value { get; private set; } = SKMatrix.Identity;
 
+        /// <summary>
+        /// Copies src, or resets to identity when src is null.
+        /// </summary>
+        public void Set(Matrix src) => Value = src?.Value ?? SKMatrix.Identity;
+
+        public bool PostTranslate(float dx, float dy)
+        {
+            Value = Value.PostConcat(SKMatrix.CreateTranslation(dx, dy));
+            return true;
+        }
+
         public void SetRotate(float degrees) => Value = SKMatrix.CreateRotationDegrees(degrees);
 
         public void SetScale(float sx, float sy) => Value = SKMatrix.CreateScale(sx, sy);

@@ -7,6 +7,13 @@ namespace Android.Util
 {
     public class TypedValue : Java.Lang.Object
     {
+        /// <summary>
+        /// The resource a resolved attribute references, or 0.
+        /// </summary>
+        public int ResourceId { get; set; }
+
+        public string String { get; set; }
+
         public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
         {
             switch (unit)

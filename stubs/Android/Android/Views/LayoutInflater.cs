@@ -54,10 +54,14 @@ namespace Android.Views
             }
 
             view.FinishInflate();
-            if (root != null && attachToRoot)
+            if (root != null)
             {
-                root.AddView(view, view.LayoutParameters);
-                return root;
+                view.LayoutParameters = root.GenerateLayoutParams(new XmlAttributeSet(layout));
+                if (attachToRoot)
+                {
+                    root.AddView(view, view.LayoutParameters);
+                    return root;
+                }
             }
 
             return view;
@@ -83,7 +87,7 @@ namespace Android.Views
                         }
 
                         view.FinishInflate();
-                        parent.AddView(view, view.LayoutParameters);
+                        parent.AddView(view, parent.GenerateLayoutParams(new XmlAttributeSet(element)));
                         break;
                 }
             }

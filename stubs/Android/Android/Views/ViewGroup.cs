@@ -35,7 +35,7 @@ namespace Android.Views
 
         public virtual void AddView(View child) => AddView(child, -1);
 
-        public virtual void AddView(View child, int index) => AddView(child, index, child.LayoutParameters ?? new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent));
+        public virtual void AddView(View child, int index) => AddView(child, index, child.LayoutParameters ?? GenerateDefaultLayoutParams());
 
         public virtual void AddView(View child, LayoutParams @params) => AddView(child, -1, @params);
 
@@ -51,7 +51,7 @@ namespace Android.Views
                 throw new Java.Lang.IllegalStateException("The specified child already has a parent. You must call removeView() on the child's parent first.");
             }
 
-            child.LayoutParameters = @params;
+            child.LayoutParameters = CheckLayoutParams(@params) ? @params : GenerateLayoutParams(@params);
             child.Parent = this;
             _children.Insert(index < 0 ? _children.Count : index, child);
         }
@@ -73,6 +73,23 @@ namespace Android.Views
                 RemoveViewAt(_children.Count - 1);
             }
         }
+
+        /// <summary>
+        /// The layout params of a child from its layout element's attributes; a layout gives its
+        /// own kind, as the params that its children are added with.
+        /// </summary>
+        public virtual LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
+
+        protected virtual LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent);
+
+        protected virtual LayoutParams GenerateLayoutParams(LayoutParams p) => p;
+
+        protected virtual bool CheckLayoutParams(LayoutParams p) => p != null;
+
+        /// <summary>
+        /// Measures the child with the parent's specs, as the layouts' own OnMeasure do.
+        /// </summary>
+        protected virtual void MeasureChild(View child, int parentWidthMeasureSpec, int parentHeightMeasureSpec) => child.Measure(parentWidthMeasureSpec, parentHeightMeasureSpec);
 
         internal override View FindViewTraversal(int id)
         {
@@ -124,7 +141,48 @@ namespace Android.Views
 
             public int Height { get; set; }
 
-            private static int Dimension(Context c, string text) => text == null ? WrapContent : (int)TypedValue.ParseDimension(text, c.Resources.DisplayMetrics);
+            internal static int Dimension(Context c, string text) => text == null ? WrapContent : (int)TypedValue.ParseDimension(text, c.Resources.DisplayMetrics);
+        }
+
+        /// <summary>
+        /// Stands in for ViewGroup.MarginLayoutParams: layout params with margins in pixels.
+        /// </summary>
+        public class MarginLayoutParams : LayoutParams
+        {
+            public MarginLayoutParams(int width, int height) : base(width, height)
+            {
+            }
+
+            public MarginLayoutParams(Context c, IAttributeSet attrs) : base(c, attrs)
+            {
+                var set = (XmlAttributeSet)attrs;
+                int Margin(string side) => set.Resolved("android:layout_margin" + side) is string text ? Dimension(c, text) : set.Resolved("android:layout_margin") is string all ? Dimension(c, all) : 0;
+                SetMargins(Margin("Left"), Margin("Top"), Margin("Right"), Margin("Bottom"));
+            }
+
+            public MarginLayoutParams(LayoutParams source) : base(source)
+            {
+                if (source is MarginLayoutParams margins)
+                {
+                    SetMargins(margins.LeftMargin, margins.TopMargin, margins.RightMargin, margins.BottomMargin);
+                }
+            }
+
+            public int LeftMargin { get; set; }
+
+            public int TopMargin { get; set; }
+
+            public int RightMargin { get; set; }
+
+            public int BottomMargin { get; set; }
+
+            public void SetMargins(int left, int top, int right, int bottom)
+            {
+                LeftMargin = left;
+                TopMargin = top;
+                RightMargin = right;
+                BottomMargin = bottom;
+            }
         }
     }
 }

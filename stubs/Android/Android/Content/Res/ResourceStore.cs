@@ -114,6 +114,38 @@ namespace Android.Content.Res
             return slash < 0 ? ("attr", package + body) : (body.Substring(0, slash), package + body.Substring(slash + 1));
         }
 
+        /// <summary>
+        /// An attribute's value in the app's theme (the manifest application's android:theme),
+        /// following its parent styles among the app's own; null when none sets it.
+        /// </summary>
+        public static string ThemeValue(string attribute)
+        {
+            var theme = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.GetManifestResourceNames().Contains("AndroidManifest.xml"))
+                .Select(a =>
+                {
+                    using (var stream = a.GetManifestResourceStream("AndroidManifest.xml"))
+                    {
+                        return (string)XDocument.Load(stream).Root.Element("application")?.Attribute(AndroidNs + "theme");
+                    }
+                })
+                .FirstOrDefault(t => t != null);
+            var style = theme == null ? null : ParseReference(theme).Name;
+            for (var depth = 0; style != null && depth < 10; depth++)
+            {
+                var element = Value("style", style);
+                var item = element?.Elements("item").FirstOrDefault(i => (string)i.Attribute("name") == attribute || (string)i.Attribute("name") == "android:" + attribute);
+                if (item != null)
+                {
+                    return item.Value.Trim();
+                }
+
+                var parent = (string)element?.Attribute("parent");
+                style = parent != null ? parent.TrimStart('@').Replace("style/", string.Empty) : style.Contains('.') ? style.Substring(0, style.LastIndexOf('.')) : null;
+            }
+
+            return null;
+        }
+
         public static int ReferenceId(string text)
         {
             var (type, name) = ParseReference(text);
@@ -157,6 +189,11 @@ namespace Android.Content.Res
             return builder.ToString().Trim(' ');
         }
 
+        /// <summary>
+        /// Reads the resources, so that the ids that &lt;public&gt; elements pin are known.
+        /// </summary>
+        public static void ReadPins() => Load();
+
         private static void Load()
         {
             lock (_lock)
@@ -188,6 +225,12 @@ namespace Android.Content.Res
                                 foreach (var element in XDocument.Load(stream).Root.Elements())
                                 {
                                     var name = (string)element.Attribute("name");
+                                    if (element.Name.LocalName == "public")
+                                    {
+                                        ResourceIdManager.Pin((string)element.Attribute("type"), name, Convert.ToInt32((string)element.Attribute("id"), 16));
+                                        continue;
+                                    }
+
                                     var type = element.Name.LocalName == "item" ? (string)element.Attribute("type") : ValueTags.TryGetValue(element.Name.LocalName, out var t) ? t : null;
                                     if (name != null && type != null)
                                     {

@@ -36,6 +36,29 @@ namespace Android.Content.Res
 
         public Theme NewTheme() => new Theme(this);
 
+        /// <summary>
+        /// A colour value ("#RRGGBB" and the other forms, or a reference to one).
+        /// </summary>
+        public Graphics.Color GetColor(int id, Theme theme = null) => Graphics.Color.ParseColor(ResourceStore.Resolve(Find(id, "color").Value.Trim()));
+
+        public float GetDimension(int id) => TypedValue.ParseDimension(ResourceStore.Resolve(Find(id, "dimen").Value.Trim()), DisplayMetrics);
+
+        public int GetDimensionPixelSize(int id)
+        {
+            var value = GetDimension(id);
+            var size = (int)(value + 0.5f);
+            return size != 0 ? size : value == 0 ? 0 : value > 0 ? 1 : -1;
+        }
+
+        public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
+
+        public Graphics.Drawables.Drawable GetDrawable(int id, Theme theme = null) => Graphics.Drawables.Drawable.FromResource(this, id);
+
+        /// <summary>
+        /// The items of an array resource.
+        /// </summary>
+        public TypedArray ObtainTypedArray(int id) => new TypedArray(this, Find(id, "array").Elements("item").Select(e => e.Value.Trim()).ToArray());
+
         internal static string JavaFormat(string format, object[] args)
         {
             var next = 0;
@@ -88,8 +111,8 @@ namespace Android.Content.Res
         }
 
         /// <summary>
-        /// The app's theme; the stand-in applies no style, so attributes resolve only to values
-        /// the app defines under the attribute's own name.
+        /// The app's theme: the style that the manifest's application element names, with the
+        /// app's styles it derives from (the framework's own themes add nothing).
         /// </summary>
         public class Theme : Java.Lang.Object
         {
@@ -98,6 +121,25 @@ namespace Android.Content.Res
             internal Theme(Resources resources)
             {
                 _resources = resources;
+            }
+
+            public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(_resources, attrs.Select(a => ResourceStore.ThemeValue(ResourceStore.Entry(a).Name)).ToArray());
+
+            /// <summary>
+            /// The attribute's value in the theme; with resolveRefs a reference gives its
+            /// resource id.
+            /// </summary>
+            public bool ResolveAttribute(int resid, TypedValue outValue, bool resolveRefs)
+            {
+                var value = ResourceStore.ThemeValue(ResourceStore.Entry(resid).Name);
+                if (value == null)
+                {
+                    return false;
+                }
+
+                outValue.String = value;
+                outValue.ResourceId = value.StartsWith("@") ? ResourceStore.ReferenceId(value) : 0;
+                return true;
             }
         }
     }

@@ -1,0 +1,27 @@
+// Stands in for android.graphics.drawable.BitmapDrawable: a drawable of a bitmap.
+using Android.Content.Res;
+
+namespace Android.Graphics.Drawables
+{
+    public class BitmapDrawable : Drawable
+    {
+        public BitmapDrawable(Resources res, Bitmap bitmap)
+        {
+            Bitmap = bitmap;
+        }
+
+        public Bitmap Bitmap { get; }
+
+        public override int IntrinsicWidth => Bitmap?.Width ?? -1;
+
+        public override int IntrinsicHeight => Bitmap?.Height ?? -1;
+
+        public override void Draw(Canvas canvas)
+        {
+            if (Bitmap != null)
+            {
+                canvas.DrawBitmap(Bitmap, null, new RectF(Bounds.Left, Bounds.Top, Bounds.Right, Bounds.Bottom), null);
+            }
+        }
+    }
+}

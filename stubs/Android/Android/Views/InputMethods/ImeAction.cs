@@ -1,0 +1,14 @@
+// Stands in for Mono.Android's Android.Views.InputMethods.ImeAction.
+namespace Android.Views.InputMethods
+{
+    public enum ImeAction
+    {
+        Unspecified = 0,
+        None = 1,
+        Go = 2,
+        Search = 3,
+        Send = 4,
+        Next = 5,
+        Done = 6
+    }
+}
