@@ -24,6 +24,17 @@ namespace Android.App
 
         public bool RequestWindowFeature(int featureId) => true;
 
+        /// <summary>
+        /// Whether Back closes the dialog.
+        /// </summary>
+        public bool Cancelable { get; private set; } = true;
+
+        public bool CanceledOnTouchOutside { get; private set; } = true;
+
+        public void SetCancelable(bool flag) => Cancelable = flag;
+
+        public void SetCanceledOnTouchOutside(bool cancel) => CanceledOnTouchOutside = cancel;
+
         public void SetContentView(int layoutResID) => Window.SetContentView(LayoutInflater.From(Context).Inflate(layoutResID, Window.ContentParent, false));
 
         public void SetContentView(View view) => Window.SetContentView(view);

@@ -3,7 +3,7 @@
 // or a full class name, matched without case so Java package names find the C# types) through
 // the (Context, IAttributeSet) constructor; <include> and <merge> work as on Android. In an
 // AppCompat activity the framework widgets become their AppCompat forms, as AppCompat's own
-// inflater does.
+// inflater does. The framework's simple list item layouts are one text view (android:id/text1).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,6 +35,18 @@ namespace Android.Views
 
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
+            if (ResourceStore.Entry(resource).Name.StartsWith("android:simple_"))
+            {
+                var item = new Widget.TextView(Context) { Id = Android.Resource.Id.Text1, LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent) };
+                if (root != null && attachToRoot)
+                {
+                    root.AddView(item);
+                    return root;
+                }
+
+                return item;
+            }
+
             var layout = ResourceStore.Xml(resource) ?? throw new Resources.NotFoundException("Resource ID #0x" + resource.ToString("x") + " is not a layout");
             if (layout.Name.LocalName == "merge")
             {

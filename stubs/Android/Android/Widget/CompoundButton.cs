@@ -43,6 +43,12 @@ namespace Android.Widget
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
+        public Android.Content.Res.ColorStateList ButtonTintList { get; set; }
+
+        public Android.Graphics.Drawables.Drawable ButtonDrawable { get; private set; }
+
+        public void SetButtonDrawable(Android.Graphics.Drawables.Drawable drawable) => ButtonDrawable = drawable;
+
         public virtual void Toggle() => Checked = !Checked;
 
         public override bool PerformClick()

@@ -24,5 +24,30 @@ namespace Android.Widget
         protected ProgressBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
+
+        private int _progress;
+
+        public int Max { get; set; } = 100;
+
+        /// <summary>
+        /// Kept within 0..Max; a change is told to OnProgressChanged.
+        /// </summary>
+        public int Progress
+        {
+            get => _progress;
+            set
+            {
+                var progress = Math.Max(0, Math.Min(value, Max));
+                if (progress != _progress)
+                {
+                    _progress = progress;
+                    OnProgressChanged(progress);
+                }
+            }
+        }
+
+        internal virtual void OnProgressChanged(int progress)
+        {
+        }
     }
 }

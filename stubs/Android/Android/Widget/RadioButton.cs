@@ -1,4 +1,4 @@
-// Stands in for android.widget.RadioButton: a view of the app's layouts; nothing is drawn.
+// Stands in for android.widget.RadioButton: a compound button that a tap checks.
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -22,6 +22,17 @@ namespace Android.Widget
 
         protected RadioButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
+        }
+
+        /// <summary>
+        /// A tap checks a radio button; it never unchecks it.
+        /// </summary>
+        public override void Toggle()
+        {
+            if (!Checked)
+            {
+                Checked = true;
+            }
         }
     }
 }

@@ -29,7 +29,13 @@ namespace Android.Support.V4.View
         {
         }
 
+        private readonly List<IOnPageChangeListener> _listeners = new List<IOnPageChangeListener>();
+
         public event EventHandler<PageSelectedEventArgs> PageSelected;
+
+        public void AddOnPageChangeListener(IOnPageChangeListener listener) => _listeners.Add(listener);
+
+        public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => _listeners.Remove(listener);
 
         public PagerAdapter Adapter
         {
@@ -74,6 +80,7 @@ namespace Android.Support.V4.View
             if (changed)
             {
                 PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
+                _listeners.ToList().ForEach(l => l.OnPageSelected(item));
             }
         }
 
@@ -115,6 +122,15 @@ namespace Android.Support.V4.View
                     _pages[position] = _adapter.InstantiateItem(this, position);
                 }
             }
+        }
+
+        public interface IOnPageChangeListener
+        {
+            void OnPageScrollStateChanged(int state);
+
+            void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels);
+
+            void OnPageSelected(int position);
         }
 
         public class PageSelectedEventArgs : EventArgs

@@ -1,4 +1,4 @@
-// Stands in for the support library's NestedScrollView: a view of the app's layouts; nothing is drawn.
+// Stands in for the support library's NestedScrollView: a scrolling frame; nothing is drawn, so it keeps where it is scrolled to.
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -24,5 +24,17 @@ namespace Android.Support.V4.Widget
         protected NestedScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
+
+        public int ScrollX { get; private set; }
+
+        public int ScrollY { get; private set; }
+
+        public void ScrollTo(int x, int y)
+        {
+            ScrollX = x;
+            ScrollY = y;
+        }
+
+        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
     }
 }

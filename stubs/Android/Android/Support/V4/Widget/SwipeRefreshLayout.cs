@@ -1,4 +1,5 @@
-// Stands in for the support library's SwipeRefreshLayout: a view of the app's layouts; nothing is drawn.
+// Stands in for the support library's SwipeRefreshLayout: a pull-to-refresh container that keeps
+// whether its indicator is on. The stand-in device has no pull gesture, so Refresh is never told.
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -24,5 +25,13 @@ namespace Android.Support.V4.Widget
         protected SwipeRefreshLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
+
+        public event EventHandler Refresh;
+
+        public bool Refreshing { get; set; }
+
+        public int[] ColorSchemeColors { get; private set; }
+
+        public void SetColorSchemeColors(params int[] colors) => ColorSchemeColors = colors;
     }
 }

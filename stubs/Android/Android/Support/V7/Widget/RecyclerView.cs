@@ -3,6 +3,8 @@
 // its children in order; a data change notice rebuilds them (an item change rebinds that one).
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Android.Graphics;
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
@@ -12,6 +14,8 @@ namespace Android.Support.V7.Widget
 {
     public partial class RecyclerView : ViewGroup
     {
+        public const int NoPosition = -1;
+
         private readonly List<ViewHolder> _holders = new List<ViewHolder>();
         private Adapter _adapter;
 
@@ -33,7 +37,14 @@ namespace Android.Support.V7.Widget
 
         public LayoutManager GetLayoutManager() => _layoutManager;
 
-        public void SetLayoutManager(LayoutManager layout) => _layoutManager = layout;
+        public void SetLayoutManager(LayoutManager layout)
+        {
+            _layoutManager = layout;
+            if (layout != null)
+            {
+                layout.RecyclerView = this;
+            }
+        }
 
         private LayoutManager _layoutManager;
 
@@ -47,6 +58,34 @@ namespace Android.Support.V7.Widget
             Rebuild();
         }
 
+        private readonly List<OnScrollListener> _scrollListeners = new List<OnScrollListener>();
+        private readonly List<ItemDecoration> _decorations = new List<ItemDecoration>();
+        private ItemAnimator _itemAnimator = new DefaultItemAnimator();
+
+        public bool HasFixedSize { get; set; }
+
+        public bool ClipToPadding { get; private set; } = true;
+
+        public void SetClipToPadding(bool clipToPadding) => ClipToPadding = clipToPadding;
+
+        public ItemAnimator GetItemAnimator() => _itemAnimator;
+
+        public void SetItemAnimator(ItemAnimator animator) => _itemAnimator = animator;
+
+        public void AddItemDecoration(ItemDecoration decor) => _decorations.Add(decor);
+
+        public void AddOnScrollListener(OnScrollListener listener) => _scrollListeners.Add(listener);
+
+        public void RemoveOnScrollListener(OnScrollListener listener) => _scrollListeners.Remove(listener);
+
+        /// <summary>
+        /// Every item is laid out at once, so scrolling moves nothing; the scroll listeners are
+        /// told, as after a scroll.
+        /// </summary>
+        public void ScrollToPosition(int position) => _scrollListeners.ToList().ForEach(l => l.OnScrolled(this, 0, 0));
+
+        public void SmoothScrollToPosition(int position) => ScrollToPosition(position);
+
         public ViewHolder FindViewHolderForAdapterPosition(int position) => position >= 0 && position < _holders.Count ? _holders[position] : null;
 
         internal void Rebuild()
@@ -56,8 +95,10 @@ namespace Android.Support.V7.Widget
             var count = _adapter?.ItemCount ?? 0;
             for (var position = 0; position < count; position++)
             {
-                var holder = _adapter.OnCreateViewHolder(this, _adapter.GetItemViewType(position));
+                var viewType = _adapter.GetItemViewType(position);
+                var holder = _adapter.OnCreateViewHolder(this, viewType);
                 holder.Position = position;
+                holder.ViewType = viewType;
                 _adapter.OnBindViewHolder(holder, position);
                 _holders.Add(holder);
                 AddView(holder.ItemView);
@@ -96,6 +137,19 @@ namespace Android.Support.V7.Widget
 
             public void NotifyItemChanged(int position) => _views.ForEach(v => v.Rebind(position));
 
+            /// <summary>
+            /// Structural changes rebuild the holders, which then match the adapter again.
+            /// </summary>
+            public void NotifyItemInserted(int position) => NotifyDataSetChanged();
+
+            public void NotifyItemRangeInserted(int positionStart, int itemCount) => NotifyDataSetChanged();
+
+            public void NotifyItemRemoved(int position) => NotifyDataSetChanged();
+
+            public void NotifyItemRangeRemoved(int positionStart, int itemCount) => NotifyDataSetChanged();
+
+            public void NotifyItemRangeChanged(int positionStart, int itemCount) => Enumerable.Range(positionStart, itemCount).ToList().ForEach(NotifyItemChanged);
+
             internal void Attach(RecyclerView view) => _views.Add(view);
 
             internal void Detach(RecyclerView view) => _views.Remove(view);
@@ -112,13 +166,76 @@ namespace Android.Support.V7.Widget
 
             internal int Position { get; set; } = -1;
 
+            internal int ViewType { get; set; }
+
+            public int ItemViewType => ViewType;
+
             public int AdapterPosition => Position;
 
             public int LayoutPosition => Position;
         }
 
+        /// <summary>
+        /// Places the holders' views; every item is laid out, so the item at a position is the
+        /// list's child at that position.
+        /// </summary>
         public abstract class LayoutManager : Java.Lang.Object
         {
+            internal RecyclerView RecyclerView { get; set; }
+
+            public Android.Views.View FindViewByPosition(int position) => RecyclerView?.FindViewHolderForAdapterPosition(position)?.ItemView;
         }
+
+        public abstract class OnScrollListener : Java.Lang.Object
+        {
+            public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy)
+            {
+            }
+
+            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState)
+            {
+            }
+        }
+
+        public abstract class ItemDecoration : Java.Lang.Object
+        {
+            public virtual void GetItemOffsets(Rect outRect, Android.Views.View view, RecyclerView parent, State state)
+            {
+            }
+        }
+
+        public abstract class ItemAnimator : Java.Lang.Object
+        {
+        }
+
+        public class State : Java.Lang.Object
+        {
+        }
+
+        /// <summary>
+        /// Stands in for RecyclerView.LayoutParams: margins.
+        /// </summary>
+        public new class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height)
+            {
+            }
+
+            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs)
+            {
+            }
+
+            public LayoutParams(ViewGroup.LayoutParams source) : base(source)
+            {
+            }
+        }
+
+        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
+
+        protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
+
+        protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) => new LayoutParams(p);
+
+        protected override bool CheckLayoutParams(ViewGroup.LayoutParams p) => p is LayoutParams;
     }
 }
