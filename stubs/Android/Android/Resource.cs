@@ -20,6 +20,7 @@ namespace Android
         public partial class Attribute
         {
             public static int StateChecked = ResourceIdManager.GetId("attr", "android:state_checked");
+            public static int ProgressBarStyleHorizontal = ResourceIdManager.GetId("attr", "android:progressBarStyleHorizontal");
         }
 
         /// <summary>

@@ -25,6 +25,8 @@ namespace Android.App
 
         public Window Window => _window ?? (_window = new Window(this));
 
+        public IWindowManager WindowManager => Views.WindowManager.Instance;
+
         public Application Application => (Application)Application.Context;
 
         public LayoutInflater LayoutInflater => new LayoutInflater(this);

@@ -34,6 +34,11 @@ namespace Android.App
 
         public static string PackageName { get; private set; } = "app";
 
+        /// <summary>
+        /// The root of the app's AndroidManifest.xml, when it has one.
+        /// </summary>
+        internal static XElement Manifest { get; private set; }
+
         public Application Application { get; }
 
         public Activity TopActivity => _stack.LastOrDefault();
@@ -59,7 +64,8 @@ namespace Android.App
                 ?? throw new ActivityNotFoundException("No activity with MainLauncher = true in " + app.GetName().Name);
             using (var manifest = app.GetManifestResourceStream("AndroidManifest.xml"))
             {
-                PackageName = manifest == null ? app.GetName().Name.ToLowerInvariant() : (string)XDocument.Load(manifest).Root.Attribute("package");
+                Manifest = manifest == null ? null : XDocument.Load(manifest).Root;
+                PackageName = (string)Manifest?.Attribute("package") ?? app.GetName().Name.ToLowerInvariant();
             }
 
             return Start((Application)Activator.CreateInstance(applicationType), launcher);

@@ -7,6 +7,9 @@ namespace Android.Content
     public enum ActivityFlags
     {
         GrantReadUriPermission = 1,
-        GrantWriteUriPermission = 2
+        GrantWriteUriPermission = 2,
+        ClearTop = 67108864,
+        NewTask = 268435456,
+        ClearTask = 32768
     }
 }

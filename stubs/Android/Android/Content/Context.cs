@@ -12,6 +12,8 @@ namespace Android.Content
     public abstract class Context : Java.Lang.Object
     {
         public const string InputMethodService = "input_method";
+        public const string LocationService = "location";
+        public const string NotificationService = "notification";
         public const string LayoutInflaterService = "layout_inflater";
         public const string WindowService = "window";
 
@@ -50,9 +52,36 @@ namespace Android.Content
                     return new Views.InputMethods.InputMethodManager();
                 case LayoutInflaterService:
                     return new Views.LayoutInflater(this);
+                case LocationService:
+                    return Locations.LocationManager.Instance;
+                case NotificationService:
+                    return App.NotificationManager.Instance;
+                case WindowService:
+                    return Views.WindowManager.Instance;
                 default:
                     return null;
             }
+        }
+
+        /// <summary>
+        /// The app's private files folder (a folder of the system's temporary folder), made on first use.
+        /// </summary>
+        public virtual Java.IO.File FilesDir => DataDir("files");
+
+        public virtual Java.IO.File CacheDir => DataDir("cache");
+
+        /// <summary>
+        /// No other app runs on the stand-in device, and the app registers no receiver.
+        /// </summary>
+        public virtual void SendBroadcast(Intent intent)
+        {
+        }
+
+        private Java.IO.File DataDir(string name)
+        {
+            var dir = new Java.IO.File(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "android-device", "data", PackageName, name));
+            dir.Mkdirs();
+            return dir;
         }
 
         public virtual void StartActivity(Intent intent) => ActivityThread.Current.StartActivity(intent, null, -1);

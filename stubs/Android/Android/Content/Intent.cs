@@ -10,6 +10,9 @@ namespace Android.Content
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         public const string ActionPick = "android.intent.action.PICK";
         public const string ActionView = "android.intent.action.VIEW";
+        public const string ActionDial = "android.intent.action.DIAL";
+        public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
+        public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
         public const string ActionChooser = "android.intent.action.CHOOSER";
         public const string ExtraIntent = "android.intent.extra.INTENT";
         public const string ExtraTitle = "android.intent.extra.TITLE";
@@ -42,6 +45,16 @@ namespace Android.Content
 
         public string Type { get; private set; }
 
+        public ActivityFlags Flags { get; private set; }
+
+        public string Package { get; private set; }
+
+        public ICollection<string> Categories { get; } = new HashSet<string>();
+
+        public ComponentName ComponentName { get; private set; }
+
+        public Intent Selector { get; private set; }
+
         /// <summary>
         /// The activity class of an explicit intent; null for one resolved by action.
         /// </summary>
@@ -59,6 +72,106 @@ namespace Android.Content
         {
             Type = type;
             return this;
+        }
+
+        public Intent SetData(Android.Net.Uri data)
+        {
+            Data = data;
+            Type = null;
+            return this;
+        }
+
+        public Intent SetDataAndType(Android.Net.Uri data, string type)
+        {
+            Data = data;
+            Type = type;
+            return this;
+        }
+
+        public Intent SetFlags(ActivityFlags flags)
+        {
+            Flags = flags;
+            return this;
+        }
+
+        public Intent SetPackage(string packageName)
+        {
+            Package = packageName;
+            return this;
+        }
+
+        public Intent AddCategory(string category)
+        {
+            Categories.Add(category);
+            return this;
+        }
+
+        public Intent SetComponent(ComponentName component)
+        {
+            ComponentName = component;
+            return this;
+        }
+
+        public void SetSelector(Intent selector) => Selector = selector;
+
+        public Intent PutExtra(string name, string value)
+        {
+            _extras[name] = value;
+            return this;
+        }
+
+        public string GetStringExtra(string name) => _extras.TryGetValue(name, out var value) ? value as string ?? value?.ToString() : null;
+
+        /// <summary>
+        /// An "intent:" URI (intent://host/path#Intent;scheme=...;package=...;S.key=value;end)
+        /// gives its data, action, package, categories and string extras; any other URI becomes
+        /// a view intent of that data.
+        /// </summary>
+        public static Intent ParseUri(string uri, IntentUriType flags)
+        {
+            var hash = uri.IndexOf("#Intent;", StringComparison.Ordinal);
+            if (!uri.StartsWith("intent:", StringComparison.Ordinal) || hash < 0)
+            {
+                return new Intent(ActionView, Android.Net.Uri.Parse(uri));
+            }
+
+            var intent = new Intent(ActionView);
+            var data = uri.Substring("intent:".Length, hash - "intent:".Length);
+            string scheme = null;
+            foreach (var part in uri.Substring(hash + "#Intent;".Length).Split(';'))
+            {
+                var eq = part.IndexOf('=');
+                if (eq < 0)
+                {
+                    continue;
+                }
+
+                var key = part.Substring(0, eq);
+                var value = System.Uri.UnescapeDataString(part.Substring(eq + 1));
+                if (key == "scheme")
+                {
+                    scheme = value;
+                }
+                else if (key == "action")
+                {
+                    intent.Action = value;
+                }
+                else if (key == "package")
+                {
+                    intent.Package = value;
+                }
+                else if (key == "category")
+                {
+                    intent.Categories.Add(value);
+                }
+                else if (key.StartsWith("S.", StringComparison.Ordinal))
+                {
+                    intent._extras[key.Substring(2)] = value;
+                }
+            }
+
+            intent.Data = data.Length == 0 ? null : Android.Net.Uri.Parse((scheme ?? "intent") + ":" + data);
+            return intent;
         }
 
         public Intent PutExtra(string name, Java.Lang.Object value)

@@ -20,6 +20,16 @@ namespace Android.Graphics
         /// </summary>
         public bool IsMutable { get; }
 
+        public void SetPixel(int x, int y, Color color)
+        {
+            if (!IsMutable)
+            {
+                throw new Java.Lang.IllegalStateException("Can't call setPixel() on an immutable bitmap");
+            }
+
+            Pixels.SetPixel(x, y, new SKColor((uint)color.ToArgb()));
+        }
+
         public static Bitmap CreateBitmap(int width, int height, Config config)
         {
             if (width <= 0 || height <= 0)
@@ -43,6 +53,8 @@ namespace Android.Graphics
             _bitmap?.Dispose();
             _bitmap = null;
         }
+
+        public System.Threading.Tasks.Task<bool> CompressAsync(CompressFormat format, int quality, Stream stream) => System.Threading.Tasks.Task.Run(() => Compress(format, quality, stream));
 
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {

@@ -3,9 +3,13 @@ namespace Android.OS
 {
     public static class Build
     {
+        public const string Model = "Android stand-in";
+
         public static class VERSION
         {
             public const string Sdk = "28";
+
+            public const string Release = "9";
 
             public static BuildVersionCodes SdkInt => BuildVersionCodes.P;
         }

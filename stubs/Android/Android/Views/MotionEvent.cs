@@ -7,5 +7,9 @@ namespace Android.Views
         private MotionEvent()
         {
         }
+
+        public float GetX() => 0;
+
+        public float GetY() => 0;
     }
 }

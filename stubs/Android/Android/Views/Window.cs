@@ -41,6 +41,8 @@ namespace Android.Views
 
         public void SetBackgroundDrawable(Drawable drawable) => BackgroundDrawable = drawable;
 
+        public bool RequestFeature(WindowFeatures featureId) => true;
+
         public void SetLayout(int width, int height) => DecorView.LayoutParameters = new ViewGroup.LayoutParams(width, height);
 
         internal void SetContentView(View view)

@@ -13,6 +13,7 @@ namespace Android.Widget
         private readonly int _resource;
         private readonly int _textViewResourceId;
         private List<T> _shown;
+        private int? _dropDownResource;
 
         public ArrayAdapter(Context context, int resource, IList<T> objects) : this(context, resource, 0, objects)
         {
@@ -60,9 +61,17 @@ namespace Android.Widget
 
         public override long GetItemId(int position) => position;
 
+        public void SetDropDownViewResource(int resource) => _dropDownResource = resource;
+
+        public override View GetDropDownView(int position, View convertView, ViewGroup parent) => Bind(position, convertView ?? LayoutInflater.From(Context).Inflate(_dropDownResource ?? _resource, parent, false));
+
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            var view = convertView ?? LayoutInflater.From(Context).Inflate(_resource, parent, false);
+            return Bind(position, convertView ?? LayoutInflater.From(Context).Inflate(_resource, parent, false));
+        }
+
+        private View Bind(int position, View view)
+        {
             var text = (TextView)(_textViewResourceId == 0 ? view : view.FindViewById(_textViewResourceId));
             text.Text = _shown[position]?.ToString();
             return view;

@@ -1,4 +1,5 @@
 // Stands in for java.io.File on the host's file system.
+using System;
 using System.IO;
 
 namespace Java.IO
@@ -20,6 +21,22 @@ namespace Java.IO
         public string AbsolutePath => System.IO.Path.GetFullPath(Path);
 
         public bool Exists() => System.IO.File.Exists(Path) || Directory.Exists(Path);
+
+        /// <summary>
+        /// The file goes when the process ends.
+        /// </summary>
+        public void DeleteOnExit() => AppDomain.CurrentDomain.ProcessExit += (sender, e) => Delete();
+
+        public bool Delete()
+        {
+            if (System.IO.File.Exists(Path))
+            {
+                System.IO.File.Delete(Path);
+                return true;
+            }
+
+            return false;
+        }
 
         public bool Mkdirs()
         {

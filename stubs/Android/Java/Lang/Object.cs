@@ -55,6 +55,11 @@ namespace Java.Lang
             return handle == IntPtr.Zero ? null : (T)JNIEnv.Peer(handle);
         }
 
+        /// <summary>
+        /// A .NET string where Java takes an object, as Mono.Android converts it.
+        /// </summary>
+        public static implicit operator Object(string value) => value == null ? null : new String(value);
+
         public void Dispose()
         {
             Dispose(true);

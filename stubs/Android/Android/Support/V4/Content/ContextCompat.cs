@@ -6,6 +6,8 @@ namespace Android.Support.V4.Content
 {
     public class ContextCompat : Java.Lang.Object
     {
+        public static int GetColor(Context context, int id) => context.Resources.GetColor(id);
+
         public static Permission CheckSelfPermission(Context context, string permission) => PermissionStore.Check(permission);
     }
 }

@@ -1,0 +1,17 @@
+// Stands in for android.location.Location: a position fix of a provider.
+namespace Android.Locations
+{
+    public class Location : Java.Lang.Object
+    {
+        public Location(string provider)
+        {
+            Provider = provider;
+        }
+
+        public string Provider { get; }
+
+        public double Latitude { get; set; }
+
+        public double Longitude { get; set; }
+    }
+}
