@@ -41,5 +41,11 @@ namespace Zalvenia.ElreRio.Core.Models
         public DateTime CreatedDatetimeUTC { get; set; }
 
         public DateTime ModifiedDatetimeUTC { get; set; }
+
+        /// <summary>
+        /// Ticked in the chat's edit mode; kept on this device only.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsSelected { get; set; }
     }
 }

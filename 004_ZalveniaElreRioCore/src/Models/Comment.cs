@@ -46,5 +46,18 @@ namespace Zalvenia.ElreRio.Core.Models
         public DateTime CreatedAtUTC { get; set; }
 
         public DateTime ModifiedAtUTC { get; set; }
+
+        public string AttachmentName { get; set; }
+
+        /// <summary>
+        /// Who answered a concierge service comment; empty for the customer's own.
+        /// </summary>
+        public string RepliedBy { get; set; }
+
+        /// <summary>
+        /// Ticked in the comments' edit mode; kept on this device only.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsSelected { get; set; }
     }
 }

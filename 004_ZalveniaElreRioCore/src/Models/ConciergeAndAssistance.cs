@@ -18,6 +18,10 @@ namespace Zalvenia.ElreRio.Core.Models
 
         public string PhoneNumber { get; set; }
 
+        public string ShortDescription { get; set; }
+
+        public string Description { get; set; }
+
         public string IconId { get; set; }
 
         public string IconUrl { get; set; }

@@ -8,5 +8,7 @@ namespace Zalvenia.ElreRio.Core.Models
         public string ProductCategory { get; set; }
 
         public int? NumberOfPolicy { get; set; }
+
+        public double TotalPremium { get; set; }
     }
 }

@@ -41,6 +41,8 @@ namespace Zalvenia.ElreRio.Core.Models
 
         public RenewalStatus Status { get; set; }
 
+        public DateTime ModifiedAtUTC { get; set; }
+
         public string AgentId { get; set; }
 
         public string AgentFirstname { get; set; }

@@ -33,5 +33,13 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 }
             });
         }
+
+        /// <summary>
+        /// Reports the feature alone, as when a tab of it is opened.
+        /// </summary>
+        public void TrackByFeature(string featureId)
+        {
+            ExecuteActionWithTracking(null, featureId);
+        }
     }
 }

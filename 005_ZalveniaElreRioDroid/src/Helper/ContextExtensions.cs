@@ -1,10 +1,16 @@
 using Android.Content;
 using Android.Graphics;
+using Dorveza.Droid.Helpers;
 
 namespace Zalvenia.ElreRio.Droid.Helper
 {
     public static class ContextExtensions
     {
+        public static float ConvertDpToPx(this Context context, float dp)
+        {
+            return UnitConverter.ConvertDpToPx(context, dp);
+        }
+
         /// <summary>
         /// Resolves a colour attribute from the current theme. Falls back to defaultColor when the
         /// theme does not define it.

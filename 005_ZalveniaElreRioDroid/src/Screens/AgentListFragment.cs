@@ -114,7 +114,6 @@ namespace Zalvenia.ElreRio.Droid.Screens
         protected override void SetBindings()
         {
             this.SetBinding(() => ViewModel.Agents)
-                .AttachTo(_bindings)
                 .WhenSourceChanges(() =>
                 {
                     // A null list and an empty list both show the no-data message.
@@ -127,14 +126,13 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     // Stops the refresh spinner whenever Agents changes, whatever started the
                     // load.
                     SwipeRefreshLayout.Refreshing = false;
-                });
+                }).AttachTo(_bindings);
 
             this.SetBinding(() => ViewModel.AddAvalable)
-                .AttachTo(_bindings)
                 .WhenSourceChanges(() =>
                 {
                     ButtonAdd.Visibility = ViewModel.AddAvalable ?  ViewStates.Visible : ViewStates.Gone;
-                });
+                }).AttachTo(_bindings);
         }
 
         private void HeaderView_OnItemButtonClicked(object sender, ScreenKey e)

@@ -13,6 +13,7 @@ using GalaSoft.MvvmLight.Helpers;
 using GalaSoft.MvvmLight.Views;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
+using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views.Headers;
 using ZXing.Common;
@@ -90,6 +91,18 @@ namespace Zalvenia.ElreRio.Droid.Screens
         public AgentProfileFormFragment(string agentId)
         {
             ViewModel.AgentId = agentId;
+        }
+
+        /// <summary>
+        /// The agent comes as the navigation parameter (from the agent list or a notification).
+        /// </summary>
+        protected override void LoadData(object arg)
+        {
+            base.LoadData(arg);
+            if (arg is Agent agent)
+            {
+                ViewModel.Agent = agent;
+            }
         }
 
         protected override void OnCreatedView(LayoutInflater inflater)

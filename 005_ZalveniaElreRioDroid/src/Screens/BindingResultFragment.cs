@@ -1,6 +1,7 @@
 using Android.OS;
 using Android.Widget;
 using Android.Views;
+using Dorveza.Droid.Helpers;
 using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;

@@ -3,6 +3,7 @@ using System.Linq;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Dorveza.Core.Models;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
@@ -57,12 +58,12 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 new SubTabItem
                 {
                     Title = AppResources.IQuote,
-                    ContentType = (int)ContentType.CreateQuote
+                    ContentType = (int)ScreenKey.IQuote
                 },
                 new SubTabItem
                 {
                     Title = AppResources.MyQuotes,
-                    ContentType = (int)ContentType.MyQuotes
+                    ContentType = (int)ScreenKey.MyQuotes
                 }
             };
             
@@ -74,7 +75,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 items.Insert(0, new SubTabItem
                 {
                     Title = AppResources.IBuy,
-                    ContentType = (int)ContentType.Buy,
+                    ContentType = (int)ScreenKey.IBuy,
                     Parameters = new object[]
                     {
                         quickBuyAgents

@@ -1,3 +1,4 @@
+using Dorveza.Droid.Helpers;
 using System.Collections.Generic;
 using Android.Views;
 using GalaSoft.MvvmLight.Helpers;

@@ -24,13 +24,13 @@ namespace Zalvenia.ElreRio.Droid.Screens
         {
             switch (question.Type)
             {
-                case QAType.Vehicle:
+                case QAType.VehicleOption:
                     return CreateVehicleSection(question.AnswerJson);
 
-                case QAType.Property:
+                case QAType.HouseOption:
                     return CreatePropertySection(question.AnswerJson);
 
-                case QAType.Beneficiary:
+                case QAType.BeneficiaryOption:
                     return CreateBeneficiariesSection(question);
 
                 // Question types without a section give null, so callers must accept a missing

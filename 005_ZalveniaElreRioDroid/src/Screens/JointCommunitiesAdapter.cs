@@ -4,6 +4,7 @@ using Android.Views;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.Services.DTOs;
+using Zalvenia.ElreRio.Core.ViewModels;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

@@ -10,6 +10,7 @@ using Dorveza.Droid.Views;
 using FFImageLoading;
 using FFImageLoading.Transformations;
 using FFImageLoading.Views;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Droid.Helper;
 
@@ -112,7 +113,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     _onClicked = () =>
                     {
                         // Tapping a file opens its URL on a new screen.
-                        Navigator.NavigateTo((int)ScreenTransitionOptionType.Present, model.FileUrl, false);
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, model.FileUrl, false);
                     };
                 }
                 else
@@ -138,7 +139,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     // finishes after it has been rebound.
                     Task.Run(async () => await ImageService.Instance
                     .LoadUrl(message.AvatarUrl)
-                    .DownSampleInDip(dipWidth: 40)
+                    .DownSampleInDip(width: 40)
                     .Transform(new CircleTransformation(borderWidth, "#E3F8F5"))
                     .IntoAsync(AvatarImageView));
                 }
@@ -149,7 +150,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     _lastAvatarUrl = "user_default";
                     Task.Run(async () => await ImageService.Instance
                     .LoadCompiledResource("user_default")
-                    .DownSampleInDip(dipWidth: 40)
+                    .DownSampleInDip(width: 40)
                     .Transform(new CircleTransformation(borderWidth, "#E3F8F5"))
                     .IntoAsync(AvatarImageView));
                 }

@@ -1,3 +1,4 @@
+using Zalvenia.ElreRio.Core;
 namespace Zalvenia.ElreRio.Droid.Screens
 {
     using Android.Graphics;
@@ -145,7 +146,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     MessageTextView.TextFormatted = text;
                     _onClicked = () =>
                     {
-                        Navigator.NavigateTo((int)ScreenName.DocumentViewer, model.AttachmentUrl);
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, model.AttachmentUrl);
                     };
                 }
                 else
@@ -161,7 +162,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
         private bool CheckFileAvailable(string fileName)
         {
             return Core.Definition.Constant.FileExtension.Contains
-              (Path.GetExtension(fileName.Replace("\"", "")).ToUpper());
+              (System.IO.Path.GetExtension(fileName.Replace("\"", "")).ToUpper());
         }
 
         #endregion Ultis Methods

@@ -7,6 +7,7 @@ using Dorveza.Core.Models;
 using Dorveza.Droid.Helpers;
 using Dorveza.Droid.Views;
 using GalaSoft.MvvmLight.Helpers;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
@@ -76,12 +77,12 @@ namespace Zalvenia.ElreRio.Droid.Screens
             // category in the order given.
             List<SubTabItem> subTabItems = new List<SubTabItem>
             {
-                new SubTabItem { Title = AppResources.MyPolicies, ContentType = ContentType.MyBenefitFilter }
+                new SubTabItem { Title = AppResources.MyPolicies, ContentType = (int)ScreenKey.MyPolicies }
             };
             subTabItems.Add(new SubTabItem
             {
                 Title = AppResources.SumAssured,
-                ContentType = ContentType.MyBenefitSumAssured,
+                ContentType = (int)ScreenKey.SumAssured,
                 Parameters = new object[] { data.ProductCategories, data.Policies }
             });
 
@@ -91,7 +92,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 subTabItems.Add(new SubTabItem
                 {
                     Title = productCategory.Name.Replace(AppResources.Insurance, "").Trim(),
-                    ContentType = ContentType.MyBenefitStatistic,
+                    ContentType = (int)ScreenKey.ProductCategoryStatistic,
                     Parameters = new object[] { productCategory, policiesInTab }
                 });
             }

@@ -1,3 +1,4 @@
+using Dorveza.Droid.Helpers;
 using System;
 using Android.Support.V7.Widget;
 using Android.Views;
@@ -68,7 +69,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 DescriptionDetailItemView.SetItem(booking.Description);
                 StatusDetailItemView.SetItem(booking.Status.ToString());
                 // A booking that is answered can no longer be accepted or declined.
-                var isPending = booking.Status == BookingStatus.Pending;
+                var isPending = booking.Status == BookingStatus.PendingApproval;
                 AcceptButton.Visibility = isPending ? ViewStates.Visible : ViewStates.Gone;
                 DeclineButton.Visibility = isPending ? ViewStates.Visible : ViewStates.Gone;
             }).AttachTo(_bindings);
@@ -90,9 +91,9 @@ namespace Zalvenia.ElreRio.Droid.Screens
             RemoveButton.Click -= OnRemoveButtonClick;
         }
 
-        private void OnAcceptButtonClick(object sender, EventArgs e) => ViewModel.UpdateStatus(BookingStatus.Accept);
+        private void OnAcceptButtonClick(object sender, EventArgs e) => ViewModel.UpdateStatus(BookingStatus.Accepted);
 
-        private void OnDeclineButtonClick(object sender, EventArgs e) => ViewModel.UpdateStatus(BookingStatus.Decline);
+        private void OnDeclineButtonClick(object sender, EventArgs e) => ViewModel.UpdateStatus(BookingStatus.Canceled);
 
         private void OnRemoveButtonClick(object sender, EventArgs e) => ViewModel.DeleteBooking();
 

@@ -1,3 +1,4 @@
+using Dorveza.Droid.Helpers;
 using System.Collections.Generic;
 using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;

@@ -301,7 +301,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             PointText.Text = Math.Abs(rate) > 0 ? AppResources.Good : string.Empty;
         }
 
-        void UpdateNextRenewal(NearestExpiredPolicy policy)
+        void UpdateNextRenewal(Policy policy)
         {
             if(policy != null)
             {

@@ -130,16 +130,16 @@ namespace Zalvenia.ElreRio.Droid.Screens
             // An unlisted type leaves the previous type text in place.
             switch (model.Type)
             {
-                case DocumentType.MemberShipCard:
+                case DocumentType.MyInsuranceMembershipLoyaltyCards:
                     DocumentTypeTextView.Text = AppResources.MyMembershipCards;
                     break;
-                case DocumentType.OtherInsurance:
+                case DocumentType.MyInsuranceNotYetInTheApp:
                     DocumentTypeTextView.Text = AppResources.MyOtherInsurances;
                     break;
-                case DocumentType.BankCard:
+                case DocumentType.MyOtherCards:
                     DocumentTypeTextView.Text = AppResources.MyBankCards;
                     break;
-                case DocumentType.OtherDocument:
+                case DocumentType.MyOtherDocuments:
                     DocumentTypeTextView.Text = AppResources.MyOtherDocuments;
                     break;
             }

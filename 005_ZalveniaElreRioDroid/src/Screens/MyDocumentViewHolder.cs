@@ -3,6 +3,7 @@ using Android.Views;
 
 using Dorveza.Droid.Views;
 
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 
 namespace Zalvenia.ElreRio.Droid.Screens
@@ -35,11 +36,11 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 // _model.Title must be non-null at tap time.
                 if (_model.Title.ToUpper().Contains("KYC") || _model.Title == "Diagnostic for financial life stage")
                 {
-                    Navigator.NavigateTo(Content.UserGuestInformationScreen, _model.DocumentId);
+                    Navigator.NavigateTo((int)ScreenKey.MyDocumentView, _model.DocumentId);
                 }
                 else
                 {
-                    Navigator.NavigateTo(Content.DocumentsDetailScreen, _model.DocumentId);
+                    Navigator.NavigateTo((int)ScreenKey.MyDocumentEdit, _model.DocumentId);
                 }
             };
         }

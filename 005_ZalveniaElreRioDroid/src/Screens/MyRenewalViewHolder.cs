@@ -9,7 +9,6 @@ using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Helpers;
 using Xamarin.Essentials;
 
 namespace Zalvenia.ElreRio.Droid.Screens

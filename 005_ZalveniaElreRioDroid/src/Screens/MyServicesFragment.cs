@@ -5,6 +5,7 @@ using Dorveza.Core.Models;
 using Dorveza.Droid.Definition.Attributes;
 using Dorveza.Droid.Helpers;
 using GalaSoft.MvvmLight.Helpers;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
@@ -62,13 +63,13 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     new SubTabItem()
                     {
                         Title = AppResources.ConciergeServices,
-                        ContentType = FragmentNavigationType.ConciergeServices,
-                        Parameters = new object[] { MyServicesType.Services }
+                        ContentType = (int)ScreenKey.Concierge,
+                        Parameters = new object[] { MyServicesType.Service }
                     },
                     new SubTabItem()
                     {
                         Title = AppResources.Assistance,
-                        ContentType = FragmentNavigationType.ConciergeServices,
+                        ContentType = (int)ScreenKey.Concierge,
                         Parameters = new object[] { MyServicesType.Assistance }
                     },
                 };

@@ -86,7 +86,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 		{
 			// Refills the whole screen each time Postcard changes; a null value, set in OnDestroy,
 			// is ignored.
-			Bind(() => ViewModel.Postcard).WhenSourceChanges(() =>
+			this.SetBinding(() => ViewModel.Postcard).WhenSourceChanges(() =>
 			{
 				if (ViewModel.Postcard != null)
 				{
@@ -132,7 +132,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 			{
 				// Every image file targets the same view, so with several images the last one to
 				// load successfully is shown.
-				if (postcardFile.PostcardFileType == PostcardFileType.Image)
+				if (postcardFile.PostcardFileType == PostcardFileType.PostcardTemplate)
 				{
                     try
                     {

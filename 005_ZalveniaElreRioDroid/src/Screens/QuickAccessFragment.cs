@@ -7,6 +7,7 @@ using Android.Widget;
 using Dorveza.Core.Interfaces.Views;
 using Dorveza.Core.Models;
 using Dorveza.Droid.Helpers;
+using GalaSoft.MvvmLight.Helpers;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Models;

@@ -202,7 +202,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
         {
             switch (question.Type)
             {
-                case Core.Definition.Enums.QAType.Beneficiaries:
+                case Core.Definition.Enums.QAType.BeneficiaryOptionWhoNotTravelling:
                     return CreateBeneficiariesSection(question);
             }
             return base.GetDetailsView(question);

@@ -140,7 +140,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     }
                 // Request leaves the claim label as it is, unlike Accepted and Declined, which
                 // both turn it on.
-                case QuoteStatus.Request:
+                case QuoteStatus.Pending:
                     {
                         HeaderView.ClaimProgess = string.Empty;
                         HeaderView.IsShowButtonRenewal = true;

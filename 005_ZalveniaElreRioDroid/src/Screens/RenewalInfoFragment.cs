@@ -4,6 +4,7 @@ using Dorveza.Core.Models;
 using Dorveza.Droid.Helpers;
 using Dorveza.Droid.Views;
 using GalaSoft.MvvmLight.Helpers;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
@@ -32,19 +33,19 @@ namespace Zalvenia.ElreRio.Droid.Screens
             new SubTabItem
             {
                 Title = AppResources.Details,
-                ContentType = (int)ContentType.RenewalDetails,
+                ContentType = (int)ScreenKey.RenewalDetails,
                 Parameters = new object[] { ViewModel.Model }
             },
             new SubTabItem
             {
                 Title = AppResources.Benefits,
-                ContentType = (int)ContentType.RenewalBenefits,
+                ContentType = (int)ScreenKey.RenewalBenefits,
                 Parameters = new object[] { ViewModel.Model }
             },
             new SubTabItem
             {
                 Title = AppResources.Comments,
-                ContentType = (int)ContentType.RenewalComments,
+                ContentType = (int)ScreenKey.RenewalComments,
                 Parameters = new object[] { ViewModel.Model }
             }
         });
@@ -141,7 +142,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     break;
                 // Unlike accepted and declined, this case leaves the claim label visibility as it
                 // already was.
-                case RenewalStatus.Renewed:
+                case RenewalStatus.AcceptedAndCreated:
                     HeaderView.IsShowProgressView = false;
                     HeaderView.ClaimProgess = AppResources.LabelRenewalRenewed;
                     HeaderView.IsShowButtonRenewal = false;

@@ -10,6 +10,7 @@ using Dorveza.Core.ViewModels;
 using Dorveza.Droid.Views;
 using Dorveza.Droid.Helpers;
 
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Services;
 using Zalvenia.ElreRio.Core.ViewModels;
@@ -122,13 +123,13 @@ namespace Zalvenia.ElreRio.Droid.Screens
             items.Add(new SubTabItem()
             {
                 Title = AppResources.ServiceDetails,
-                ContentType = Screens.Content.ServicesInfoScreen,
+                ContentType = (int)ScreenKey.ServiceDetails,
                 Parameters = new object[] { ViewModel.ConciergeAndAssistance }
             });
             items.Add(new SubTabItem()
             {
                 Title = AppResources.Comments,
-                ContentType = Screens.Content.ServicesCommentScreen,
+                ContentType = (int)ScreenKey.MyServicesComment,
                 Parameters = new object[] { ViewModel.ConciergeAndAssistance }
             });
             var adapter = new SubTabViewAdapter(ChildFragmentManager) { Items = items };

@@ -5,6 +5,7 @@ using Android.OS;
 using Android.Views;
 using Dorveza.Droid.Helpers;
 using GalaSoft.MvvmLight.Helpers;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
@@ -40,7 +41,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                                                                                         // Returns to the profile page explicitly rather than
                                                                                         // popping one step, so the back button always lands
                                                                                         // on the same page.
-                                                                                        Navigator.GoBack((int)MainPages.Profile);
+                                                                                        Navigator.GoBack((int)ScreenKey.MyProfile);
                                                                                     }),
                                                                          null);
             HeaderView.SetLeftItems(new List<ZalveniaHeaderItem> { headerItemBackButton });

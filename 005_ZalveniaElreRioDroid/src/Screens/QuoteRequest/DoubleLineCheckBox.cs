@@ -63,7 +63,7 @@ namespace Zalvenia.ElreRio.Droid.Screens.QuoteRequest
             // main color from a previous selection.
             if (IsSelected)
             {
-                var color = App.Instance.Configs.MainColor1.FromHex();
+                var color = ColorUtils.FromHex(App.Instance.Configs.MainColor1);
                 _iconImageView.SetColorFilter(color);
                 _iconImageView.SetImageResource(Resource.Drawable.buttonCheckIcon);
             }

@@ -48,7 +48,7 @@ namespace Zalvenia.ElreRio.Droid.Screens.QuoteRequest
             // removes the tint.
             if (IsSelected)
             {
-                var color = App.Instance.Configs.MainColor1.FromHex();
+                var color = ColorUtils.FromHex(App.Instance.Configs.MainColor1);
                 _iconImageView.SetColorFilter(color);
                 _iconImageView.SetImageResource(Resource.Drawable.buttonCheckIcon);
             }

@@ -86,7 +86,7 @@ namespace Zalvenia.ElreRio.Droid.Screens.MyPlanner
 
         protected override void SetBindings()
         {
-            BindingExtensions.AttachTo(this.SetBinding(() => ViewModel.MyPlannerMissingFields).WhenSourceChanges(() =>
+            Dorveza.Droid.Helpers.BindingExtensions.AttachTo(this.SetBinding(() => ViewModel.MyPlannerMissingFields).WhenSourceChanges(() =>
             {
                 // A new adapter is built each time the map changes instead of updating the
                 // existing items.

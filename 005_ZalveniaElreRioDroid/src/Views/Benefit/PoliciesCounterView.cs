@@ -228,7 +228,7 @@ namespace Zalvenia.ElreRio.Droid.Views.Benefit
 
             // Same main color shifted by -0.2, so the count reads slightly different from the
             // stroke.
-            CountTextViewTextColor = ColorUtils.ColorPalette(App.Instance.Configs.MainColor1, _float: -0.2f);
+            CountTextViewTextColor = ColorUtils.ColorPalette(App.Instance.Configs.MainColor1, brightnessDifferent: -0.2f);
             CountTextViewTextSize = 25.0f;
             CountTextViewTypeface = TypefaceManager.Instance.GetFont(context, CountTextViewFontPath);
 

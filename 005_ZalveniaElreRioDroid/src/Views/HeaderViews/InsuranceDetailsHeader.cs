@@ -343,21 +343,21 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
 
             _expiryView = ContentView.FindViewById<ExpiryView>(Resource.Id.expiry_view);
 
-            _tvTitle.SetTypeface(FontCache.GetFont(pathFont: "Fonts/OpenSans-Light.ttf", context: Context), TypefaceStyle.Normal);
-            _tvExpiredDate.SetTypeface(FontCache.GetFont(pathFont: "Fonts/OpenSans-Regular.ttf", context: Context), TypefaceStyle.Normal);
-            _tvAgentName.SetTypeface(FontCache.GetFont(pathFont: "Fonts/OpenSans-Semibold.ttf", context: Context), TypefaceStyle.Normal);
-            _tvAgentCompany.SetTypeface(FontCache.GetFont(pathFont: "Fonts/OpenSans-Semibold.ttf", context: Context), TypefaceStyle.Normal);
-            _tvClaim.SetTypeface(FontCache.GetFont(pathFont: "Fonts/OpenSans-Regular.ttf", context: Context), TypefaceStyle.Normal);
+            _tvTitle.SetTypeface(FontCache.GetFont(name: "Fonts/OpenSans-Light.ttf", context: Context), TypefaceStyle.Normal);
+            _tvExpiredDate.SetTypeface(FontCache.GetFont(name: "Fonts/OpenSans-Regular.ttf", context: Context), TypefaceStyle.Normal);
+            _tvAgentName.SetTypeface(FontCache.GetFont(name: "Fonts/OpenSans-Semibold.ttf", context: Context), TypefaceStyle.Normal);
+            _tvAgentCompany.SetTypeface(FontCache.GetFont(name: "Fonts/OpenSans-Semibold.ttf", context: Context), TypefaceStyle.Normal);
+            _tvClaim.SetTypeface(FontCache.GetFont(name: "Fonts/OpenSans-Regular.ttf", context: Context), TypefaceStyle.Normal);
 
-            _tvproductId.SetTypeface(FontCache.GetFont(pathFont: "Fonts/OpenSans-Semibold.ttf", context: Context), TypefaceStyle.Normal);
+            _tvproductId.SetTypeface(FontCache.GetFont(name: "Fonts/OpenSans-Semibold.ttf", context: Context), TypefaceStyle.Normal);
 
-            _btnRenew.SetTypeface(FontCache.GetFont(pathFont: "Fonts/OpenSans-Light.ttf", context: Context), TypefaceStyle.Normal);
+            _btnRenew.SetTypeface(FontCache.GetFont(name: "Fonts/OpenSans-Light.ttf", context: Context), TypefaceStyle.Normal);
             _btnRenew.Text = AppResources.Renew;
 
-            _btnDecline.SetTypeface(FontCache.GetFont(pathFont: "Fonts/OpenSans-Light.ttf", context: Context), TypefaceStyle.Normal);
+            _btnDecline.SetTypeface(FontCache.GetFont(name: "Fonts/OpenSans-Light.ttf", context: Context), TypefaceStyle.Normal);
             _btnDecline.Text = AppResources.Decline;
 
-            _expiryView.Typeface = FontCache.GetFont(pathFont: "Fonts/OpenSans-Light.ttf", context: Context);
+            _expiryView.Typeface = FontCache.GetFont(name: "Fonts/OpenSans-Light.ttf", context: Context);
 
             // Set màu nút Renew
             var gradientDrawableRenew = _btnRenew.Background as GradientDrawable;

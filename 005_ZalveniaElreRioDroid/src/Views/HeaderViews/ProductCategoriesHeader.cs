@@ -11,6 +11,7 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
     using Zalvenia.ElreRio.Core.Resources;
     using Android.Support.V7.Widget;
     using System.Collections.Generic;
+    using SearchView = Zalvenia.ElreRio.Droid.Views.SearchView;
 
     /// <summary>
     /// A search header with a back button on the left and a full-width SearchView in its content
@@ -67,7 +68,7 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
             SetLeftItems(leftItems);
 
             _tvTitle = ContentView.FindViewById<AppCompatTextView>(Resource.Id.tvTitle);
-            _tvTitle.SetTypeface(FontCache.GetFont(pathFont: "Fonts/OpenSans-Light.ttf", context: Context), TypefaceStyle.Normal);
+            _tvTitle.SetTypeface(FontCache.GetFont(name: "Fonts/OpenSans-Light.ttf", context: Context), TypefaceStyle.Normal);
 
             _searchView = ContentView.FindViewById<SearchView>(Resource.Id.searchView);
             // The SearchView events are re-raised with the SearchView as sender, not with this

@@ -74,7 +74,7 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
             var tvTitleBtn = new AppCompatTextView(context);
 
             tvTitleBtn.Text = title;
-            tvTitleBtn.SetTypeface(FontCache.GetFont(pathFont: "Fonts/OpenSans-Light.ttf", context: context), TypefaceStyle.Normal);
+            tvTitleBtn.SetTypeface(FontCache.GetFont(name: "Fonts/OpenSans-Light.ttf", context: context), TypefaceStyle.Normal);
 
             if (onCreated != null)
             {
@@ -123,7 +123,7 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
         /// A null or empty url falls back to the bundled "user_default" image. Both paths are cut
         /// to a circle so the slot looks the same either way.
         /// </summary>
-        public static ZalveniaHeaderItem CreateImage(Context context, string url, Action onClicked, Action<ImageViewAsync> onCreated = null)
+        public static ZalveniaHeaderItem CreateImage(Context context, string url, Action onClicked = null, Action<ImageViewAsync> onCreated = null)
         {
             var imgView = new ImageViewAsync(context);
 

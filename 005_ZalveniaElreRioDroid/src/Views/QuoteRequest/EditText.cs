@@ -13,6 +13,12 @@ namespace Zalvenia.ElreRio.Droid.Views.QuoteRequest
     {
         public string QuestionId { get; set; }
 
+        public string Value
+        {
+            get => Text;
+            set => Text = value;
+        }
+
         public EditText(Context context) : base(context)
         {
         }

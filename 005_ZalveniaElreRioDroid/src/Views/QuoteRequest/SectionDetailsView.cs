@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Zalvenia.ElreRio.Droid.Helper;
 
 namespace Zalvenia.ElreRio.Droid.Views.QuoteRequest
 {

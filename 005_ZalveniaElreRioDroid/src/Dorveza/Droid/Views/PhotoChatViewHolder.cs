@@ -18,6 +18,8 @@ using System.Threading.Tasks;
 
 namespace Dorveza.Droid.Views
 {
+    using Resource = Zalvenia.ElreRio.Droid.Resource;
+
 	/// <summary>
 	/// <para>View holder to display a photo chat message.</para>
 	/// </summary>
