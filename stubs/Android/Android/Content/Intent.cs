@@ -135,6 +135,11 @@ namespace Android.Content
                 return new Intent(ActionView, Android.Net.Uri.Parse(uri));
             }
 
+            if (!uri.EndsWith(";end", StringComparison.Ordinal))
+            {
+                throw new Java.Net.URISyntaxException(uri, "uri end not found");
+            }
+
             var intent = new Intent(ActionView);
             var data = uri.Substring("intent:".Length, hash - "intent:".Length);
             string scheme = null;

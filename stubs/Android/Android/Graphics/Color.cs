@@ -6,7 +6,7 @@ namespace Android.Graphics
 {
     public struct Color
     {
-        private readonly uint _argb;
+        private uint _argb;
 
         public Color(int argb)
         {
@@ -34,13 +34,29 @@ namespace Android.Graphics
 
         public static Color Transparent => new Color(0);
 
-        public byte A => (byte)(_argb >> 24);
+        public byte A
+        {
+            get => (byte)(_argb >> 24);
+            set => _argb = (_argb & 0x00FFFFFF) | ((uint)value << 24);
+        }
 
-        public byte R => (byte)(_argb >> 16);
+        public byte R
+        {
+            get => (byte)(_argb >> 16);
+            set => _argb = (_argb & 0xFF00FFFF) | ((uint)value << 16);
+        }
 
-        public byte G => (byte)(_argb >> 8);
+        public byte G
+        {
+            get => (byte)(_argb >> 8);
+            set => _argb = (_argb & 0xFFFF00FF) | ((uint)value << 8);
+        }
 
-        public byte B => (byte)_argb;
+        public byte B
+        {
+            get => (byte)_argb;
+            set => _argb = (_argb & 0xFFFFFF00) | value;
+        }
 
         public static Color Argb(int alpha, int red, int green, int blue) => new Color((alpha & 0xff) << 24 | (red & 0xff) << 16 | (green & 0xff) << 8 | (blue & 0xff));
 

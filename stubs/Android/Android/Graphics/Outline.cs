@@ -13,6 +13,8 @@ namespace Android.Graphics
             Radius = radius;
         }
 
+        public void SetRoundRect(Rect rect, float radius) => SetRoundRect(rect.Left, rect.Top, rect.Right, rect.Bottom, radius);
+
         public void SetOval(int left, int top, int right, int bottom)
         {
             Bounds = new Rect(left, top, right, bottom);

@@ -27,6 +27,10 @@ namespace Android.Views
         {
         }
 
+        public View(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context, attrs, defStyleAttr)
+        {
+        }
+
         public View(Context context, IAttributeSet attrs, int defStyleAttr)
         {
             Context = context;
@@ -143,6 +147,14 @@ namespace Android.Views
             PaddingRight = right;
             PaddingBottom = bottom;
         }
+
+        public int MinimumWidth { get; private set; }
+
+        public int MinimumHeight { get; private set; }
+
+        public void SetMinimumWidth(int minWidth) => MinimumWidth = minWidth;
+
+        public void SetMinimumHeight(int minHeight) => MinimumHeight = minHeight;
 
         public virtual void SetPaddingRelative(int start, int top, int end, int bottom) => SetPadding(start, top, end, bottom);
 

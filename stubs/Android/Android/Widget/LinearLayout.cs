@@ -22,6 +22,10 @@ namespace Android.Widget
             Orientation = (attrs as XmlAttributeSet)?.Get("android:orientation") == "vertical" ? Orientation.Vertical : Orientation.Horizontal;
         }
 
+        public LinearLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context, attrs, defStyleAttr)
+        {
+        }
+
         protected LinearLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }

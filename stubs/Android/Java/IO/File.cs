@@ -11,6 +11,11 @@ namespace Java.IO
             Path = path;
         }
 
+        public File(string parent, string child)
+        {
+            Path = System.IO.Path.Combine(parent, child);
+        }
+
         public File(File parent, string child)
         {
             Path = System.IO.Path.Combine(parent.Path, child);

@@ -14,7 +14,9 @@ namespace Android.Content.PM
 
         public static Permission Check(string permission) => _granted.Contains(permission) ? Permission.Granted : Permission.Denied;
 
-        public static void Request(Activity activity, string[] permissions, int requestCode)
+        public static void Request(Activity activity, string[] permissions, int requestCode) => Request(permissions, results => activity.OnRequestPermissionsResult(requestCode, permissions, results));
+
+        public static void Request(string[] permissions, System.Action<Permission[]> onResult)
         {
             foreach (var permission in permissions)
             {
@@ -22,7 +24,7 @@ namespace Android.Content.PM
             }
 
             var results = permissions.Select(Check).ToArray();
-            new Handler(Looper.MainLooper).Post(() => activity.OnRequestPermissionsResult(requestCode, permissions, results));
+            new Handler(Looper.MainLooper).Post(() => onResult(results));
         }
     }
 }

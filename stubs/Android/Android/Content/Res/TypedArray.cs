@@ -37,10 +37,10 @@ namespace Android.Content.Res
         /// <summary>
         /// The colour, or defValue when the entry is missing or not a colour.
         /// </summary>
-        public int GetColor(int index, int defValue)
+        public Graphics.Color GetColor(int index, int defValue)
         {
             var text = GetString(index);
-            return text != null && text.StartsWith("#") ? Graphics.Color.ParseColor(text).ToArgb() : defValue;
+            return text != null && text.StartsWith("#") ? Graphics.Color.ParseColor(text) : new Graphics.Color(defValue);
         }
 
         public float GetDimension(int index, float defValue) => GetString(index) is string text ? TypedValue.ParseDimension(text, _resources.DisplayMetrics) : defValue;

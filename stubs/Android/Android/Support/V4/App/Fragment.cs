@@ -187,6 +187,13 @@ namespace Android.Support.V4.App
         public void StartActivity(Intent intent) => Activity.StartActivity(intent);
 
         /// <summary>
+        /// As ActivityCompat's: the device's user grants, and the answer reaches this fragment.
+        /// </summary>
+        public void RequestPermissions(string[] permissions, int requestCode) => PermissionStore.Request(permissions, results => OnRequestPermissionsResult(requestCode, permissions, results));
+
+        public bool ShouldShowRequestPermissionRationale(string permission) => false;
+
+        /// <summary>
         /// The result comes back to this fragment's OnActivityResult.
         /// </summary>
         public void StartActivityForResult(Intent intent, int requestCode) => Activity.StartActivityFromFragment(this, intent, requestCode);

@@ -162,6 +162,10 @@ namespace Android.Support.V7.Widget
                 ItemView = itemView ?? throw new Java.Lang.IllegalArgumentException("itemView may not be null");
             }
 
+            protected ViewHolder(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+            {
+            }
+
             public View ItemView { get; }
 
             internal int Position { get; set; } = -1;
