@@ -33,6 +33,11 @@ namespace ElreRio.Server
 
         public string UserId => Store.Text(User, "UserId");
 
+        /// <summary>
+        /// The server's own address, as the caller reached it.
+        /// </summary>
+        public string BaseUrl { get; private set; }
+
         #endregion
 
         private Call(Store store)
@@ -44,6 +49,11 @@ namespace ElreRio.Server
         {
             var call = new Call(store);
             var request = context.Request;
+            call.BaseUrl = $"{request.Scheme}://{request.Host}";
+            foreach (var pair in request.RouteValues)
+            {
+                call.In[pair.Key] = pair.Value?.ToString();
+            }
             foreach (var pair in request.Query)
             {
                 call.Put(pair.Key, pair.Value);

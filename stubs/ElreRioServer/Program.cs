@@ -25,6 +25,11 @@ namespace ElreRio.Server
         private readonly Store _store = Store.FromSeed();
         private readonly ChatHub _hub = new ChatHub();
 
+        /// <summary>
+        /// An edit sets what was sent, nulls included.
+        /// </summary>
+        private static readonly JsonMergeSettings _replace = new JsonMergeSettings { MergeNullValueHandling = MergeNullValueHandling.Merge };
+
         #endregion
 
         public static void Main(string[] args)
@@ -50,8 +55,17 @@ namespace ElreRio.Server
             _app = app;
             _hub.Map(app);
             MapAccount();
+            MapCustomer();
+            MapAgents();
+            MapPolicies();
+            MapClaims();
             MapFiles();
             MapChat();
+            MapNews();
+            MapDocuments();
+            MapPayments();
+            MapClinics();
+            MapTenant();
         }
 
         #region Account
@@ -64,6 +78,34 @@ namespace ElreRio.Server
             {
                 Register(call, call.Need("Email"));
                 return null;
+            }, true);
+            On("POST api/Account/RegisterByPhone", call =>
+            {
+                var user = Register(call, null, call.Need("PhoneNumber"));
+                user["Confirmed"] = false;
+                return new JObject { ["UserId"] = user["UserId"], ["Code"] = user["ConfirmationCode"] = NewCode() };
+            }, true);
+            On("POST api/Account/ResendConfirmationCode", call => (_store.Find("Users", "UserId", call.Str("id")) ?? throw NotFound("user", call.Str("id")))["ConfirmationCode"] = NewCode(), true);
+            On("POST api/Account/ConfirmRegistration", call => (_store.Find("Users", "UserId", call.Str("id")) ?? throw NotFound("user", call.Str("id")))["Confirmed"] = true, true);
+            On("POST api/Account/FacebookLogin", call =>
+            {
+                var user = Redeem("Facebook", call.Str("facebookAccessToken"));
+                return new JArray(new JObject { ["Data"] = new JObject { ["AccessToken"] = Tokens(user)["AccessToken"], ["TokenType"] = "bearer" } });
+            }, true);
+            On("POST api/Account/SingPassLogin", call => Tokens(Redeem("SingPass", call.Str("Code"))), true);
+            On("POST api/Account/SingPassLoginWithPassword", call =>
+            {
+                // The SingPass identity is joined to the account whose password is given.
+                var user = CheckPassword(call.Str("Username"), call.Str("Password"));
+                Redeem("SingPass", call.Str("Code"));
+                return Tokens(user);
+            }, true);
+            // What SingPass and Facebook would do on their side: sign the user in and issue a code.
+            On("POST api/StandIn/{provider}/Code", call =>
+            {
+                var code = NewCode() + NewCode();
+                _store.Codes[call.Str("provider") + ":" + code] = Store.Text(CheckPassword(call.Str("username"), call.Str("password")), "UserId");
+                return code;
             }, true);
             On("POST api/Account/ChangePassword", call =>
             {
@@ -78,28 +120,66 @@ namespace ElreRio.Server
                 call.User["Password"] = call.Str("NewPassword");
                 return null;
             });
+            On("POST api/Account/ForgotPassword", call =>
+            {
+                var user = _store.Find("Users", "Email", call.Need("email")) ?? throw NotFound("user", call.Str("email"));
+                user["ResetToken"] = Store.NewId();
+                return Item(null, $"{BaseUrl(call)}/Account/ResetPassword?token={user["ResetToken"]}");
+            }, true);
+            On("DELETE api/Account", call =>
+            {
+                _store.Set("Users").Remove(call.User);
+                foreach (var token in _store.Tokens.Where(x => x.Value == call.UserId).ToList())
+                {
+                    _store.Tokens.Remove(token.Key);
+                }
+                return null;
+            });
+            On("POST api/Account/NotificationToken", call =>
+            {
+                _store.Set("DeviceTokens").RemoveAll(x => Store.Text(x, "DeviceToken") == call.Str("OldToken"));
+                Add(call, "DeviceTokens", "Id", new JObject { ["DeviceToken"] = call.Need("DeviceToken"), ["DeviceType"] = call.Str("DeviceType") });
+                return true;
+            });
+            On("POST api/Account/NotificationDeleteToken", call => _store.Set("DeviceTokens").RemoveAll(x => Store.Text(x, "DeviceToken") == call.Str("DeviceToken")) > 0);
         }
 
         private object SignIn(Call call)
         {
-            var name = call.Str("username");
-            var user = _store.Set("Users").FirstOrDefault(x => string.Equals(Store.Text(x, "Username"), name, StringComparison.OrdinalIgnoreCase)
-                || string.Equals(Store.Text(x, "Email"), name, StringComparison.OrdinalIgnoreCase));
-            if (user == null || Store.Text(user, "Password") != call.Str("password"))
+            var user = _store.Find("Users", "Username", call.Str("username")) ?? _store.Find("Users", "Email", call.Str("username"));
+            if (user == null || Store.Text(user, "Password") != call.Str("password") || user.Value<bool?>("Confirmed") == false)
             {
-                throw new ApiError(401, null, "The user name or password is incorrect.", new JObject { ["error"] = "invalid_grant", ["error_description"] = "The user name or password is incorrect." });
+                // As an OAuth password grant answers: 400 invalid_grant, which the app shows as a message.
+                throw new ApiError(400, null, null, new JObject { ["error"] = "invalid_grant", ["error_description"] = "The user name or password is incorrect." });
             }
             return Tokens(user);
         }
 
+        private JObject CheckPassword(string username, string password)
+        {
+            var user = _store.Find("Users", "Username", username) ?? _store.Find("Users", "Email", username);
+            return user != null && Store.Text(user, "Password") == password ? user : throw new ApiError(400, null, "The user name or password is incorrect.");
+        }
+
         private object RefreshToken(Call call)
         {
-            if (!_store.RefreshTokens.TryGetValue(call.Str("refresh_token") ?? string.Empty, out var userId))
+            if (!_store.RefreshTokens.Remove(call.Str("refresh_token") ?? string.Empty, out var userId))
             {
-                throw new ApiError(401, null, "The refresh token is invalid.", new JObject { ["error"] = "invalid_grant", ["error_description"] = "The refresh token is invalid." });
+                throw new ApiError(401, null, null, new JObject { ["error"] = "invalid_grant", ["error_description"] = "The refresh token is invalid." });
             }
-            _store.RefreshTokens.Remove(call.Str("refresh_token"));
             return Tokens(_store.Find("Users", "UserId", userId));
+        }
+
+        /// <summary>
+        /// The user a code issued by the SingPass or Facebook stand-in signs in; a code is good once.
+        /// </summary>
+        private JObject Redeem(string provider, string code)
+        {
+            if (!_store.Codes.Remove(provider + ":" + code, out var userId))
+            {
+                throw new ApiError(400, null, $"This {provider} code was not issued or was already used.");
+            }
+            return _store.Find("Users", "UserId", userId);
         }
 
         /// <summary>
@@ -116,16 +196,22 @@ namespace ElreRio.Server
             return view;
         }
 
-        private static JObject UserView(JObject user)
+        private JObject UserView(JObject user)
         {
             var view = (JObject)user.DeepClone();
-            view.Remove("Password");
+            foreach (var secret in new[] { "Password", "ConfirmationCode", "ResetToken", "GrabPayBindCode" })
+            {
+                view.Remove(secret);
+            }
+            var userId = Store.Text(user, "UserId");
+            view["NumberOfAgent"] = _store.Set("Relationships").Count(x => Store.Text(x, "OwnerId") == userId);
+            view["NumberOfInsurance"] = _store.Set("Policies").Count(x => Store.Text(x, "OwnerId") == userId);
             return view;
         }
 
         /// <summary>
-        /// A new customer with the call's user name and password; the email or phone number must be
-        /// free.
+        /// A new customer with the call's user name and password; the name, email and phone number
+        /// must be free. A referral code links the agent who gave it.
         /// </summary>
         private JObject Register(Call call, string email, string phoneNumber = null)
         {
@@ -139,6 +225,7 @@ namespace ElreRio.Server
             {
                 throw new ApiError(400, "-10003", "This user is already registered.");
             }
+            var agent = call.Str("RefNumber") == null ? null : _store.Find("Agents", "RefNumber", call.Str("RefNumber")) ?? throw new ApiError(400, "-30001", "No agent has this referral code.");
             var user = new JObject
             {
                 ["UserId"] = Store.NewId(),
@@ -150,7 +237,386 @@ namespace ElreRio.Server
                 ["RegisterDate"] = DateTime.UtcNow,
             };
             _store.Set("Users").Add(user);
+            if (agent != null)
+            {
+                _store.Set("Relationships").Add(new JObject { ["OwnerId"] = user["UserId"], ["AgentId"] = agent["AgentId"] });
+            }
             return user;
+        }
+
+        #endregion
+
+        #region Customer
+
+        private void MapCustomer()
+        {
+            On("GET api/Customer/Profile", call => new JArray(UserView(call.User)));
+            On("POST api/Customer/Profile", call =>
+            {
+                var email = call.Str("Email");
+                if (email != null && _store.Set("Users").Any(x => x != call.User && string.Equals(Store.Text(x, "Email"), email, StringComparison.OrdinalIgnoreCase)))
+                {
+                    throw new ApiError(400, "-10003", "This email is used by another user.");
+                }
+                foreach (var field in call.In.Properties().Where(x => !new[] { "UserId", "Username", "Password", "Role" }.Contains(x.Name, StringComparer.OrdinalIgnoreCase)))
+                {
+                    call.User[field.Name] = field.Value;
+                }
+                return Item(call.UserId);
+            });
+            On("POST api/Customer/Avatar", call =>
+            {
+                call.User["AvatarId"] = SaveFiles(call).FirstOrDefault() ?? throw new ApiError(400, null, "No file was sent.");
+                return null;
+            });
+            Belongings("Vehicles", "VehicleId", "VehicleId", "vehicleId", "PlateNumber", "-70005");
+            Belongings("Properties", "Id", "HouseId", "houseId", "PropertyType", null);
+            Belongings("Dependants", "DependantId", "DependantId", "dependantId", "FirstName", null);
+            On("GET api/Customer/PropertyTypes", call => _store.Set("PropertyTypes").Select(x => Store.Text(x, "Name")));
+            On("GET api/Customer/Accompaniment", call => Data(call.Mine("Accompaniments").FirstOrDefault()));
+            On("POST api/Customer/Accompaniment", call => SaveAccompaniment(call, false));
+            On("PUT api/Customer/Accompaniment", call => SaveAccompaniment(call, true));
+            On("DELETE api/Customer/Accompaniment", call => _store.Set("Accompaniments").RemoveAll(x => Store.Text(x, "OwnerId") == call.UserId) > 0 ? null : throw NotFound("accompaniment", null));
+            On("GET api/Customer/Dashboard/Portfolio", call => new JArray(new JObject { ["ListProductSummary"] = Summary(call.Mine("Policies")) }));
+            On("GET api/Customer/Dashboard/Beneficiaries", call => new JArray(call.Mine("Dependants").Select(dependant =>
+            {
+                var policies = call.Mine("Policies").Where(p => p["Beneficiaries"]?.Any(b => Store.Text((JObject)b, "DependantId") == Store.Text(dependant, "DependantId")) == true).ToList();
+                return new JObject { ["Title"] = $"{dependant["FirstName"]} {dependant["LastName"]}", ["Beneficiary"] = dependant, ["NumberOfPolicy"] = policies.Count, ["ProductCategoryStatistics"] = Summary(policies) };
+            })));
+            On("GET api/Customer/Dashboard/BAP", call => new JArray(new JObject { ["Title"] = $"{call.User["FirstName"]} {call.User["LastName"]}", ["NumberOfPolicy"] = call.Mine("Policies").Count(), ["ProductCategoryStatistics"] = Summary(call.Mine("Policies")) }));
+            foreach (var kind in new[] { "FutureNeeds", "RiskProfile", "Coverage", "NeedAssessment" })
+            {
+                On("POST api/Customer/" + kind, call =>
+                {
+                    var answer = call.Mine("Answers").FirstOrDefault(x => Store.Text(x, "Kind") == kind) ?? Add(call, "Answers", "Id", new JObject { ["Kind"] = kind });
+                    answer["Data"] = call.In["Data"] ?? call.In["Questions"];
+                    answer["Health"] = call.In["Health"];
+                    return null;
+                });
+            }
+            On("GET api/Customer/FutureNeeds", call => Data(Answers(call.UserId, "FutureNeeds")));
+            foreach (var kind in new[] { "RiskProfile", "Coverage", "NeedAssessment" })
+            {
+                // Saved answers, else the questions as the back office set them.
+                On("GET api/Customer/" + kind, call => new JArray(new JObject { ["Questions"] = Answers(call.Str("id") ?? call.UserId, kind) ?? new JArray(_store.Set("Questions").Where(x => Store.Text(x, "Kind") == kind)) }));
+            }
+            On("GET api/Customer/MembershipCard", call => Data(Membership(call.Str("id") ?? call.UserId)));
+            On("GET api/Customer/MembershipCardAgent", call => Data(Membership(call.Str("id") ?? call.UserId)));
+            On("GET api/Customer/CheckMyPlanner", call => Data(Membership(call.Str("id") ?? call.UserId)));
+            On("GET api/Customer/Address", call => new JArray(_store.Set("Addresses").Where(x => Store.Text(x, "PostCode") == call.Str("id")).Select(x => new JObject { ["Data"] = x })));
+            On("GET api/Customer/Nationalities", call => Data(new JArray(_store.Set("Nationalities"))));
+            On("POST api/Customer/SendReport", call =>
+            {
+                Add(call, "Reports", "Id", new JObject { ["AgentIds"] = new JArray(call.List("Ids")), ["Email"] = call.User["Email"] });
+                return Data(call.User["Email"]);
+            });
+        }
+
+        /// <summary>
+        /// GET lists the caller's records, POST adds one (its id comes back), PUT edits the one the
+        /// sent id names, DELETE removes the one the query names. A record without its required
+        /// field gets a 400 with the given code.
+        /// </summary>
+        private void Belongings(string set, string idKey, string sentIdKey, string deleteKey, string required, string errorCode)
+        {
+            var path = "api/Customer/" + set;
+            On("GET " + path, call => List(call.Mine(set)));
+            On("POST " + path, call => Item(Store.Text(Add(call, set, idKey, Sent(call, sentIdKey, required, errorCode)), idKey)));
+            On("PUT " + path, call =>
+            {
+                var record = call.MineById(set, idKey, call.Need(sentIdKey));
+                record.Merge(Sent(call, sentIdKey, required, errorCode), _replace);
+                return Item(Store.Text(record, idKey));
+            });
+            On("DELETE " + path, call => Remove(call, set, idKey, call.Need(deleteKey)));
+        }
+
+        private static JObject Sent(Call call, string sentIdKey, string required, string errorCode)
+        {
+            call.Need(required, errorCode);
+            var record = (JObject)call.In.DeepClone();
+            record.Remove(sentIdKey);
+            return record;
+        }
+
+        private object SaveAccompaniment(Call call, bool edit)
+        {
+            var record = call.Mine("Accompaniments").FirstOrDefault();
+            if (edit != (record != null))
+            {
+                throw edit ? NotFound("accompaniment", null) : new ApiError(400, null, "An accompaniment is already recorded.");
+            }
+            record = record ?? Add(call, "Accompaniments", "Id", new JObject());
+            var id = record["Id"];
+            record.Merge(call.Obj("Data"), _replace);
+            record["Id"] = id;
+            return Store.Text(record, "Id");
+        }
+
+        private JToken Answers(string userId, string kind)
+        {
+            return _store.Set("Answers").FirstOrDefault(x => Store.Text(x, "OwnerId") == userId && Store.Text(x, "Kind") == kind)?["Data"];
+        }
+
+        private static JArray Summary(IEnumerable<JObject> policies)
+        {
+            return new JArray(policies.GroupBy(x => Store.Text(x, "ProductCategory")).Select(x => new JObject { ["ProductCategory"] = x.Key, ["NumberOfPolicy"] = x.Count() }));
+        }
+
+        /// <summary>
+        /// The membership card of a customer: who they are, their dependants, and which parts of
+        /// their planner they have filled.
+        /// </summary>
+        private JObject Membership(string userId)
+        {
+            var user = _store.Find("Users", "UserId", userId) ?? throw NotFound("user", userId);
+            var dependants = _store.Set("Dependants").Where(x => Store.Text(x, "OwnerId") == userId).ToList();
+            JObject Status(string module, bool done) => new JObject { ["Module"] = module, ["Status"] = done };
+            return new JObject
+            {
+                ["CustomerId"] = userId,
+                ["QRCode"] = userId,
+                ["MemberSince"] = user["RegisterDate"],
+                ["MemberNumber"] = user["MemberNumber"] ?? userId.ToUpperInvariant(),
+                ["CustomerInfor"] = new JObject
+                {
+                    ["FirstName"] = user["FirstName"],
+                    ["LastName"] = user["LastName"],
+                    ["DOB"] = user["DOB"],
+                    ["AvatarId"] = user["AvatarId"],
+                    ["Gender"] = user["Gender"],
+                    ["DependantInfos"] = new JArray(dependants),
+                },
+                ["DependentCard"] = new JObject { ["Total"] = dependants.Count, ["Cards"] = new JArray() },
+                ["RequiredData"] = new JObject
+                {
+                    ["PersonalDetail"] = Status("PersonalDetail", user["FirstName"] != null && user["DOB"] != null),
+                    ["Need"] = Status("Need", Answers(userId, "NeedAssessment") != null),
+                    ["Lifestyle"] = Status("Lifestyle", Answers(userId, "Coverage") != null),
+                    ["Property"] = Status("Property", _store.Set("Properties").Any(x => Store.Text(x, "OwnerId") == userId)),
+                    ["RiskProfile"] = Status("RiskProfile", Answers(userId, "RiskProfile") != null),
+                    ["Saving"] = Status("Saving", Answers(userId, "FutureNeeds")?["savings"] != null),
+                    ["RetirementPlaning"] = Status("RetirementPlaning", Answers(userId, "FutureNeeds")?["retirement"] != null),
+                    ["MyProject"] = Status("MyProject", Answers(userId, "FutureNeeds")?["bigInvestmentPlan"] != null),
+                    ["IncomeProtection"] = Status("IncomeProtection", Answers(userId, "FutureNeeds")?["incomeProtection"] != null),
+                },
+            };
+        }
+
+        #endregion
+
+        #region Agents
+
+        private void MapAgents()
+        {
+            On("GET api/Agents/Mine", call => new JArray(MyAgents(call).Select(x => AgentView(call, x))));
+            On("GET api/Agents/Details", call => new JArray(AgentView(call, FindAgent(call.Str("id")) ?? throw new ApiError(404, "-30001", "The agent does not exist."))));
+            On("GET api/Agents/Search", call => new JArray(Page(call, SearchAgents(call.Str("searchText"))).Select(x => AgentView(call, (JObject)x))));
+            On("GET api/Agents/SearchActiveBNPL", call => Page(call, SearchAgents(call.Str("searchText")).Where(x => x.Value<bool>("ActiveBnpl"))).Select(x => new JObject
+            {
+                ["AgentId"] = x["AgentId"],
+                ["UserId"] = x["UserId"],
+                ["RefNumber"] = x["RefNumber"],
+                ["Name"] = $"{x["FirstName"]} {x["LastName"]}",
+                ["UserName"] = _store.Find("Users", "UserId", Store.Text(x, "UserId"))?["Username"],
+                ["Percentage"] = x["Percentage"],
+            }));
+            On("GET api/Agents/Suggestions", call => Page(call, SearchAgents(call.Str("searchText"))).Select(x => $"{x["FirstName"]} {x["LastName"]}"));
+            On("POST api/Agents/Relationship", call =>
+            {
+                var agent = _store.Find("Agents", "RefNumber", call.Str("agentRefNumber")) ?? throw new ApiError(400, "-30001", "The agent does not exist.");
+                if (MyAgents(call).Contains(agent))
+                {
+                    return Item("false");
+                }
+                Add(call, "Relationships", "Id", new JObject { ["AgentId"] = agent["AgentId"], ["PartnerRefNumber"] = call.Str("partnerRefNumber"), ["AddType"] = call.Int("addType") });
+                return Item("true");
+            });
+            On("DELETE api/Agents/Relationship", call => _store.Set("Relationships").RemoveAll(x => Store.Text(x, "OwnerId") == call.UserId
+                && Store.Text(x, "AgentId") == Store.Text(_store.Find("Agents", "RefNumber", call.Str("agentRefNumber")), "AgentId")) > 0);
+            On("POST api/Agents/Refer", call => Store.Text(Add(call, "Referrals", "Id", new JObject
+            {
+                ["Name"] = call.Need("Name"),
+                ["PhoneNumber"] = call.Str("PhoneNumber"),
+                ["Email"] = call.Str("Email"),
+                ["ReasonForReferral"] = call.Str("ReasonForReferral"),
+            }), "Id"));
+            On("GET api/Agents/Policies", call => List(call.Mine("Policies").Where(x => Store.Text(x, "AgentId") == call.Str("id"))));
+            On("GET api/Agents/Quotes", call => List(call.Mine("Quotes").Where(x => Store.Text(x, "AgentId") == call.Str("id"))));
+            On("GET api/Agents/Claims", call => List(call.Mine("Claims").Where(x => Store.Text(x, "AgentId") == call.Str("agentId"))));
+            On("GET api/Agents/Renewals", call => List(call.Mine("Renewals").Where(x => Store.Text(x, "AgentId") == call.Str("agentId"))));
+            On("GET api/InsuranceMarket/Agents", call => new JArray(_store.Set("Agents").Where(x => x.Value<bool>("QuickBuy")).Select(x => AgentView(call, x))));
+            On("GET api/InsuranceMarket/Products", call => _store.Set("ProductCategories").Where(x => x.Value<bool>("InsuranceMarket")));
+            On("GET api/InsuranceMarket/Token", call => Store.Text(Add(call, "MarketTokens", "Id", new JObject
+            {
+                ["AgentId"] = Store.Text(FindAgent(call.Str("id")) ?? throw new ApiError(400, "-30001", "The agent does not exist."), "AgentId"),
+                ["ProductCategoryId"] = call.Need("relatedId"),
+            }), "Id"));
+        }
+
+        private JObject FindAgent(string id)
+        {
+            return _store.Find("Agents", "AgentId", id) ?? _store.Find("Agents", "UserId", id);
+        }
+
+        private List<JObject> MyAgents(Call call)
+        {
+            return call.Mine("Relationships").Select(x => _store.Find("Agents", "AgentId", Store.Text(x, "AgentId"))).Where(x => x != null).ToList();
+        }
+
+        private IEnumerable<JObject> SearchAgents(string text)
+        {
+            return _store.Set("Agents").Where(x => string.IsNullOrEmpty(text)
+                || new[] { "FirstName", "LastName", "CompanyName", "RefNumber" }.Any(key => Store.Text(x, key)?.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
+                || $"{x["FirstName"]} {x["LastName"]}".IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+        }
+
+        private JObject AgentView(Call call, JObject agent)
+        {
+            var view = (JObject)agent.DeepClone();
+            view["IsLinkedToCurrentCustomer"] = MyAgents(call).Contains(agent);
+            view["NoOfProduct"] = call.Mine("Policies").Count(x => Store.Text(x, "AgentId") == Store.Text(agent, "AgentId"));
+            return view;
+        }
+
+        #endregion
+
+        #region Policies, products, quotes
+
+        private void MapPolicies()
+        {
+            On("GET api/Policies", call => List(call.Mine("Policies")));
+            On("GET api/Policies/Details", call => List(new[] { call.MineById("Policies", "Id", call.Str("id")) }));
+            On("GET api/Policies/ByCode", call => List(new[] { call.MineById("Policies", "Code", call.Str("id")) }));
+            On("POST api/Policies", call =>
+            {
+                var policy = call.Obj("Policy");
+                var agentId = call.List("AgentIds").FirstOrDefault();
+                policy["Id"] = Store.NewId();
+                policy["Code"] = "POL-" + (_store.Set("Policies").Count + 1).ToString("D5");
+                policy["AgentId"] = agentId == null ? null : FindAgent(agentId)?["AgentId"] ?? throw new ApiError(400, "-30001", "The agent does not exist.");
+                policy["AttachmentIds"] = new JArray(call.List("AttachmentIds"));
+                Add(call, "Policies", "Id", policy);
+                return true;
+            });
+            On("PUT api/Policies", call =>
+            {
+                call.MineById("Policies", "Id", Store.Text(call.Obj("Data"), "PolicyId"))["AdditionalDescription"] = call.Obj("Data")["AdditionalDescription"];
+                return null;
+            });
+            On("DELETE api/Policies", call => Remove(call, "Policies", "Id", call.Str("id")));
+            On("GET api/Products", call => _store.Set("ProductCategories").OrderBy(x => x.Value<int>("OrderNumber")));
+            On("GET api/Products/Search", call => _store.Set("ProductCategories").Where(x => Store.Text(x, "Name").IndexOf(call.Str("productName") ?? string.Empty, StringComparison.OrdinalIgnoreCase) >= 0)
+                .Take(call.Int("pageSize", int.MaxValue) > 0 ? call.Int("pageSize", int.MaxValue) : int.MaxValue));
+            On("GET api/Products/Types", call => _store.Set("ProductTypes").Where(x => Store.Text(x, "CategoryId") == call.Str("id")));
+            On("GET api/Products/PremiumTypes", call => _store.Set("PremiumTypes").Select(x => x.Value<int>("Value")));
+            On("GET api/Products/QAs", call => _store.Set("QAs").Where(x => Store.Text(x, "ProductId") == call.Str("productId")));
+            On("GET api/Quotes", call => List(call.Mine("Quotes")));
+            On("GET api/Quotes/Details", call => List(new[] { call.MineById("Quotes", "Id", call.Str("id")) }));
+            On("POST api/Quotes/Accept", call => SetStatus(call, "Quotes", "id", 2));
+            On("POST api/Quotes/Decline", call => SetStatus(call, "Quotes", "id", 3));
+            On("DELETE api/Quotes", call => Remove(call, "Quotes", "Id", call.Str("id")));
+            On("GET api/QuoteRequests", call => List(call.Mine("QuoteRequests")));
+            On("GET api/QuoteRequests/Details", call => call.MineById("QuoteRequests", "Id", call.Str("id")));
+            On("POST api/QuoteRequests", call =>
+            {
+                var product = _store.Find("ProductCategories", "ProductId", call.Need("ProductId")) ?? throw NotFound("product", call.Str("ProductId"));
+                Add(call, "QuoteRequests", "Id", QuoteRequest(call, new JObject
+                {
+                    ["ProductId"] = product["ProductId"],
+                    ["ProductName"] = call.Str("ProductName") ?? Store.Text(product, "Name"),
+                    ["ProductCategory"] = product["Name"],
+                    ["IsQuoteRequest"] = true,
+                    ["Code"] = "QR-" + (_store.Set("QuoteRequests").Count + 1).ToString("D5"),
+                    ["CreatedAtUTC"] = DateTime.UtcNow,
+                }));
+                return true;
+            });
+            On("PUT api/QuoteRequests", call => QuoteRequest(call, call.MineById("QuoteRequests", "Id", call.Need("QuoteRequestId"))) != null);
+            On("DELETE api/QuoteRequests", call => Remove(call, "QuoteRequests", "Id", call.Str("id")));
+            On("GET api/Renewals", call => List(call.Mine("Renewals")));
+            On("GET api/Renewals/Details", call => List(new[] { call.MineById("Renewals", "Id", call.Str("renewalId")) }));
+            On("POST api/Renewals/Renew", call => SetStatus(call, "Renewals", "renewalId", 3));
+            On("POST api/Renewals/Decline", call => SetStatus(call, "Renewals", "renewalId", 4));
+            On("DELETE api/Renewals", call => Remove(call, "Renewals", "Id", call.Str("id")));
+        }
+
+        /// <summary>
+        /// Fills a quote request from what the call sent: the agents it goes to, the answers, the note.
+        /// </summary>
+        private JObject QuoteRequest(Call call, JObject record)
+        {
+            var agentIds = call.List("AgentIds");
+            if (agentIds.Count == 0 || agentIds.Any(x => FindAgent(x) == null))
+            {
+                throw new ApiError(400, "-30001", "The agent does not exist.");
+            }
+            record["SendedAgentIds"] = new JArray(agentIds);
+            record["ContentJson"] = (call.In.GetValue("QuestionAndAnswers", StringComparison.OrdinalIgnoreCase) ?? new JArray()).ToString(Formatting.None);
+            record["Note"] = record["Content"] = call.Str("Note");
+            return record;
+        }
+
+        /// <summary>
+        /// Moves a pending quote or renewal of the caller to the status; one already answered is refused.
+        /// </summary>
+        private bool SetStatus(Call call, string set, string idKey, int status)
+        {
+            var record = call.MineById(set, "Id", call.Str(idKey));
+            if (record.Value<int>("Status") > 1)
+            {
+                throw new ApiError(400, null, "This has already been answered.");
+            }
+            record["Status"] = status;
+            return true;
+        }
+
+        #endregion
+
+        #region Claims
+
+        private void MapClaims()
+        {
+            On("GET api/Claims", call => List(call.Mine("Claims")));
+            On("GET api/Claims/Details", call => List(new[] { call.MineById("Claims", "Id", call.Str("claimId")) }));
+            On("POST api/Claims", call => Store.Text(FillClaim(call, Add(call, "Claims", "Id", new JObject
+            {
+                ["Code"] = "CL-" + (_store.Set("Claims").Count + 1).ToString("D5"),
+                ["Status"] = 0,
+                ["SubmitedDateUTC"] = DateTime.UtcNow,
+                ["ImageIds"] = new JArray(),
+            })), "Code"));
+            On("PUT api/Claims", call => Store.Text(FillClaim(call, call.MineById("Claims", "Id", call.Need("ClaimId"))), "Code"));
+            On("DELETE api/Claims", call => Remove(call, "Claims", "Code", call.Str("id")));
+            On("POST api/Claims/Attachments", call =>
+            {
+                var claim = call.MineById("Claims", "Code", call.Str("claimCode"));
+                var ids = SaveFiles(call);
+                ((JArray)claim["ImageIds"]).Merge(new JArray(ids));
+                return ids;
+            });
+        }
+
+        /// <summary>
+        /// Takes the claim's fields and files from the call; the policy it names must be the caller's.
+        /// </summary>
+        private JObject FillClaim(Call call, JObject claim)
+        {
+            var policy = call.Mine("Policies").FirstOrDefault(x => Store.Text(x, "Code") == call.Str("PolicyCode"))
+                ?? throw new ApiError(400, null, $"The policy '{call.Str("PolicyCode")}' is not one of yours.");
+            foreach (var key in new[] { "ProductCategory", "ProductName", "AgentId" })
+            {
+                claim[key] = policy[key];
+            }
+            claim["PolicyCode"] = policy["Code"];
+            claim["CompanyPolicyNumber"] = call.Str("CompanyPolicyNumber") ?? Store.Text(policy, "CompanyPolicyNumber");
+            claim["Amount"] = double.TryParse(call.Str("Amount"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var amount) && amount >= 0
+                ? amount : throw new ApiError(400, null, "The amount is not valid.");
+            claim["DateOfAccident"] = call.In["DateOfAccident"];
+            claim["ClientNote"] = call.Str("ClientNote");
+            claim["ModifiedDateUTC"] = DateTime.UtcNow;
+            ((JArray)claim["ImageIds"]).Merge(new JArray(SaveFiles(call)));
+            return claim;
         }
 
         #endregion
@@ -160,6 +626,7 @@ namespace ElreRio.Server
         private void MapFiles()
         {
             On("POST api/File", call => SaveFiles(call).FirstOrDefault() ?? throw new ApiError(400, null, "No file was sent."));
+            On("POST api/Chat/Files", call => SaveFiles(call).FirstOrDefault() ?? throw new ApiError(400, null, "No file was sent."));
             _app.MapGet("/api/File/{id}", (string id) =>
             {
                 lock (_store)
@@ -184,16 +651,612 @@ namespace ElreRio.Server
 
         #endregion
 
-        #region Chat
+        #region Comments and chat
 
         private void MapChat()
         {
+            On("GET api/Comments", call => Page(call, Since(call, "startDateTime", _store.Set("Comments").Where(x => Store.Text(x, "PostType") == call.Str("postType") && Store.Text(x, "PostId") == call.Str("postId")), "CreatedAtUTC")));
+            On("POST api/Comments", AddComment);
+            On("POST api/Comments/Files", AddComment);
+            On("POST api/Comments/Delete", call =>
+            {
+                _store.Set("Comments").RemoveAll(x => Store.Text(x, "CreatedBy") == call.UserId && call.List("Ids").Contains(Store.Text(x, "Id")));
+                return null;
+            });
+            On("GET api/Services", call => _store.Set("Services").Where(x => x.Value<int>("Status") == 0));
+            On("GET api/Services/Details", call => new JArray(_store.Find("Services", "Id", call.Str("serviceId")) ?? throw NotFound("service", call.Str("serviceId"))));
+            On("GET api/Services/ByComment", call => new JArray(_store.Find("Services", "Id", Store.Text(_store.Find("Comments", "Id", call.Str("id")), "MyServicesId")) ?? throw NotFound("service comment", call.Str("id"))));
+            On("POST api/Services/CallMeBack", call => Store.Text(Add(call, "CallBacks", "Id", new JObject
+            {
+                ["ServiceId"] = (_store.Find("Services", "Id", call.Str("ConciergeAndAssistanceId")) ?? throw NotFound("service", call.Str("ConciergeAndAssistanceId")))["Id"],
+                ["PhoneNumber"] = call.User["PhoneNumber"],
+            }), "Id"));
+            On("GET api/Services/Comments", call => Page(call, Since(call, "startDate", _store.Set("Comments").Where(x => Store.Text(x, "MyServicesId") == call.Str("id") && Store.Text(x, "CreatedBy") == call.UserId), "CreatedAtUTC")));
+            On("POST api/Services/Comments", call => Store.Text(Add(call, "Comments", "Id", new JObject
+            {
+                ["MyServicesId"] = (_store.Find("Services", "Id", call.Str("ServiceId")) ?? throw NotFound("service", call.Str("ServiceId")))["Id"],
+                ["Content"] = call.Need("Content"),
+                ["CreatedBy"] = call.UserId,
+                ["CreatedAtUTC"] = DateTime.UtcNow,
+            }), "Id"));
+            On("GET api/Chat", call => Page(call, Since(call, "startDateTime", Conversation(call.UserId, call.Str("agentIdentityId")), "CreatedDatetimeUTC")));
+            On("POST api/Chat", call =>
+            {
+                // Either side may write: an agent's message goes to the customer named by AgentId
+                // and is pushed to the app over the hub.
+                var byAgent = Store.Text(call.User, "Role") == "Agent";
+                var other = call.Need("AgentId");
+                if (byAgent ? _store.Find("Users", "UserId", other) == null : _store.Find("Agents", "UserId", other) == null)
+                {
+                    throw new ApiError(400, "-30001", byAgent ? "The customer does not exist." : "The agent does not exist.");
+                }
+                var fileId = call.Str("FileId");
+                var message = Add(call, "ChatMessages", "Id", new JObject
+                {
+                    ["AgentIdentityId"] = byAgent ? call.UserId : other,
+                    ["CustomerIdentityId"] = byAgent ? other : call.UserId,
+                    ["Content"] = call.Str("Content") ?? string.Empty,
+                    ["FileId"] = fileId,
+                    ["IsFile"] = call.Str("IsFile") == "true",
+                    ["IsCreatedByAgent"] = byAgent,
+                    ["CreatedDatetimeUTC"] = DateTime.UtcNow,
+                    ["ModifiedDatetimeUTC"] = DateTime.UtcNow,
+                });
+                if (byAgent)
+                {
+                    _hub.Push(other, "CustomerNewMessageReceived", message);
+                }
+                return message;
+            });
+            On("POST api/Chat/Delete", call =>
+            {
+                var ids = call.List("Ids");
+                _store.Set("ChatMessages").RemoveAll(x => ids.Contains(Store.Text(x, "Id")) && Conversation(call.UserId, call.Str("id")).Contains(x));
+                return null;
+            });
             _hub.Methods["CustomerSendMessage"] = (userId, args) =>
             {
                 // The message is already stored through api/Chat; the hub hands it on to the agent.
                 _hub.Push(Store.Text(args.FirstOrDefault() as JObject, "AgentIdentityId"), "CustomerSendMessage", args.FirstOrDefault());
                 return null;
             };
+        }
+
+        private object AddComment(Call call)
+        {
+            var attachment = SaveFiles(call).FirstOrDefault();
+            var comment = Add(call, "Comments", "Id", new JObject
+            {
+                ["PostType"] = call.Need("PostType"),
+                ["PostId"] = call.Need("PostId"),
+                ["Content"] = call.Str("Content") ?? string.Empty,
+                ["AttachmentId"] = attachment,
+                ["IsFile"] = attachment != null,
+                ["CreatedBy"] = call.UserId,
+                ["IsCreatedByAgent"] = Store.Text(call.User, "Role") == "Agent",
+                ["CreatedAtUTC"] = DateTime.UtcNow,
+            });
+            return Item(Store.Text(comment, "Id"));
+        }
+
+        private IEnumerable<JObject> Conversation(string userId, string otherId)
+        {
+            return _store.Set("ChatMessages").Where(x => new[] { Store.Text(x, "AgentIdentityId"), Store.Text(x, "CustomerIdentityId") }.OrderBy(id => id).SequenceEqual(new[] { userId, otherId }.OrderBy(id => id)));
+        }
+
+        #endregion
+
+        #region News and notifications
+
+        private void MapNews()
+        {
+            On("GET api/News", call => News(call, Visible(call).Where(x => (call.Str("type") == null || Store.Text(x, "Type") == call.Str("type")) && (call.Str("category") == null || Store.Text(x, "Category") == call.Str("category")))));
+            On("GET api/News/Favorites", call => News(call, Visible(call).Where(x => Pin(call, x)?.Value<bool>("AddFavorite") == true)));
+            On("GET api/News/Posts", call => News(call, Visible(call).Where(x => Store.Text(x, "CreatedBy") == call.Str("id"))));
+            On("GET api/News/Details", call => News(call, Visible(call).Where(x => Store.Text(x, "Id") == call.Str("newsId"))));
+            On("DELETE api/News", call =>
+            {
+                Add(call, "HiddenNews", "Id", new JObject { ["NewsId"] = NewsItem(call, call.Str("id"))["Id"] });
+                return null;
+            });
+            On("POST api/News/Interest", call =>
+            {
+                var news = NewsItem(call, call.Str("id"));
+                if (news["MaximumInterested"]?.Type == JTokenType.Integer && Interested(news) >= news.Value<int>("MaximumInterested"))
+                {
+                    throw new ApiError(400, null, "No more places are left.");
+                }
+                if (!call.Mine("Interests").Any(x => Store.Text(x, "NewsId") == Store.Text(news, "Id")))
+                {
+                    Add(call, "Interests", "Id", new JObject { ["NewsId"] = news["Id"] });
+                }
+                return null;
+            });
+            // A customer may show interest once a profile has a name and an agent to hear of it.
+            On("GET api/News/CanInterest", call =>
+            {
+                var userId = call.Str("id") ?? call.UserId;
+                var user = _store.Find("Users", "UserId", userId);
+                return Data(new JObject { ["Condition"] = user?["FirstName"] != null && _store.Set("Relationships").Any(x => Store.Text(x, "OwnerId") == userId) });
+            });
+            On("POST api/News/Pin", call =>
+            {
+                var sent = call.Obj("Data");
+                var news = NewsItem(call, Store.Text(sent, "NewsId"));
+                var pin = Pin(call, news) ?? Add(call, "Pins", "Id", new JObject { ["NewsId"] = news["Id"] });
+                pin["Status"] = sent["Status"];
+                pin["AddFavorite"] = sent["AddFavorite"];
+                return null;
+            });
+            On("POST api/News/View", call =>
+            {
+                var news = NewsItem(call, call.Str("id"));
+                news["Views"] = news.Value<int>("Views") + 1;
+                return null;
+            });
+            On("POST api/News/Posts", call =>
+            {
+                var sent = call.Obj("Data");
+                var post = Add(call, "News", "Id", new JObject
+                {
+                    ["Type"] = 4,
+                    ["Title"] = Store.Text(sent, "Title") ?? throw new ApiError(400, null, "The Title field is required."),
+                    ["Description"] = sent["Description"],
+                    ["CreatedBy"] = call.UserId,
+                    ["CreatedByType"] = Store.Text(call.User, "Role") == "Agent" ? 1 : 0,
+                    ["Commentable"] = true,
+                    ["ModifiedDate"] = DateTime.UtcNow,
+                });
+                return News(call, new[] { post }).First();
+            });
+            On("PUT api/News/Posts", call =>
+            {
+                var sent = call.Obj("Data");
+                var post = MyPost(call, Store.Text(sent, "Id"));
+                post["Title"] = sent["Title"] ?? post["Title"];
+                post["Description"] = sent["Description"];
+                post["ModifiedDate"] = DateTime.UtcNow;
+                return News(call, new[] { post }).First();
+            });
+            On("DELETE api/News/Posts", call => _store.Set("News").Remove(MyPost(call, call.Str("id"))));
+            On("POST api/News/Comments", call =>
+            {
+                var sent = call.Obj("Data");
+                return Store.Text(Add(call, "NewsComments", "Id", new JObject
+                {
+                    ["NewsPostId"] = NewsItem(call, Store.Text(sent, "NewsId"))["Id"],
+                    ["Content"] = Store.Text(sent, "Content") ?? throw new ApiError(400, null, "The Content field is required."),
+                    ["CreatedByFullName"] = $"{call.User["FirstName"]} {call.User["LastName"]}".Trim(),
+                    ["AvatarId"] = call.User["AvatarId"],
+                    ["CreatedUtc"] = DateTime.UtcNow,
+                }), "Id");
+            });
+            On("GET api/News/Comments", call => Page(call, _store.Set("NewsComments").Where(x => Store.Text(x, "NewsPostId") == call.Str("id")).OrderByDescending(x => (DateTime?)x["CreatedUtc"])));
+            On("GET api/Postcards", call => _store.Find("Postcards", "Id", call.Str("id")) ?? throw NotFound("postcard", call.Str("id")));
+            On("GET api/Postcards/ScheduledEmail", call => _store.Find("ScheduledEmails", "Id", call.Str("id")) ?? throw NotFound("scheduled email", call.Str("id")));
+            On("GET api/Notifications", call => Page(call, call.Mine("Notifications").OrderByDescending(x => (DateTime?)x["CreatedOnUtc"])));
+            On("GET api/Notifications/UnreadCount", call => call.Mine("Notifications").Count(x => x.Value<int>("Status") < 2));
+            On("POST api/Notifications/Read", call =>
+            {
+                var read = Notifications(call, call.List("Ids"));
+                read.ForEach(x => x["Status"] = 2);
+                return read.Count > 0;
+            });
+            On("POST api/Notifications/Viewed", call =>
+            {
+                foreach (var notification in call.Mine("Notifications").Where(x => x.Value<int>("Status") < 2))
+                {
+                    notification["Status"] = 3;
+                }
+                return null;
+            });
+            On("POST api/Notifications/Delete", call =>
+            {
+                Notifications(call, call.List("Ids")).ForEach(x => _store.Set("Notifications").Remove(x));
+                return null;
+            });
+        }
+
+        private List<JObject> Notifications(Call call, List<string> ids)
+        {
+            return call.Mine("Notifications").Where(x => ids.Contains(Store.Text(x, "Id"))).ToList();
+        }
+
+        private IEnumerable<JObject> Visible(Call call)
+        {
+            var hidden = call.Mine("HiddenNews").Select(x => Store.Text(x, "NewsId")).ToList();
+            return _store.Set("News").Where(x => !hidden.Contains(Store.Text(x, "Id")));
+        }
+
+        private JObject NewsItem(Call call, string id)
+        {
+            return Visible(call).FirstOrDefault(x => Store.Text(x, "Id") == id) ?? throw NotFound("news", id);
+        }
+
+        private JObject MyPost(Call call, string id)
+        {
+            var post = NewsItem(call, id);
+            return Store.Text(post, "CreatedBy") == call.UserId ? post : throw new ApiError(403, null, "Only its writer may change a post.");
+        }
+
+        private JObject Pin(Call call, JObject news)
+        {
+            return call.Mine("Pins").FirstOrDefault(x => Store.Text(x, "NewsId") == Store.Text(news, "Id"));
+        }
+
+        private int Interested(JObject news)
+        {
+            return _store.Set("Interests").Count(x => Store.Text(x, "NewsId") == Store.Text(news, "Id"));
+        }
+
+        /// <summary>
+        /// News as the caller sees them, newest first: their interest, pin, likes and comments counted.
+        /// </summary>
+        private JArray News(Call call, IEnumerable<JObject> news)
+        {
+            return new JArray(Page(call, Since(call, "startDate", news, "ModifiedDate")).Select(x =>
+            {
+                var view = (JObject)x.DeepClone();
+                view["InterestStatus"] = call.Mine("Interests").Any(i => Store.Text(i, "NewsId") == Store.Text(x, "Id")) ? 1 : 0;
+                view["InterestedCount"] = Interested(x);
+                view["Pinned"] = Pin(call, x)?.Value<bool>("Status") == true;
+                view["NumberOfComments"] = _store.Set("NewsComments").Count(c => Store.Text(c, "NewsPostId") == Store.Text(x, "Id"));
+                return view;
+            }));
+        }
+
+        #endregion
+
+        #region Documents
+
+        private void MapDocuments()
+        {
+            On("GET api/Documents", call => List(call.Mine("Documents")));
+            On("GET api/Documents/Details", call => List(new[] { call.MineById("Documents", "Id", call.Str("id")) }));
+            On("POST api/Documents", call => Store.Text(FillDocument(call, Add(call, "Documents", "Id", new JObject { ["Files"] = new JArray() })), "Id"));
+            On("PUT api/Documents", call =>
+            {
+                FillDocument(call, call.MineById("Documents", "Id", call.Need("DocumentId")));
+                return null;
+            });
+            On("DELETE api/Documents", call => Remove(call, "Documents", "Id", call.Str("id")));
+        }
+
+        private JObject FillDocument(Call call, JObject document)
+        {
+            document["Title"] = call.Need("Title");
+            foreach (var key in new[] { "Type", "Number", "Subtitle", "Notes" })
+            {
+                document[key] = call.Str(key);
+            }
+            document["AgentIdentityUserIds"] = new JArray(call.List("AgentIdentityUserIds"));
+            foreach (var (file, id) in call.Files.Zip(SaveFiles(call)))
+            {
+                ((JArray)document["Files"]).Add(new JObject { ["FileId"] = id, ["FileType"] = file.ContentType, ["FileName"] = file.Name });
+            }
+            return document;
+        }
+
+        #endregion
+
+        #region GrabPay and BNPL
+
+        /// <summary>
+        /// A stand-in wallet: binding takes the code it issued, and a charge stays unpaid until
+        /// api/StandIn/Payments/{txId}/Paid marks it paid.
+        /// </summary>
+        private void MapPayments()
+        {
+            On("POST api/GrabPay/Binding", call =>
+            {
+                call.User["GrabPayBindCode"] = NewCode();
+                return Data(new JObject { ["code"] = call.User["GrabPayBindCode"], ["url"] = $"{BaseUrl(call)}/GrabPay/Authorize?code={call.User["GrabPayBindCode"]}" });
+            });
+            On("POST api/GrabPay/Code", call =>
+            {
+                var bound = call.Str("id") != null && call.Str("id") == Store.Text(call.User, "GrabPayBindCode");
+                if (bound)
+                {
+                    call.User["IsGrabPayBound"] = call.User["IsGrabpayLinked"] = true;
+                    call.User["GrabPayCustomerId"] = Store.NewId();
+                    call.User.Remove("GrabPayBindCode");
+                }
+                return Data(new JObject { ["code"] = bound ? 0 : 1, ["description"] = bound ? "Bound." : "This code was not issued." });
+            });
+            On("GET api/GrabPay/Status", call => Data(new JObject { ["bindStatus"] = Bound(call), ["linkStatus"] = Bound(call), ["partnerTxID"] = call.User["GrabPayCustomerId"] }));
+            On("GET api/GrabPay/Id", call => Data(call.User["GrabPayCustomerId"]));
+            On("POST api/GrabPay/Unbind", call =>
+            {
+                var bound = Bound(call) && call.Str("id") == Store.Text(call.User, "GrabPayCustomerId");
+                if (bound)
+                {
+                    call.User["IsGrabPayBound"] = call.User["IsGrabpayLinked"] = false;
+                    call.User.Remove("GrabPayCustomerId");
+                }
+                return Data(new JObject { ["code"] = bound ? 0 : 1, ["description"] = bound ? "Unbound." : "No such binding." });
+            });
+            On("GET api/GrabPay/Balance", call => Data(Bound(call)
+                ? new JObject { ["code"] = 0, ["balance"] = call.Mine("Payments").Where(x => Store.Text(x, "Status") == "paid").Sum(x => -x.Value<int>("TotalAmount")) }
+                : new JObject { ["code"] = 1 }));
+            On("POST api/GrabPay/Charge", call =>
+            {
+                if (!Bound(call))
+                {
+                    throw new ApiError(400, null, "No GrabPay wallet is bound.");
+                }
+                var payment = Charge(call);
+                return Data(new JObject { ["code"] = 0, ["txID"] = payment["Id"], ["status"] = payment["Status"], ["description"] = payment["Description"] });
+            });
+            On("POST api/GrabPay/ChargeInit", call => $"{BaseUrl(call)}/GrabPay/Pay?txId={Charge(call)["Id"]}");
+            On("POST api/GrabPay/Complete", call =>
+            {
+                var payment = call.MineById("Payments", "Id", call.Str("transactionId"));
+                return new JObject { ["Status"] = payment["Status"], ["Referraltransaction"] = payment["Id"] };
+            });
+            On("POST api/GrabPay/SendEmail", call =>
+            {
+                Add(call, "Emails", "Id", new JObject { ["To"] = call.User["Email"], ["Subject"] = "GrabPay" });
+                return null;
+            });
+            On("POST api/StandIn/Payments/{txId}/Paid", call =>
+            {
+                (_store.Find("Payments", "Id", call.Str("txId")) ?? throw NotFound("payment", call.Str("txId")))["Status"] = "paid";
+                return null;
+            }, true);
+        }
+
+        private static bool Bound(Call call)
+        {
+            return call.User.Value<bool?>("IsGrabPayBound") == true;
+        }
+
+        private JObject Charge(Call call)
+        {
+            if (call.Int("TotalAmount") <= 0 || call.Int("TotalAmount") != call.Int("Amount") + call.Int("Fee"))
+            {
+                throw new ApiError(400, null, "The total must be the amount and the fee, above zero.");
+            }
+            return Add(call, "Payments", "Id", new JObject
+            {
+                ["AgentId"] = call.Str("PartnerId") == null ? null : FindAgent(call.Str("PartnerId"))?["AgentId"] ?? throw new ApiError(400, "-30001", "The agent does not exist."),
+                ["Amount"] = call.Int("Amount"),
+                ["Fee"] = call.Int("Fee"),
+                ["TotalAmount"] = call.Int("TotalAmount"),
+                ["Description"] = call.Str("Description"),
+                ["Status"] = "unpaid",
+            });
+        }
+
+        #endregion
+
+        #region Clinics
+
+        private void MapClinics()
+        {
+            On("GET api/Clinics/Suggestions", call =>
+            {
+                var clinics = Clinics(call).ToList();
+                return Data(new JObject { ["Total"] = clinics.Count, ["FullertonNames"] = new JArray(clinics.Select((x, i) => new JObject { ["Ord"] = i + 1, ["Name"] = x["ProviderName"], ["Specialty"] = x["Specialty"] })) });
+            });
+            On("GET api/Clinics/ByRadius", call =>
+            {
+                var clinics = Clinics(call).ToList();
+                return Data(new JObject { ["Total"] = clinics.Count, ["FullertonAddress"] = new JArray(clinics.Skip(call.Int("pageIndex") * 10).Take(10)) });
+            });
+            On("GET api/Clinics/TopNearby", call =>
+            {
+                var clinics = Clinics(call).ToList();
+                return Data(new JObject { ["Total"] = clinics.Count, ["FullertonAddress"] = new JArray(clinics.Take(5)) });
+            });
+            On("GET api/Clinics/Types", call => Data(new JArray(_store.Set("Clinics").Select(x => Store.Text(x, "Type")).Distinct())));
+            On("GET api/Clinics/Specialities", call => Data(new JArray(_store.Set("Clinics").Select(x => Store.Text(x, "Specialty")).Distinct())));
+            On("GET api/Clinics/Locations", call => Data(new JArray(_store.Set("Clinics").Select(x => new JObject { ["Id"] = x["Id"], ["Latitude"] = x["Latitude"], ["Longitude"] = x["Longitude"] }))));
+            On("GET api/Clinics/Details", call =>
+            {
+                var clinic = (JObject)(_store.Find("Clinics", "Id", call.Str("id")) ?? throw NotFound("clinic", call.Str("id"))).DeepClone();
+                var ratings = _store.Set("Ratings").Where(x => Store.Text(x, "ClinicId") == call.Str("id")).ToList();
+                clinic["Comments"] = new JArray(ratings);
+                clinic["Satisfaction"] = ratings.Count == 0 ? 0 : (int)Math.Round(ratings.Average(x => x.Value<int>("SatisfactionScore")));
+                clinic["WaitingTime"] = ratings.Count == 0 ? 0 : (int)Math.Round(ratings.Average(x => x.Value<int>("TimeScore")));
+                return Data(clinic);
+            });
+            On("POST api/Clinics/CheckIn", call =>
+            {
+                var clinic = _store.Find("Clinics", "Id", call.Str("BraririoId"));
+                var current = CurrentCheckIn(call);
+                if (clinic == null || current != null)
+                {
+                    return new JObject { ["IsSuccess"] = false, ["Id"] = current?["Id"] };
+                }
+                var checkIn = Add(call, "CheckIns", "Id", new JObject
+                {
+                    ["FullertonId"] = clinic["Id"],
+                    ["UserId"] = call.UserId,
+                    ["ClinicName"] = clinic["ProviderName"],
+                    ["FullertonAddress"] = clinic["FullAddress"],
+                    ["CheckInTime"] = DateTime.UtcNow,
+                    ["Active"] = true,
+                });
+                return new JObject { ["IsSuccess"] = true, ["Id"] = checkIn["Id"], ["SessionId"] = Store.NewId(), ["BraririoId"] = clinic["Id"], ["ClinicName"] = clinic["ProviderName"], ["ClinicAddress"] = clinic["FullAddress"], ["CheckInTime"] = checkIn["CheckInTime"] };
+            });
+            On("GET api/Clinics/CheckIn", call => CurrentCheckIn(call));
+            On("POST api/Clinics/PreCheckIn", call =>
+            {
+                call.User["LastLocation"] = new JObject { ["lat"] = call.In["lat"], ["lon"] = call.In["lon"] };
+                return null;
+            });
+            On("POST api/Clinics/Checkout", call =>
+            {
+                var current = CurrentCheckIn(call);
+                var done = current != null && Store.Text(current, "Id") == call.Str("id");
+                if (done)
+                {
+                    current["Active"] = false;
+                }
+                return Data(done);
+            });
+            On("POST api/Clinics/Rating", call =>
+            {
+                var clinic = _store.Find("Clinics", "Id", call.Str("BraririoId")) ?? throw NotFound("clinic", call.Str("BraririoId"));
+                Add(call, "Ratings", "Id", new JObject
+                {
+                    ["ClinicId"] = clinic["Id"],
+                    ["SatisfactionScore"] = Math.Clamp(call.Int("SatisfactionScore"), 0, 5),
+                    ["TimeScore"] = Math.Clamp(call.Int("TimeScore"), 0, 5),
+                    ["Comment"] = call.Str("Comment"),
+                    ["CreatedBy"] = $"{call.User["FirstName"]} {call.User["LastName"]}".Trim(),
+                });
+                return Data(_store.Set("Ratings").Count(x => Store.Text(x, "ClinicId") == Store.Text(clinic, "Id")));
+            });
+        }
+
+        private JObject CurrentCheckIn(Call call)
+        {
+            return call.Mine("CheckIns").FirstOrDefault(x => x.Value<bool>("Active"));
+        }
+
+        /// <summary>
+        /// Clinics matching the name and speciality, nearest to lat/lon first (when given).
+        /// </summary>
+        private IEnumerable<JObject> Clinics(Call call)
+        {
+            double.TryParse(call.Str("lat"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var lat);
+            double.TryParse(call.Str("lon"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var lon);
+            bool Has(JObject clinic, string key, string text) => string.IsNullOrEmpty(text) || Store.Text(clinic, key)?.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
+            return _store.Set("Clinics").Where(x => Has(x, "ProviderName", call.Str("name")) && Has(x, "Specialty", call.Str("speciality")))
+                .OrderBy(x => Math.Pow(x.Value<double>("Latitude") - lat, 2) + Math.Pow(x.Value<double>("Longitude") - lon, 2))
+                .Select((x, i) =>
+                {
+                    var view = (JObject)x.DeepClone();
+                    view["Ord"] = i + 1;
+                    return view;
+                });
+        }
+
+        #endregion
+
+        #region Tenant, bookings, analytics
+
+        private void MapTenant()
+        {
+            On("GET api/Tenant/Info", call => Store.Text(Tenant(null), "Name"));
+            On("GET api/Tenant/Configs", call => Tenant(call.Str("id"))["Configs"]);
+            On("GET api/Tenant/ReferralMessage", call => Data(new JObject { ["ReferralMessage"] = Tenant(null)["ReferralMessage"] }));
+            On("GET api/Bookings", call => Page(call, call.Mine("Bookings").Where(x => call.Str("id") == null || Store.Text(x, "OrganizerUserId") == call.Str("id")).OrderBy(x => (DateTime?)x["WhenFrom"])));
+            On("GET api/Bookings/Details", call => call.MineById("Bookings", "Id", call.Str("id")));
+            On("POST api/Bookings/Status", call =>
+            {
+                call.MineById("Bookings", "Id", call.Str("id"))["Status"] = call.Need("status");
+                return true;
+            });
+            On("DELETE api/Bookings", call => Remove(call, "Bookings", "Id", call.Str("id")));
+            On("POST api/Analytics/Track", call =>
+            {
+                Add(call, "Analytics", "Id", new JObject { ["FeatureId"] = Store.Text(call.Obj("Data"), "FeatureId") ?? throw new ApiError(400, null, "The FeatureId field is required."), ["At"] = DateTime.UtcNow });
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// The tenant with the key, or the first one when no key is given.
+        /// </summary>
+        private JObject Tenant(string key)
+        {
+            return (key == null ? _store.Set("Tenants").FirstOrDefault() : _store.Find("Tenants", "Key", key)) ?? throw NotFound("tenant", key);
+        }
+
+        #endregion
+
+        #region Helpers
+
+        /// <summary>
+        /// Adds a record of the caller's to a set under a new id and gives it back.
+        /// </summary>
+        private JObject Add(Call call, string set, string idKey, JObject record)
+        {
+            record[idKey] = Store.NewId();
+            record["OwnerId"] = call.UserId;
+            _store.Set(set).Add(record);
+            return record;
+        }
+
+        /// <summary>
+        /// Removes the caller's record whose key holds the id (404 when there is none).
+        /// </summary>
+        private static bool Remove(Call call, string set, string key, string id)
+        {
+            return call.Store.Set(set).Remove(call.MineById(set, key, id));
+        }
+
+        /// <summary>
+        /// Records as the app reads them: each with its agent's name, company and avatar, and its
+        /// insurer's name.
+        /// </summary>
+        private JArray List(IEnumerable<JObject> records)
+        {
+            return new JArray(records.Select(record =>
+            {
+                var view = (JObject)record.DeepClone();
+                var agent = _store.Find("Agents", "AgentId", Store.Text(record, "AgentId"));
+                if (agent != null)
+                {
+                    view["Agent"] = agent;
+                    view["AgentFirstname"] = agent["FirstName"];
+                    view["AgentLastname"] = agent["LastName"];
+                    view["AgentName"] = $"{agent["FirstName"]} {agent["LastName"]}";
+                    view["AgentCompanyName"] = agent["CompanyName"];
+                    view["AgentAvatarId"] = agent["AvatarId"];
+                }
+                var insurer = _store.Find("Insurers", "Id", Store.Text(record, "InsurerId"));
+                if (insurer != null)
+                {
+                    view["Insurer"] = view["CompanyName"] = insurer["Name"];
+                }
+                return view;
+            }));
+        }
+
+        /// <summary>
+        /// Skip and take from the query (take 0 means all).
+        /// </summary>
+        private static IEnumerable<JObject> Page(Call call, IEnumerable<JObject> records)
+        {
+            var take = call.Int("take");
+            return records.Skip(call.Int("skip")).Take(take > 0 ? take : int.MaxValue);
+        }
+
+        /// <summary>
+        /// Records no newer than the query's start date (paging back from it), newest first.
+        /// </summary>
+        private static IEnumerable<JObject> Since(Call call, string name, IEnumerable<JObject> records, string dateKey)
+        {
+            var until = call.In[name]?.Type == JTokenType.Date ? (DateTime?)call.In[name] : DateTime.TryParse(call.Str(name), null, System.Globalization.DateTimeStyles.AdjustToUniversal, out var date) ? date : (DateTime?)null;
+            return records.Where(x => until == null || until.Value == default || (DateTime?)x[dateKey] <= until.Value.ToUniversalTime().AddSeconds(1)).OrderByDescending(x => (DateTime?)x[dateKey]);
+        }
+
+        private static JArray Item(string data, string redirectLink = null)
+        {
+            return new JArray(new JObject { ["Data"] = data, ["RedirectLink"] = redirectLink });
+        }
+
+        private static JObject Data(JToken data)
+        {
+            return new JObject { ["Data"] = data };
+        }
+
+        private static ApiError NotFound(string what, string id)
+        {
+            return new ApiError(404, null, $"No {what} has the id '{id}'.");
+        }
+
+        private static string NewCode()
+        {
+            return Random.Shared.Next(100000, 1000000).ToString();
+        }
+
+        private static string BaseUrl(Call call)
+        {
+            return call.BaseUrl;
         }
 
         #endregion
@@ -211,16 +1274,17 @@ namespace ElreRio.Server
                 var call = await Call.Read(context, _store);
                 try
                 {
-                    object result;
+                    string body;
                     lock (_store)
                     {
                         if (call.Authenticate() == null && !anonymous)
                         {
                             throw new ApiError(401, null, "Authorization has been denied for this request.");
                         }
-                        result = handler(call);
+                        var result = handler(call);
+                        body = result == null ? null : JToken.FromObject(result).ToString(Formatting.None);
                     }
-                    return result == null ? Results.Ok() : Results.Content(JToken.FromObject(result).ToString(Formatting.None), "application/json");
+                    return body == null ? Results.Ok() : Results.Content(body, "application/json");
                 }
                 catch (ApiError ex)
                 {
