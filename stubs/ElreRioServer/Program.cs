@@ -750,7 +750,8 @@ namespace ElreRio.Server
 
         private void MapNews()
         {
-            On("GET api/News", call => News(call, Visible(call).Where(x => (call.Str("type") == null || Store.Text(x, "Type") == call.Str("type")) && (call.Str("category") == null || Store.Text(x, "Category") == call.Str("category")))));
+            // A type or category of -1 (or none) means all.
+            On("GET api/News", call => News(call, Visible(call).Where(x => new[] { "type", "category" }.All(key => (call.Str(key) ?? "-1") == "-1" || Store.Text(x, key) == call.Str(key)))));
             On("GET api/News/Favorites", call => News(call, Visible(call).Where(x => Pin(call, x)?.Value<bool>("AddFavorite") == true)));
             On("GET api/News/Posts", call => News(call, Visible(call).Where(x => Store.Text(x, "CreatedBy") == call.Str("id"))));
             On("GET api/News/Details", call => News(call, Visible(call).Where(x => Store.Text(x, "Id") == call.Str("newsId"))));
@@ -976,7 +977,7 @@ namespace ElreRio.Server
                 return Data(new JObject { ["code"] = bound ? 0 : 1, ["description"] = bound ? "Unbound." : "No such binding." });
             });
             On("GET api/GrabPay/Balance", call => Data(Bound(call)
-                ? new JObject { ["code"] = 0, ["balance"] = call.Mine("Payments").Where(x => Store.Text(x, "Status") == "paid").Sum(x => -x.Value<int>("TotalAmount")) }
+                ? new JObject { ["code"] = 0, ["balance"] = call.User.Value<int>("GrabPayBalance") - call.Mine("Payments").Where(x => Store.Text(x, "Status") == "paid").Sum(x => x.Value<int>("TotalAmount")) }
                 : new JObject { ["code"] = 1 }));
             On("POST api/GrabPay/Charge", call =>
             {

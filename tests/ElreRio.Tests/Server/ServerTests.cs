@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Dorveza.Core.Services.RF;
+using Dorveza.Core.Services.RF.Clients;
+using GalaSoft.MvvmLight.Ioc;
+using Microsoft.AspNet.SignalR.Client;
+using Microsoft.AspNetCore.Builder;
+using Xunit;
+using Zalvenia.ElreRio.Core.Definition.Interfaces;
+using Zalvenia.ElreRio.Core.Models;
+using Zalvenia.ElreRio.Core.Services;
+
+namespace ElreRio.Tests.Server
+{
+    /// <summary>
+    /// The app's ServiceManager against the server stand-in, started in process on a free
+    /// loopback port.
+    /// </summary>
+    public sealed class ServerTests : IServiceConfig, IDisposable
+    {
+        private readonly WebApplication _server = ElreRio.Server.Program.Start("--urls", "http://127.0.0.1:0");
+
+        public ServerTests()
+        {
+            ServiceUrl = _server.Urls.First();
+            if (SimpleIoc.Default.IsRegistered<IServiceConfig>())
+            {
+                SimpleIoc.Default.Unregister<IServiceConfig>();
+            }
+            SimpleIoc.Default.Register<IServiceConfig>(() => this);
+        }
+
+        public string ServiceUrl { get; }
+        public string ServiceContentUrl => ServiceUrl;
+        public string ServiceSignalRUrl => ServiceUrl;
+        public int RequestTimeout => 10;
+        public bool IsIgnoreCertificate => false;
+        public ICertificateValidation CertificateValidation => null;
+
+        public void Dispose()
+        {
+            SimpleIoc.Default.Unregister<IServiceConfig>();
+            _server.StopAsync().GetAwaiter().GetResult();
+        }
+
+        private ServiceManager NewManager() => new ServiceManager(new ModernHttpClient { ServiceConfig = this }, null);
+
+        private ServiceManager SignedUp(string name)
+        {
+            var manager = NewManager();
+            manager.Register(name, name + "@mail.test", "Secret@123", "Secret@123", null);
+            manager.Login(name, "Secret@123");
+            return manager;
+        }
+
+        [Fact]
+        public void SignUpThenSignInAndWrongPasswordIsRefused()
+        {
+            var manager = NewManager();
+            manager.Register("ann", "ann@mail.test", "Secret@123", "Secret@123", null);
+
+            var user = manager.Login("ann@mail.test", "Secret@123");
+
+            Assert.False(string.IsNullOrEmpty(user.AccessToken));
+            Assert.Equal("ann", manager.GetMyProfile().Username);
+            var wrong = Assert.Throws<HttpStatusCodeException>(() => manager.Login("ann", "nope"));
+            Assert.Equal("The user name or password is incorrect.", wrong.ErrorMessage);
+            var twice = Assert.Throws<HttpStatusCodeException>(() => manager.Register("ann2", "ann@mail.test", "x", "x", null));
+            Assert.Equal(Error.CUSTOMER_REGISTER_BY_EMAIL_ERROR, twice.ErrorCode);
+        }
+
+        [Fact]
+        public void VehicleIsAddedEditedAndDeleted()
+        {
+            var manager = SignedUp("ben");
+
+            var id = manager.AddVehicle(new Vehicle { PlateNumber = "SBA1B", VehicleMake = "Honda" });
+            manager.UpdateVehicle(new Vehicle { VehicleId = id, PlateNumber = "SBA2C", VehicleMake = "Honda" });
+            Assert.Equal("SBA2C", manager.GetVehicleList().Single().PlateNumber);
+            manager.DeleteVehicle(id);
+
+            Assert.Empty(manager.GetVehicleList());
+            var bad = Assert.Throws<HttpStatusCodeException>(() => manager.AddVehicle(new Vehicle()));
+            Assert.Equal(Error.VEHICLE_MODEL_STATE_ERROR, bad.ErrorCode);
+        }
+
+        [Fact]
+        public async Task UploadedFileIsServedAtTheContentUrl()
+        {
+            var data = new byte[] { 137, 80, 78, 71, 1, 2, 3 };
+
+            var id = SignedUp("cai").UploadFile("Chat", data);
+
+            using var http = new HttpClient();
+            Assert.Equal(data, await http.GetByteArrayAsync(ServiceManager.GetImageUrl(id)));
+        }
+
+        [Fact]
+        public async Task AgentMessageReachesTheAppHandlerOverSignalR()
+        {
+            var customer = SignedUp("dee");
+            var customerId = customer.GetMyProfile().UserId;
+            var agent = NewManager();
+            agent.Login("agent.lim", "Agent@1234");
+            var core = typeof(ServiceManager).Assembly;
+            var handler = (ISignalRActionsHandler)Activator.CreateInstance(core.GetType("Zalvenia.ElreRio.Core.SignalR.SignalRActionsHandler"));
+            var received = new TaskCompletionSource<ChatMessage>();
+            handler.Register("CustomerNewMessageReceived", message => received.TrySetResult((ChatMessage)message));
+            using var connection = new HubConnection(ServiceSignalRUrl, new Dictionary<string, string> { { "userId", customerId } });
+            var subscriber = (ISignalREventSubscriber)Activator.CreateInstance(core.GetType("Zalvenia.ElreRio.Core.SignalR.SignalREventSubscriber"));
+            subscriber.Subscribe(connection.CreateHubProxy("ChatHub"), handler);
+            await connection.Start();
+
+            agent.AddChatMessage(customerId, "Your renewal is ready", null, false);
+
+            Assert.Same(received.Task, await Task.WhenAny(received.Task, Task.Delay(10000)));
+            Assert.Equal("Your renewal is ready", received.Task.Result.Content);
+            Assert.True(received.Task.Result.IsCreatedByAgent);
+            Assert.Single(customer.GetChatMessagesByAgent(DateTime.UtcNow, agent.GetMyProfile().UserId, 10, 0));
+        }
+
+        [Fact]
+        public void CallWithoutTokenIsUnauthorised()
+        {
+            var error = Assert.Throws<HttpStatusCodeException>(() => NewManager().GetMyPolicies());
+
+            Assert.Equal(HttpStatusCode.Unauthorized, error.StatusCode);
+        }
+    }
+}
