@@ -44,7 +44,7 @@ namespace ElreRio.Server
         public static WebApplication Start(params string[] args)
         {
             var builder = WebApplication.CreateBuilder(args);
-            builder.Logging.SetMinimumLevel(LogLevel.Warning);
+            builder.Logging.SetMinimumLevel(LogLevel.Warning).AddFilter("Microsoft.Hosting.Lifetime", LogLevel.Information);
             var app = new Program(builder.Build())._app;
             app.Start();
             return app;
