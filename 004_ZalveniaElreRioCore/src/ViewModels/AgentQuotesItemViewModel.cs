@@ -1,7 +1,6 @@
 using System.Net.Http;
 using Dorveza.Core.Helpers;
 using Dorveza.Core.Interfaces.Views;
-using Dorveza.Core.Utilities;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
@@ -85,7 +84,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     // before navigating, so the detail page gets both.
                     obj.QuoteId = _quote.QuoteId;
                     obj.AgentId = _quote.AgentId;
-                    Navigator.NavigateTo((int)PageId.MyQuoterList, obj);
+                    Navigator.NavigateTo((int)ScreenKey.AgentQuoteDetail, obj);
                 });
             }));
         }

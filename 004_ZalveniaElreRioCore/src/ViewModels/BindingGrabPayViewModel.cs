@@ -2,7 +2,6 @@ using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Managers;
-using Zalvenia.ElreRio.Core.Navigation;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
 {
@@ -18,7 +17,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             var result = GrabPayManager.SaveGrabPayCode(code);
             // move to binding result screen
-            Navigator.NavigateTo(AppScreens.GrabPayBindingResult, result);
+            Navigator.NavigateTo((int)ScreenKey.BindingResult, result);
 
         }));
 

@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Core.Navigation;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
 {
@@ -33,21 +32,21 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 if (GrabPayManager.BindingFromPartner)
                 {
                     GrabPayManager.BindingFromPartner = false;
-                    Navigator.GoBack(AppScreens.PayWithGrab);
+                    Navigator.GoBack((int)ScreenKey.PayWithGrab);
                 }
                 else if (GrabPayManager.BindingFromWallet)
                 {
                     GrabPayManager.BindingFromWallet = false;
-                    Navigator.NavigateTo(AppScreens.WalletSetting);
+                    Navigator.NavigateTo((int)ScreenKey.Wallet);
                 }
                 else
                 {
-                    Navigator.GoBack(AppScreens.MembershipCard);
+                    Navigator.GoBack((int)ScreenKey.MembershipCard);
                 }
             }
             else
             {
-                Navigator.GoBack(AppScreens.MembershipCard);
+                Navigator.GoBack((int)ScreenKey.MembershipCard);
             }
 
         }));

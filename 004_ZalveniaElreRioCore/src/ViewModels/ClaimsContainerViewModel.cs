@@ -1,5 +1,4 @@
 using Dorveza.Core.Models;
-using Dorveza.Core.Utilities;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 
@@ -21,7 +20,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         protected override void InitCommands()
         {
             base.InitCommands();
-            navigateToPolicyList = new RelayCommand(() => { Navigator.NavigateTo((int)ScreenKey.ClaimsPolicyList); });
+            navigateToPolicyList = new RelayCommand(() => { Navigator.NavigateTo((int)ScreenKey.PolicyList); });
         }
 
         /// <summary>

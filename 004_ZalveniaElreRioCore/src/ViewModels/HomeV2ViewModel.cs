@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Dorveza.Core.Constants;
 using Dorveza.Core.Definition;
 using Dorveza.Core.Models;
-using Dorveza.Core.Utilities;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Ioc;
 
@@ -47,7 +45,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 tabItems.Add(new SubTabItem
                 {
                     Title = Configs.Features["201"].Name,
-                    ContentType = ContentType.ExternalWebContent,
+                    ContentType = (int)ScreenKey.ExternalPage,
                     Parameters = new object[] {Configs.HasConfig("PartnerLifeStyle")
                     ? Configs.GetExternalWebLink("PartnerLifeStyle")
                     : Configs.GetExternalWebLink("201")}
@@ -59,7 +57,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 tabItems.Add(new SubTabItem
                 {
                     Title = Configs.Features["202"].Name,
-                    ContentType = ContentType.ExternalWebContent,
+                    ContentType = (int)ScreenKey.ExternalPage,
                     Parameters = new object[] {Configs.HasConfig("PartnerMotor") 
                     ? Configs.GetExternalWebLink("PartnerMotor")
                     : Configs.GetExternalWebLink("202")}

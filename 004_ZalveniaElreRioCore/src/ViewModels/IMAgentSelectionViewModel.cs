@@ -1,7 +1,6 @@
 using Microsoft.Practices.ServiceLocation;
 using Dorveza.Core.ViewModels;
 using Dorveza.Core.Helpers;
-using GalaSoft.MvvmLight.Threading;
 using GalaSoft.MvvmLight.Views;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
@@ -37,7 +36,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 			{
 				// Token, market URL and agent id are passed in this order; the receiving screen
 				// reads them by position.
-				Navigator.NavigateTo(ScreenNames.InsuranceMarketScreen, new object[]{ imToken, SelectedProductCategory.IMUrl, agentId });
+				Navigator.NavigateTo((int)ScreenKey.InsuranceMarket, new object[]{ imToken, SelectedProductCategory.IMUrl, agentId });
 			});
 		}
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Microsoft.Practices.ServiceLocation;
 using Dorveza.Core.ViewModels;
 using Dorveza.Core.Helpers;
-using GalaSoft.MvvmLight.Threading;
 using GalaSoft.MvvmLight.Views;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
@@ -35,7 +34,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 				{
 					if (obj)
 					{
-						Navigator.NavigateTo(ScreenNames.PersonalDetailsScreen);
+						Navigator.NavigateTo((int)ScreenKey.QAProfileEdit);
 					}
 				});
 				return;
@@ -45,7 +44,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 			{
 				// The category and loaded agents are passed in this order as navigation
 				// parameters.
-				Navigator.NavigateTo(ScreenNames.InsuranceMarketAgentSelectionScreen, new object[] { productCategory, agents });
+				Navigator.NavigateTo((int)ScreenKey.IMAgentSelection, new object[] { productCategory, agents });
 			});
 		}
 	}

@@ -20,13 +20,13 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 		public RelayCommand<string> ViewDocumentCommand => _viewDocumentCommand ?? (_viewDocumentCommand =
 			new RelayCommand<string>(url =>
 			{
-				Navigator.NavigateTo(Screens.ScreenType.PdfViewer, url);
+				Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, url);
 			}));
         #endregion
 
         #region Methods
 
-        public string GetLocalizedPremiumTypeValue(PremiumType type)
+        public string GetLocalizedPremiumTypeValue(Definition.Enums.PremiumType type)
 		{
 			// The resource key is the prefix plus the enum name, e.g. PremiumType plus Monthly
 			// gives "PremiumTypeMonthly".

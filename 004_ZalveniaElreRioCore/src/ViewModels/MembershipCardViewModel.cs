@@ -5,7 +5,6 @@ using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Core.Navigation;
 using Zalvenia.ElreRio.Core.Services;
 using Zalvenia.ElreRio.Core.Services.DTOs;
 using System;
@@ -93,7 +92,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             navigateToProfileCommand = new RelayCommand<int>((tabIndex) =>
             {
-                Navigator.NavigateTo(AppScreens.ProfileDetail, tabIndex);
+                Navigator.NavigateTo((int)ScreenKey.ProfileContainer, tabIndex);
             });
         }
 

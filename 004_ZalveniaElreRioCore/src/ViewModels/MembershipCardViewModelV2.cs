@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using Dorveza.Core.Definition;
 using Dorveza.Core.Helpers;
 using Dorveza.Core.Interfaces.Views;
-using Dorveza.Core.ObjectModels;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
@@ -15,7 +14,6 @@ using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Definition.Classes;
-using Zalvenia.ElreRio.Core.Definition.Extensions;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 using Zalvenia.ElreRio.Core.Helpers;
 using Zalvenia.ElreRio.Core.Managers;
@@ -151,7 +149,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     AppData.Instance.User = user; // reset 'ChangePasswordRequired' to false avoid request password change many times
                     if (obj)
                     {
-                        Navigator.NavigateTo((int)ScreenKey.UpdatePassword, false);
+                        Navigator.NavigateTo((int)ScreenKey.Settings, false);
                     }
                 });
             }
@@ -192,13 +190,13 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     }
 
                     onCompleted?.Invoke();
-                }, showErrorOnDialog: true);
+                }, defaultErrorHandlerEnabled: true);
             });
         }
 
         public void BtnConfirmationDialogNoAction()
         {
-            Navigator.GoBack((int)LifeStageSettingsEnum.MyAccountPage);
+            Navigator.GoBack((int)ScreenKey.Account);
         }
 
         private void OnLogOutDialogButtonClicked(bool obj)
@@ -236,7 +234,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 // view model for the next session.
                 SimpleIoc.Default.Unregister<MembershipCardViewModelV2>(this);
                 NotificationManager.Instance.UnregisterItems();
-            }, null, showBusy: false);
+            }, null, defaultErrorHandlerEnabled: false);
         }
 
         /// <summary>
@@ -349,9 +347,9 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 return model;
             });
 
-            navigateToProfileCommand = new RelayCommand<int>(tabIndex => Navigator.NavigateTo((int)ScreenKey.Profile, tabIndex, alwaysFirstInstance: false));
+            navigateToProfileCommand = new RelayCommand<int>(tabIndex => Navigator.NavigateTo((int)ScreenKey.ProfileContainer, tabIndex, createNewInstance: false));
 
-            navigateToMyFinancialCommand = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.MyFinancial, FutureNeeds, alwaysFirstInstance: false));
+            navigateToMyFinancialCommand = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.KYCMyFinancials, FutureNeeds, createNewInstance: false));
 
             getFutureNeedsCommand = new RelayCommandEx<FutureNeeds>(() =>
             {
@@ -367,7 +365,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 // instead.
                 if (FutureNeeds.Health != null)
                 {
-                    Navigator.NavigateTo((int)ScreenKey.MyLifeStyle, FutureNeeds, alwaysFirstInstance: false);
+                    Navigator.NavigateTo((int)ScreenKey.KYCMyHealth, FutureNeeds, createNewInstance: false);
                 }
                 else
                 {
@@ -382,7 +380,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 }
             });
 
-            navigateToRiskProfileCommand = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.YourRiskProfile, false));
+            navigateToRiskProfileCommand = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.RiskProfile, false));
 
             navigateToNeedAssessmentCommand = new RelayCommand(() => Navigator.NavigateTo((int)ScreenKey.NeedAssessment, false));
 
@@ -549,7 +547,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 AppData.Instance.MembershipCardActived = result.MissingFields == null || result.MissingFields.Count == 0;
 
                 Messenger.Default.Send(AppData.Instance.MembershipCardActived, "MESSAGE_KEY_GET_MEMBERSHIP_CARD_COMPLETED");
-            },  showErrorOnDialog: true);
+            },  defaultErrorHandlerEnabled: true);
         }
 
         #region NAVIGATION COMMANDS
@@ -573,7 +571,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         private void NavigateToMyNeedsScreen(ScreenKey key, object param)
         {
-            Navigator.NavigateTo((Int32)key, param, alwaysFirstInstance: false);
+            Navigator.NavigateTo((Int32)key, param, createNewInstance: false);
         }
 
         public void NavigateToNeedAssessmentScreen()
@@ -586,7 +584,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             getFutureNeedsCommand.ExecuteAsync(this, futureNeeds =>
             {
                 FutureNeeds = futureNeeds;
-            }, showErrorOnDialog: true);
+            }, defaultErrorHandlerEnabled: true);
         }
 
         public void NavigateToProfileScreen()
@@ -657,7 +655,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         public RelayCommand NavigateToPartnerCommand => _navigateToPartnerCommand = _navigateToPartnerCommand ?? new RelayCommand(() =>
         {
             IBrandingConfigs branding = SimpleIoc.Default.GetInstance<IBrandingConfigs>();
-            Navigator.NavigateTo((int)ScreenKey.ExternalBrowser, branding.GetExternalWebLink("https://www.partner-benefits.example/memberbenefits"), alwaysFirstInstance: false);
+            Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, branding.GetExternalWebLink("https://www.partner-benefits.example/memberbenefits"), createNewInstance: false);
         });
     }
 

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Views;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.Definition.Enums;
-using GalaSoft.MvvmLight.Threading;
 using Dorveza.Core.ViewModels;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
@@ -26,7 +25,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 		/// </summary>
 		public void NavigateToPCFWebScreen(int index)
 		{
-			Navigator.NavigateTo(ScreenNames.WebScreen, Urls[index]);
+			Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Urls[index]);
 		}
 	}
 }

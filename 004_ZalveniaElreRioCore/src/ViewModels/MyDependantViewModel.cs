@@ -37,7 +37,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels{
 		public RelayCommand NavigateToDependantAdd {
 			get {
 				return _navigateToDependantAdd ?? (_navigateToDependantAdd = new RelayCommand (() => {
-					Navigator.NavigateTo(PageType.AddEditAboutMeDependant, false);
+					Navigator.NavigateTo((int)ScreenKey.QADependantAdd, false);
 				}));
 			}
 		}
@@ -67,7 +67,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels{
 				return _getDependantsFromServiceCommand??(_getDependantsFromServiceCommand=new RelayCommand(()=>{
 					GetDependantsServiceCommand.ExecuteAsync (this,dependants => {
 						SetData (dependants);
-					},forceRefresh:true);
+					},defaultErrorHandlerEnabled:true);
 				}));
 			}
 		}

@@ -3,7 +3,6 @@ using GalaSoft.MvvmLight.Command;
 using Newtonsoft.Json;
 using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Definition.Enums;
-using Zalvenia.ElreRio.Core.Extensions;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 
@@ -23,7 +22,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 {
                     // A null or empty URL is ignored, so no navigation happens.
                     if (!string.IsNullOrEmpty(obj))
-                        Navigator.NavigateTo(AppScreen.NewsAndPromotionExternalWebScreen, obj);
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, obj);
                 }));
             }
         }

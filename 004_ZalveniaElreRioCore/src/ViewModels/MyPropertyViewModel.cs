@@ -39,7 +39,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels{
 		public RelayCommand NavigateToPropertyAdd {
 			get {
 				return _navigateToPropertyAdd ?? (_navigateToPropertyAdd = new RelayCommand (() => {
-					Navigator.NavigateTo(PageType.AddEditAboutMeProperty, false);
+					Navigator.NavigateTo((int)ScreenKey.QAPropertyAdd, false);
 				}));
 			}
 		}
@@ -71,7 +71,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels{
 					// forceRefresh asks for a server fetch even when a result is already held.
 					SyncPropertiesCommand.ExecuteAsync (this,properties => {
 						SetData (properties);
-					},forceRefresh:true);
+					},defaultErrorHandlerEnabled:true);
 				}));
 			}
 		}

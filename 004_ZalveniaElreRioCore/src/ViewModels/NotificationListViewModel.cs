@@ -10,7 +10,6 @@ using Zalvenia.ElreRio.Core.Models;
 using Dorveza.Core.ViewModels;
 using Dorveza.Core.Helpers;
 using Zalvenia.ElreRio.Core.Helpers;
-using Zalvenia.ElreRio.Core.Utils;
 using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Resources;
 
@@ -311,7 +310,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         AppData.Instance.User = user;
                         if (isConfirmed)
                         {
-                            Navigator.NavigateTo(AppScreen.ChangePasswordRequiredScreen);
+                            Navigator.NavigateTo((int)ScreenKey.Settings);
                         }
                     });
             }

@@ -8,10 +8,8 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Views;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Helpers;
-using Zalvenia.ElreRio.Core.Interfaces;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Core.Models.DTOs;
 using Zalvenia.ElreRio.Core.Resources;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
@@ -84,7 +82,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 // The tuple order (amount text, note, merchant) must match what
                 // BNPLViewModel.LoadData reads.
-                Navigator.NavigateTo((int)ScreenKey.BNPLPayment, new Tuple<string, string, AgentActiveBNPL>(amount, note, Agent));
+                Navigator.NavigateTo((int)ScreenKey.BNPL, new Tuple<string, string, AgentActiveBNPL>(amount, note, Agent));
             }
             else
             {
@@ -155,7 +153,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                                               {
                                                   GrabPayManager.BindingFromPartner = true;
                                                   GrabPayManager.BindingFromWallet = false;
-                                                  Navigator.NavigateTo((int)ScreenKey.InnerWebView, bindingUrl);
+                                                  Navigator.NavigateTo((int)ScreenKey.ExternalPage, bindingUrl);
                                               }
                                               else
                                               {
@@ -168,7 +166,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public void SendEmailGrabPay()
         {
-            _sendEmailGrabPay.ExecuteAsync(null);
+            _sendEmailGrabPay.ExecuteAsync();
         }
 
         protected override void InitCommands()

@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Core.Navigation;
 using System.Text.RegularExpressions;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
@@ -87,17 +86,30 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             if(paymentInfo.Code == 0)
             {
                 var screenParameter = new GrabPayResult { Invoice = invoice, Fee = _totalFee, Amount = TotalAmount, TransactionReference = paymentInfo.TransactionReference };
-                Navigator.NavigateTo(AppScreens.GrabPayResult, screenParameter);
+                Navigator.NavigateTo((int)ScreenKey.PaymentResult, screenParameter);
             }
             else if(paymentInfo.Code == 2)
             {
                 var screenParameter = new GrabPayResult { Invoice = invoice, Fee = _totalFee, Amount = TotalAmount, TransactionReference = paymentInfo.TransactionReference };
-                Navigator.NavigateTo(AppScreens.GrabPayResult, screenParameter);
+                Navigator.NavigateTo((int)ScreenKey.PaymentResult, screenParameter);
             }
             else
             {
                 DialogService.ShowMessage("Payment failed! We could not realise the transaction through GrabPay. Make sure you are connected to a Wi-Fi or mobile network and try again.", "");
             }
+        }
+
+        /// <summary>
+        /// Charges only when the wallet holds the amount with its fee (both in cents).
+        /// </summary>
+        private void OnWalletBalanceReceived(int balance)
+        {
+            if (balance < TotalAmount)
+            {
+                DialogService.ShowMessage("Your GrabPay wallet balance is not enough for this payment. Please top up and try again.", "");
+                return;
+            }
+            PayWithGrabCommand.ExecuteAsync(this, HandlePaymentResult);
         }
     }
 }

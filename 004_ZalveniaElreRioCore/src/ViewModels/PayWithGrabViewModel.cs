@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Core.Navigation;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
 {
@@ -70,7 +69,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             // payment screen.
             if (amount != null && amount != "SGD 0.00")
             {
-                Navigator.NavigateTo(AppScreens.GrabPayInputAmount, new Tuple<string, string>(amount, note));
+                Navigator.NavigateTo((int)ScreenKey.PayNow, new Tuple<string, string>(amount, note));
             }
             else
             {
@@ -90,7 +89,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         // rather than the wallet.
                         GrabPayManager.BindingFromPartner = true;
                         GrabPayManager.BindingFromWallet = false;
-                        Navigator.NavigateTo(AppScreens.GrabPayWebview, bindingUrl);
+                        Navigator.NavigateTo((int)ScreenKey.GrabBinding, bindingUrl);
                     }
                     else
                     {

@@ -2,7 +2,6 @@ using Dorveza.Core.Helpers;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
-using Zalvenia.ElreRio.Core.Core.DataService;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 
@@ -47,7 +46,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 		public RelayCommand<string> NavigateToExternalCommand => _navigateToExternalCommand
 			?? (_navigateToExternalCommand = new RelayCommand<string>((link) =>
 			{
-				Navigator.NavigateTo(AppViewModelLocator.InAppBrowseDef, link, false);
+				Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, link, false);
 			}));
 		private RelayCommand<string> _navigateToContentURLCommand;
 		/// <summary>
@@ -57,7 +56,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 		public RelayCommand<string> NavigateToContentURLCommand => _navigateToContentURLCommand
 			?? (_navigateToContentURLCommand = new RelayCommand<string>((link) =>
 			{
-			  Navigator.NavigateTo(AppViewModelLocator.InAppBrowseDef, Postcard.UrlContent, false);
+			  Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Postcard.UrlContent, false);
 			}));
 		#endregion
 		private void SetData(Postcard data)

@@ -2,7 +2,6 @@ using Dorveza.Core.ViewModels;
 using Zalvenia.ElreRio.Core.Models;
 using GalaSoft.MvvmLight.Command;
 using Dorveza.Core.Helpers;
-using Dorveza.Core.Utilities;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using Zalvenia.ElreRio.Core.Managers;
@@ -97,7 +96,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     {
                         // ProductCategory is passed as the navigation parameter, so it must be set
                         // before this command runs.
-                        Navigator.NavigateTo((int)PageId.GeneralInfo, ProductCategory);
+                        Navigator.NavigateTo((int)ScreenKey.QuoteRequestCreate, ProductCategory);
                     }
                     ));
         }

@@ -7,7 +7,6 @@ using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
-using Dorveza.Core.Defines;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
 {
@@ -74,7 +73,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             // Opens profile editing. Saved changes come back through the "profile_detail_update"
             // message.
-            Navigator.NavigateTo(AppPages.ProfileEdit, false);
+            Navigator.NavigateTo((int)ScreenKey.ProfileEdit, false);
         }
     }
 }

@@ -80,8 +80,20 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
 		public void NavigateToMyDocumentsScreen()
 		{
-			Navigator.NavigateTo(Screens.ScreenType.PolicyDocumentsScreen);
+			Navigator.NavigateTo((int)ScreenKey.MyDocumentList);
 		}
 		#endregion
+
+        /// <summary>
+        /// A null or empty result counts as failure and shows nothing; any other result confirms
+        /// and returns to the previous screen.
+        /// </summary>
+        private void UpdatePropertyCompleted(string result)
+        {
+            if (!string.IsNullOrEmpty(result))
+            {
+                DialogService.ShowMessage(AppResources.PropertyUpdated, AppResources.PropertyDetailsHeader, AppResources.ButtonOK, () => Navigator.GoBack());
+            }
+        }
 	}
 }

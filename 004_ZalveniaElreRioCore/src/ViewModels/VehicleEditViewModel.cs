@@ -2,7 +2,6 @@ using Dorveza.Core.Helpers;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
-using Zalvenia.ElreRio.Core.Formatters;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
@@ -61,7 +60,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
 		public void NavigateToMyDocumentsScreen()
 		{
-			Navigator.NavigateTo(Screens.ScreenType.PolicyDocumentsScreen);
+			Navigator.NavigateTo((int)ScreenKey.MyDocumentList);
 		}
 
         public void UpdateVehicle()
@@ -102,5 +101,17 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 				});
 		}
         #endregion
-    }
+
+        /// <summary>
+        /// A null or empty result counts as failure and shows nothing; any other result confirms
+        /// and returns to the previous screen.
+        /// </summary>
+        private void UpdateVehicleCompleted(string result)
+        {
+            if (!string.IsNullOrEmpty(result))
+            {
+                DialogService.ShowMessage(AppResources.VehicleUpdated, AppResources.Vehicles, AppResources.ButtonOK, () => Navigator.GoBack());
+            }
+        }
+	}
 }

@@ -2,7 +2,6 @@ using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Managers;
-using Zalvenia.ElreRio.Core.Navigation;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
 {
@@ -41,7 +40,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     user.GrabPayCustomerId = string.Empty;
                     AppData.Instance.UpdateUserLocal(user);
                     // Returns to the membership card once the wallet is disconnected.
-                    Navigator.GoBack(AppScreens.MembershipCard);
+                    Navigator.GoBack((int)ScreenKey.MembershipCard);
                 }
                 else
                 {

@@ -6,14 +6,12 @@ using Android.Graphics.Drawables;
 using Android.Support.V7.Widget;
 
 using Dorveza.Droid.Helpers;
-using Dorveza.Security.Helpers;
 
 using FFImageLoading.Views;
 
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Definition;
-using Zalvenia.ElreRio.Core.Security.Messages;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

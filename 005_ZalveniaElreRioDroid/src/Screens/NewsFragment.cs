@@ -6,16 +6,11 @@ using Android.Widget;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Android.Content;
 using Zalvenia.ElreRio.Droid.Helper;
-using Zalvenia.ElreRio.Droid.BroadcastReceiver;
 using Zalvenia.ElreRio.Core.Models;
 using GalaSoft.MvvmLight.Helpers;
-using Zalvenia.ElreRio.Core.Config;
 using GalaSoft.MvvmLight.Ioc;
 using Zalvenia.ElreRio.Core;
-using Zalvenia.ElreRio.Droid.TutorialOverlay;
-using Zalvenia.ElreRio.Core.Infrastructure.Servers;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
-using Dorveza.Core.Config;
 using Firebase;
 
 namespace Zalvenia.ElreRio.Droid.Screens

@@ -1,15 +1,8 @@
 using Android.Support.V7.Widget;
 using Android.Views;
 using Dorveza.Core.Interfaces.Views;
-using Dorveza.Droid.Views.RecyclerView;
-using Zalvenia.ElreRio.Core.Consts;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Droid.Consts;
 using Zalvenia.ElreRio.Droid.Helper;
-using Zalvenia.ElreRio.Droid.Screens.Agency;
-using Zalvenia.ElreRio.Droid.Screens.EditPolicy;
-using Zalvenia.ElreRio.Droid.Screens.KYCSummary;
-using Zalvenia.ElreRio.Droid.Screens.KYCSummaryByCategory;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.QuoteRequest;
 using System;
