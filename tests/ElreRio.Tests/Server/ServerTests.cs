@@ -10,9 +10,9 @@ using GalaSoft.MvvmLight.Ioc;
 using Microsoft.AspNet.SignalR.Client;
 using Microsoft.AspNetCore.Builder;
 using Xunit;
-using Zalvenia.ElreRio.Core.Definition.Interfaces;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Services;
+using Zalvenia.ElreRio.Core.SignalR;
 
 namespace ElreRio.Tests.Server
 {
@@ -99,6 +99,9 @@ namespace ElreRio.Tests.Server
             Assert.Equal(data, await http.GetByteArrayAsync(ServiceManager.GetImageUrl(id)));
         }
 
+        /// <summary>
+        /// The connection as BaseSignalRHub makes it, with the app's subscriber and handlers.
+        /// </summary>
         [Fact]
         public async Task AgentMessageReachesTheAppHandlerOverSignalR()
         {
@@ -106,13 +109,11 @@ namespace ElreRio.Tests.Server
             var customerId = customer.GetMyProfile().UserId;
             var agent = NewManager();
             agent.Login("agent.lim", "Agent@1234");
-            var core = typeof(ServiceManager).Assembly;
-            var handler = (ISignalRActionsHandler)Activator.CreateInstance(core.GetType("Zalvenia.ElreRio.Core.SignalR.SignalRActionsHandler"));
+            var handler = new SignalRActionsHandler();
             var received = new TaskCompletionSource<ChatMessage>();
             handler.Register("CustomerNewMessageReceived", message => received.TrySetResult((ChatMessage)message));
             using var connection = new HubConnection(ServiceSignalRUrl, new Dictionary<string, string> { { "userId", customerId } });
-            var subscriber = (ISignalREventSubscriber)Activator.CreateInstance(core.GetType("Zalvenia.ElreRio.Core.SignalR.SignalREventSubscriber"));
-            subscriber.Subscribe(connection.CreateHubProxy("ChatHub"), handler);
+            new SignalREventSubscriber().Subscribe(connection.CreateHubProxy("ChatHub"), handler);
             await connection.Start();
 
             agent.AddChatMessage(customerId, "Your renewal is ready", null, false);
