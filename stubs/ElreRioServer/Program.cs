@@ -943,8 +943,8 @@ namespace ElreRio.Server
         #region GrabPay and BNPL
 
         /// <summary>
-        /// A stand-in wallet: binding takes the code it issued, and a charge stays unpaid until
-        /// api/StandIn/Payments/{txId}/Paid marks it paid.
+        /// A stand-in wallet: binding takes the code it issued, and a charge stays unpaid, since no
+        /// payment provider stands behind it.
         /// </summary>
         private void MapPayments()
         {
@@ -999,11 +999,6 @@ namespace ElreRio.Server
                 Add(call, "Emails", "Id", new JObject { ["To"] = call.User["Email"], ["Subject"] = "GrabPay" });
                 return null;
             });
-            On("POST api/StandIn/Payments/{txId}/Paid", call =>
-            {
-                (_store.Find("Payments", "Id", call.Str("txId")) ?? throw NotFound("payment", call.Str("txId")))["Status"] = "paid";
-                return null;
-            }, true);
         }
 
         private static bool Bound(Call call)
