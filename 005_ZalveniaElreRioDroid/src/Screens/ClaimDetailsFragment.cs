@@ -11,9 +11,7 @@ using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.QuoteRequest;
-using EntryEmailPassword = Zalvenia.ElreRio.Droid.Views.EntryPassword;
 using GalaSoft.MvvmLight.Helpers;
-using Dorveza.Core.Statics;
 using Dorveza.Droid.Helpers;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 

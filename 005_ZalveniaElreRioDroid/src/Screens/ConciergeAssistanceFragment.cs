@@ -4,14 +4,10 @@ using Dorveza.Core.Helpers;
 using Dorveza.Droid.Helpers;
 using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Core.Definition.Enums;
-using Zalvenia.ElreRio.Core.Enums;
 using Zalvenia.ElreRio.Core.Helpers;
-using Zalvenia.ElreRio.Core.Interfaces.Views;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
-using Zalvenia.ElreRio.Droid.Definition.Constants;
-using Zalvenia.ElreRio.Droid.Interfaces;
 using Zalvenia.ElreRio.Droid.Views;
 using System;
 

@@ -11,12 +11,10 @@ using Dorveza.Droid.Helpers;
 using Dorveza.Droid.Views;
 using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Core;
-using Zalvenia.ElreRio.Core.Interfaces;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
-using Zalvenia.ElreRio.Droid.Configurations;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

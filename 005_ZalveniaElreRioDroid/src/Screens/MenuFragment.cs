@@ -11,13 +11,11 @@ using Dorveza.Core.ViewModels;
 using Dorveza.Droid.Views;
 using GalaSoft.MvvmLight.Helpers;
 using Microsoft.Practices.ServiceLocation;
-using Zalvenia.ElreRio.Core.Interfaces;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Implementations.MenuItem;
 using Zalvenia.ElreRio.Droid.Implementations.MenuItem.SimpleMenuItem;
-using Zalvenia.ElreRio.Droid.Views.Banners;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using Color = Android.Graphics.Color;
 

@@ -3,9 +3,7 @@ using System.Linq;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Dorveza.Core.Interfaces.Views;
-using Zalvenia.ElreRio.Core.Constants;
 using Zalvenia.ElreRio.Core.Models;
-using Zalvenia.ElreRio.Droid.Screens.Items;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

@@ -1,7 +1,6 @@
 using Android.Support.V7.Widget;
 using Android.Support.V7.Widget.Helper;
 using Android.Views;
-using Dorveza.Droid.Implementations;
 using Dorveza.Droid.Views;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
@@ -179,7 +178,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             {
                 // Only id, category and product name travel to the quoting screen; the code shown
                 // in the row is not passed.
-                var quoterequest = new QuoteRequest
+                var quoterequest = new Core.Models.QuoteRequest
                 {
                     Id = _model.QuoteId,
                     ProductCategory = _model.ProductCategory,

@@ -5,22 +5,18 @@ using Android.Views;
 
 using GalaSoft.MvvmLight.Helpers;
 
-using Dorveza.Core.Messages;
 using Dorveza.Core.Models;
 using Dorveza.Core.ViewModels;
 using Dorveza.Droid.Views;
 using Dorveza.Droid.Helpers;
-using Dorveza.Droid.Listeners;
 
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Services;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Core.Resources;
-using Zalvenia.ElreRio.Droid.Screens.Documents;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.Headers;
 
-using ImageViewConstants = Dorveza.Droid.Controls.ImageViewConstants;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace Zalvenia.ElreRio.Droid.Screens
