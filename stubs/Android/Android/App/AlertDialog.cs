@@ -22,9 +22,7 @@ namespace Android.App
             SetContentView(_content);
         }
 
-        public Button GetButton(int whichButton) => _content.FindViewById<Button>(whichButton == ButtonPositive ? Android.Resource.Id.Button1 : whichButton == ButtonNegative ? Android.Resource.Id.Button2 : Android.Resource.Id.Button3);
-
-        private void AddText(string text, int id)
+        internal void AddText(string text, int id)
         {
             if (text != null)
             {
@@ -32,7 +30,7 @@ namespace Android.App
             }
         }
 
-        private void AddButton(string text, int which, int id, EventHandler<DialogClickEventArgs> handler)
+        internal void AddButton(string text, int which, int id, EventHandler<DialogClickEventArgs> handler)
         {
             var button = new Button(Context) { Text = text, Id = id };
             button.Click += (sender, e) =>
@@ -43,69 +41,10 @@ namespace Android.App
             _content.AddView(button);
         }
 
-        public class Builder : Java.Lang.Object
+        public class Builder : AlertDialogBuilder<Builder, AlertDialog>
         {
-            private readonly Context _context;
-            private readonly System.Collections.Generic.List<(string Text, int Which, int Id, EventHandler<DialogClickEventArgs> Handler)> _buttons = new System.Collections.Generic.List<(string, int, int, EventHandler<DialogClickEventArgs>)>();
-            private string _title;
-            private string _message;
-            private bool _cancelable = true;
-
-            public Builder(Context context)
+            public Builder(Context context) : base(context, c => new AlertDialog(c))
             {
-                _context = context;
-            }
-
-            public Builder SetTitle(string title)
-            {
-                _title = title;
-                return this;
-            }
-
-            public Builder SetMessage(string message)
-            {
-                _message = message;
-                return this;
-            }
-
-            public Builder SetCancelable(bool cancelable)
-            {
-                _cancelable = cancelable;
-                return this;
-            }
-
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(text, ButtonPositive, Android.Resource.Id.Button1, handler);
-
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(text, ButtonNegative, Android.Resource.Id.Button2, handler);
-
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(text, ButtonNeutral, Android.Resource.Id.Button3, handler);
-
-            public AlertDialog Create()
-            {
-                var dialog = new AlertDialog(_context);
-                dialog.AddText(_title, Android.Resource.Id.Title);
-                dialog.AddText(_message, Android.Resource.Id.Message);
-                foreach (var button in _buttons)
-                {
-                    dialog.AddButton(button.Text, button.Which, button.Id, button.Handler);
-                }
-
-                dialog.SetCancelable(_cancelable);
-                return dialog;
-            }
-
-            public AlertDialog Show()
-            {
-                var dialog = Create();
-                dialog.Show();
-                return dialog;
-            }
-
-            private Builder Button(string text, int which, int id, EventHandler<DialogClickEventArgs> handler)
-            {
-                _buttons.RemoveAll(b => b.Which == which);
-                _buttons.Add((text, which, id, handler));
-                return this;
             }
         }
     }
