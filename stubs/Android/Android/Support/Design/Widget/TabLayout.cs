@@ -80,7 +80,7 @@ namespace Android.Support.Design.Widget
             var adapter = viewPager?.Adapter;
             for (var i = 0; i < (adapter?.Count ?? 0); i++)
             {
-                AddTab(NewTab().SetText((adapter as Android.Support.V4.App.FragmentPagerAdapter)?.GetPageTitleFormatted(i)?.ToString()));
+                AddTab(NewTab().SetText(adapter.GetPageTitleFormatted(i)?.ToString()));
             }
 
             GetTabAt(viewPager?.CurrentItem ?? -1)?.Select();

@@ -16,8 +16,6 @@ namespace Android.Support.V4.App
 
         public abstract Fragment GetItem(int position);
 
-        public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
-
         public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
         {
             var tag = "android:switcher:" + container.Id + ":" + position;

@@ -29,6 +29,8 @@ namespace Android.Support.V4.View
 
         public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) => throw new Java.Lang.UnsupportedOperationException("Required method destroyItem was not overridden");
 
+        public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
+
         public virtual int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
 
         public virtual void NotifyDataSetChanged() => _pagers.ForEach(p => p.DataSetChanged());
