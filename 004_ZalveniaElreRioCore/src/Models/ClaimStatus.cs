@@ -18,5 +18,6 @@ namespace Zalvenia.ElreRio.Core.Models
         Pending,
         Progress,
         Completed,
+        Rejected,
     }
 }

@@ -60,5 +60,9 @@ namespace Zalvenia.ElreRio.Core.Models
         public int NumberOfComments { get; set; }
 
         public DateTime ModifiedDate { get; set; }
+
+        public string CreatedByName { get; set; }
+
+        public string AvatarUrl { get; set; }
     }
 }

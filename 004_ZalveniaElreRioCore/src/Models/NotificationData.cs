@@ -21,5 +21,10 @@ namespace Zalvenia.ElreRio.Core.Models
         public string PostcardRelationId { get; set; }
 
         public string AgentIdentityId { get; set; }
+
+        /// <summary>
+        /// The image id of whoever sent it; none for a notification of the system.
+        /// </summary>
+        public string SenderAvatarId { get; set; }
     }
 }

@@ -17,5 +17,9 @@ namespace Zalvenia.ElreRio.Core.Models
         public List<string> SendedAgentIds { get; set; }
 
         public string Note { get; set; }
+
+        public string ProductCategory { get; set; }
+
+        public string ProductName { get; set; }
     }
 }

@@ -255,6 +255,25 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
 
         /// <summary>
+        /// Uploads the attachments and sends the policy with the selected agents; the screen
+        /// closes once the server has added it.
+        /// </summary>
+        public void SubmitPolicy()
+        {
+            _submitPolicy.ExecuteAsync(this, added =>
+            {
+                if (added)
+                {
+                    Navigator.GoBack();
+                }
+                else
+                {
+                    DialogService.ShowMessage("Unable to submit policy", AppResources.Error);
+                }
+            });
+        }
+
+        /// <summary>
         /// Shows locally cached agents right away, then refreshes them from the server. Only a
         /// non-empty refresh replaces the local list, so a failed or empty sync keeps what was
         /// shown.

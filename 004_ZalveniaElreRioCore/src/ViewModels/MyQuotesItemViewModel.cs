@@ -35,7 +35,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         // Only the first quote is checked, so the list is assumed to hold a single
                         // kind.
                         if (Quotes != null && Quotes.Count > 0 && Quotes[0].IsQuoteRequest)
-                            Navigator.NavigateTo((int)ScreenKey.QuoteRequestEdit, Quotes);
+                            Navigator.NavigateTo((int)ScreenKey.QuoteRequestList, Quotes);
                     }));
             }
         }

@@ -8,12 +8,11 @@ using Android.Media;
 using Android.OS; 
 using Android.Runtime; 
 using Android.Support.V4.App; 
-using AutoFitTextView; 
 using Dorveza.Droid.Helpers; 
 using Firebase.Messaging; 
 using GalaSoft.MvvmLight.Ioc; 
 using Microsoft.Practices.ServiceLocation; 
-using Plugin.CurrentActivity; 
+using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.Services;
@@ -188,7 +187,7 @@ foreach (var item in payload)
         {
             try
             {
-PushManager.RegisterServiceIfNeeded(oldToken, newToken);
+PushManager.RegisterServiceIfNeeded(oldToken, newToken, DeviceType.Android);
             }
             catch (Exception e)
             {

@@ -14,12 +14,10 @@ using Android.Support.V7.Widget;
 using Android.Support.V4.View;
 using Zalvenia.ElreRio.Core.Resources;
 using Dorveza.Droid.Helpers;
-using Android.Support.V4.Content.Res;
 using Android.Support.Design.Widget;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Android.Graphics.Drawables;
 using Android.Support.V4.App;
-using Android.Support.V7.Content.Res;
 using Zalvenia.ElreRio.Droid.Views.Headers;
 
 namespace Zalvenia.ElreRio.Droid.Screens
@@ -60,15 +58,15 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 }
                 else if (arg is object[] args)
                 {
-                    // Missing or wrongly typed array entries fall back to sign-in and individual
-                    // registration, so an empty array still shows a screen.
+                    // Missing or wrongly typed array entries fall back to sign-in by email, so an
+                    // empty array still shows a screen.
                     ScreenKey screenKey = ScreenKey.SignIn;
                     if (args.Length > 0 && args[0] is ScreenKey key1)
                     {
                         screenKey = key1;
                     }
 
-                    RegistrationType regType = RegistrationType.ForIndividuals;
+                    RegistrationType regType = RegistrationType.Email;
                     if (args.Length > 1 && args[1] is RegistrationType type)
                     {
                         regType = type;
@@ -136,7 +134,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                         // this container screen.
                         _signUpNavigationFragment = new TabFragment()
                         {
-                            ContainerScreenNavigator = Navigator,
+                            ContainerScreenNavigator = Navigator as Dorveza.Droid.Views.Navigator.Navigator,
                             ContainerScreenKey = Key,
                         };
 

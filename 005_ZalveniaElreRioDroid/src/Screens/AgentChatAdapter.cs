@@ -1,3 +1,4 @@
+using Dorveza.Droid.Views;
 using System;
 using System.IO;
 using System.Linq;

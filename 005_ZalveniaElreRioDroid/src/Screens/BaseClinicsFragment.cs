@@ -4,6 +4,7 @@ using Android.Util;
 using Android.Views;
 using Android.Gms.Maps.Model;
 using Android.Widget;
+using GalaSoft.MvvmLight.Helpers;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Dorveza.Droid.Helpers;
 using System;

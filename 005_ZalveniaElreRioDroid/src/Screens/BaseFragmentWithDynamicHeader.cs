@@ -274,6 +274,14 @@ namespace Zalvenia.ElreRio.Droid.Screens
             return RootView;
         }
 
+        /// <summary>
+        /// Closes the soft keyboard over this screen.
+        /// </summary>
+        protected void HideKeyboard()
+        {
+            View?.HideKeyboard();
+        }
+
         void SetTabBarState(bool tabBarHidden)
         {
             if (MainTab != null)

@@ -10,6 +10,7 @@ using Android.Views;
 using Java.Net;
 using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Screens;
 using Zalvenia.ElreRio.Droid.Views;
@@ -99,14 +100,14 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
                                                   Crashes.TrackError(new Exception("GrabPay callback error"), trackErrorEvent);
 
-                                                  Navigator.NavigateTo((int)MainPages.WebPage);
+                                                  Navigator.NavigateTo((int)ScreenKey.ExternalPage);
                                               }
                                           }
                                           else
                                           {
                                               // A callback without any code parameter also falls
                                               // back to the web page screen.
-                                              Navigator.NavigateTo((int)MainPages.WebPage);
+                                              Navigator.NavigateTo((int)ScreenKey.ExternalPage);
                                           }
                                       }
                                   }

@@ -51,8 +51,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
             base.OnCreatedView(inflater);
             // Set here, after the base class has inflated the views, so that the cached view
             // properties can be found.
-            ClinicsListView.HighlightColor = App.Instance.Configs.MainColor2.FromHex(255);
-            ClinicDetailView.HighlightColor = App.Instance.Configs.MainColor2.FromHex(255);
+            ClinicsListView.HighlightColor = ColorUtils.FromHex(App.Instance.Configs.MainColor2, 255);
+            ClinicDetailView.HighlightColor = ColorUtils.FromHex(App.Instance.Configs.MainColor2, 255);
 
             ClinicDetailView.WorkingTimeVisibility = ViewStates.Gone;
         }

@@ -3,6 +3,7 @@ using Android.Support.V4.App;
 using Android.Views;
 using Android.Widget;
 using Dorveza.Droid.Views;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
@@ -41,13 +42,13 @@ namespace Zalvenia.ElreRio.Droid.Screens
 						new SubTabItem
 						{
 							Title = AppResources.Details,
-							ContentType = Dorveza.Core.Models.ContentType.ClaimDetail,
+							ContentType = (int)ScreenKey.ClaimDetails,
 							Parameters = new object []{ViewModel.Model},
 						},
 						new SubTabItem
 						{
 							Title = AppResources.Comments,
-							ContentType = Dorveza.Core.Models.ContentType.ClaimComments,
+							ContentType = (int)ScreenKey.ClaimComments,
 							Parameters = new object[]{ViewModel.Model},
 						},
 					};

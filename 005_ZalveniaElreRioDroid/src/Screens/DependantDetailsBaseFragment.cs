@@ -12,7 +12,6 @@ namespace Zalvenia.ElreRio.Droid.Screens
     using Android.OS;
     using Android.Views;
     using Android.Support.V4.Content;
-    using Android.Support.V4.Content.Res;
     using Zalvenia.ElreRio.Core.Definition.Enums;
     using Android.Views.InputMethods;
     using Android.Widget;

@@ -3,7 +3,6 @@ using Android.Runtime;
 using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
 using Android.Views;
-using Calligraphy;
 using Dorveza.Droid.Views;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
@@ -59,7 +58,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                         // The navigator is resolved on each tap rather than held, so it is taken
                         // from the locator at the moment of use.
                         var nav = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>();
-                        nav.NavigateTo((int)Core.Enums.FragmentScreen.EmergencyKittFragment, false);
+                        nav.NavigateTo((int)Core.ScreenKey.LocateClinics, false);
                 }
 
             });
@@ -69,7 +68,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 Title = "Membership Cards",
                 OnClick = () => {
                         var nav = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>();
-                        nav.NavigateTo((int)Core.Enums.FragmentScreen.MembershipFragment, false);
+                        nav.NavigateTo((int)Core.ScreenKey.QuickAccess, false);
                 }
             });
             
@@ -82,7 +81,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                         var nav = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>();
                         // The portal address comes from app configuration by key "610" and is
                         // passed to the web screen as its argument.
-                        nav.NavigateTo((int)Core.Enums.FragmentScreen.ExternalWebFragment, App.Instance.Configs.GetExternalWebLink("610"), false);
+                        nav.NavigateTo((int)Core.ScreenKey.ExternalHeaderPage, App.Instance.Configs.GetExternalWebLink("610"), false);
                 }
             });
             items.Add(new Core.Models.GridItem()
@@ -94,7 +93,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                         var nav = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>();
                         // Opens the same screen as Membership Cards, but the extra argument asks
                         // it to start on the insurance tab.
-                        nav.NavigateTo((int)Core.Enums.FragmentScreen.MembershipFragment, "SET_MY_INSURANCE_TAB", false);
+                        nav.NavigateTo((int)Core.ScreenKey.QuickAccess, "SET_MY_INSURANCE_TAB", false);
                 }
             });
             items.Add(new Core.Models.GridItem()

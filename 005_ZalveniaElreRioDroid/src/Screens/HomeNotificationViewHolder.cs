@@ -68,7 +68,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             if (!string.IsNullOrEmpty(action))
             {
                 var result = Enum.TryParse(action, out notificationClickAction);
-                if(result && notificationClickAction == NotificatonClickAction.RemindRenewal)
+                if(result && notificationClickAction == NotificatonClickAction.RenewalDetail)
                 {
                     await FFImageLoading.ImageService.Instance.LoadCompiledResource("ic_service_notification").IntoAsync(AvataImageView);
                 }

@@ -1,6 +1,7 @@
 using Android.App;
 using Android.OS;
 using Android.Support.V7.Widget;
+using Dorveza.Core.ViewModels;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Dorveza.Core.Helpers;
 using Dorveza.Droid.Helpers;
@@ -17,11 +18,9 @@ using Dorveza.Core.Services;
 using Android.Support.V7.App;
 using Dorveza.Droid.Views;
 using Android.Widget;
-using Android.App.Job;
 using Android.Provider;
 using Android.Text;
 using Android.Support.Design.Widget;
-using Android.Views.Animations;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

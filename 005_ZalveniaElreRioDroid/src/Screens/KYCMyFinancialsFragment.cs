@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Android.Content;
 using Android.Util;
 using Android.Views;
-using AutoFitTextView;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;

@@ -12,7 +12,6 @@ namespace Zalvenia.ElreRio.Droid.Screens
     using Zalvenia.ElreRio.Droid.Views.HeaderViews;
     using static Zalvenia.ElreRio.Droid.Views.Slider;
     using Android.Support.V7.Widget;
-    using AutoFitTextView;
     using Zalvenia.ElreRio.Droid.Screens.KYCMyHealth;
     using Android.Content;
 

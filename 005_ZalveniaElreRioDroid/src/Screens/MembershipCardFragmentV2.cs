@@ -356,7 +356,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     if (contentView.Visibility == ViewStates.Invisible && _navigateToLifestyle)
                     {
                         _navigateToLifestyle = false;
-                        ViewModel.Navigator.NavigateTo((int)PushPageType.Lifestyle, ViewModel.FutureNeeds);
+                        ViewModel.Navigator.NavigateTo((int)ScreenKey.KYCMyHealth, ViewModel.FutureNeeds);
                     }
                     else
                     {

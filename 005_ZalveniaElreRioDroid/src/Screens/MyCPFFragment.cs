@@ -1,7 +1,6 @@
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using FFImageLoading.Cross;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;

@@ -22,7 +22,6 @@ using System.Linq;
 using static Android.App.DatePickerDialog;
 using Dorveza.Core.Helpers;
 using Dorveza.Droid.Views;
-using Plugin.CurrentActivity;
 
 
 namespace Zalvenia.ElreRio.Droid.Screens
@@ -257,7 +256,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 Title = TitleEditText.Text,
                 Subtitle = SubtitleEditText.Text,
                 Notes = NotesEditText.Text,
-                Type = DocumentType.OtherDocuments
+                Type = DocumentType.MyOtherDocuments
             };
 
             // Agent ids are sent only when an agent list was loaded; otherwise

@@ -1,9 +1,7 @@
 using System;
-using Android.Accounts;
 using Android.App;
 using Android.Graphics;
 using Android.OS;
-using Android.Telephony;
 using Android.Support.V7.Widget;
 using Android.Text;
 using Android.Views;

@@ -104,7 +104,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
             // MyPost items show the image inline without the card, link or action buttons; other
             // types show the reverse.
-            if (news.Type == NewsType.MyPost)
+            if (news.Type == NewsType.UserPosts)
             {
                 ActionButtonsArea.Visibility = ViewStates.Gone;
                 LinkTextView.Visibility = ViewStates.Gone;
@@ -262,7 +262,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             {
                 // For key account posts the text is always copied, even null, which clears the
                 // checkbox label; for others a null string keeps the previous label.
-                if (ViewModel.CreatedByType == NewsCreatedByType.KeyAccount)
+                if (ViewModel.CreatedByType == NewsCreatedByType.ByVendor)
                 {
                     InterestedCheckBox.Text = ViewModel.InterestedString;
                 }

@@ -28,7 +28,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 ViewModel.NewsCategory = (NewsCategory)temp.Item2;
             }
             // Unlike the base LoadData, base.LoadData is not called here.
-            ViewModel.GetFavouriteNewsFromServer(reloadCache: true, onDone: null);
+            ViewModel.GetFavouriteNewsFromServer(willShowLoading: true, onCompleted: null);
         }
 
         protected override void SetupAdapter()
@@ -81,7 +81,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
         {
             // The spinner is hidden at once rather than when the reload completes.
             _swipeRefreshLayout.Refreshing = false;
-            this.ViewModel.GetFavouriteNewsFromServer(reloadCache: false, onDone: null);
+            this.ViewModel.GetFavouriteNewsFromServer(willShowLoading: false, onCompleted: null);
         }
     }
 }

@@ -19,7 +19,6 @@ using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
-using Android.Views.Animations;
 using Android.Animation;
 using Android.Support.V4.View;
 using static Android.Views.GestureDetector;
@@ -139,7 +138,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
 		private void LoadDataForNewsPostsList()
 		{
-			ViewModel.GetNewsPostsFromServer();
+			ViewModel.GetNewsPostsFromServer(true);
 		}
 
 		private void SetupRecyclerView()

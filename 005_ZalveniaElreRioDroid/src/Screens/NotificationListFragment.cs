@@ -24,6 +24,7 @@ using Android.App;
 using ME.Leolin.Shortcutbadger;
 using Zalvenia.ElreRio.Droid.Views.CustomDialog;
 using Android.Content;
+using Notification = Zalvenia.ElreRio.Core.Models.Notification;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {

@@ -1,3 +1,4 @@
+using GalaSoft.MvvmLight.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,10 +24,7 @@ using Android.Views;
 using Zalvenia.ElreRio.Core.Services;
 using FFImageLoading.Views;
 using Zalvenia.ElreRio.Core.Models;
-using Android.Gms.Extensions;
 using Android.Views.InputMethods;
-using Android.Graphics.Drawables.Shapes;
-using Android.Support.V4.Graphics.Drawable;
 using Android.Content.Res;
 using Android.Provider;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;

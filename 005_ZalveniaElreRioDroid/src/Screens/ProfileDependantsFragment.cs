@@ -6,7 +6,6 @@ using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using Calligraphy;
 using Dorveza.Droid.Helpers;
 using Dorveza.Droid.Views;
 using Zalvenia.ElreRio.Droid.Helper;

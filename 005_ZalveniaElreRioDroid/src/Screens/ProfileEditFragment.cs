@@ -1,3 +1,4 @@
+using Dorveza.Droid.Helpers;
 using System;
 using System.Collections.Generic;
 using Android.App;

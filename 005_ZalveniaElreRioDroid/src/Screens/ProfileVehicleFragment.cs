@@ -18,7 +18,6 @@ using Zalvenia.ElreRio.Core.Helpers;
 using Zalvenia.ElreRio.Core.Models;
 using Android.Support.Percent;
 using ZXing.Mobile;
-using CurrentActivityPlugin;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Droid.Helper;
 using Dorveza.Droid.Helpers;

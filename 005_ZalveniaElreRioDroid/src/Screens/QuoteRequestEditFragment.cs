@@ -20,8 +20,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
             {
                 var item = arg as Core.Models.QuoteRequest;
                 HeaderView.ProductName = item.ProductCategory;
-                ViewModel.QuoteRequestId = item.Id;
-                ViewModel.GetData(item.Id);
+                ViewModel.QuoteRequestId = item.QuoteRequestId;
+                ViewModel.GetData(item.QuoteRequestId);
             }
         }
 

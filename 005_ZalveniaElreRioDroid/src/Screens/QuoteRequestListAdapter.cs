@@ -11,7 +11,6 @@ using System.Linq;
 using Android.Support.V4.Content;
 using Top.Defaults.Drawabletoolbox;
 using Android.Graphics;
-using Plugin.CurrentActivity;
 using Java.IO;
 using Zalvenia.ElreRio.Droid;
 using Zalvenia.ElreRio.Core;

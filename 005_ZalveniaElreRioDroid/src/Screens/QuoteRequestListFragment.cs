@@ -2,6 +2,7 @@ using Android.Support.V7.Widget;
 using Android.Support.V7.Widget.Helper;
 using Android.Views;
 using Dorveza.Droid.Views;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
@@ -54,6 +55,20 @@ namespace Zalvenia.ElreRio.Droid.Screens
         #endregion
 
         #region Private methods
+        /// <summary>
+        /// Opened by its key, the screen gets its quotes as the navigation parameter.
+        /// </summary>
+        protected override void LoadData(object arg)
+        {
+            base.LoadData(arg);
+            if (arg is List<Quote> quotes)
+            {
+                ViewModel.Quotes = quotes;
+                _adapter.Items = quotes;
+                _adapter.NotifyDataSetChanged();
+            }
+        }
+
         protected override void OnCreatedView(LayoutInflater inflater)
         {
             InitControls();
@@ -105,7 +120,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             {
                 // The notification bell goes back to the notification tab rather than pushing a
                 // new screen.
-                Navigator.GoBack((int)TabType.Notification);
+                Navigator.GoBack((int)ScreenKey.NotificationList);
             };
 
             var itemBack = ZalveniaHeaderItem.CreateImageButton(Android.App.Application.Context, Resource.Drawable.history_back_new,
@@ -180,12 +195,12 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 // in the row is not passed.
                 var quoterequest = new Core.Models.QuoteRequest
                 {
-                    Id = _model.QuoteId,
+                    QuoteRequestId = _model.QuoteId,
                     ProductCategory = _model.ProductCategory,
                     ProductName = _model.ProductName
 
                 };
-                Navigator.NavigateTo(ViewType.QuotingQuotes, quoterequest);
+                Navigator.NavigateTo((int)ScreenKey.QuoteRequestEdit, quoterequest);
 
             };
         }

@@ -10,7 +10,6 @@ using Zalvenia.ElreRio.Droid.Views.Headers;
 using Zalvenia.ElreRio.Core.ViewModels;
 using System;
 using Android.Graphics;
-using Calligraphy;
 using Dorveza.Droid.Helpers;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Droid.Views.QuoteRequest;

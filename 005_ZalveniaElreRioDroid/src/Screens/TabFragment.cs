@@ -7,7 +7,6 @@ using Android.Widget;
 using Dorveza.Core.Definition;
 using Dorveza.Droid.Definition.Attributes;
 using GalaSoft.MvvmLight.Ioc;
-using Plugin.Permissions;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Droid.Screens;
 
@@ -48,7 +47,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
         /// Calls made before the view exists are stored and replayed once it is created; only the
         /// most recent one is kept.
         /// </summary>
-        public void NavigateTo(ScreenKey screenKey, object parameter)
+        public void NavigateTo(ScreenKey screenKey, object parameter = null)
         {
             if (RootView == null)
             {

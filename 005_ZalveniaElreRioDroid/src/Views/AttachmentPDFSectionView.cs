@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.IO;
 using AndroidPath = Android.Graphics.Path;
 using Android.Graphics;
-using Android.Support.Annotation;
 using Android.Support.V7.Widget;
 using static Android.Support.V4.View.ViewPager;
 using Xamarin.Essentials;

@@ -25,5 +25,13 @@ namespace Zalvenia.ElreRio.Droid.Views
             button.Background = drawable;
             button.SetTextColor(textColor);
         }
+
+        /// <summary>
+        /// Puts the icon before the button's text, at the icon's own size.
+        /// </summary>
+        public static void LeftIcon(this Button button, Drawable icon)
+        {
+            button.SetCompoundDrawablesWithIntrinsicBounds(icon, null, null, null);
+        }
     }
 }

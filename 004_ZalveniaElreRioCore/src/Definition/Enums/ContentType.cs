@@ -8,5 +8,6 @@ namespace Zalvenia.ElreRio.Core.Definition.Enums
         About = 0,
         TermConditions = 1,
         None = 2,
+        URL = 3,
     }
 }

@@ -277,7 +277,7 @@ namespace Zalvenia.ElreRio.Droid.Screens.AddPolicy
                                         // indexer throws. The catch below then reports it as bad
                                         // input.
                                         var index = cbGroup.IndexOfChild(selectedItem);
-                                        ViewModel.Policy.PremiumType = (PremiumType)ViewModel.PremiumTypes[index].Id;
+                                        ViewModel.Policy.PremiumType = (Core.Definition.Enums.PremiumType)ViewModel.PremiumTypes[index].Id;
                                     }
 
                                     break;

@@ -9,6 +9,7 @@ using Android.Widget;
 using Dorveza.Core.Interfaces.Views;
 using Dorveza.Droid.Helpers;
 using Newtonsoft.Json;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 using Zalvenia.ElreRio.Core.Models;
@@ -29,32 +30,32 @@ namespace Zalvenia.ElreRio.Droid.Screens.QuoteRequest
             // Types with no case here leave the result null, and the manager skips null results.
             switch (question.Type)
             {
-                case QAType.EditableDateTime:
+                case QAType.Date:
                     resultView = GetDateQuestionView(context, question);                    
                     break;
 
-                case QAType.EditableText:
+                case QAType.Text:
                     resultView = GetTextQuestionView(context, question);
                     break;
 
-                case QAType.EditableNumeric:
+                case QAType.TextNumeric:
                     resultView = GetTextQuestionView(context, question, true);
                     break;
 
-                case QAType.Basic:
+                case QAType.BasicOption:
                     {
                         resultView = GetBasicQuestionView(context, question);
                         break;
                     }
 
-                case QAType.Vehicle:
+                case QAType.VehicleOption:
                     {
                         resultView = GetVehicleQuestionView(context, question, navigator);
                         break;
                     }
 
 
-                case QAType.Property:
+                case QAType.HouseOption:
                     {
                         resultView = GetPropertyQuestionView(context, question, navigator);
                         break;
@@ -62,24 +63,24 @@ namespace Zalvenia.ElreRio.Droid.Screens.QuoteRequest
 
                 // Person and Dependant share the same view, but the right button always opens the
                 // dependant list.
-                case QAType.Person:
-                case QAType.Dependant:
+                case QAType.BeneficiaryOption:
+                case QAType.BeneficiaryOptionWhoNotTravelling:
                     {
                         resultView = GetBeneficiaryQuestionView(context, question, navigator);
                         break;
                     }
                 
-                case QAType.Attachment:
+                case QAType.Attachments:
                     {
                         resultView = GetAttachmentsQuestionView(context, question);
                         break;
                     }
-                case QAType.AttachementOnlyPDF:
+                case QAType.PDFAttachments:
                     {
                         resultView = GetAttachmentsPDFQuestionView(context, question);
                         break;
                     }
-                case QAType.StaticNotes:
+                case QAType.Notes:
                     {
                         resultView = GetNotesQuestionView(context, question);
                         break;
@@ -122,7 +123,7 @@ namespace Zalvenia.ElreRio.Droid.Screens.QuoteRequest
                 RightButtonHidden = false,
                 QuestionView = resultView,
                 DetailViews = detailViews,
-                RightButtonCallback = () => { navigator?.NavigateTo((int)global::Zalvenia.ElreRio.Core.Definition.Enums.Screens.BeneficiaryList, (int)BeneficiaryType.Dependant, false); }
+                RightButtonCallback = () => { navigator?.NavigateTo((int)ScreenKey.ProfileDependants, false); }
             };
 
             return allViews;
@@ -157,7 +158,7 @@ namespace Zalvenia.ElreRio.Droid.Screens.QuoteRequest
                 RightButtonHidden = false,
                 QuestionView = resultView,
                 DetailViews = detailViews,
-                RightButtonCallback = () => { navigator?.NavigateTo((int)global::Zalvenia.ElreRio.Core.Definition.Enums.Screens.BeneficiaryList, (int)BeneficiaryType.Property, false); }
+                RightButtonCallback = () => { navigator?.NavigateTo((int)ScreenKey.ProfileProperty, false); }
             };
 
             return allViews;
@@ -192,7 +193,7 @@ namespace Zalvenia.ElreRio.Droid.Screens.QuoteRequest
                 RightButtonHidden = false,
                 QuestionView = resultView,
                 DetailViews = detailViews,
-                RightButtonCallback = () => { navigator?.NavigateTo((int)global::Zalvenia.ElreRio.Core.Definition.Enums.Screens.BeneficiaryList, (int)BeneficiaryType.Vehicle, false); }
+                RightButtonCallback = () => { navigator?.NavigateTo((int)ScreenKey.ProfileVehicle, false); }
             };
 
             return allViews;

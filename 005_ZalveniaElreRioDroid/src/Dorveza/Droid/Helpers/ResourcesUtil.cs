@@ -30,7 +30,7 @@ namespace Dorveza.Droid.Helpers
         /// <summary>
         /// 0 when there is no drawable of that name.
         /// </summary>
-        public static int GetDrawable(string name)
+        public static int GetDrawable(this string name)
         {
             var context = Application.Context;
             return context.Resources.GetIdentifier(name, "drawable", context.PackageName);
