@@ -3,6 +3,7 @@ using Android.OS;
 using Android.Support.Percent;
 using Android.Util;
 using Android.Views;
+using Android.Widget;
 using Dorveza.Core.Interfaces.Views;
 using Dorveza.Droid.Helpers;
 using Microsoft.Practices.ServiceLocation;
