@@ -25,7 +25,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         private Membership _membership;
         private AgentManager _agentManager;
         private MembershipManager _membershipManager;
-        private RelayCommandEx<Membership> _getMembershipCardCommand;
+        private RelayCommandEx<Tuple<Agent, Membership>> _getMembershipCardCommand;
         private RelayCommand<string, bool> _addAgentServiceCommand;
         private RelayCommand _navigateToProfileFormCommand;
         private RelayCommand _goBackCommand;
@@ -87,12 +87,11 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             base.InitCommands();
 
-            _getMembershipCardCommand = new RelayCommandEx<Membership>(() =>
+            _getMembershipCardCommand = new RelayCommandEx<Tuple<Agent, Membership>>(() =>
             {
                 var agent = Agent ?? AgentManager.GetAgentById(AgentId);
                 var data = MembershipManager.GetMembership(AppData.Instance.User.UserId, agent.UserId ?? agent.AgentId);
-                Agent = agent;
-                return new Membership
+                return Tuple.Create(agent, new Membership
                 {
                     MemberCode = data.QRCode,
                     MemberNumber = data.MemberNumber,
@@ -100,7 +99,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     RedeemCode = data.Redeem,
                     AvatarUrl = data.CustomerInfor == null ? null : ServiceManager.GetImageUrl(data.CustomerInfor.AvatarId, true),
                     BenefitInfo = data.BenefitInfo
-                };
+                });
             });
 
             _addAgentServiceCommand = new RelayCommand<string, bool>(refNumber => AgentManager.AddAgentRelationship(refNumber));
@@ -108,7 +107,12 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public void GetMembershipCard()
         {
-            _getMembershipCardCommand.ExecuteAsync(this, membership => Membership = membership);
+            // Set here, on the calling thread, as the screen's bindings expect.
+            _getMembershipCardCommand.ExecuteAsync(this, card =>
+            {
+                Agent = card.Item1;
+                Membership = card.Item2;
+            });
         }
 
         /// <summary>
