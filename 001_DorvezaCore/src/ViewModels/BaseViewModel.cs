@@ -44,7 +44,7 @@ namespace Dorveza.Core.ViewModels
             set { _navigator = value; }
         }
 
-        protected IDialogServiceEx DialogService
+        public IDialogServiceEx DialogService
         {
             get { return _dialogService ?? (_dialogService = ServiceLocator.Current.GetInstance<IDialogServiceEx>()); }
         }

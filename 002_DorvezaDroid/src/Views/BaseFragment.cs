@@ -28,7 +28,9 @@ namespace Dorveza.Droid.Views
 
         #region Abstract methdos
 
-        protected abstract void SetBindings();
+        protected virtual void SetBindings()
+        {
+        }
 
         #endregion
 

@@ -57,6 +57,8 @@ namespace Dorveza.Droid.Views
 
         protected T FindViewById<T>(int id) where T : View => RootView?.FindViewById<T>(id);
 
+        protected View FindViewById(int id) => RootView?.FindViewById(id);
+
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             if (RootView == null)
