@@ -53,6 +53,8 @@ namespace Android.Widget
 
         public void SetColorFilter(Color color, PorterDuff.Mode mode) => ColorFilter = new PorterDuffColorFilter(color, mode);
 
+        public void SetColorFilter(ColorFilter cf) => ColorFilter = cf;
+
         public virtual void SetScaleType(ScaleType scaleType) => _scaleType = scaleType;
 
         public virtual void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;

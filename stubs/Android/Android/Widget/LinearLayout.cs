@@ -32,6 +32,8 @@ namespace Android.Widget
 
         public Orientation Orientation { get; set; }
 
+        public float WeightSum { get; set; }
+
         public GravityFlags Gravity { get; private set; }
 
         public void SetGravity(GravityFlags gravity) => Gravity = gravity;

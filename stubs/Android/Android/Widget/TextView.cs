@@ -41,6 +41,16 @@ namespace Android.Widget
         }
 
         /// <summary>
+        /// The drawables shown left, above, right and below the text.
+        /// </summary>
+        public Android.Graphics.Drawables.Drawable[] CompoundDrawables { get; private set; } = new Android.Graphics.Drawables.Drawable[4];
+
+        public void SetCompoundDrawablesWithIntrinsicBounds(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom)
+        {
+            CompoundDrawables = new[] { left, top, right, bottom };
+        }
+
+        /// <summary>
         /// Setting it tells the watchers before, as and after the change, and the text events.
         /// </summary>
         public string Text

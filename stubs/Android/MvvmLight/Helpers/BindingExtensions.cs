@@ -14,6 +14,10 @@ namespace GalaSoft.MvvmLight.Helpers
     {
         public static Binding<TSource, TSource> SetBinding<TSource>(this object target, Expression<Func<TSource>> sourcePropertyExpression) => new Binding<TSource, TSource>(sourcePropertyExpression, null);
 
+        public static Binding<TSource, TSource> SetBinding<TSource>(this object target, Expression<Func<TSource>> sourcePropertyExpression, TSource fallbackValue, TSource targetNullValue) => new Binding<TSource, TSource>(sourcePropertyExpression, null, fallbackValue, targetNullValue);
+
+        public static Binding<TSource, TSource> SetBinding<TSource>(this object target, Expression<Func<TSource>> sourcePropertyExpression, Action whenSourceChanges) => target.SetBinding(sourcePropertyExpression).WhenSourceChanges(whenSourceChanges);
+
         public static Binding<TSource, TTarget> SetBinding<TSource, TTarget>(this object target, Expression<Func<TSource>> sourcePropertyExpression, Expression<Func<TTarget>> targetPropertyExpression) => new Binding<TSource, TTarget>(sourcePropertyExpression, targetPropertyExpression);
 
         public static void SetCommand(this object element, string eventName, ICommand command)

@@ -18,11 +18,15 @@ namespace GalaSoft.MvvmLight.Helpers
         private readonly MemberInfo[] _path;
         private readonly Action<TTarget> _setTarget;
         private readonly List<(INotifyPropertyChanged Source, PropertyChangedEventHandler Handler)> _listeners = new List<(INotifyPropertyChanged, PropertyChangedEventHandler)>();
+        private readonly TSource _fallbackValue;
+        private readonly TSource _targetNullValue;
         private Action _onSourceChanged;
         private bool _detached;
 
-        internal Binding(Expression<Func<TSource>> sourcePropertyExpression, Expression<Func<TTarget>> targetPropertyExpression)
+        internal Binding(Expression<Func<TSource>> sourcePropertyExpression, Expression<Func<TTarget>> targetPropertyExpression, TSource fallbackValue = default, TSource targetNullValue = default)
         {
+            _fallbackValue = fallbackValue;
+            _targetNullValue = targetNullValue;
             var members = new List<MemberInfo>();
             var expression = sourcePropertyExpression.Body;
             while (expression is MemberExpression member && member.Expression != null)
@@ -40,14 +44,20 @@ namespace GalaSoft.MvvmLight.Helpers
         }
 
         /// <summary>
-        /// The source's current value (default when an object on the path is null).
+        /// The source's current value: the fallback value when an object on the path is null, the
+        /// target-null value when the value itself is.
         /// </summary>
         public TSource Value
         {
             get
             {
+                if (_path.Length > 0 && Evaluate(_path.Length - 1) == null)
+                {
+                    return _fallbackValue;
+                }
+
                 var value = Evaluate(_path.Length);
-                return value == null ? default : (TSource)value;
+                return value == null ? _targetNullValue : (TSource)value;
             }
         }
 
