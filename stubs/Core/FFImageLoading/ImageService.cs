@@ -1,8 +1,12 @@
-// Stands in for FFImageLoading (not served here): the shared image service and its
-// configuration. Image loads on a platform read Config.
+// Stands in for FFImageLoading (not served here): the shared image service, its configuration,
+// and where an image is loaded from, as the start of a fluent TaskParameter.
 using System;
+using System.IO;
 using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
 using FFImageLoading.Config;
+using FFImageLoading.Work;
 
 namespace FFImageLoading
 {
@@ -37,5 +41,32 @@ namespace FFImageLoading
             }
             _config = config;
         }
+
+        /// <summary>
+        /// Downloaded with the configured HttpClient.
+        /// </summary>
+        public TaskParameter LoadUrl(string url) => new TaskParameter(async token =>
+        {
+            var response = await Config.HttpClient.GetAsync(url, token);
+            response.EnsureSuccessStatusCode();
+            return await response.Content.ReadAsByteArrayAsync();
+        }, null);
+
+        public TaskParameter LoadFile(string filepath) => new TaskParameter(token => Task.FromResult(File.ReadAllBytes(filepath)), null);
+
+        public TaskParameter LoadStream(Func<CancellationToken, Task<Stream>> stream) => new TaskParameter(async token =>
+        {
+            using (var source = await stream(token))
+            using (var bytes = new MemoryStream())
+            {
+                await source.CopyToAsync(bytes);
+                return bytes.ToArray();
+            }
+        }, null);
+
+        /// <summary>
+        /// A drawable of the app's resources, by name.
+        /// </summary>
+        public TaskParameter LoadCompiledResource(string resourceName) => new TaskParameter(null, resourceName);
     }
 }

@@ -22,6 +22,8 @@ namespace FFImageLoading.Transformations
 
         public string Key => "CircleTransformation,borderSize=" + _borderSize + ",borderHexColor=" + _borderHexColor;
 
+        object ITransformation.Transform(object image) => Transform((Bitmap)image);
+
         public Bitmap Transform(Bitmap source)
         {
             var side = System.Math.Min(source.Width, source.Height);

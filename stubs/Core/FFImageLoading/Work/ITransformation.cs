@@ -1,11 +1,11 @@
 // Stands in for FFImageLoading's ITransformation (not served here): a change made to a loaded
-// image before it is shown.
+// image before it is shown. The image is the platform's own (an Android Bitmap).
 namespace FFImageLoading.Work
 {
     public interface ITransformation
     {
         string Key { get; }
 
-        Android.Graphics.Bitmap Transform(Android.Graphics.Bitmap source);
+        object Transform(object image);
     }
 }
