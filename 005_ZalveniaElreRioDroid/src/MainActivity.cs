@@ -20,6 +20,7 @@ using GalaSoft.MvvmLight.Ioc;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Configs;
+using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 using Zalvenia.ElreRio.Core.Services;
@@ -55,6 +56,9 @@ namespace Zalvenia.ElreRio.Droid
             if (isFirstUse)
             {
                 preferences.Edit().PutBoolean(Constant.IsFirstUseKey, false).Apply();
+                // AppData.Start loads the tenant's configuration only on later starts, and the first
+                // start's screens read it too.
+                ServiceLocator.Current.GetInstance<TenantManager>().LoadTenantConfigs();
             }
 
             AppData.Instance.Start(isFirstUse);

@@ -1135,8 +1135,9 @@ namespace ElreRio.Server
 
         private void MapTenant()
         {
-            On("GET api/Tenant/Info", call => Store.Text(Tenant(null), "Name"));
-            On("GET api/Tenant/Configs", call => Tenant(call.Str("id"))["Configs"]);
+            // The app asks for its tenant and that tenant's configuration before anyone signs in.
+            On("GET api/Tenant/Info", call => Store.Text(Tenant(null), "Key"), true);
+            On("GET api/Tenant/Configs", call => Tenant(call.Str("id"))["Configs"], true);
             On("GET api/Tenant/ReferralMessage", call => Data(new JObject { ["ReferralMessage"] = Tenant(null)["ReferralMessage"] }));
             On("GET api/Bookings", call => Page(call, call.Mine("Bookings").Where(x => call.Str("id") == null || Store.Text(x, "OrganizerUserId") == call.Str("id")).OrderBy(x => (DateTime?)x["WhenFrom"])));
             On("GET api/Bookings/Details", call => call.MineById("Bookings", "Id", call.Str("id")));

@@ -6,6 +6,7 @@ using Android.Widget;
 using Dorveza.Core.Definition;
 using Dorveza.Droid.Helpers;
 using Dorveza.Droid.Views;
+using FFImageLoading;
 using FFImageLoading.Transformations;
 using Newtonsoft.Json;
 using Zalvenia.ElreRio.Core.Definition;

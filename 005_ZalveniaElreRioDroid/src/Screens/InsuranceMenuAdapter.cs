@@ -7,6 +7,7 @@ using Android.Support.V7.Widget;
 
 using Dorveza.Droid.Helpers;
 
+using FFImageLoading;
 using FFImageLoading.Views;
 
 using Zalvenia.ElreRio.Core;

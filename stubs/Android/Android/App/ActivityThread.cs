@@ -43,6 +43,11 @@ namespace Android.App
 
         public Activity TopActivity => _stack.LastOrDefault();
 
+        /// <summary>
+        /// The app's shared preferences by name, kept in memory for this run.
+        /// </summary>
+        internal Dictionary<string, ISharedPreferences> Preferences { get; } = new Dictionary<string, ISharedPreferences>();
+
         public IReadOnlyList<Activity> Activities => _stack;
 
         /// <summary>

@@ -17,7 +17,6 @@ namespace Android.Content
         public const string LayoutInflaterService = "layout_inflater";
         public const string WindowService = "window";
 
-        private static readonly Dictionary<string, ISharedPreferences> _preferences = new Dictionary<string, ISharedPreferences>();
 
         public virtual Resources Resources => Resources.App;
 
@@ -89,15 +88,16 @@ namespace Android.Content
         public virtual void StartActivity(Type type) => StartActivity(new Intent(this, type));
 
         /// <summary>
-        /// One store per name for the process, kept in memory.
+        /// One store per name for the app's run, kept in memory.
         /// </summary>
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode)
         {
-            lock (_preferences)
+            var stores = ActivityThread.Current.Preferences;
+            lock (stores)
             {
-                if (!_preferences.TryGetValue(name, out var preferences))
+                if (!stores.TryGetValue(name, out var preferences))
                 {
-                    _preferences[name] = preferences = new SharedPreferences();
+                    stores[name] = preferences = new SharedPreferences();
                 }
 
                 return preferences;
