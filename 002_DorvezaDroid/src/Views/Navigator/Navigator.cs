@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Android.App;
 using Android.Support.V4.App;
@@ -72,7 +73,7 @@ namespace Dorveza.Droid.Views.Navigator
 
             if (createNewInstance || !_screens.TryGetValue(pageKey, out var screen))
             {
-                screen = (IScreen)Activator.CreateInstance(type);
+                screen = Create(type, parameter);
                 if (createNewInstance)
                 {
                     screen.IsCreatedAsANewInstance = true;
@@ -154,6 +155,19 @@ namespace Dorveza.Droid.Views.Navigator
         {
             var intent = new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(url));
             BaseActivity.Instance.StartActivity(intent);
+        }
+
+        /// <summary>
+        /// A screen whose constructor takes the parameter (an object[] spread over its
+        /// arguments) gets it there; any other is made with its parameterless constructor.
+        /// </summary>
+        private static IScreen Create(Type type, object parameter)
+        {
+            var args = parameter as object[] ?? new[] { parameter };
+            var constructor = parameter == null ? null : type.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+                .FirstOrDefault(c => c.GetParameters().Length == args.Length
+                    && c.GetParameters().Zip(args, (p, a) => a == null ? !p.ParameterType.IsValueType : p.ParameterType.IsInstanceOfType(a)).All(ok => ok));
+            return (IScreen)(constructor?.Invoke(args) ?? Activator.CreateInstance(type, true));
         }
 
         private void Show(IScreen screen, FragmentTransit transit)

@@ -18,6 +18,8 @@ namespace Android.Views
 
         private IOnClickListener _onClickListener;
         private ViewTreeObserver _viewTreeObserver;
+        private ViewStates _visibility = ViewStates.Visible;
+        private bool _enabled = true;
 
         public View(Context context) : this(context, null)
         {
@@ -42,13 +44,13 @@ namespace Android.Views
                     Id = ResourceStore.ReferenceId(id);
                 }
 
-                Visibility = set.Get("android:visibility") switch
+                _visibility = set.Get("android:visibility") switch
                 {
                     "gone" => ViewStates.Gone,
                     "invisible" => ViewStates.Invisible,
                     _ => ViewStates.Visible
                 };
-                Enabled = set.Get("android:enabled") != "false";
+                _enabled = set.Get("android:enabled") != "false";
                 var tag = set.Resolved("android:tag");
                 if (tag != null)
                 {
@@ -69,9 +71,12 @@ namespace Android.Views
 
         public virtual int Id { get; set; } = NoId;
 
-        public virtual ViewStates Visibility { get; set; } = ViewStates.Visible;
+        /// <summary>
+        /// As on Android, the constructor sets the state itself and calls no override.
+        /// </summary>
+        public virtual ViewStates Visibility { get => _visibility; set => _visibility = value; }
 
-        public virtual bool Enabled { get; set; } = true;
+        public virtual bool Enabled { get => _enabled; set => _enabled = value; }
 
         public Java.Lang.Object Tag { get; set; }
 
