@@ -76,7 +76,14 @@ namespace GalaSoft.MvvmLight.Helpers
 
         private void Update()
         {
-            _setTarget?.Invoke(Convert(Value));
+            // A value of a type the target can't take (a list bound to an array) is left to the
+            // WhenSourceChanges action, which the callers write for that.
+            var value = Value;
+            if (value is TTarget || value == null || value is IConvertible || typeof(TTarget) == typeof(string))
+            {
+                _setTarget?.Invoke(Convert(value));
+            }
+
             _onSourceChanged?.Invoke();
         }
 
