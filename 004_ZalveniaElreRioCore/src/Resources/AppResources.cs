@@ -284,7 +284,7 @@ namespace Zalvenia.ElreRio.Core.Resources
         public static string LifeTPD => "Total permanent disablement";
         public static string LoginWithWrongRole => "This account cannot sign in to this app.";
         public static string LogoutContent => "Do you want to log out?";
-        public static string LogoutMembershipCard => "Log out";
+        public static string LogoutMembershipCard => "Or log out";
         public static string LogoutTitle => "Log out";
         public static string MainTabHealthItem => "Health";
         public static string MainTabLifeStyleItem => "Lifestyle";

@@ -55,7 +55,21 @@ namespace Android.Support.V7.Widget
             _adapter?.Detach(this);
             _adapter = adapter;
             _adapter?.Attach(this);
-            Rebuild();
+            if (RootView is DecorLayout)
+            {
+                Rebuild();
+            }
+            else
+            {
+                // As on Android, a list not yet in a window asks its adapter at the next layout.
+                Post(() =>
+                {
+                    if (_adapter == adapter)
+                    {
+                        Rebuild();
+                    }
+                });
+            }
         }
 
         private readonly List<OnScrollListener> _scrollListeners = new List<OnScrollListener>();
