@@ -5,8 +5,9 @@ using Dorveza.Droid.Views;
 namespace Dorveza.Droid.Helpers
 {
     /// <summary>
-    /// Decides what the system back key does: the navigator that navigated last goes back, else
-    /// the one before it, and when none has a screen to go back to, the activity finishes.
+    /// Decides what the system back key does: of the shown activity's navigators, the one that
+    /// navigated last goes back, else the one before it, and when none has a screen to go back
+    /// to, the activity finishes.
     /// </summary>
     public class SystemBackHandler
     {
@@ -25,7 +26,7 @@ namespace Dorveza.Droid.Helpers
 
         public void GoBack()
         {
-            var navigator = Enumerable.Reverse(_navigators).FirstOrDefault(n => n.CanGoBack);
+            var navigator = Enumerable.Reverse(_navigators).FirstOrDefault(n => n.CanGoBack && n.Activity == BaseActivity.Instance);
             if (navigator != null)
             {
                 navigator.GoBack();

@@ -43,8 +43,14 @@ namespace Dorveza.Droid.Views.Navigator
         /// </summary>
         public bool CanGoBack => _backStack.Count > 0 && (_current as Fragment)?.IsAdded == true;
 
+        /// <summary>
+        /// The activity whose screens this navigator shows.
+        /// </summary>
+        internal Activity Activity { get; private set; }
+
         public void Initialize(Activity activity, FragmentManager fragmentManager, int containerId)
         {
+            Activity = activity;
             _fragmentManager = fragmentManager;
             _containerId = containerId;
         }
