@@ -17,12 +17,19 @@ namespace ElreRio.Tests.Droid
     /// <summary>
     /// The app as the device stand-in runs it: its SplashActivity launched against the server
     /// stand-in, which ServiceConfig reaches through ELRERIO_SERVICE_URL, on a device with no data
-    /// left from an earlier run.
+    /// left from an earlier test run.
     /// </summary>
     public sealed class AppHost
     {
         private static readonly Lazy<WebApplication> _server = new Lazy<WebApplication>(() =>
         {
+            // The device's files go before the first launch only: a later launch in this process
+            // still meets connections that the earlier ones' static parts hold open.
+            var data = Path.Combine(Path.GetTempPath(), "android-device");
+            if (Directory.Exists(data))
+            {
+                Directory.Delete(data, true);
+            }
             var server = ElreRio.Server.Program.Start("--urls", "http://127.0.0.1:0");
             System.Environment.SetEnvironmentVariable("ELRERIO_SERVICE_URL", server.Urls.First());
             return server;
@@ -31,11 +38,6 @@ namespace ElreRio.Tests.Droid
         public AppHost()
         {
             _ = _server.Value;
-            var data = Path.Combine(Path.GetTempPath(), "android-device");
-            if (Directory.Exists(data))
-            {
-                Directory.Delete(data, true);
-            }
             Thread = ActivityThread.Launch(typeof(Zalvenia.ElreRio.Droid.MainActivity).Assembly);
             Pump();
         }
