@@ -89,8 +89,6 @@ namespace ElreRio.Tests.Droid
             ScreenKey.MyDocumentView, // the seed holds no document to open
             ScreenKey.DashboardContainer, ScreenKey.MyPoliciesContainer, // BeneficiaryViewHolder reads a null beneficiary role
             ScreenKey.QuickAccess, ScreenKey.Offers, // a sub tab's key is bound to no screen in NavigationConfig
-            ScreenKey.LocateClinics, ScreenKey.CheckInClinics, // the clinics list is null when its binding first runs
-            ScreenKey.FFFReport, ScreenKey.AddPolicyContainer, // GoogleMapView has no Context when the map stand-in calls OnMapReady
         };
 
         [Fact]
