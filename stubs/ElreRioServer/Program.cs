@@ -283,7 +283,8 @@ namespace ElreRio.Server
                 var policies = call.Mine("Policies").Where(p => p["Beneficiaries"]?.Any(b => Store.Text((JObject)b, "DependantId") == Store.Text(dependant, "DependantId")) == true).ToList();
                 return new JObject { ["Title"] = $"{dependant["FirstName"]} {dependant["LastName"]}", ["Beneficiary"] = dependant, ["NumberOfPolicy"] = policies.Count, ["ProductCategoryStatistics"] = Summary(policies) };
             })));
-            On("GET api/Customer/Dashboard/BAP", call => new JArray(new JObject { ["Title"] = $"{call.User["FirstName"]} {call.User["LastName"]}", ["NumberOfPolicy"] = call.Mine("Policies").Count(), ["ProductCategoryStatistics"] = Summary(call.Mine("Policies")) }));
+            // The customer's own entry: the app names it by the role Other / Applicant.
+            On("GET api/Customer/Dashboard/BAP", call => new JArray(new JObject { ["Title"] = $"{call.User["FirstName"]} {call.User["LastName"]}", ["Beneficiary"] = new JObject { ["FirstName"] = call.User["FirstName"], ["LastName"] = call.User["LastName"], ["RelationshipRole"] = "Other", ["OtherRelationshipRole"] = "Applicant" }, ["NumberOfPolicy"] = call.Mine("Policies").Count(), ["ProductCategoryStatistics"] = Summary(call.Mine("Policies")) }));
             foreach (var kind in new[] { "FutureNeeds", "RiskProfile", "Coverage", "NeedAssessment" })
             {
                 On("POST api/Customer/" + kind, call =>

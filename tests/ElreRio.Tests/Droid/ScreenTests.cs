@@ -67,6 +67,7 @@ namespace ElreRio.Tests.Droid
                 [ScreenKey.KYCMyHealth] = () => Get(() => Manager<FutureNeedsManager>().GetFutureNeeds()),
                 [ScreenKey.NewsPromotionDetails] = () => Get(() => Manager<HomeManager>().GetNewsPromotionDetails("n1")),
                 [ScreenKey.MyBookingDetails] = () => "b1",
+                [ScreenKey.MyDocumentView] = () => "doc1",
                 [ScreenKey.ExternalPage] = () => url,
                 [ScreenKey.ExternalHeaderPage] = () => url,
                 [ScreenKey.AgentClaimDetails] = () => claim,
@@ -85,9 +86,6 @@ namespace ElreRio.Tests.Droid
         /// </summary>
         private static readonly ScreenKey[] _excluded =
         {
-            ScreenKey.PhoneNumberConfirmationContainer, // no caller; its layout lacks the view its child fragment goes in
-            ScreenKey.MyDocumentView, // the seed holds no document to open
-            ScreenKey.DashboardContainer, ScreenKey.MyPoliciesContainer, // BeneficiaryViewHolder reads a null beneficiary role
             ScreenKey.QuickAccess, ScreenKey.Offers, // a sub tab's key is bound to no screen in NavigationConfig
             ScreenKey.PartnerInfo, ScreenKey.HomeV2, // a sub tab gets a null constructor argument
             ScreenKey.LocateClinics, ScreenKey.CheckInClinics, // the clinics list is null when its binding first runs

@@ -24,6 +24,8 @@ namespace Android.Support.V4.App
         private readonly List<Fragment> _added = new List<Fragment>();
         private readonly List<Fragment> _active = new List<Fragment>();
         private readonly List<FragmentTransaction> _backStack = new List<FragmentTransaction>();
+        private readonly Queue<FragmentTransaction> _pending = new Queue<FragmentTransaction>();
+        private bool _executing;
         private int _state;
 
         internal FragmentManager(FragmentActivity activity, Fragment parent)
@@ -47,7 +49,7 @@ namespace Android.Support.V4.App
         public Fragment FindFragmentByTag(string tag) => _added.LastOrDefault(f => f.Tag == tag) ?? _active.LastOrDefault(f => f.Tag == tag);
 
         /// <summary>
-        /// Commits take effect at once, so nothing is ever pending.
+        /// Commits take effect at once (or right after the one running), so nothing is left pending.
         /// </summary>
         public bool ExecutePendingTransactions() => false;
 
@@ -120,7 +122,33 @@ namespace Android.Support.V4.App
             }
         }
 
+        /// <summary>
+        /// As on Android, a commit made while a transaction runs (from a fragment's lifecycle
+        /// call) waits until that one is done, so its container is in place by then.
+        /// </summary>
         internal void Execute(FragmentTransaction transaction)
+        {
+            _pending.Enqueue(transaction);
+            if (_executing)
+            {
+                return;
+            }
+
+            _executing = true;
+            try
+            {
+                while (_pending.Count > 0)
+                {
+                    Run(_pending.Dequeue());
+                }
+            }
+            finally
+            {
+                _executing = false;
+            }
+        }
+
+        private void Run(FragmentTransaction transaction)
         {
             Animate(transaction, false, false);
             transaction.Apply();
