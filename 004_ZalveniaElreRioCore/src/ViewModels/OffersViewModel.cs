@@ -29,7 +29,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 tabItems.Add(new SubTabItem()
                 {
                     Title = AppResources.OfftersTabOne,
-                    ContentType = (int)ScreenKey.NewsAndPromotions,
+                    ContentType = (int)ScreenKey.NewsList,
                     Parameters = new object[] { NewsType.NewsAndOffers, NewsCategory.LifestyleInsurance }
                 });
             }

@@ -86,7 +86,8 @@ namespace ElreRio.Tests.Droid
         /// </summary>
         private static readonly ScreenKey[] _excluded =
         {
-            ScreenKey.QuickAccess, ScreenKey.Offers, // a sub tab's key is bound to no screen in NavigationConfig
+            ScreenKey.QuickAccess, // its tabs' keys (WidgetNearbyClinics, WidgetKYCPanel, WidgetTandingFeeds) name screens the project has no fragment for
+            ScreenKey.Offers, // its second and third tabs' keys (LoyaltyProgram, LoyaltyProgramWinners) name screens the project has no fragment for
             ScreenKey.PartnerInfo, ScreenKey.HomeV2, // a sub tab gets a null constructor argument
             ScreenKey.LocateClinics, ScreenKey.CheckInClinics, // the clinics list is null when its binding first runs
             ScreenKey.FFFReport, ScreenKey.AddPolicyContainer, // GoogleMapView has no Context when the map stand-in calls OnMapReady
