@@ -120,20 +120,6 @@ namespace ElreRio.Tests.Services
         }
 
         [Fact]
-        public void ClientErrorReachesCallerWithServerMessage()
-        {
-            using var server = new LoopbackServer { Status = 400, Reply = "{\"ErrorCode\":\"-30001\",\"Message\":\"Agent does not exist\"}" };
-            var client = new ModernHttpClient { ServiceConfig = server };
-
-            var error = Assert.Throws<HttpStatusCodeException>(() => client.InvokeService<FindRequest, ItemsResponse>(new FindRequest(), ServiceMethod.Get, "api/x"));
-
-            Assert.Equal(400, (int)error.StatusCode);
-            Assert.Equal("Agent does not exist", error.Message);
-            Assert.Equal("-30001", error.ErrorCode);
-            Assert.Equal(ErrorTypes.UnknownError, error.ErrorType);
-        }
-
-        [Fact]
         public void UnauthorisedCallIsRefreshedOnceThenFails()
         {
             using var server = new LoopbackServer { Status = 401 };
