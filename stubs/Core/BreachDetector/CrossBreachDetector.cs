@@ -6,12 +6,11 @@ namespace Plugin.BreachDetector
         private static IBreachDetector _current;
 
         /// <summary>
-        /// Created on first access; a host may replace it with its own detector.
+        /// Created on first access.
         /// </summary>
         public static IBreachDetector Current
         {
             get { return _current ?? (_current = new BreachDetectorImplementation()); }
-            set { _current = value; }
         }
     }
 }
