@@ -1,3 +1,4 @@
+using Android.Support.Design.Widget;
 using Android.Views;
 using Android.Widget;
 using Xunit;
@@ -34,6 +35,20 @@ namespace ElreRio.Tests.Droid
             _app.Pump(() => _app.Screen == ScreenKey.Main);
 
             Assert.Equal(ScreenKey.Main, _app.Screen);
+        }
+
+        [Fact]
+        public void ATabShowsItsScreenOnTheFirstTap()
+        {
+            TheSeededCustomerSignsInToTheMainTabs();
+            var tabs = (TabLayout)_app.View("tlMainTab");
+
+            tabs.GetTabAt(tabs.TabCount - 1).Select();
+            _app.Pump();
+
+            var container = (ViewGroup)((ViewGroup)_app.View("flContent")).GetChildAt(tabs.TabCount - 1);
+            Assert.Equal(ViewStates.Visible, container.Visibility);
+            Assert.True(((ViewGroup)container.FindViewById(Zalvenia.ElreRio.Droid.Resource.Id.view_container)).ChildCount > 0);
         }
     }
 }

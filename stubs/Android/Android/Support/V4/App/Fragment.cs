@@ -35,7 +35,11 @@ namespace Android.Support.V4.App
 
         public FragmentManager FragmentManager { get; internal set; }
 
-        public FragmentManager ChildFragmentManager => _childFragmentManager ?? (_childFragmentManager = new FragmentManager(null, this));
+        /// <summary>
+        /// As on Android, a child manager made late starts at the state its fragment has reached
+        /// (short of a view while the fragment's view is still being made).
+        /// </summary>
+        public FragmentManager ChildFragmentManager => _childFragmentManager ?? (_childFragmentManager = new FragmentManager(null, this, View == null ? Math.Min(State, FragmentManager.Created) : State));
 
         public Fragment ParentFragment => FragmentManager?.Parent;
 

@@ -28,10 +28,11 @@ namespace Android.Support.V4.App
         private bool _executing;
         private int _state;
 
-        internal FragmentManager(FragmentActivity activity, Fragment parent)
+        internal FragmentManager(FragmentActivity activity, Fragment parent, int state = Initializing)
         {
             _activity = activity;
             Parent = parent;
+            _state = state;
         }
 
         internal FragmentActivity Activity => _activity ?? Parent.Activity;
