@@ -2,6 +2,7 @@
 // view found by its id name among the shown windows (the topmost first).
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Android.App;
 using Android.Runtime;
 using Android.Support.V7.Widget;
@@ -46,8 +47,12 @@ namespace Device
                     return null;
                 case "row" when words.Length == 3 && int.TryParse(words[2], out var row):
                     return Usable(words[1], out var list) ?? Row(list, row);
+                case "push" when words.Length >= 2:
+                    // A push message's data: KEY=VALUE pairs, a value with spaces in double quotes.
+                    _thread.Push(Regex.Matches(line, "(\\w+)=(\"[^\"]*\"|\\S+)").ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value.Trim('"')));
+                    return null;
                 default:
-                    return "commands: show | tap ID | type ID TEXT | row LIST N | back | quit";
+                    return "commands: show | tap ID | type ID TEXT | row LIST N | back | push KEY=VALUE... | quit";
             }
         }
 

@@ -1,9 +1,11 @@
 // The stand-in device: does the phone's part for the app. It starts the app as the launcher does
 // (its Application, then its MainLauncher activity), shows the screen as text, and takes the
 // user's input on standard input, one command a line, run on the app's UI thread:
-//   show | tap ID | type ID TEXT | row LIST N | back | quit
+//   show | tap ID | type ID TEXT | row LIST N | back | push KEY=VALUE... | quit
+// The app's data lasts from one run to the next; with --fresh the app starts as a fresh install.
 // An exception that reaches the device stops the app, as on a phone.
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Android.App;
@@ -21,7 +23,7 @@ namespace Device
             var screen = new Screen(Console.Out);
             try
             {
-                var thread = ActivityThread.Launch(Assembly.Load(args.Length > 0 ? args[0] : AppAssembly));
+                var thread = ActivityThread.Launch(Assembly.Load(args.FirstOrDefault(a => !a.StartsWith("--")) ?? AppAssembly), args.Contains("--fresh"));
                 screen.Print(thread);
                 var handler = new Handler(Looper.MainLooper);
                 new Thread(() =>

@@ -1,5 +1,5 @@
 // Stands in for Xamarin.Essentials (its netstandard build throws on every platform call, so it is
-// not referenced): the position source. This host has no location provider.
+// not referenced): the position source, the phone's position (PhoneState).
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
@@ -7,11 +7,16 @@ namespace Xamarin.Essentials
     public static class Geolocation
     {
         /// <summary>
-        /// No position fix can be had here, so the answer is null, as on a device without a fix.
+        /// As Essentials does, the location permission is asked for first; refused, it throws.
         /// </summary>
-        public static Task<Location> GetLocationAsync(GeolocationRequest request)
+        public static async Task<Location> GetLocationAsync(GeolocationRequest request)
         {
-            return Task.FromResult<Location>(null);
+            if (await Permissions.RequestAsync<Permissions.LocationWhenInUse>() != PermissionStatus.Granted)
+            {
+                throw new PermissionException("LocationWhenInUse permission was not granted: Denied");
+            }
+
+            return PhoneState.Position;
         }
     }
 }

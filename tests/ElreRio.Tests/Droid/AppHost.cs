@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Android.App;
@@ -16,20 +15,13 @@ namespace ElreRio.Tests.Droid
 {
     /// <summary>
     /// The app as the device stand-in runs it: its SplashActivity launched against the server
-    /// stand-in, which ServiceConfig reaches through ELRERIO_SERVICE_URL, on a device with no data
-    /// left from an earlier test run.
+    /// stand-in, which ServiceConfig reaches through ELRERIO_SERVICE_URL, each time as a fresh
+    /// install, with no data left from an earlier launch.
     /// </summary>
     public sealed class AppHost
     {
         private static readonly Lazy<WebApplication> _server = new Lazy<WebApplication>(() =>
         {
-            // The device's files go before the first launch only: a later launch in this process
-            // still meets connections that the earlier ones' static parts hold open.
-            var data = Path.Combine(Path.GetTempPath(), "android-device");
-            if (Directory.Exists(data))
-            {
-                Directory.Delete(data, true);
-            }
             var server = ElreRio.Server.Program.Start("--urls", "http://127.0.0.1:0");
             System.Environment.SetEnvironmentVariable("ELRERIO_SERVICE_URL", server.Urls.First());
             return server;
@@ -38,7 +30,7 @@ namespace ElreRio.Tests.Droid
         public AppHost()
         {
             _ = _server.Value;
-            Thread = ActivityThread.Launch(typeof(Zalvenia.ElreRio.Droid.MainActivity).Assembly);
+            Thread = ActivityThread.Launch(typeof(Zalvenia.ElreRio.Droid.MainActivity).Assembly, freshInstall: true);
             Pump();
         }
 

@@ -118,6 +118,15 @@ namespace Android.App
 
         internal virtual void DispatchActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
 
+        /// <summary>
+        /// A SingleTask activity already running is started again with this intent.
+        /// </summary>
+        protected virtual void OnNewIntent(Intent intent)
+        {
+        }
+
+        internal void DispatchNewIntent(Intent intent) => OnNewIntent(intent);
+
         public virtual void SetContentView(int layoutResID) => SetContentView(LayoutInflater.Inflate(layoutResID, Window.ContentParent, false));
 
         public virtual void SetContentView(View view) => Window.SetContentView(view);

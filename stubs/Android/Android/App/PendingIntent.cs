@@ -19,6 +19,11 @@ namespace Android.App
 
         internal PendingIntentFlags Flags { get; }
 
+        /// <summary>
+        /// Starts the intent, as from outside the app (a new task, no caller).
+        /// </summary>
+        public void Send() => ActivityThread.Current.StartActivity(Intent, null, -1);
+
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(context, intent, flags);
     }
 }

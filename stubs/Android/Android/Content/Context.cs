@@ -63,7 +63,7 @@ namespace Android.Content
         }
 
         /// <summary>
-        /// The app's private files folder (a folder of the system's temporary folder), made on first use.
+        /// The app's private files folder (in the app's data folder, ActivityThread.DataPath), made on first use.
         /// </summary>
         public virtual Java.IO.File FilesDir => DataDir("files");
 
@@ -78,7 +78,7 @@ namespace Android.Content
 
         private Java.IO.File DataDir(string name)
         {
-            var dir = new Java.IO.File(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "android-device", "data", PackageName, name));
+            var dir = new Java.IO.File(System.IO.Path.Combine(ActivityThread.DataPath, name));
             dir.Mkdirs();
             return dir;
         }
@@ -88,7 +88,7 @@ namespace Android.Content
         public virtual void StartActivity(Type type) => StartActivity(new Intent(this, type));
 
         /// <summary>
-        /// One store per name for the app's run, kept in memory.
+        /// One store per name, kept in the app's data folder.
         /// </summary>
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode)
         {
@@ -97,7 +97,7 @@ namespace Android.Content
             {
                 if (!stores.TryGetValue(name, out var preferences))
                 {
-                    stores[name] = preferences = new SharedPreferences();
+                    stores[name] = preferences = new SharedPreferences(System.IO.Path.Combine(ActivityThread.DataPath, "shared_prefs", name + ".xml"));
                 }
 
                 return preferences;

@@ -11,6 +11,8 @@ namespace Android.Content
         public const string ActionPick = "android.intent.action.PICK";
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionDial = "android.intent.action.DIAL";
+        public const string ActionCall = "android.intent.action.CALL";
+        public const string ActionSendto = "android.intent.action.SENDTO";
         public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
         public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
         public const string ActionChooser = "android.intent.action.CHOOSER";
@@ -119,6 +121,13 @@ namespace Android.Content
             _extras[name] = value;
             return this;
         }
+
+        /// <summary>
+        /// The extras, or null when there are none.
+        /// </summary>
+        public Android.OS.Bundle Extras => _extras.Count == 0 ? null : new Android.OS.Bundle(_extras);
+
+        internal object GetExtra(string name) => _extras.TryGetValue(name, out var value) ? value : null;
 
         public string GetStringExtra(string name) => _extras.TryGetValue(name, out var value) ? value as string ?? value?.ToString() : null;
 

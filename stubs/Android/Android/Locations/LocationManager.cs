@@ -1,6 +1,9 @@
-// Stands in for android.location.LocationManager. This host has no location provider (as the
-// position source of the core stand-ins), so a listener is kept but no fix ever comes.
+// Stands in for android.location.LocationManager: every provider gives the phone's position
+// (PhoneState, which Xamarin.Essentials' Geolocation gives too). The phone does not move, so a
+// listener gets one fix, on the UI thread, and no later one.
 using System.Collections.Generic;
+using Android.OS;
+using Xamarin.Essentials;
 
 namespace Android.Locations
 {
@@ -17,10 +20,24 @@ namespace Android.Locations
         {
         }
 
-        public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener) => _listeners.Add(listener);
+        public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)
+        {
+            _listeners.Add(listener);
+            new Handler(Looper.MainLooper).Post(() =>
+            {
+                if (_listeners.Contains(listener))
+                {
+                    listener.OnLocationChanged(GetLastKnownLocation(provider));
+                }
+            });
+        }
 
         public void RemoveUpdates(ILocationListener listener) => _listeners.Remove(listener);
 
-        public Location GetLastKnownLocation(string provider) => null;
+        public Location GetLastKnownLocation(string provider)
+        {
+            var position = PhoneState.Position;
+            return new Location(provider) { Latitude = position.Latitude, Longitude = position.Longitude };
+        }
     }
 }

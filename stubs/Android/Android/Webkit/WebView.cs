@@ -1,15 +1,20 @@
 // Stands in for android.webkit.WebView. The stand-in device has no browser engine: LoadUrl fetches
-// the page over HTTP (nothing is rendered), tells its client the page started, each server
-// redirect (which the client may take over) and the page finished or failed, and keeps the
-// history of the pages loaded.
+// the page over HTTP and tells its client, in Android's order, of each server redirect (which the
+// client may take over, ending the load), then the page started and finished (or failed) at the
+// address it ended at; it keeps the history of the pages loaded, and shows a page as one line of
+// text, its address and its title (else its text).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
+using Android.Widget;
 
 namespace Android.Webkit
 {
@@ -18,6 +23,7 @@ namespace Android.Webkit
         private static readonly HttpClient _http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
         private readonly List<string> _history = new List<string>();
         private int _current = -1;
+        private TextView _page;
 
         public WebView(Context context) : base(context)
         {
@@ -51,19 +57,13 @@ namespace Android.Webkit
 
         public void SetWebChromeClient(WebChromeClient client) => WebChromeClient = client;
 
-        public void LoadUrl(string url)
-        {
-            _history.RemoveRange(_current + 1, _history.Count - _current - 1);
-            _history.Add(url);
-            _current = _history.Count - 1;
-            Load(url);
-        }
+        public void LoadUrl(string url) => Load(url, -1);
 
         public void GoBack()
         {
             if (CanGoBack())
             {
-                Load(_history[--_current]);
+                Load(_history[_current - 1], _current - 1);
             }
         }
 
@@ -71,7 +71,7 @@ namespace Android.Webkit
         {
             if (_current < _history.Count - 1)
             {
-                Load(_history[++_current]);
+                Load(_history[_current + 1], _current + 1);
             }
         }
 
@@ -86,26 +86,35 @@ namespace Android.Webkit
 
         public void Destroy() => IsDestroyed = true;
 
-        private void Load(string url)
+        /// <summary>
+        /// Fetches the page, following redirects (each one the client may take over), then tells
+        /// the client the page started and finished at the address it ended at, which becomes the
+        /// history entry at the index (-1: a new entry after the current one).
+        /// </summary>
+        private void Load(string url, int index)
         {
-            WebViewClient.OnPageStarted(this, url, null);
             Task.Run(async () =>
             {
+                string page;
+                string error = null;
                 try
                 {
-                    for (var hops = 0; hops < 10; hops++)
+                    for (var hops = 0; ; hops++)
                     {
                         var request = new WebResourceRequest(Android.Net.Uri.Parse(url));
-                        if (await OnUi(() => WebViewClient.ShouldInterceptRequest(this, request)) != null)
+                        var local = await OnUi(() => WebViewClient.ShouldInterceptRequest(this, request));
+                        if (local != null)
                         {
+                            page = await new StreamReader(local.Data).ReadToEndAsync();
                             break;
                         }
 
                         using (var response = await _http.GetAsync(url))
                         {
                             var location = response.Headers.Location;
-                            if ((int)response.StatusCode / 100 != 3 || location == null)
+                            if ((int)response.StatusCode / 100 != 3 || location == null || hops == 20)
                             {
+                                page = await response.Content.ReadAsStringAsync();
                                 break;
                             }
 
@@ -117,22 +126,60 @@ namespace Android.Webkit
                             }
                         }
                     }
-
-                    await OnUi(() =>
-                    {
-                        WebViewClient.OnPageFinished(this, url);
-                        return true;
-                    });
                 }
                 catch (Exception e) when (e is HttpRequestException || e is InvalidOperationException || e is TaskCanceledException)
                 {
-                    await OnUi(() =>
-                    {
-                        WebViewClient.OnReceivedError(this, new WebResourceRequest(Android.Net.Uri.Parse(url)), new WebResourceError(e.Message));
-                        return true;
-                    });
+                    page = null;
+                    error = e.Message;
                 }
+
+                await OnUi(() =>
+                {
+                    if (IsDestroyed)
+                    {
+                        return false;
+                    }
+
+                    if (index < 0)
+                    {
+                        _history.RemoveRange(_current + 1, _history.Count - _current - 1);
+                        _history.Add(url);
+                        _current = _history.Count - 1;
+                    }
+                    else
+                    {
+                        _current = index;
+                        _history[index] = url;
+                    }
+
+                    WebViewClient.OnPageStarted(this, url, null);
+                    Show(url, page ?? error);
+                    if (error != null)
+                    {
+                        WebViewClient.OnReceivedError(this, new WebResourceRequest(Android.Net.Uri.Parse(url)), new WebResourceError(error));
+                    }
+
+                    WebViewClient.OnPageFinished(this, url);
+                    return true;
+                });
             });
+        }
+
+        /// <summary>
+        /// The page as the device shows it: one line of its address and its title, else its text.
+        /// </summary>
+        private void Show(string url, string page)
+        {
+            var title = Regex.Match(page, "<title[^>]*>(.*?)</title>", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups[1].Value;
+            var text = title.Length > 0 ? title : Regex.Replace(Regex.Replace(page, "<(script|style)[^>]*>.*?</\\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase), "<[^>]+>", " ");
+            text = WebUtility.HtmlDecode(Regex.Replace(text, "\\s+", " ")).Trim();
+            if (_page?.Parent != this)
+            {
+                _page = new TextView(Context);
+                AddView(_page);
+            }
+
+            _page.Text = url + " | " + (text.Length > 200 ? text.Substring(0, 200) + "..." : text);
         }
 
         private Task<T> OnUi<T>(Func<T> work)

@@ -1,6 +1,7 @@
-// Stands in for android.content.pm.PackageManager. The stand-in device has only the app, whose
-// activities are started by class, so no activity answers an intent by its action.
+// Stands in for android.content.pm.PackageManager: the app, whose activities are started by
+// class, and the phone's own apps (PhoneApps), which answer intents by their action and data.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Android.Content.PM
 {
@@ -10,7 +11,7 @@ namespace Android.Content.PM
         {
         }
 
-        public ResolveInfo ResolveActivity(Intent intent, PackageInfoFlags flags) => null;
+        public ResolveInfo ResolveActivity(Intent intent, PackageInfoFlags flags) => QueryIntentActivities(intent, flags).FirstOrDefault();
 
         /// <summary>
         /// The app's own package, from its manifest.
@@ -38,6 +39,10 @@ namespace Android.Content.PM
             }
         }
 
-        public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) => new List<ResolveInfo>();
+        public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags)
+        {
+            var app = Android.App.PhoneApps.Find(intent);
+            return app == null ? new List<ResolveInfo>() : new List<ResolveInfo> { new ResolveInfo { ActivityInfo = new ActivityInfo { PackageName = app.Package } } };
+        }
     }
 }

@@ -193,7 +193,7 @@ namespace Android.Support.V4.App
         /// <summary>
         /// As ActivityCompat's: the device's user grants, and the answer reaches this fragment.
         /// </summary>
-        public void RequestPermissions(string[] permissions, int requestCode) => PermissionStore.Request(permissions, results => OnRequestPermissionsResult(requestCode, permissions, results));
+        public void RequestPermissions(string[] permissions, int requestCode) => PermissionStore.Request(Activity, permissions, results => OnRequestPermissionsResult(requestCode, permissions, results));
 
         public bool ShouldShowRequestPermissionRationale(string permission) => false;
 
