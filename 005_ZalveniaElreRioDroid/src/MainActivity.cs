@@ -86,6 +86,7 @@ namespace Zalvenia.ElreRio.Droid
             ioc.Register<IFileManager, FileManager>();
             ioc.Register<IWhatsAppService, WhatsAppService>();
             ioc.Register<IImagePicker>(() => new ImagePickerDialog());
+            ioc.Register<IContactSelector>(() => new ContactSelector());
             ioc.Register<IImageViewer>(() => new ImageViewer());
             ioc.Register<DispatcherHelper, DispatcherHelperImpl>();
             ioc.Register<SharedPreferencesManager>();
