@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net.Http;
 using Android.App;
 using Android.Content;
@@ -18,11 +19,13 @@ using Dorveza.Droid.Views;
 using Dorveza.Droid.Views.Navigator;
 using GalaSoft.MvvmLight.Ioc;
 using Microsoft.Practices.ServiceLocation;
+using Newtonsoft.Json.Linq;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Configs;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
+using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Services;
 using Zalvenia.ElreRio.Core.SignalR;
 using Zalvenia.ElreRio.Droid.Implementations;
@@ -62,6 +65,22 @@ namespace Zalvenia.ElreRio.Droid
             }
 
             AppData.Instance.Start(isFirstUse);
+        }
+
+        /// <summary>
+        /// A tapped push notification starts this activity again with the message's data as its
+        /// extras (ZalveniaFirebaseMessagingService copies each key); the notification manager
+        /// then opens what the message names.
+        /// </summary>
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            var extras = intent.Extras;
+            if (extras?.ContainsKey("NotificationType") == true)
+            {
+                var data = JObject.FromObject(extras.KeySet().ToDictionary(key => key, extras.GetString)).ToObject<NotificationData>();
+                Core.Managers.NotificationManager.Instance.Broadcast(data);
+            }
         }
 
         private static void RegisterServices(INavigator navigator)
