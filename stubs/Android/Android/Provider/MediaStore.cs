@@ -1,5 +1,5 @@
-// Stands in for android.provider.MediaStore (its names only; the stand-in device has no media
-// provider).
+// Stands in for android.provider.MediaStore (its names; the stand-in device's media provider is
+// in ContentResolver).
 namespace Android.Provider
 {
     public static class MediaStore

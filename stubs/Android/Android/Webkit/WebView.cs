@@ -115,6 +115,7 @@ namespace Android.Webkit
                             if ((int)response.StatusCode / 100 != 3 || location == null || hops == 20)
                             {
                                 page = await response.Content.ReadAsStringAsync();
+                                page = page.Length == 0 && !response.IsSuccessStatusCode ? "HTTP ERROR " + (int)response.StatusCode : page;
                                 break;
                             }
 

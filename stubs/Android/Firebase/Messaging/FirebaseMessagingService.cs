@@ -1,5 +1,6 @@
 // Stands in for Firebase's FirebaseMessagingService (not served here): the service that is told of
-// messages pushed to the app and of a new token. Nothing pushes to the stand-in device.
+// messages pushed to the app and of a new token. The device's push command delivers a message
+// (ActivityThread.Push).
 namespace Firebase.Messaging
 {
     public abstract class FirebaseMessagingService : Android.App.Service

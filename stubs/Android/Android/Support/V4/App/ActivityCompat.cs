@@ -1,5 +1,6 @@
 // Stands in for the support library's ActivityCompat: permission requests go to the stand-in
-// device's user (PermissionStore), who grants them, so no rationale is ever due.
+// device's user (PermissionStore), who grants what the manifest declares, so no rationale is ever
+// due.
 using Android.App;
 using Android.Content.PM;
 using Android.Support.V4.Content;
