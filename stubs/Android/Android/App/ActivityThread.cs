@@ -202,7 +202,7 @@ namespace Android.App
                 Move(activity, Resumed);
             }
 
-            if (previous != null && _stack.Contains(previous))
+            if (previous != null && _stack.Contains(previous) && !activity.IsFinishing)
             {
                 Move(previous, Created);
                 if (previous.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true)
