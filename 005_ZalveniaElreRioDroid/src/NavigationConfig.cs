@@ -201,6 +201,9 @@ namespace Zalvenia.ElreRio.Droid
             navi.Configure(ScreenKey.AddPolicy, typeof(Screens.AddPolicy.AddPolicyFragment));
             navi.Configure(ScreenKey.MyNewspaper, typeof(MyNewspaperFragment));
             navi.Configure(ScreenKey.InsuranceMenu, typeof(InsuranceMenuFragment));
+            navi.Configure(ScreenKey.WidgetNearbyClinics, typeof(MembershipCardFragmentV2));
+            navi.Configure(ScreenKey.WidgetKYCPanel, typeof(ProfileContainerFragment));
+            navi.Configure(ScreenKey.WidgetTandingFeeds, typeof(InsuranceMenuFragment));
             navi.Configure(ScreenKey.QuoteDetails, typeof(QuoteDetailsFragment));
             navi.Configure(ScreenKey.QuoteComments, typeof(QuoteCommentsFragment));
             // Home and HomeV2 are both bound, so either key can still be used to open a home page.

@@ -28,6 +28,14 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
         public InsuranceMenuFragment() { }
 
+        protected override void OnCreatedView(LayoutInflater inflater)
+        {
+            base.OnCreatedView(inflater);
+            _recyclerView = RootView.FindViewById<RecyclerView>(Resource.Id.recyclerView);
+            _recyclerView.SetLayoutManager(new LinearLayoutManager(Context, LinearLayoutManager.Vertical, false));
+            _recyclerView.SetAdapter(new InsuranceMenuAdapter(ViewModel.GetItems()));
+        }
+
         public override void OnStart()
         {
             base.OnStart();

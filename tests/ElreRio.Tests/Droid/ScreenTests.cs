@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Android.OS;
+using Android.Views;
 using Android.Widget;
 using Dorveza.Core.Interfaces.Views;
 using Dorveza.Droid.Views.Navigator;
@@ -86,12 +87,10 @@ namespace ElreRio.Tests.Droid
         /// </summary>
         private static readonly ScreenKey[] _excluded =
         {
-            ScreenKey.QuickAccess, // its tabs' keys (WidgetNearbyClinics, WidgetKYCPanel, WidgetTandingFeeds) name screens the project has no fragment for
             ScreenKey.Offers, // its second and third tabs' keys (LoyaltyProgram, LoyaltyProgramWinners) name screens the project has no fragment for
         };
 
-        [Fact]
-        public void EveryBoundScreenOpensForTheSignedInCustomer()
+        private void SignIn()
         {
             _app.View("SkipButton").PerformClick();
             _app.Pump(() => _app.View("input_email") != null);
@@ -100,6 +99,44 @@ namespace ElreRio.Tests.Droid
             _app.View("button_sign_in").PerformClick();
             _app.Pump(() => _app.Screen == ScreenKey.Main);
             _app.Pump();
+        }
+
+        private static View Shown(View view, string text) => view.Visibility != ViewStates.Visible ? null
+            : (view as TextView)?.Text == text ? view
+            : Enumerable.Range(0, (view as ViewGroup)?.ChildCount ?? 0).Select(i => Shown(((ViewGroup)view).GetChildAt(i), text)).FirstOrDefault(v => v != null);
+
+        /// <summary>
+        /// Taps the shown text as a finger would: the nearest view that handles the click takes it.
+        /// </summary>
+        private void Tap(string text)
+        {
+            for (var view = Shown(_app.Thread.Windows.Last(), text); !view.PerformClick(); view = (View)view.Parent)
+            {
+            }
+
+            _app.Pump();
+        }
+
+        [Fact]
+        public void ADetailsScreenOpenedAgainShowsTheItemTappedNow()
+        {
+            SignIn();
+            Tap("My services");
+
+            Tap("24-hour roadside assistance");
+            _app.Thread.Back();
+            _app.Pump();
+            Tap("Travel concierge");
+
+            Assert.NotNull(Shown(_app.Thread.Windows.Last(), "+6565550102"));
+            _app.Thread.Activities.ToList().ForEach(a => a.Finish());
+            _app.Pump();
+        }
+
+        [Fact]
+        public void EveryBoundScreenOpensForTheSignedInCustomer()
+        {
+            SignIn();
 
             var parameters = Parameters();
             var navigator = (Navigator)ServiceLocator.Current.GetInstance<INavigator>();

@@ -77,7 +77,9 @@ namespace Dorveza.Droid.Views.Navigator
                 return;
             }
 
-            if (createNewInstance || !_screens.TryGetValue(pageKey, out var screen))
+            // A kept screen that took another parameter through its constructor cannot show this one.
+            if (createNewInstance || !_screens.TryGetValue(pageKey, out var screen)
+                || (ConstructorFor(type, parameter) != null && !Equals(screen.NavigationParameter, parameter)))
             {
                 screen = Create(type, parameter);
                 if (createNewInstance)
@@ -169,11 +171,19 @@ namespace Dorveza.Droid.Views.Navigator
         /// </summary>
         private static IScreen Create(Type type, object parameter)
         {
+            var constructor = ConstructorFor(type, parameter);
+            return (IScreen)(constructor?.Invoke(parameter as object[] ?? new[] { parameter }) ?? Activator.CreateInstance(type, true));
+        }
+
+        /// <summary>
+        /// The screen's constructor that takes the parameter, or null.
+        /// </summary>
+        private static ConstructorInfo ConstructorFor(Type type, object parameter)
+        {
             var args = parameter as object[] ?? new[] { parameter };
-            var constructor = parameter == null ? null : type.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+            return parameter == null ? null : type.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
                 .FirstOrDefault(c => c.GetParameters().Length == args.Length
                     && c.GetParameters().Zip(args, (p, a) => a == null ? !p.ParameterType.IsValueType : p.ParameterType.IsInstanceOfType(a)).All(ok => ok));
-            return (IScreen)(constructor?.Invoke(args) ?? Activator.CreateInstance(type, true));
         }
 
         private void Show(IScreen screen, FragmentTransit transit)
