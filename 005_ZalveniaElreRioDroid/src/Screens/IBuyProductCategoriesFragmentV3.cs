@@ -20,7 +20,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 {
                     Title = product.Name,
                     IconUrl = product.IconURL,
-                    OnClick = () => viewModel.NavigateToAgentSelectionScreenIfPossible(product)
+                    OnClick = () => viewModel.NavigateToAgentSelectionScreenIfPossible(new IMProductCategory { ProductId = product.ProductId, Name = product.Name })
                 };
             }).ToList();
 
