@@ -7,11 +7,14 @@ using Android.Views.InputMethods;
 namespace Zalvenia.ElreRio.Droid.Views
 {
     /// <summary>
-    /// A one-line search box: each change of its text is told through OnValueChanged, with the box
-    /// as sender, and the keyboard's search key through OnSearchButtonClicked, with the text.
+    /// A one-line search box: each change of its text by the user is told through OnValueChanged,
+    /// with the box as sender, and the keyboard's search key through OnSearchButtonClicked, with
+    /// the text.
     /// </summary>
     public class SearchView : AppCompatEditText
     {
+        private bool _isSettingSearchText;
+
         public event EventHandler<string> OnSearchButtonClicked;
 
         public event EventHandler OnValueChanged;
@@ -26,10 +29,19 @@ namespace Zalvenia.ElreRio.Droid.Views
             Initialize();
         }
 
+        /// <summary>
+        /// Text set here by the caller is not told through OnValueChanged, so it starts no lookup of
+        /// its own.
+        /// </summary>
         public string SearchText
         {
             get => Text;
-            set => Text = value;
+            set
+            {
+                _isSettingSearchText = true;
+                Text = value;
+                _isSettingSearchText = false;
+            }
         }
 
         public string HintText
@@ -41,7 +53,13 @@ namespace Zalvenia.ElreRio.Droid.Views
         private void Initialize()
         {
             ImeOptions = ImeAction.Search;
-            TextChanged += (sender, e) => OnValueChanged?.Invoke(this, EventArgs.Empty);
+            TextChanged += (sender, e) =>
+            {
+                if (!_isSettingSearchText)
+                {
+                    OnValueChanged?.Invoke(this, EventArgs.Empty);
+                }
+            };
             EditorAction += (sender, e) =>
             {
                 e.Handled = e.ActionId == ImeAction.Search;
