@@ -13,9 +13,10 @@ namespace Zalvenia.ElreRio.Core.Configs
         private const string SignalRPort = "";
 
         /// <summary>
-        /// When set, ELRERIO_SERVICE_URL replaces the API, content and SignalR addresses.
+        /// When set, ELRERIO_SERVICE_URL replaces the API, content and SignalR addresses, and the
+        /// scheme and host of SingPass's.
         /// </summary>
-        private static readonly string OverrideUrl = Environment.GetEnvironmentVariable("ELRERIO_SERVICE_URL");
+        internal static readonly string OverrideUrl = Environment.GetEnvironmentVariable("ELRERIO_SERVICE_URL");
 
         public int RequestTimeout => 30;
 
@@ -43,11 +44,19 @@ namespace Zalvenia.ElreRio.Core.Configs
             return Guid.NewGuid().ToString().Substring(0, 8);
         }
 
-        public const string QRCodeUrl = "https://service-portal.example/SingPass/QR";
-        public const string RedirectUrl = "https://mobileapi.service-portal.example/api/SingPass/CallBack";
+        public static readonly string QRCodeUrl = WithServiceUrl("https://service-portal.example/SingPass/QR");
+        public static readonly string RedirectUrl = WithServiceUrl("https://mobileapi.service-portal.example/api/SingPass/CallBack");
         public const string ClientId = "YOUR_SINGPASS_CLIENT_ID";
         public const string Scope = "openid";
         public const string ResponseType = "code";
         public const string AppLink = "elrerio://mobileapi.deeplink-host.example/api/SingPass/CallBack";
+
+        /// <summary>
+        /// The address with ELRERIO_SERVICE_URL, when set, in place of its scheme and host.
+        /// </summary>
+        private static string WithServiceUrl(string url)
+        {
+            return ServiceConfig.OverrideUrl == null ? url : ServiceConfig.OverrideUrl.TrimEnd('/') + new Uri(url).AbsolutePath;
+        }
     }
 }

@@ -1,4 +1,5 @@
 using Android.Views;
+using Zalvenia.ElreRio.Core.Configs;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views;
@@ -109,7 +110,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             // The page-finished handler is set before loading so the first page load is also
             // reported.
             childFragment.OnPageFinished = OnWebPageFinished;
-            LoadUrl("https://portal.example/SingPass/QR");
+            LoadUrl(SingPassConfig.QRCodeUrl);
         }
 
         private void OnWebPageFinished(string url)
@@ -117,7 +118,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             // Sign-in continues only when the callback URL carries both code and state; other
             // pages are ignored.
             if (!string.IsNullOrEmpty(url)
-                && url.StartsWith("https://mobileapi.portal.example/api/SingPass/CallBack", System.StringComparison.InvariantCulture)
+                && url.StartsWith(SingPassConfig.RedirectUrl, System.StringComparison.InvariantCulture)
                 && url.Contains("code=")
                 && url.Contains("state="))
             {

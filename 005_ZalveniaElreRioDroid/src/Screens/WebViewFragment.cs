@@ -13,6 +13,7 @@ using Dorveza.Droid.Helpers;
 using Dorveza.Droid.Views;
 using GalaSoft.MvvmLight.Helpers;
 using Microsoft.Practices.ServiceLocation;
+using Zalvenia.ElreRio.Core.Configs;
 
 namespace Zalvenia.ElreRio.Droid.Screens
 {
@@ -238,7 +239,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
             // The QR portal page gets its own client. Other pages go through BaseWebviewClient,
             // which sends QR-login links to OpenWithSingPassMobile.
-            if (!string.IsNullOrEmpty(url) && url.Contains("https://portal.example/SingPass/QR"))
+            if (!string.IsNullOrEmpty(url) && url.Contains(SingPassConfig.QRCodeUrl))
             {
                 var singPassWebviewClient = new SingPassWebviewClient();
                 singPassWebviewClient.OnWebPageStarted += Client_OnWebPageStarted;
