@@ -1,15 +1,25 @@
-// Stands in for android.view.MotionEvent; the stand-in device has no touch screen, so none is
-// ever dispatched.
+// Stands in for android.view.MotionEvent: what a touch did (down, then up for a tap) and where;
+// the stand-in device draws nothing, so the point is the one it was given.
 namespace Android.Views
 {
     public sealed class MotionEvent : Java.Lang.Object
     {
-        private MotionEvent()
+        private readonly float _x;
+        private readonly float _y;
+
+        private MotionEvent(MotionEventActions action, float x, float y)
         {
+            Action = action;
+            _x = x;
+            _y = y;
         }
 
-        public float GetX() => 0;
+        public MotionEventActions Action { get; }
 
-        public float GetY() => 0;
+        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, MetaState metaState) => new MotionEvent(action, x, y);
+
+        public float GetX() => _x;
+
+        public float GetY() => _y;
     }
 }

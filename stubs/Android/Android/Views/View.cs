@@ -340,9 +340,13 @@ namespace Android.Views
             }
         }
 
+        /// <summary>
+        /// As on Android, a view given a click listener becomes clickable.
+        /// </summary>
         public void SetOnClickListener(IOnClickListener l)
         {
             _onClickListener = l;
+            Clickable = true;
         }
 
         public bool HasOnClickListeners => _onClickListener != null;
@@ -407,7 +411,20 @@ namespace Android.Views
 
         private IOnTouchListener _onTouchListener;
 
-        public virtual bool OnTouchEvent(MotionEvent e) => Enabled && HasOnClickListeners;
+        /// <summary>
+        /// A clickable view takes the touch, and an enabled one is clicked when the finger lifts; a
+        /// view that is not clickable leaves the touch to its parent.
+        /// </summary>
+        public virtual bool OnTouchEvent(MotionEvent e)
+        {
+            var clickable = Clickable || LongClickable;
+            if (clickable && Enabled && e.Action == MotionEventActions.Up)
+            {
+                PerformClick();
+            }
+
+            return clickable;
+        }
 
         public void SetOnTouchListener(IOnTouchListener l) => _onTouchListener = l;
 
