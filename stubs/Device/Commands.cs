@@ -1,9 +1,12 @@
-// The user's input on the stand-in device: taps, typing, list rows and the back key, each on the
-// view found by its id name among the shown windows (the topmost first).
+// The user's input on the stand-in device: taps (dispatched as Android dispatches a touch),
+// typing, list rows, picks in spinners, drop-downs and date pickers, and the back key. A view is
+// named by its id name, by its class name when it has no id (as the screen lists it), or by the
+// "text" it shows; a number after the name takes the Nth of those (0 the first, counted as the
+// screen lists them, the topmost window first), for type, row and pick only when more follows.
 using System;
+using System.Globalization;
 using System.Linq;
 using Android.App;
-using Android.Runtime;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
@@ -12,6 +15,9 @@ namespace Device
 {
     public class Commands
     {
+        private const string Usage = "commands: show | tap VIEW | type VIEW TEXT | row VIEW N | pick VIEW N | pick VIEW YYYY-MM-DD | back | quit"
+            + "\n  VIEW: ID, Class or \"text\", then a count N for the Nth of them (0 the first)";
+
         private readonly ActivityThread _thread;
 
         public Commands(ActivityThread thread)
@@ -24,7 +30,7 @@ namespace Device
         /// </summary>
         public string Run(string line)
         {
-            var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            var words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             switch (words.FirstOrDefault())
             {
                 case null:
@@ -33,23 +39,101 @@ namespace Device
                 case "back":
                     _thread.Back();
                     return null;
-                case "tap" when words.Length == 2:
-                    return Usable(words[1], out var view) ?? (view.PerformClick() ? null : words[1] + " does nothing when tapped");
-                case "type" when words.Length >= 2:
-                    var message = Usable(words[1], out var field);
-                    if (message != null || !(field is TextView textView))
+            }
+
+            var name = Name(words.Length == 2 ? words[1] : string.Empty, out var rest);
+            var first = rest.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            var count = 0;
+            if (first.Length > 0 && (words[0] == "tap" || first.Length == 2) && int.TryParse(first[0], out count))
+            {
+                rest = first.Length == 2 ? first[1] : string.Empty;
+            }
+
+            rest = rest.Trim();
+            View view;
+            switch (words[0])
+            {
+                case "tap" when name != null && rest.Length == 0:
+                    return Find(name, count, out view) ?? (view is Spinner spinner ? Rows(spinner) : Tap(view, name));
+                case "type" when name != null:
+                    var message = Find(name, count, out view);
+                    var field = view is ViewGroup ? Screen.Shown(view).OfType<EditText>().FirstOrDefault() : view as EditText;
+                    if (message != null || field == null)
                     {
-                        return message ?? words[1] + " takes no text";
+                        return message ?? name + " takes no text";
                     }
 
-                    textView.Text = words.Length == 3 ? words[2] : string.Empty;
+                    field.Text = rest;
                     return null;
-                case "row" when words.Length == 3 && int.TryParse(words[2], out var row):
-                    return Usable(words[1], out var list) ?? Row(list, row);
+                case "row" when name != null && int.TryParse(rest, out var row):
+                    return Find(name, count, out view) ?? Row(view, row);
+                case "pick" when name != null && rest.Length > 0 && !rest.Contains(' '):
+                    return Find(name, count, out view) ?? Pick(view, name, rest);
                 default:
-                    return "commands: show | tap ID | type ID TEXT | row LIST N | back | quit";
+                    return Usage;
             }
         }
+
+        /// <summary>
+        /// The view's name at the start of the text: a "quoted text" (quotes kept) or a word; null
+        /// when there is none.
+        /// </summary>
+        private static string Name(string text, out string rest)
+        {
+            text = text.TrimStart();
+            int end;
+            if (text.StartsWith('"'))
+            {
+                end = text.IndexOf('"', 1) + 1;
+            }
+            else
+            {
+                end = text.IndexOf(' ');
+                end = end < 0 ? text.Length : end;
+            }
+
+            rest = text.Substring(end);
+            return end == 0 ? null : text.Substring(0, end);
+        }
+
+        /// <summary>
+        /// Finds the count-th shown view of the name (0 the first); a message when there is none or
+        /// it is disabled.
+        /// </summary>
+        private string Find(string name, int count, out View view)
+        {
+            var text = name.StartsWith('"') ? name.Substring(1, name.Length - 2) : null;
+            view = _thread.Windows.Reverse().SelectMany(Screen.Shown)
+                .Where(v => text == null ? Screen.Name(v) == name : v is TextView t && (t.Text == text || t.Text.Length == 0 && t.Hint == text))
+                .ElementAtOrDefault(count);
+            if (view == null)
+            {
+                return "no view " + name + (count == 0 ? string.Empty : " " + count) + " on the screen";
+            }
+
+            return view.Enabled ? null : name + " is disabled";
+        }
+
+        /// <summary>
+        /// A finger's tap, dispatched as Android dispatches a touch: the view takes it if it
+        /// handles touches, else its nearest enclosing view that does; that view is told of the
+        /// finger's lift too, which clicks a clickable one.
+        /// </summary>
+        private static string Tap(View view, string name)
+        {
+            for (var v = view; v != null; v = v.Parent as View)
+            {
+                if (v.DispatchTouchEvent(Touch(MotionEventActions.Down)))
+                {
+                    v.DispatchTouchEvent(Touch(MotionEventActions.Up));
+                    return null;
+                }
+            }
+
+            return name + " does nothing when tapped";
+        }
+
+        private static MotionEvent Touch(MotionEventActions action) => MotionEvent.Obtain(Environment.TickCount64, Environment.TickCount64, action, 0, 0, 0);
 
         private static string Row(View list, int row)
         {
@@ -64,23 +148,58 @@ namespace Device
                 return "the list has " + recycler.ChildCount + " rows";
             }
 
-            item.PerformClick();
-            return null;
+            return Tap(item, "row " + row);
         }
 
         /// <summary>
-        /// Finds the shown, enabled view with the id name; a message when there is none.
+        /// A tap on a spinner opens its list: its rows, for `pick`.
         /// </summary>
-        private string Usable(string idName, out View view)
+        private static string Rows(Spinner spinner)
         {
-            var id = ResourceIdManager.GetId("id", idName);
-            view = _thread.Windows.Reverse().Select(w => w.FindViewById(id)).FirstOrDefault(v => v != null && Screen.IsShown(v));
-            if (view == null)
+            var rows = Enumerable.Range(0, spinner.Adapter?.Count ?? 0).Select(i => Screen.Row(i, spinner.Adapter.GetDropDownView(i, null, spinner)));
+            return rows.Any() ? string.Join("\n", rows) : "the spinner has no items";
+        }
+
+        /// <summary>
+        /// Picks row N of a spinner's list or of a field's shown drop-down, or a date picker's date,
+        /// through the widget as a user's pick goes.
+        /// </summary>
+        private static string Pick(View view, string name, string item)
+        {
+            switch (view)
             {
-                return "no view " + idName + " on the screen";
+                case Spinner spinner:
+                    return PickRow(spinner.Adapter, name, item, spinner.SetSelection);
+                case AutoCompleteTextView field:
+                    return PickRow(field.IsPopupShowing ? field.Adapter : null, name, item, position =>
+                    {
+                        field.ListSelection = position;
+                        field.PerformCompletion();
+                    });
+                case DatePicker picker when DateTime.TryParseExact(item, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date):
+                    var last = picker.MaxDate == 0 ? DateTime.MaxValue : DateTimeOffset.FromUnixTimeMilliseconds(picker.MaxDate).LocalDateTime.Date;
+                    if (date > last)
+                    {
+                        return name + " has no date after " + last.ToString("yyyy-MM-dd");
+                    }
+
+                    picker.UpdateDate(date.Year, date.Month - 1, date.Day);
+                    return null;
+                default:
+                    return "pick takes a spinner's or a shown drop-down's row N, or a DatePicker's date YYYY-MM-DD";
+            }
+        }
+
+        private static string PickRow(BaseAdapter adapter, string name, string item, Action<int> pick)
+        {
+            var rows = adapter?.Count ?? 0;
+            if (!int.TryParse(item, out var position) || position < 0 || position >= rows)
+            {
+                return name + " shows " + rows + " rows to pick";
             }
 
-            return view.Enabled ? null : idName + " is disabled";
+            pick(position);
+            return null;
         }
     }
 }

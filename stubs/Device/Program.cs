@@ -1,7 +1,7 @@
 // The stand-in device: does the phone's part for the app. It starts the app as the launcher does
 // (its Application, then its MainLauncher activity), shows the screen as text, and takes the
 // user's input on standard input, one command a line, run on the app's UI thread:
-//   show | tap ID | type ID TEXT | row LIST N | back | quit
+//   show | tap VIEW | type VIEW TEXT | row VIEW N | pick VIEW N | pick VIEW YYYY-MM-DD | back | quit
 // An exception that reaches the device stops the app, as on a phone.
 using System;
 using System.Reflection;

@@ -1,6 +1,8 @@
 // Shows the stand-in device's screen as text: the top activity's window, then each dialog over
-// it, one shown view a line, indented by depth: class, #id name, then its text or state. Layout
-// groups with no id add no line of their own.
+// it, one shown view a line, indented by depth: class, #id name, then its text or state (a date
+// picker's date; an open drop-down's rows below its field). Layout groups with no id add no line
+// of their own.
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Android.App;
@@ -39,19 +41,40 @@ namespace Device
         }
 
         /// <summary>
-        /// The view and all its parents are visible.
+        /// The shown views of the tree, in the order the screen lists them.
         /// </summary>
-        public static bool IsShown(View view)
+        public static IEnumerable<View> Shown(View view)
         {
-            for (var v = view; v != null; v = v.Parent as View)
+            if (view.Visibility != ViewStates.Visible)
             {
-                if (v.Visibility != ViewStates.Visible)
-                {
-                    return false;
-                }
+                yield break;
             }
 
-            return true;
+            yield return view;
+            for (var i = 0; i < ((view as ViewGroup)?.ChildCount ?? 0); i++)
+            {
+                foreach (var child in Shown(((ViewGroup)view).GetChildAt(i)))
+                {
+                    yield return child;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The name the screen lists the view by: its id name, else its class name; null for a
+        /// layout group with no id, which has no line.
+        /// </summary>
+        public static string Name(View view)
+        {
+            return IdName(view) ?? (view is ViewGroup && !(view is Spinner || view is DatePicker) ? null : view.GetType().Name);
+        }
+
+        /// <summary>
+        /// A row of a list or drop-down, by the text it shows.
+        /// </summary>
+        public static string Row(int position, View row)
+        {
+            return "[" + position + "] \"" + Shown(row).OfType<TextView>().FirstOrDefault()?.Text + "\"";
         }
 
         private void Print(View view, int depth)
@@ -61,13 +84,19 @@ namespace Device
                 return;
             }
 
-            var name = IdName(view);
             var group = view as ViewGroup;
-            var line = group != null && name == null ? null : Describe(view, name);
-            if (line != null)
+            if (Name(view) != null)
             {
-                _output.WriteLine(new string(' ', depth * 2) + line);
+                _output.WriteLine(new string(' ', depth * 2) + Describe(view));
                 depth++;
+            }
+
+            if (view is AutoCompleteTextView field && field.IsPopupShowing)
+            {
+                for (var i = 0; i < field.Adapter.Count; i++)
+                {
+                    _output.WriteLine(new string(' ', depth * 2) + Row(i, field.Adapter.GetView(i, null, null)));
+                }
             }
 
             for (var i = 0; i < (group?.ChildCount ?? 0); i++)
@@ -81,9 +110,15 @@ namespace Device
             }
         }
 
-        private static string Describe(View view, string name)
+        private static string Describe(View view)
         {
+            var name = IdName(view);
             var text = view.GetType().Name + (name == null ? string.Empty : " #" + name);
+            if (view is DatePicker picker)
+            {
+                text += " " + picker.Year.ToString("D4") + "-" + (picker.Month + 1).ToString("D2") + "-" + picker.DayOfMonth.ToString("D2");
+            }
+
             if (view is CompoundButton button)
             {
                 text += button.Checked ? " [x]" : " [ ]";
