@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Hosting;
@@ -1138,7 +1139,13 @@ namespace ElreRio.Server
         {
             // The app asks for its tenant and that tenant's configuration before anyone signs in.
             On("GET api/Tenant/Info", call => Store.Text(Tenant(null), "Key"), true);
-            On("GET api/Tenant/Configs", call => Tenant(call.Str("id"))["Configs"], true);
+            On("GET api/Tenant/Configs", call => Linked(call, Tenant(call.Str("id"))["Configs"]), true);
+            // The tenant's own web pages, which its features link to.
+            OnPage("Pages/{path}", call =>
+            {
+                var page = _store.Find("Pages", "Path", call.Str("path"));
+                return page == null ? Results.NotFound() : Html(Store.Text(page, "Title"), $"<p>{WebUtility.HtmlEncode(Store.Text(page, "Text"))}</p>");
+            });
             On("GET api/Tenant/ReferralMessage", call => Data(new JObject { ["ReferralMessage"] = Tenant(null)["ReferralMessage"] }));
             On("GET api/Bookings", call => Page(call, call.Mine("Bookings").Where(x => call.Str("id") == null || Store.Text(x, "OrganizerUserId") == call.Str("id")).OrderBy(x => (DateTime?)x["WhenFrom"])));
             On("GET api/Bookings/Details", call => call.MineById("Bookings", "Id", call.Str("id")));
@@ -1153,6 +1160,20 @@ namespace ElreRio.Server
                 Add(call, "Analytics", "Id", new JObject { ["FeatureId"] = Store.Text(call.Obj("Data"), "FeatureId") ?? throw new ApiError(400, null, "The FeatureId field is required."), ["At"] = DateTime.UtcNow });
                 return true;
             });
+        }
+
+        /// <summary>
+        /// The configuration as the app reads it: a feature link kept as a path on this server
+        /// is made absolute with the server's address.
+        /// </summary>
+        private static JToken Linked(Call call, JToken configs)
+        {
+            var view = configs.DeepClone();
+            foreach (var url in view.SelectTokens("Features.*.Url").Where(x => x.ToString().StartsWith("/", StringComparison.Ordinal)).ToList())
+            {
+                url.Replace(BaseUrl(call) + url);
+            }
+            return view;
         }
 
         /// <summary>
@@ -1257,6 +1278,15 @@ namespace ElreRio.Server
             return call.BaseUrl;
         }
 
+        /// <summary>
+        /// A plain web page with the title as its heading and the body's HTML under it.
+        /// </summary>
+        private static IResult Html(string title, string body)
+        {
+            var heading = WebUtility.HtmlEncode(title);
+            return Results.Content($"<!DOCTYPE html><html><head><title>{heading}</title></head><body><h1>{heading}</h1>{body}</body></html>", "text/html");
+        }
+
         #endregion
 
         #region Routing
@@ -1287,6 +1317,22 @@ namespace ElreRio.Server
                 catch (ApiError ex)
                 {
                     return Results.Content(ex.Body.ToString(Formatting.None), "application/json", null, ex.Status);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Maps a web page that a browser or the app's web view loads with GET; the handler, under
+        /// the store's lock, gives the page or a redirect.
+        /// </summary>
+        private void OnPage(string path, Func<Call, IResult> handler)
+        {
+            _app.MapGet("/" + path, async (HttpContext context) =>
+            {
+                var call = await Call.Read(context, _store);
+                lock (_store)
+                {
+                    return handler(call);
                 }
             });
         }
