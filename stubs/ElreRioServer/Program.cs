@@ -278,7 +278,12 @@ namespace ElreRio.Server
             On("POST api/Customer/Accompaniment", call => SaveAccompaniment(call, false));
             On("PUT api/Customer/Accompaniment", call => SaveAccompaniment(call, true));
             On("DELETE api/Customer/Accompaniment", call => _store.Set("Accompaniments").RemoveAll(x => Store.Text(x, "OwnerId") == call.UserId) > 0 ? null : throw NotFound("accompaniment", null));
-            On("GET api/Customer/Dashboard/Portfolio", call => new JArray(new JObject { ["ListProductSummary"] = Summary(call.Mine("Policies")) }));
+            On("GET api/Customer/Dashboard/Portfolio", call => new JArray(new JObject
+            {
+                ["ListProductSummary"] = Summary(call.Mine("Policies")),
+                // The policy that expires next, the dashboard's next renewal.
+                ["Policy"] = List(call.Mine("Policies").Where(x => (DateTime?)x["ExpiryDateUTC"] >= DateTime.UtcNow).OrderBy(x => (DateTime?)x["ExpiryDateUTC"]).Take(1)).FirstOrDefault(),
+            }));
             On("GET api/Customer/Dashboard/Beneficiaries", call => new JArray(call.Mine("Dependants").Select(dependant =>
             {
                 var policies = call.Mine("Policies").Where(p => p["Beneficiaries"]?.Any(b => Store.Text((JObject)b, "DependantId") == Store.Text(dependant, "DependantId")) == true).ToList();
@@ -1039,7 +1044,8 @@ namespace ElreRio.Server
             On("GET api/Clinics/ByRadius", call =>
             {
                 var clinics = Clinics(call).ToList();
-                return Data(new JObject { ["Total"] = clinics.Count, ["FullertonAddress"] = new JArray(clinics.Skip(call.Int("pageIndex") * 10).Take(10)) });
+                // The app asks for the first page as page 1.
+                return Data(new JObject { ["Total"] = clinics.Count, ["FullertonAddress"] = new JArray(clinics.Skip((call.Int("pageIndex") - 1) * 10).Take(10)) });
             });
             On("GET api/Clinics/TopNearby", call =>
             {
@@ -1114,14 +1120,15 @@ namespace ElreRio.Server
         }
 
         /// <summary>
-        /// Clinics matching the name and speciality, nearest to lat/lon first (when given).
+        /// Clinics matching the name and speciality ("all" for any), nearest to lat/lon first (when given).
         /// </summary>
         private IEnumerable<JObject> Clinics(Call call)
         {
             double.TryParse(call.Str("lat"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var lat);
             double.TryParse(call.Str("lon"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var lon);
             bool Has(JObject clinic, string key, string text) => string.IsNullOrEmpty(text) || Store.Text(clinic, key)?.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
-            return _store.Set("Clinics").Where(x => Has(x, "ProviderName", call.Str("name")) && Has(x, "Specialty", call.Str("speciality")))
+            var speciality = call.Str("speciality") == "all" ? null : call.Str("speciality");
+            return _store.Set("Clinics").Where(x => Has(x, "ProviderName", call.Str("name")) && Has(x, "Specialty", speciality))
                 .OrderBy(x => Math.Pow(x.Value<double>("Latitude") - lat, 2) + Math.Pow(x.Value<double>("Longitude") - lon, 2))
                 .Select((x, i) =>
                 {
