@@ -147,19 +147,34 @@ namespace ElreRio.Server
 
         private object SignIn(Call call)
         {
-            var user = _store.Find("Users", "Username", call.Str("username")) ?? _store.Find("Users", "Email", call.Str("username"));
-            if (user == null || Store.Text(user, "Password") != call.Str("password") || user.Value<bool?>("Confirmed") == false)
+            var user = FindUser(call.Str("username"));
+            if (user == null || Store.Text(user, "Password") != call.Str("password"))
             {
                 // As an OAuth password grant answers: 400 invalid_grant, which the app shows as a message.
                 throw new ApiError(400, null, null, new JObject { ["error"] = "invalid_grant", ["error_description"] = "The user name or password is incorrect." });
+            }
+            if (user.Value<bool?>("Confirmed") == false)
+            {
+                // The app opens the phone number confirmation for the user id in error_uri.
+                throw new ApiError(400, null, null, new JObject { ["error"] = "phone_number_not_confirm", ["error_description"] = "The phone number is not confirmed.", ["error_uri"] = user["UserId"] });
             }
             return Tokens(user);
         }
 
         private JObject CheckPassword(string username, string password)
         {
-            var user = _store.Find("Users", "Username", username) ?? _store.Find("Users", "Email", username);
+            var user = FindUser(username);
             return user != null && Store.Text(user, "Password") == password ? user : throw new ApiError(400, null, "The user name or password is incorrect.");
+        }
+
+        /// <summary>
+        /// The user with this user name, email or phone number (the app signs in by phone as "+"
+        /// with the dial code and number, and registers the number without the "+").
+        /// </summary>
+        private JObject FindUser(string name)
+        {
+            return _store.Find("Users", "Username", name) ?? _store.Find("Users", "Email", name)
+                ?? _store.Set("Users").FirstOrDefault(x => name != null && Store.Text(x, "PhoneNumber")?.TrimStart('+') == name.TrimStart('+'));
         }
 
         private object RefreshToken(Call call)

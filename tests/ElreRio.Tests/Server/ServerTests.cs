@@ -9,6 +9,7 @@ using Dorveza.Core.Services.RF.Clients;
 using GalaSoft.MvvmLight.Ioc;
 using Microsoft.AspNet.SignalR.Client;
 using Microsoft.AspNetCore.Builder;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Services;
@@ -122,6 +123,24 @@ namespace ElreRio.Tests.Server
             Assert.Equal("Your renewal is ready", received.Task.Result.Content);
             Assert.True(received.Task.Result.IsCreatedByAgent);
             Assert.Single(customer.GetChatMessagesByAgent(DateTime.UtcNow, agent.GetMyProfile().UserId, 10, 0));
+        }
+
+        /// <summary>
+        /// Phone sign-in before the code is confirmed is answered with the user id that the app
+        /// opens the confirmation with; once confirmed, the number signs in.
+        /// </summary>
+        [Fact]
+        public void UnconfirmedPhoneSignInGivesTheUserIdToConfirm()
+        {
+            var manager = NewManager();
+            var registered = manager.RegisterByPhone("eve", "6591234567", "Secret@123", "Secret@123", null);
+
+            var unconfirmed = Assert.Throws<HttpStatusCodeException>(() => manager.Login("+6591234567", "Secret@123"));
+            var error = JObject.Parse(unconfirmed.ErrorData);
+            Assert.Equal("phone_number_not_confirm", (string)error["error"]);
+            Assert.Equal(registered.UserId, (string)error["error_uri"]);
+            manager.ConfirmUserRegistrationSuccess(registered.UserId);
+            Assert.Equal(registered.UserId, manager.Login("+6591234567", "Secret@123").UserId);
         }
 
         [Fact]
