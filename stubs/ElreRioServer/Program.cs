@@ -31,6 +31,12 @@ namespace ElreRio.Server
         /// </summary>
         private static readonly JsonMergeSettings _replace = new JsonMergeSettings { MergeNullValueHandling = MergeNullValueHandling.Merge };
 
+        /// <summary>
+        /// Where Grab sends the customer back after binding, as registered for the app:
+        /// BindingGrabPayFragment waits for this address and reads the code from it.
+        /// </summary>
+        private const string GrabPayCallback = "https://access.insurer-portal.example/Portal/GrabPay/Callback";
+
         #endregion
 
         public static void Main(string[] args)
@@ -975,6 +981,11 @@ namespace ElreRio.Server
                 call.User["GrabPayBindCode"] = NewCode();
                 return Data(new JObject { ["code"] = call.User["GrabPayBindCode"], ["url"] = $"{BaseUrl(call)}/GrabPay/Authorize?code={call.User["GrabPayBindCode"]}" });
             });
+            // Grab's side of the binding: the customer agrees on this page, and Grab sends the
+            // browser on to the callback registered for the app, with the code.
+            OnPage("GrabPay/Authorize", call => _store.Find("Users", "GrabPayBindCode", call.Str("code")) == null
+                ? Results.NotFound()
+                : Results.Redirect($"{GrabPayCallback}?code={call.Str("code")}"));
             On("POST api/GrabPay/Code", call =>
             {
                 var bound = call.Str("id") != null && call.Str("id") == Store.Text(call.User, "GrabPayBindCode");
@@ -1003,14 +1014,19 @@ namespace ElreRio.Server
                 : new JObject { ["code"] = 1 }));
             On("POST api/GrabPay/Charge", call =>
             {
-                if (!Bound(call))
+                // The app names the wallet to charge by the customer's GrabPay id.
+                if (!Bound(call) || call.Str("PartnerId") != Store.Text(call.User, "GrabPayCustomerId"))
                 {
                     throw new ApiError(400, null, "No GrabPay wallet is bound.");
                 }
-                var payment = Charge(call);
+                var payment = Charge(call, null);
                 return Data(new JObject { ["code"] = 0, ["txID"] = payment["Id"], ["status"] = payment["Status"], ["description"] = payment["Description"] });
             });
-            On("POST api/GrabPay/ChargeInit", call => $"{BaseUrl(call)}/GrabPay/Pay?txId={Charge(call)["Id"]}");
+            On("POST api/GrabPay/ChargeInit", call =>
+            {
+                var agentId = call.Str("PartnerId") == null ? null : FindAgent(call.Str("PartnerId"))?["AgentId"] ?? throw new ApiError(400, "-30001", "The agent does not exist.");
+                return $"{BaseUrl(call)}/GrabPay/Pay?txId={Charge(call, agentId)["Id"]}";
+            });
             On("POST api/GrabPay/Complete", call =>
             {
                 var payment = call.MineById("Payments", "Id", call.Str("transactionId"));
@@ -1028,7 +1044,10 @@ namespace ElreRio.Server
             return call.User.Value<bool?>("IsGrabPayBound") == true;
         }
 
-        private JObject Charge(Call call)
+        /// <summary>
+        /// Stores an unpaid charge of the call's amount and fee for the agent (null for none).
+        /// </summary>
+        private JObject Charge(Call call, JToken agentId)
         {
             if (call.Int("TotalAmount") <= 0 || call.Int("TotalAmount") != call.Int("Amount") + call.Int("Fee"))
             {
@@ -1036,7 +1055,7 @@ namespace ElreRio.Server
             }
             return Add(call, "Payments", "Id", new JObject
             {
-                ["AgentId"] = call.Str("PartnerId") == null ? null : FindAgent(call.Str("PartnerId"))?["AgentId"] ?? throw new ApiError(400, "-30001", "The agent does not exist."),
+                ["AgentId"] = agentId,
                 ["Amount"] = call.Int("Amount"),
                 ["Fee"] = call.Int("Fee"),
                 ["TotalAmount"] = call.Int("TotalAmount"),

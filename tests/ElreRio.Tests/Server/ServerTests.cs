@@ -143,6 +143,27 @@ namespace ElreRio.Tests.Server
             Assert.Equal(registered.UserId, manager.Login("+6591234567", "Secret@123").UserId);
         }
 
+        /// <summary>
+        /// GrabPay as BindingGrabPayFragment and PayNowViewModel use it: the binding page sends the
+        /// web view on to the app's callback with the code, and once the code is saved the
+        /// customer's own GrabPay id is charged; the charge stays unpaid.
+        /// </summary>
+        [Fact]
+        public async Task GrabPayBindingPageGivesTheCodeAndTheBoundWalletIsCharged()
+        {
+            var manager = NewManager();
+            manager.Login("demo", "Demo@1234");
+            using var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+
+            var callback = (await http.GetAsync(manager.BindingGrabPay(manager.GetGrabPayId()))).Headers.Location?.ToString();
+            Assert.StartsWith("https://access.insurer-portal.example/Portal/GrabPay/Callback?code=", callback);
+            Assert.True(manager.SaveGrabPayCode(callback.Substring(callback.IndexOf("code=", StringComparison.Ordinal) + 5)));
+            var charge = manager.PayWithGrabPay(manager.CheckGrabPayBindingStatus().CustomerId, 1000, 27, 1027, null, null);
+
+            Assert.Equal(0, charge.Code);
+            Assert.Equal("unpaid", charge.Status);
+        }
+
         [Fact]
         public void CallWithoutTokenIsUnauthorised()
         {
