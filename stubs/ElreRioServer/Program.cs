@@ -114,6 +114,16 @@ namespace ElreRio.Server
                 _store.Codes[call.Str("provider") + ":" + code] = Store.Text(CheckPassword(call.Str("username"), call.Str("password")), "UserId");
                 return code;
             }, true);
+            // SingPass's QR page: once a code is issued, a scan sends the page on to the app's
+            // callback with the code and a state, as SingPass does.
+            OnPage("SingPass/QR", call =>
+            {
+                var code = _store.Codes.Keys.FirstOrDefault(x => x.StartsWith("SingPass:", StringComparison.Ordinal))?.Substring(9);
+                return code == null
+                    ? Html("Singpass", "<p>Scan this QR code with the Singpass app to log in.</p>")
+                    : Results.Redirect($"{BaseUrl(call)}/api/SingPass/CallBack?code={code}&state={Store.NewId()}");
+            });
+            OnPage("api/SingPass/CallBack", call => Html("Singpass", "<p>Logging you in.</p>"));
             On("POST api/Account/ChangePassword", call =>
             {
                 if (call.Str("OldPassword") != Store.Text(call.User, "Password"))
@@ -133,6 +143,8 @@ namespace ElreRio.Server
                 user["ResetToken"] = Store.NewId();
                 return Item(null, $"{BaseUrl(call)}/Account/ResetPassword?token={user["ResetToken"]}");
             }, true);
+            OnPage("Account/ForgotPassword", call => Html("Forgot password",
+                "<form method=\"post\" action=\"/api/Account/ForgotPassword\"><label>Email <input type=\"email\" name=\"email\"></label> <button type=\"submit\">Send reset link</button></form>"));
             On("DELETE api/Account", call =>
             {
                 _store.Set("Users").Remove(call.User);
