@@ -259,7 +259,7 @@ namespace ElreRio.Server
             {
                 throw new ApiError(400, "-10003", "This user is already registered.");
             }
-            var agent = call.Str("RefNumber") == null ? null : _store.Find("Agents", "RefNumber", call.Str("RefNumber")) ?? throw new ApiError(400, "-30001", "No agent has this referral code.");
+            var agent = string.IsNullOrEmpty(call.Str("RefNumber")) ? null : _store.Find("Agents", "RefNumber", call.Str("RefNumber")) ?? throw new ApiError(400, "-30001", "No agent has this referral code.");
             var user = new JObject
             {
                 ["UserId"] = Store.NewId(),
@@ -422,9 +422,10 @@ namespace ElreRio.Server
                 {
                     ["FirstName"] = user["FirstName"],
                     ["LastName"] = user["LastName"],
-                    ["DOB"] = user["DOB"],
+                    // A new customer has no birth date or gender yet: the card has the defaults.
+                    ["DOB"] = user.Value<DateTime?>("DOB") ?? default,
                     ["AvatarId"] = user["AvatarId"],
-                    ["Gender"] = user["Gender"],
+                    ["Gender"] = user.Value<bool?>("Gender") ?? false,
                     ["DependantInfos"] = new JArray(dependants),
                 },
                 ["DependentCard"] = new JObject { ["Total"] = dependants.Count, ["Cards"] = new JArray() },

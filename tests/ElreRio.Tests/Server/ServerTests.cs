@@ -126,14 +126,15 @@ namespace ElreRio.Tests.Server
         }
 
         /// <summary>
-        /// Phone sign-in before the code is confirmed is answered with the user id that the app
-        /// opens the confirmation with; once confirmed, the number signs in.
+        /// Sign-up by phone as the app sends it (an empty referral code); sign-in before the code
+        /// is confirmed is answered with the user id that the app opens the confirmation with;
+        /// once confirmed, the number signs in and the new customer's card reads.
         /// </summary>
         [Fact]
         public void UnconfirmedPhoneSignInGivesTheUserIdToConfirm()
         {
             var manager = NewManager();
-            var registered = manager.RegisterByPhone("eve", "6591234567", "Secret@123", "Secret@123", null);
+            var registered = manager.RegisterByPhone("eve", "6591234567", "Secret@123", "Secret@123", string.Empty);
 
             var unconfirmed = Assert.Throws<HttpStatusCodeException>(() => manager.Login("+6591234567", "Secret@123"));
             var error = JObject.Parse(unconfirmed.ErrorData);
@@ -141,6 +142,7 @@ namespace ElreRio.Tests.Server
             Assert.Equal(registered.UserId, (string)error["error_uri"]);
             manager.ConfirmUserRegistrationSuccess(registered.UserId);
             Assert.Equal(registered.UserId, manager.Login("+6591234567", "Secret@123").UserId);
+            Assert.Equal(registered.UserId, manager.GetMembership(registered.UserId).CustomerId);
         }
 
         /// <summary>
