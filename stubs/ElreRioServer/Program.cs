@@ -1033,7 +1033,7 @@ namespace ElreRio.Server
                     throw new ApiError(400, null, "No GrabPay wallet is bound.");
                 }
                 var payment = Charge(call, null);
-                return Data(new JObject { ["code"] = 0, ["txID"] = payment["Id"], ["status"] = payment["Status"], ["description"] = payment["Description"] });
+                return Data(new JObject { ["code"] = 0, ["txID"] = payment["Id"], ["status"] = payment["Status"], ["description"] = payment["Description"], ["referraltransaction"] = payment["Id"] });
             });
             On("POST api/GrabPay/ChargeInit", call =>
             {
