@@ -90,9 +90,9 @@ namespace ElreRio.Server
             {
                 var user = Register(call, null, call.Need("PhoneNumber"));
                 user["Confirmed"] = false;
-                return new JObject { ["UserId"] = user["UserId"], ["Code"] = user["ConfirmationCode"] = NewCode() };
+                return new JObject { ["UserId"] = user["UserId"], ["Code"] = SendCode(user) };
             }, true);
-            On("POST api/Account/ResendConfirmationCode", call => (_store.Find("Users", "UserId", call.Str("id")) ?? throw NotFound("user", call.Str("id")))["ConfirmationCode"] = NewCode(), true);
+            On("POST api/Account/ResendConfirmationCode", call => SendCode(_store.Find("Users", "UserId", call.Str("id")) ?? throw NotFound("user", call.Str("id"))), true);
             On("POST api/Account/ConfirmRegistration", call => (_store.Find("Users", "UserId", call.Str("id")) ?? throw NotFound("user", call.Str("id")))["Confirmed"] = true, true);
             On("POST api/Account/FacebookLogin", call =>
             {
@@ -202,6 +202,18 @@ namespace ElreRio.Server
                 throw new ApiError(401, null, null, new JObject { ["error"] = "invalid_grant", ["error_description"] = "The refresh token is invalid." });
             }
             return Tokens(_store.Find("Users", "UserId", userId));
+        }
+
+        /// <summary>
+        /// A new confirmation code for the user's phone; the SMS that would carry it is written to
+        /// the server's output.
+        /// </summary>
+        private static string SendCode(JObject user)
+        {
+            var code = NewCode();
+            user["ConfirmationCode"] = code;
+            Console.WriteLine($"SMS to {user["PhoneNumber"]}: your ElreRio confirmation code is {code}");
+            return code;
         }
 
         /// <summary>
