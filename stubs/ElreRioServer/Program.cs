@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Hosting;
@@ -29,6 +30,12 @@ namespace ElreRio.Server
         /// An edit sets what was sent, nulls included.
         /// </summary>
         private static readonly JsonMergeSettings _replace = new JsonMergeSettings { MergeNullValueHandling = MergeNullValueHandling.Merge };
+
+        /// <summary>
+        /// Where Grab sends the customer back after binding, as registered for the app:
+        /// BindingGrabPayFragment waits for this address and reads the code from it.
+        /// </summary>
+        private const string GrabPayCallback = "https://access.insurer-portal.example/Portal/GrabPay/Callback";
 
         #endregion
 
@@ -83,9 +90,9 @@ namespace ElreRio.Server
             {
                 var user = Register(call, null, call.Need("PhoneNumber"));
                 user["Confirmed"] = false;
-                return new JObject { ["UserId"] = user["UserId"], ["Code"] = user["ConfirmationCode"] = NewCode() };
+                return new JObject { ["UserId"] = user["UserId"], ["Code"] = SendCode(user) };
             }, true);
-            On("POST api/Account/ResendConfirmationCode", call => (_store.Find("Users", "UserId", call.Str("id")) ?? throw NotFound("user", call.Str("id")))["ConfirmationCode"] = NewCode(), true);
+            On("POST api/Account/ResendConfirmationCode", call => SendCode(_store.Find("Users", "UserId", call.Str("id")) ?? throw NotFound("user", call.Str("id"))), true);
             On("POST api/Account/ConfirmRegistration", call => (_store.Find("Users", "UserId", call.Str("id")) ?? throw NotFound("user", call.Str("id")))["Confirmed"] = true, true);
             On("POST api/Account/FacebookLogin", call =>
             {
@@ -107,6 +114,16 @@ namespace ElreRio.Server
                 _store.Codes[call.Str("provider") + ":" + code] = Store.Text(CheckPassword(call.Str("username"), call.Str("password")), "UserId");
                 return code;
             }, true);
+            // SingPass's QR page: once a code is issued, a scan sends the page on to the app's
+            // callback with the code and a state, as SingPass does.
+            OnPage("SingPass/QR", call =>
+            {
+                var code = _store.Codes.Keys.FirstOrDefault(x => x.StartsWith("SingPass:", StringComparison.Ordinal))?.Substring(9);
+                return code == null
+                    ? Html("Singpass", "<p>Scan this QR code with the Singpass app to log in.</p>")
+                    : Results.Redirect($"{BaseUrl(call)}/api/SingPass/CallBack?code={code}&state={Store.NewId()}");
+            });
+            OnPage("api/SingPass/CallBack", call => Html("Singpass", "<p>Logging you in.</p>"));
             On("POST api/Account/ChangePassword", call =>
             {
                 if (call.Str("OldPassword") != Store.Text(call.User, "Password"))
@@ -126,6 +143,8 @@ namespace ElreRio.Server
                 user["ResetToken"] = Store.NewId();
                 return Item(null, $"{BaseUrl(call)}/Account/ResetPassword?token={user["ResetToken"]}");
             }, true);
+            OnPage("Account/ForgotPassword", call => Html("Forgot password",
+                "<form method=\"post\" action=\"/api/Account/ForgotPassword\"><label>Email <input type=\"email\" name=\"email\"></label> <button type=\"submit\">Send reset link</button></form>"));
             On("DELETE api/Account", call =>
             {
                 _store.Set("Users").Remove(call.User);
@@ -146,19 +165,34 @@ namespace ElreRio.Server
 
         private object SignIn(Call call)
         {
-            var user = _store.Find("Users", "Username", call.Str("username")) ?? _store.Find("Users", "Email", call.Str("username"));
-            if (user == null || Store.Text(user, "Password") != call.Str("password") || user.Value<bool?>("Confirmed") == false)
+            var user = FindUser(call.Str("username"));
+            if (user == null || Store.Text(user, "Password") != call.Str("password"))
             {
                 // As an OAuth password grant answers: 400 invalid_grant, which the app shows as a message.
                 throw new ApiError(400, null, null, new JObject { ["error"] = "invalid_grant", ["error_description"] = "The user name or password is incorrect." });
+            }
+            if (user.Value<bool?>("Confirmed") == false)
+            {
+                // The app opens the phone number confirmation for the user id in error_uri.
+                throw new ApiError(400, null, null, new JObject { ["error"] = "phone_number_not_confirm", ["error_description"] = "The phone number is not confirmed.", ["error_uri"] = user["UserId"] });
             }
             return Tokens(user);
         }
 
         private JObject CheckPassword(string username, string password)
         {
-            var user = _store.Find("Users", "Username", username) ?? _store.Find("Users", "Email", username);
+            var user = FindUser(username);
             return user != null && Store.Text(user, "Password") == password ? user : throw new ApiError(400, null, "The user name or password is incorrect.");
+        }
+
+        /// <summary>
+        /// The user with this user name, email or phone number (the app signs in by phone as "+"
+        /// with the dial code and number, and registers the number without the "+").
+        /// </summary>
+        private JObject FindUser(string name)
+        {
+            return _store.Find("Users", "Username", name) ?? _store.Find("Users", "Email", name)
+                ?? _store.Set("Users").FirstOrDefault(x => name != null && Store.Text(x, "PhoneNumber")?.TrimStart('+') == name.TrimStart('+'));
         }
 
         private object RefreshToken(Call call)
@@ -168,6 +202,18 @@ namespace ElreRio.Server
                 throw new ApiError(401, null, null, new JObject { ["error"] = "invalid_grant", ["error_description"] = "The refresh token is invalid." });
             }
             return Tokens(_store.Find("Users", "UserId", userId));
+        }
+
+        /// <summary>
+        /// A new confirmation code for the user's phone; the SMS that would carry it is written to
+        /// the server's output.
+        /// </summary>
+        private static string SendCode(JObject user)
+        {
+            var code = NewCode();
+            user["ConfirmationCode"] = code;
+            Console.WriteLine($"SMS to {user["PhoneNumber"]}: your ElreRio confirmation code is {code}");
+            return code;
         }
 
         /// <summary>
@@ -225,7 +271,7 @@ namespace ElreRio.Server
             {
                 throw new ApiError(400, "-10003", "This user is already registered.");
             }
-            var agent = call.Str("RefNumber") == null ? null : _store.Find("Agents", "RefNumber", call.Str("RefNumber")) ?? throw new ApiError(400, "-30001", "No agent has this referral code.");
+            var agent = string.IsNullOrEmpty(call.Str("RefNumber")) ? null : _store.Find("Agents", "RefNumber", call.Str("RefNumber")) ?? throw new ApiError(400, "-30001", "No agent has this referral code.");
             var user = new JObject
             {
                 ["UserId"] = Store.NewId(),
@@ -277,7 +323,12 @@ namespace ElreRio.Server
             On("POST api/Customer/Accompaniment", call => SaveAccompaniment(call, false));
             On("PUT api/Customer/Accompaniment", call => SaveAccompaniment(call, true));
             On("DELETE api/Customer/Accompaniment", call => _store.Set("Accompaniments").RemoveAll(x => Store.Text(x, "OwnerId") == call.UserId) > 0 ? null : throw NotFound("accompaniment", null));
-            On("GET api/Customer/Dashboard/Portfolio", call => new JArray(new JObject { ["ListProductSummary"] = Summary(call.Mine("Policies")) }));
+            On("GET api/Customer/Dashboard/Portfolio", call => new JArray(new JObject
+            {
+                ["ListProductSummary"] = Summary(call.Mine("Policies")),
+                // The policy that expires next, the dashboard's next renewal.
+                ["Policy"] = List(call.Mine("Policies").Where(x => (DateTime?)x["ExpiryDateUTC"] >= DateTime.UtcNow).OrderBy(x => (DateTime?)x["ExpiryDateUTC"]).Take(1)).FirstOrDefault(),
+            }));
             On("GET api/Customer/Dashboard/Beneficiaries", call => new JArray(call.Mine("Dependants").Select(dependant =>
             {
                 var policies = call.Mine("Policies").Where(p => p["Beneficiaries"]?.Any(b => Store.Text((JObject)b, "DependantId") == Store.Text(dependant, "DependantId")) == true).ToList();
@@ -383,9 +434,10 @@ namespace ElreRio.Server
                 {
                     ["FirstName"] = user["FirstName"],
                     ["LastName"] = user["LastName"],
-                    ["DOB"] = user["DOB"],
+                    // A new customer has no birth date or gender yet: the card has the defaults.
+                    ["DOB"] = user.Value<DateTime?>("DOB") ?? default,
                     ["AvatarId"] = user["AvatarId"],
-                    ["Gender"] = user["Gender"],
+                    ["Gender"] = user.Value<bool?>("Gender") ?? false,
                     ["DependantInfos"] = new JArray(dependants),
                 },
                 ["DependentCard"] = new JObject { ["Total"] = dependants.Count, ["Cards"] = new JArray() },
@@ -954,6 +1006,11 @@ namespace ElreRio.Server
                 call.User["GrabPayBindCode"] = NewCode();
                 return Data(new JObject { ["code"] = call.User["GrabPayBindCode"], ["url"] = $"{BaseUrl(call)}/GrabPay/Authorize?code={call.User["GrabPayBindCode"]}" });
             });
+            // Grab's side of the binding: the customer agrees on this page, and Grab sends the
+            // browser on to the callback registered for the app, with the code.
+            OnPage("GrabPay/Authorize", call => _store.Find("Users", "GrabPayBindCode", call.Str("code")) == null
+                ? Results.NotFound()
+                : Results.Redirect($"{GrabPayCallback}?code={call.Str("code")}"));
             On("POST api/GrabPay/Code", call =>
             {
                 var bound = call.Str("id") != null && call.Str("id") == Store.Text(call.User, "GrabPayBindCode");
@@ -982,14 +1039,19 @@ namespace ElreRio.Server
                 : new JObject { ["code"] = 1 }));
             On("POST api/GrabPay/Charge", call =>
             {
-                if (!Bound(call))
+                // The app names the wallet to charge by the customer's GrabPay id.
+                if (!Bound(call) || call.Str("PartnerId") != Store.Text(call.User, "GrabPayCustomerId"))
                 {
                     throw new ApiError(400, null, "No GrabPay wallet is bound.");
                 }
-                var payment = Charge(call);
-                return Data(new JObject { ["code"] = 0, ["txID"] = payment["Id"], ["status"] = payment["Status"], ["description"] = payment["Description"] });
+                var payment = Charge(call, null);
+                return Data(new JObject { ["code"] = 0, ["txID"] = payment["Id"], ["status"] = payment["Status"], ["description"] = payment["Description"], ["referraltransaction"] = payment["Id"] });
             });
-            On("POST api/GrabPay/ChargeInit", call => $"{BaseUrl(call)}/GrabPay/Pay?txId={Charge(call)["Id"]}");
+            On("POST api/GrabPay/ChargeInit", call =>
+            {
+                var agentId = call.Str("PartnerId") == null ? null : FindAgent(call.Str("PartnerId"))?["AgentId"] ?? throw new ApiError(400, "-30001", "The agent does not exist.");
+                return $"{BaseUrl(call)}/GrabPay/Pay?txId={Charge(call, agentId)["Id"]}";
+            });
             On("POST api/GrabPay/Complete", call =>
             {
                 var payment = call.MineById("Payments", "Id", call.Str("transactionId"));
@@ -1007,7 +1069,10 @@ namespace ElreRio.Server
             return call.User.Value<bool?>("IsGrabPayBound") == true;
         }
 
-        private JObject Charge(Call call)
+        /// <summary>
+        /// Stores an unpaid charge of the call's amount and fee for the agent (null for none).
+        /// </summary>
+        private JObject Charge(Call call, JToken agentId)
         {
             if (call.Int("TotalAmount") <= 0 || call.Int("TotalAmount") != call.Int("Amount") + call.Int("Fee"))
             {
@@ -1015,7 +1080,7 @@ namespace ElreRio.Server
             }
             return Add(call, "Payments", "Id", new JObject
             {
-                ["AgentId"] = call.Str("PartnerId") == null ? null : FindAgent(call.Str("PartnerId"))?["AgentId"] ?? throw new ApiError(400, "-30001", "The agent does not exist."),
+                ["AgentId"] = agentId,
                 ["Amount"] = call.Int("Amount"),
                 ["Fee"] = call.Int("Fee"),
                 ["TotalAmount"] = call.Int("TotalAmount"),
@@ -1038,7 +1103,8 @@ namespace ElreRio.Server
             On("GET api/Clinics/ByRadius", call =>
             {
                 var clinics = Clinics(call).ToList();
-                return Data(new JObject { ["Total"] = clinics.Count, ["FullertonAddress"] = new JArray(clinics.Skip(call.Int("pageIndex") * 10).Take(10)) });
+                // The app asks for the first page as page 1.
+                return Data(new JObject { ["Total"] = clinics.Count, ["FullertonAddress"] = new JArray(clinics.Skip((call.Int("pageIndex") - 1) * 10).Take(10)) });
             });
             On("GET api/Clinics/TopNearby", call =>
             {
@@ -1113,14 +1179,15 @@ namespace ElreRio.Server
         }
 
         /// <summary>
-        /// Clinics matching the name and speciality, nearest to lat/lon first (when given).
+        /// Clinics matching the name and speciality ("all" for any), nearest to lat/lon first (when given).
         /// </summary>
         private IEnumerable<JObject> Clinics(Call call)
         {
             double.TryParse(call.Str("lat"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var lat);
             double.TryParse(call.Str("lon"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var lon);
             bool Has(JObject clinic, string key, string text) => string.IsNullOrEmpty(text) || Store.Text(clinic, key)?.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
-            return _store.Set("Clinics").Where(x => Has(x, "ProviderName", call.Str("name")) && Has(x, "Specialty", call.Str("speciality")))
+            var speciality = call.Str("speciality") == "all" ? null : call.Str("speciality");
+            return _store.Set("Clinics").Where(x => Has(x, "ProviderName", call.Str("name")) && Has(x, "Specialty", speciality))
                 .OrderBy(x => Math.Pow(x.Value<double>("Latitude") - lat, 2) + Math.Pow(x.Value<double>("Longitude") - lon, 2))
                 .Select((x, i) =>
                 {
@@ -1138,7 +1205,13 @@ namespace ElreRio.Server
         {
             // The app asks for its tenant and that tenant's configuration before anyone signs in.
             On("GET api/Tenant/Info", call => Store.Text(Tenant(null), "Key"), true);
-            On("GET api/Tenant/Configs", call => Tenant(call.Str("id"))["Configs"], true);
+            On("GET api/Tenant/Configs", call => Linked(call, Tenant(call.Str("id"))["Configs"]), true);
+            // The tenant's own web pages, which its features link to.
+            OnPage("Pages/{path}", call =>
+            {
+                var page = _store.Find("Pages", "Path", call.Str("path"));
+                return page == null ? Results.NotFound() : Html(Store.Text(page, "Title"), $"<p>{WebUtility.HtmlEncode(Store.Text(page, "Text"))}</p>");
+            });
             On("GET api/Tenant/ReferralMessage", call => Data(new JObject { ["ReferralMessage"] = Tenant(null)["ReferralMessage"] }));
             On("GET api/Bookings", call => Page(call, call.Mine("Bookings").Where(x => call.Str("id") == null || Store.Text(x, "OrganizerUserId") == call.Str("id")).OrderBy(x => (DateTime?)x["WhenFrom"])));
             On("GET api/Bookings/Details", call => call.MineById("Bookings", "Id", call.Str("id")));
@@ -1153,6 +1226,20 @@ namespace ElreRio.Server
                 Add(call, "Analytics", "Id", new JObject { ["FeatureId"] = Store.Text(call.Obj("Data"), "FeatureId") ?? throw new ApiError(400, null, "The FeatureId field is required."), ["At"] = DateTime.UtcNow });
                 return true;
             });
+        }
+
+        /// <summary>
+        /// The configuration as the app reads it: a feature link kept as a path on this server
+        /// is made absolute with the server's address.
+        /// </summary>
+        private static JToken Linked(Call call, JToken configs)
+        {
+            var view = configs.DeepClone();
+            foreach (var url in view.SelectTokens("Features.*.Url").Where(x => x.ToString().StartsWith("/", StringComparison.Ordinal)).ToList())
+            {
+                url.Replace(BaseUrl(call) + url);
+            }
+            return view;
         }
 
         /// <summary>
@@ -1257,6 +1344,15 @@ namespace ElreRio.Server
             return call.BaseUrl;
         }
 
+        /// <summary>
+        /// A plain web page with the title as its heading and the body's HTML under it.
+        /// </summary>
+        private static IResult Html(string title, string body)
+        {
+            var heading = WebUtility.HtmlEncode(title);
+            return Results.Content($"<!DOCTYPE html><html><head><title>{heading}</title></head><body><h1>{heading}</h1>{body}</body></html>", "text/html");
+        }
+
         #endregion
 
         #region Routing
@@ -1287,6 +1383,22 @@ namespace ElreRio.Server
                 catch (ApiError ex)
                 {
                     return Results.Content(ex.Body.ToString(Formatting.None), "application/json", null, ex.Status);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Maps a web page that a browser or the app's web view loads with GET; the handler, under
+        /// the store's lock, gives the page or a redirect.
+        /// </summary>
+        private void OnPage(string path, Func<Call, IResult> handler)
+        {
+            _app.MapGet("/" + path, async (HttpContext context) =>
+            {
+                var call = await Call.Read(context, _store);
+                lock (_store)
+                {
+                    return handler(call);
                 }
             });
         }
