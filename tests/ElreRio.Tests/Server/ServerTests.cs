@@ -9,6 +9,7 @@ using Dorveza.Core.Services.RF.Clients;
 using GalaSoft.MvvmLight.Ioc;
 using Microsoft.AspNet.SignalR.Client;
 using Microsoft.AspNetCore.Builder;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Services;
@@ -122,6 +123,47 @@ namespace ElreRio.Tests.Server
             Assert.Equal("Your renewal is ready", received.Task.Result.Content);
             Assert.True(received.Task.Result.IsCreatedByAgent);
             Assert.Single(customer.GetChatMessagesByAgent(DateTime.UtcNow, agent.GetMyProfile().UserId, 10, 0));
+        }
+
+        /// <summary>
+        /// Sign-up by phone as the app sends it (an empty referral code); sign-in before the code
+        /// is confirmed is answered with the user id that the app opens the confirmation with;
+        /// once confirmed, the number signs in and the new customer's card reads.
+        /// </summary>
+        [Fact]
+        public void UnconfirmedPhoneSignInGivesTheUserIdToConfirm()
+        {
+            var manager = NewManager();
+            var registered = manager.RegisterByPhone("eve", "6591234567", "Secret@123", "Secret@123", string.Empty);
+
+            var unconfirmed = Assert.Throws<HttpStatusCodeException>(() => manager.Login("+6591234567", "Secret@123"));
+            var error = JObject.Parse(unconfirmed.ErrorData);
+            Assert.Equal("phone_number_not_confirm", (string)error["error"]);
+            Assert.Equal(registered.UserId, (string)error["error_uri"]);
+            manager.ConfirmUserRegistrationSuccess(registered.UserId);
+            Assert.Equal(registered.UserId, manager.Login("+6591234567", "Secret@123").UserId);
+            Assert.Equal(registered.UserId, manager.GetMembership(registered.UserId).CustomerId);
+        }
+
+        /// <summary>
+        /// GrabPay as BindingGrabPayFragment and PayNowViewModel use it: the binding page sends the
+        /// web view on to the app's callback with the code, and once the code is saved the
+        /// customer's own GrabPay id is charged; the charge stays unpaid.
+        /// </summary>
+        [Fact]
+        public async Task GrabPayBindingPageGivesTheCodeAndTheBoundWalletIsCharged()
+        {
+            var manager = NewManager();
+            manager.Login("demo", "Demo@1234");
+            using var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+
+            var callback = (await http.GetAsync(manager.BindingGrabPay(manager.GetGrabPayId()))).Headers.Location?.ToString();
+            Assert.StartsWith("https://access.insurer-portal.example/Portal/GrabPay/Callback?code=", callback);
+            Assert.True(manager.SaveGrabPayCode(callback.Substring(callback.IndexOf("code=", StringComparison.Ordinal) + 5)));
+            var charge = manager.PayWithGrabPay(manager.CheckGrabPayBindingStatus().CustomerId, 1000, 27, 1027, null, null);
+
+            Assert.Equal(0, charge.Code);
+            Assert.Equal("unpaid", charge.Status);
         }
 
         [Fact]
