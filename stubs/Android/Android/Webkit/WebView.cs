@@ -24,6 +24,7 @@ namespace Android.Webkit
         private readonly List<string> _history = new List<string>();
         private int _current = -1;
         private TextView _page;
+        private int _loads;
 
         public WebView(Context context) : base(context)
         {
@@ -89,10 +90,12 @@ namespace Android.Webkit
         /// <summary>
         /// Fetches the page, following redirects (each one the client may take over), then tells
         /// the client the page started and finished at the address it ended at, which becomes the
-        /// history entry at the index (-1: a new entry after the current one).
+        /// history entry at the index (-1: a new entry after the current one). A later load
+        /// cancels one not yet shown.
         /// </summary>
         private void Load(string url, int index)
         {
+            var load = ++_loads;
             Task.Run(async () =>
             {
                 string page;
@@ -121,7 +124,7 @@ namespace Android.Webkit
 
                             url = new Uri(new Uri(url), location).ToString();
                             var redirect = new WebResourceRequest(Android.Net.Uri.Parse(url));
-                            if (await OnUi(() => WebViewClient.ShouldOverrideUrlLoading(this, redirect)))
+                            if (await OnUi(() => load != _loads || WebViewClient.ShouldOverrideUrlLoading(this, redirect)))
                             {
                                 return;
                             }
@@ -136,7 +139,7 @@ namespace Android.Webkit
 
                 await OnUi(() =>
                 {
-                    if (IsDestroyed)
+                    if (IsDestroyed || load != _loads)
                     {
                         return false;
                     }
