@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using Android.App;
 using Android.Runtime;
+using Android.Support.V4.View;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
@@ -53,7 +54,7 @@ namespace Device
             yield return view;
             for (var i = 0; i < ((view as ViewGroup)?.ChildCount ?? 0); i++)
             {
-                foreach (var child in Shown(((ViewGroup)view).GetChildAt(i)))
+                foreach (var child in OnScreen(view, i) ? Shown(((ViewGroup)view).GetChildAt(i)) : Enumerable.Empty<View>())
                 {
                     yield return child;
                 }
@@ -101,6 +102,11 @@ namespace Device
 
             for (var i = 0; i < (group?.ChildCount ?? 0); i++)
             {
+                if (!OnScreen(view, i))
+                {
+                    continue;
+                }
+
                 if (view is RecyclerView)
                 {
                     _output.WriteLine(new string(' ', depth * 2) + "[" + i + "]");
@@ -109,6 +115,11 @@ namespace Device
                 Print(group.GetChildAt(i), view is RecyclerView ? depth + 1 : depth);
             }
         }
+
+        /// <summary>
+        /// The group's child is on the screen: of a pager's pages, only the current one is.
+        /// </summary>
+        private static bool OnScreen(View group, int child) => !(group is ViewPager pager) || pager.IsCurrentPage(pager.GetChildAt(child));
 
         private static string Describe(View view)
         {

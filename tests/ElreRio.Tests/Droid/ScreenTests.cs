@@ -134,6 +134,21 @@ namespace ElreRio.Tests.Droid
         }
 
         [Fact]
+        public void BackFromAScreenOpenedInATabReturnsToTheTabsFirstScreen()
+        {
+            SignIn();
+            Tap("Lifestyle");
+
+            Tap("Find a Doctor");
+            _app.Thread.Back();
+            _app.Pump();
+
+            Assert.NotNull(Shown(_app.Thread.Windows.Last(), "Find a Doctor"));
+            _app.Thread.Activities.ToList().ForEach(a => a.Finish());
+            _app.Pump();
+        }
+
+        [Fact]
         public void EveryBoundScreenOpensForTheSignedInCustomer()
         {
             SignIn();

@@ -15,8 +15,8 @@ namespace Dorveza.Droid.Views.Navigator
     /// Shows screens (fragments that are IScreen) by key in one container of a FragmentManager,
     /// and keeps their back stack. The key-to-type table and the configuration are the app's, so
     /// every navigator (a tab's too) shares them. A screen is reused for its key unless a new
-    /// instance is asked for or it is NoCache; [BackStackIgnore] screens are left off the back
-    /// stack and [BackStackRoot] screens clear it.
+    /// instance is asked for or it is NoCache; navigating to a [BackStackIgnore] screen keeps no
+    /// back stack entry for it, and a [BackStackRoot] screen clears the back stack.
     /// </summary>
     public class Navigator : INavigator
     {
@@ -104,7 +104,7 @@ namespace Dorveza.Droid.Views.Navigator
             {
                 _backStack.Clear();
             }
-            else if (_current != null && _current.GetType().GetCustomAttribute<BackStackIgnoreAttribute>() == null)
+            else if (_current != null && type.GetCustomAttribute<BackStackIgnoreAttribute>() == null)
             {
                 _backStack.Add(_current);
             }

@@ -28,6 +28,15 @@ namespace Zalvenia.ElreRio.Droid.Screens.Partners
         {
         }
 
+        protected override void OnCreatedView(LayoutInflater inflater)
+        {
+            base.OnCreatedView(inflater);
+            ViewModel.OpenCallDialog = OpenCallDialog;
+            _recyclerView = RootView.FindViewById<RecyclerView>(Resource.Id.recyclerView);
+            _recyclerView.SetLayoutManager(new LinearLayoutManager(Context, LinearLayoutManager.Vertical, false));
+            _recyclerView.SetAdapter(new MembersTabAdapter(ViewModel.GetGridItems()));
+        }
+
         protected override void SetBindings()
         {
         }

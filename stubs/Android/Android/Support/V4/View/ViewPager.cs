@@ -86,6 +86,12 @@ namespace Android.Support.V4.View
 
         public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
 
+        /// <summary>
+        /// The child is the current page's view; the pages beside it lie off the screen. (The
+        /// stand-in device shows only this one.)
+        /// </summary>
+        public bool IsCurrentPage(Android.Views.View child) => _adapter != null && _pages.TryGetValue(_currentItem, out var page) && _adapter.IsViewFromObject(child, page);
+
         internal void DataSetChanged()
         {
             foreach (var page in _pages.ToList())
