@@ -424,6 +424,18 @@ namespace ElreRio.Server
             var user = _store.Find("Users", "UserId", userId) ?? throw NotFound("user", userId);
             var dependants = _store.Set("Dependants").Where(x => Store.Text(x, "OwnerId") == userId).ToList();
             JObject Status(string module, bool done) => new JObject { ["Module"] = module, ["Status"] = done };
+            var required = new JObject
+            {
+                ["PersonalDetail"] = Status("PersonalDetail", user["FirstName"] != null && user["DOB"] != null),
+                ["Need"] = Status("Need", Answers(userId, "NeedAssessment") != null),
+                ["Lifestyle"] = Status("Lifestyle", Answers(userId, "Coverage") != null),
+                ["Property"] = Status("Property", _store.Set("Properties").Any(x => Store.Text(x, "OwnerId") == userId)),
+                ["RiskProfile"] = Status("RiskProfile", Answers(userId, "RiskProfile") != null),
+                ["Saving"] = Status("Saving", Answers(userId, "FutureNeeds")?["savings"] != null),
+                ["RetirementPlaning"] = Status("RetirementPlaning", Answers(userId, "FutureNeeds")?["retirement"] != null),
+                ["MyProject"] = Status("MyProject", Answers(userId, "FutureNeeds")?["bigInvestmentPlan"] != null),
+                ["IncomeProtection"] = Status("IncomeProtection", Answers(userId, "FutureNeeds")?["incomeProtection"] != null),
+            };
             return new JObject
             {
                 ["CustomerId"] = userId,
@@ -441,18 +453,9 @@ namespace ElreRio.Server
                     ["DependantInfos"] = new JArray(dependants),
                 },
                 ["DependentCard"] = new JObject { ["Total"] = dependants.Count, ["Cards"] = new JArray() },
-                ["RequiredData"] = new JObject
-                {
-                    ["PersonalDetail"] = Status("PersonalDetail", user["FirstName"] != null && user["DOB"] != null),
-                    ["Need"] = Status("Need", Answers(userId, "NeedAssessment") != null),
-                    ["Lifestyle"] = Status("Lifestyle", Answers(userId, "Coverage") != null),
-                    ["Property"] = Status("Property", _store.Set("Properties").Any(x => Store.Text(x, "OwnerId") == userId)),
-                    ["RiskProfile"] = Status("RiskProfile", Answers(userId, "RiskProfile") != null),
-                    ["Saving"] = Status("Saving", Answers(userId, "FutureNeeds")?["savings"] != null),
-                    ["RetirementPlaning"] = Status("RetirementPlaning", Answers(userId, "FutureNeeds")?["retirement"] != null),
-                    ["MyProject"] = Status("MyProject", Answers(userId, "FutureNeeds")?["bigInvestmentPlan"] != null),
-                    ["IncomeProtection"] = Status("IncomeProtection", Answers(userId, "FutureNeeds")?["incomeProtection"] != null),
-                },
+                // Every module with its status while one is missing; none once all are done (an
+                // active card).
+                ["RequiredData"] = required.Properties().All(x => x.Value.Value<bool>("Status")) ? null : required,
             };
         }
 

@@ -146,6 +146,22 @@ namespace ElreRio.Tests.Server
         }
 
         /// <summary>
+        /// The card as MembershipCardViewModelV2 reads it: active (no RequiredData) once the
+        /// profile, KYC and planner are complete, as the seeded customer's are; a new customer's
+        /// lists the modules with the missing ones false.
+        /// </summary>
+        [Fact]
+        public void CardListsRequiredDataOnlyWhileSomethingIsMissing()
+        {
+            var demo = NewManager();
+            demo.Login("demo", "Demo@1234");
+            var newcomer = SignedUp("fay");
+
+            Assert.Null(demo.GetMembership(demo.GetMyProfile().UserId).RequiredData);
+            Assert.False(newcomer.GetMembership(newcomer.GetMyProfile().UserId).RequiredData.Property.Status);
+        }
+
+        /// <summary>
         /// GrabPay as BindingGrabPayFragment and PayNowViewModel use it: the binding page sends the
         /// web view on to the app's callback with the code, and once the code is saved the
         /// customer's own GrabPay id is charged; the charge stays unpaid.
