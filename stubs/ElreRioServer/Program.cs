@@ -37,6 +37,12 @@ namespace ElreRio.Server
         /// </summary>
         private const string GrabPayCallback = "https://access.insurer-portal.example/Portal/GrabPay/Callback";
 
+        /// <summary>
+        /// Where Grab sends the customer back after a pay-later checkout, as registered for the
+        /// app: BNPLWebFragment waits for this address and reads the code from it.
+        /// </summary>
+        private const string GrabPayCheckoutCallback = "https://access.portal.example/App/GrabPay/Callback";
+
         #endregion
 
         public static void Main(string[] args)
@@ -1053,12 +1059,30 @@ namespace ElreRio.Server
             On("POST api/GrabPay/ChargeInit", call =>
             {
                 var agentId = call.Str("PartnerId") == null ? null : FindAgent(call.Str("PartnerId"))?["AgentId"] ?? throw new ApiError(400, "-30001", "The agent does not exist.");
-                return $"{BaseUrl(call)}/GrabPay/Pay?txId={Charge(call, agentId)["Id"]}";
+                var payment = Charge(call, agentId);
+                payment["TxId"] = call.Str("TxId");
+                return $"{BaseUrl(call)}/GrabPay/Pay?txId={payment["Id"]}";
             });
+            // Grab's checkout page: the customer pays there, and Grab sends the browser on to the
+            // callback registered for the app, with a code that completes this charge.
+            OnPage("GrabPay/Pay", call =>
+            {
+                var payment = _store.Find("Payments", "Id", call.Str("txId"));
+                if (payment == null)
+                {
+                    return Results.NotFound();
+                }
+                // A page loaded again for the same charge gives the same code.
+                payment["Code"] = Store.Text(payment, "Code") ?? NewCode();
+                return Results.Redirect($"{GrabPayCheckoutCallback}?code={payment["Code"]}");
+            });
+            // The app names the charge by its own transaction id; a code the checkout did not
+            // issue fails.
             On("POST api/GrabPay/Complete", call =>
             {
-                var payment = call.MineById("Payments", "Id", call.Str("transactionId"));
-                return new JObject { ["Status"] = payment["Status"], ["Referraltransaction"] = payment["Id"] };
+                var payment = call.MineById("Payments", "TxId", call.Str("transactionId"));
+                var issued = call.Str("code") != null && call.Str("code") == Store.Text(payment, "Code");
+                return new JObject { ["Status"] = issued ? payment["Status"] : "failed", ["Referraltransaction"] = payment["Id"] };
             });
             On("POST api/GrabPay/SendEmail", call =>
             {

@@ -182,6 +182,26 @@ namespace ElreRio.Tests.Server
             Assert.Equal("unpaid", charge.Status);
         }
 
+        /// <summary>
+        /// Pay later as BNPLViewModel and BNPLWebFragment run it: the checkout page sends the web
+        /// view on to the app's callback with a code, and the app completes the charge it names by
+        /// its own transaction id; the charge stays unpaid.
+        /// </summary>
+        [Fact]
+        public async Task PayLaterCheckoutGivesTheCodeThatCompletesTheAppsTransaction()
+        {
+            var manager = NewManager();
+            manager.Login("demo", "Demo@1234");
+            using var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+
+            var checkout = manager.GrabPayChargeInit("tx-1", 2500, 63, 2563, null, new AgentActiveBNPL { AgentId = "ag1" });
+            var callback = (await http.GetAsync(checkout)).Headers.Location?.ToString();
+            Assert.StartsWith("https://access.portal.example/App/GrabPay/Callback?code=", callback);
+            var complete = manager.GrabPayComplete("ag1", null, "tx-1", callback.Substring(callback.IndexOf("code=", StringComparison.Ordinal) + 5));
+
+            Assert.Equal("unpaid", complete.Status);
+        }
+
         [Fact]
         public void CallWithoutTokenIsUnauthorised()
         {
