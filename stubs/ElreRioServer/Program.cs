@@ -734,13 +734,19 @@ namespace ElreRio.Server
                 ["PhoneNumber"] = call.User["PhoneNumber"],
             }), "Id"));
             On("GET api/Services/Comments", call => Page(call, Since(call, "startDate", _store.Set("Comments").Where(x => Store.Text(x, "MyServicesId") == call.Str("id") && Store.Text(x, "CreatedBy") == call.UserId), "CreatedAtUTC")));
-            On("POST api/Services/Comments", call => Store.Text(Add(call, "Comments", "Id", new JObject
+            On("POST api/Services/Comments", call =>
             {
-                ["MyServicesId"] = (_store.Find("Services", "Id", call.Str("ServiceId")) ?? throw NotFound("service", call.Str("ServiceId")))["Id"],
-                ["Content"] = call.Need("Content"),
-                ["CreatedBy"] = call.UserId,
-                ["CreatedAtUTC"] = DateTime.UtcNow,
-            }), "Id"));
+                // An image comment has no text.
+                var attachment = SaveFiles(call).FirstOrDefault();
+                return Store.Text(Add(call, "Comments", "Id", new JObject
+                {
+                    ["MyServicesId"] = (_store.Find("Services", "Id", call.Str("ServiceId")) ?? throw NotFound("service", call.Str("ServiceId")))["Id"],
+                    ["Content"] = attachment == null ? call.Need("Content") : call.Str("Content") ?? string.Empty,
+                    ["AttachmentId"] = attachment,
+                    ["CreatedBy"] = call.UserId,
+                    ["CreatedAtUTC"] = DateTime.UtcNow,
+                }), "Id");
+            });
             On("GET api/Chat", call => Page(call, Since(call, "startDateTime", Conversation(call.UserId, call.Str("agentIdentityId")), "CreatedDatetimeUTC")));
             On("POST api/Chat", call =>
             {

@@ -280,7 +280,7 @@ namespace Zalvenia.ElreRio.Core.Services
             Send<PageRequest, GetCommentListResponse>(ServiceFunction.GetMyServicesCommentList, new PageRequest { Id = conciergeAndAssistanceId, StartDate = startDate, Take = take, Skip = skip }).Content;
 
         public string AddMyServicesComment(Comment comment) =>
-            Get<AddServiceCommentRequest, string>(ServiceFunction.AddMyServicesComment, new AddServiceCommentRequest { ServiceId = comment.MyServicesId, Content = comment.Content });
+            Get<AddServiceCommentRequest, string>(ServiceFunction.AddMyServicesComment, new AddServiceCommentRequest { ServiceId = comment.MyServicesId, Content = comment.Content, DataFiles = new List<byte[]> { comment.ImageData } });
 
         #endregion
 

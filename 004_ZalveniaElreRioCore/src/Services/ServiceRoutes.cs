@@ -142,7 +142,7 @@ namespace Zalvenia.ElreRio.Core.Services
             [ServiceFunction.GetConciergeAssistanceByCommentId] = "GET api/Services/ByComment",  // q id (comment) => [ConciergeAndAssistance]
             [ServiceFunction.ConciergeAndAssistanceAddCallMeBack] = "POST api/Services/CallMeBack", // form ConciergeAndAssistanceId => "id"
             [ServiceFunction.GetMyServicesCommentList] = "GET api/Services/Comments",            // q id (service), startDate, take, skip => [Comment]
-            [ServiceFunction.AddMyServicesComment] = "POST api/Services/Comments",               // form ServiceId, Content => "id"
+            [ServiceFunction.AddMyServicesComment] = "POST api/Services/Comments",               // multipart ServiceId, Content, file => "id"
 
             // News, posts, notifications
             [ServiceFunction.GetNewsPromotion] = "GET api/News",                                 // q startDate, take, skip, type, category => [NewPromotion]

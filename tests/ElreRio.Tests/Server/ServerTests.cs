@@ -202,6 +202,20 @@ namespace ElreRio.Tests.Server
             Assert.Equal("unpaid", complete.Status);
         }
 
+        /// <summary>
+        /// An image comment on a service as MyServicesCommentViewModel sends it: the picture and
+        /// no text.
+        /// </summary>
+        [Fact]
+        public void ServiceImageCommentIsKeptWithItsPicture()
+        {
+            var manager = SignedUp("gil");
+
+            manager.AddMyServicesComment(new Comment { MyServicesId = "s1", Content = string.Empty, ImageData = new byte[] { 137, 80, 78, 71 } });
+
+            Assert.True(manager.GetMyServicesCommentList("s1", DateTime.UtcNow.AddMinutes(1), 15, 0).Single().IsFile);
+        }
+
         [Fact]
         public void CallWithoutTokenIsUnauthorised()
         {
