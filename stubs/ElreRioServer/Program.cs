@@ -37,6 +37,12 @@ namespace ElreRio.Server
         /// </summary>
         private const string GrabPayCallback = "https://access.insurer-portal.example/Portal/GrabPay/Callback";
 
+        /// <summary>
+        /// Where Grab sends the customer back after a pay-later checkout, as registered for the
+        /// app: BNPLWebFragment waits for this address and reads the code from it.
+        /// </summary>
+        private const string GrabPayCheckoutCallback = "https://access.portal.example/App/GrabPay/Callback";
+
         #endregion
 
         public static void Main(string[] args)
@@ -424,6 +430,18 @@ namespace ElreRio.Server
             var user = _store.Find("Users", "UserId", userId) ?? throw NotFound("user", userId);
             var dependants = _store.Set("Dependants").Where(x => Store.Text(x, "OwnerId") == userId).ToList();
             JObject Status(string module, bool done) => new JObject { ["Module"] = module, ["Status"] = done };
+            var required = new JObject
+            {
+                ["PersonalDetail"] = Status("PersonalDetail", user["FirstName"] != null && user["DOB"] != null),
+                ["Need"] = Status("Need", Answers(userId, "NeedAssessment") != null),
+                ["Lifestyle"] = Status("Lifestyle", Answers(userId, "Coverage") != null),
+                ["Property"] = Status("Property", _store.Set("Properties").Any(x => Store.Text(x, "OwnerId") == userId)),
+                ["RiskProfile"] = Status("RiskProfile", Answers(userId, "RiskProfile") != null),
+                ["Saving"] = Status("Saving", Answers(userId, "FutureNeeds")?["savings"] != null),
+                ["RetirementPlaning"] = Status("RetirementPlaning", Answers(userId, "FutureNeeds")?["retirement"] != null),
+                ["MyProject"] = Status("MyProject", Answers(userId, "FutureNeeds")?["bigInvestmentPlan"] != null),
+                ["IncomeProtection"] = Status("IncomeProtection", Answers(userId, "FutureNeeds")?["incomeProtection"] != null),
+            };
             return new JObject
             {
                 ["CustomerId"] = userId,
@@ -441,18 +459,9 @@ namespace ElreRio.Server
                     ["DependantInfos"] = new JArray(dependants),
                 },
                 ["DependentCard"] = new JObject { ["Total"] = dependants.Count, ["Cards"] = new JArray() },
-                ["RequiredData"] = new JObject
-                {
-                    ["PersonalDetail"] = Status("PersonalDetail", user["FirstName"] != null && user["DOB"] != null),
-                    ["Need"] = Status("Need", Answers(userId, "NeedAssessment") != null),
-                    ["Lifestyle"] = Status("Lifestyle", Answers(userId, "Coverage") != null),
-                    ["Property"] = Status("Property", _store.Set("Properties").Any(x => Store.Text(x, "OwnerId") == userId)),
-                    ["RiskProfile"] = Status("RiskProfile", Answers(userId, "RiskProfile") != null),
-                    ["Saving"] = Status("Saving", Answers(userId, "FutureNeeds")?["savings"] != null),
-                    ["RetirementPlaning"] = Status("RetirementPlaning", Answers(userId, "FutureNeeds")?["retirement"] != null),
-                    ["MyProject"] = Status("MyProject", Answers(userId, "FutureNeeds")?["bigInvestmentPlan"] != null),
-                    ["IncomeProtection"] = Status("IncomeProtection", Answers(userId, "FutureNeeds")?["incomeProtection"] != null),
-                },
+                // Every module with its status while one is missing; none once all are done (an
+                // active card).
+                ["RequiredData"] = required.Properties().All(x => x.Value.Value<bool>("Status")) ? null : required,
             };
         }
 
@@ -725,13 +734,19 @@ namespace ElreRio.Server
                 ["PhoneNumber"] = call.User["PhoneNumber"],
             }), "Id"));
             On("GET api/Services/Comments", call => Page(call, Since(call, "startDate", _store.Set("Comments").Where(x => Store.Text(x, "MyServicesId") == call.Str("id") && Store.Text(x, "CreatedBy") == call.UserId), "CreatedAtUTC")));
-            On("POST api/Services/Comments", call => Store.Text(Add(call, "Comments", "Id", new JObject
+            On("POST api/Services/Comments", call =>
             {
-                ["MyServicesId"] = (_store.Find("Services", "Id", call.Str("ServiceId")) ?? throw NotFound("service", call.Str("ServiceId")))["Id"],
-                ["Content"] = call.Need("Content"),
-                ["CreatedBy"] = call.UserId,
-                ["CreatedAtUTC"] = DateTime.UtcNow,
-            }), "Id"));
+                // An image comment has no text.
+                var attachment = SaveFiles(call).FirstOrDefault();
+                return Store.Text(Add(call, "Comments", "Id", new JObject
+                {
+                    ["MyServicesId"] = (_store.Find("Services", "Id", call.Str("ServiceId")) ?? throw NotFound("service", call.Str("ServiceId")))["Id"],
+                    ["Content"] = attachment == null ? call.Need("Content") : call.Str("Content") ?? string.Empty,
+                    ["AttachmentId"] = attachment,
+                    ["CreatedBy"] = call.UserId,
+                    ["CreatedAtUTC"] = DateTime.UtcNow,
+                }), "Id");
+            });
             On("GET api/Chat", call => Page(call, Since(call, "startDateTime", Conversation(call.UserId, call.Str("agentIdentityId")), "CreatedDatetimeUTC")));
             On("POST api/Chat", call =>
             {
@@ -1050,12 +1065,30 @@ namespace ElreRio.Server
             On("POST api/GrabPay/ChargeInit", call =>
             {
                 var agentId = call.Str("PartnerId") == null ? null : FindAgent(call.Str("PartnerId"))?["AgentId"] ?? throw new ApiError(400, "-30001", "The agent does not exist.");
-                return $"{BaseUrl(call)}/GrabPay/Pay?txId={Charge(call, agentId)["Id"]}";
+                var payment = Charge(call, agentId);
+                payment["TxId"] = call.Str("TxId");
+                return $"{BaseUrl(call)}/GrabPay/Pay?txId={payment["Id"]}";
             });
+            // Grab's checkout page: the customer pays there, and Grab sends the browser on to the
+            // callback registered for the app, with a code that completes this charge.
+            OnPage("GrabPay/Pay", call =>
+            {
+                var payment = _store.Find("Payments", "Id", call.Str("txId"));
+                if (payment == null)
+                {
+                    return Results.NotFound();
+                }
+                // A page loaded again for the same charge gives the same code.
+                payment["Code"] = Store.Text(payment, "Code") ?? NewCode();
+                return Results.Redirect($"{GrabPayCheckoutCallback}?code={payment["Code"]}");
+            });
+            // The app names the charge by its own transaction id; a code the checkout did not
+            // issue fails.
             On("POST api/GrabPay/Complete", call =>
             {
-                var payment = call.MineById("Payments", "Id", call.Str("transactionId"));
-                return new JObject { ["Status"] = payment["Status"], ["Referraltransaction"] = payment["Id"] };
+                var payment = call.MineById("Payments", "TxId", call.Str("transactionId"));
+                var issued = call.Str("code") != null && call.Str("code") == Store.Text(payment, "Code");
+                return new JObject { ["Status"] = issued ? payment["Status"] : "failed", ["Referraltransaction"] = payment["Id"] };
             });
             On("POST api/GrabPay/SendEmail", call =>
             {

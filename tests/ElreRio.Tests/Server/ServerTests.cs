@@ -146,6 +146,22 @@ namespace ElreRio.Tests.Server
         }
 
         /// <summary>
+        /// The card as MembershipCardViewModelV2 reads it: active (no RequiredData) once the
+        /// profile, KYC and planner are complete, as the seeded customer's are; a new customer's
+        /// lists the modules with the missing ones false.
+        /// </summary>
+        [Fact]
+        public void CardListsRequiredDataOnlyWhileSomethingIsMissing()
+        {
+            var demo = NewManager();
+            demo.Login("demo", "Demo@1234");
+            var newcomer = SignedUp("fay");
+
+            Assert.Null(demo.GetMembership(demo.GetMyProfile().UserId).RequiredData);
+            Assert.False(newcomer.GetMembership(newcomer.GetMyProfile().UserId).RequiredData.Property.Status);
+        }
+
+        /// <summary>
         /// GrabPay as BindingGrabPayFragment and PayNowViewModel use it: the binding page sends the
         /// web view on to the app's callback with the code, and once the code is saved the
         /// customer's own GrabPay id is charged; the charge stays unpaid.
@@ -164,6 +180,40 @@ namespace ElreRio.Tests.Server
 
             Assert.Equal(0, charge.Code);
             Assert.Equal("unpaid", charge.Status);
+        }
+
+        /// <summary>
+        /// Pay later as BNPLViewModel and BNPLWebFragment run it: the checkout page sends the web
+        /// view on to the app's callback with a code, and the app completes the charge it names by
+        /// its own transaction id; the charge stays unpaid.
+        /// </summary>
+        [Fact]
+        public async Task PayLaterCheckoutGivesTheCodeThatCompletesTheAppsTransaction()
+        {
+            var manager = NewManager();
+            manager.Login("demo", "Demo@1234");
+            using var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+
+            var checkout = manager.GrabPayChargeInit("tx-1", 2500, 63, 2563, null, new AgentActiveBNPL { AgentId = "ag1" });
+            var callback = (await http.GetAsync(checkout)).Headers.Location?.ToString();
+            Assert.StartsWith("https://access.portal.example/App/GrabPay/Callback?code=", callback);
+            var complete = manager.GrabPayComplete("ag1", null, "tx-1", callback.Substring(callback.IndexOf("code=", StringComparison.Ordinal) + 5));
+
+            Assert.Equal("unpaid", complete.Status);
+        }
+
+        /// <summary>
+        /// An image comment on a service as MyServicesCommentViewModel sends it: the picture and
+        /// no text.
+        /// </summary>
+        [Fact]
+        public void ServiceImageCommentIsKeptWithItsPicture()
+        {
+            var manager = SignedUp("gil");
+
+            manager.AddMyServicesComment(new Comment { MyServicesId = "s1", Content = string.Empty, ImageData = new byte[] { 137, 80, 78, 71 } });
+
+            Assert.True(manager.GetMyServicesCommentList("s1", DateTime.UtcNow.AddMinutes(1), 15, 0).Single().IsFile);
         }
 
         [Fact]
