@@ -78,10 +78,11 @@ namespace Dorveza.Droid.Views.Navigator
             }
 
             // A kept screen that took another parameter through its constructor cannot show this one.
+            var constructor = ConstructorFor(type, parameter);
             if (createNewInstance || !_screens.TryGetValue(pageKey, out var screen)
-                || (ConstructorFor(type, parameter) != null && !Equals(screen.NavigationParameter, parameter)))
+                || (constructor != null && !Equals(screen.NavigationParameter, parameter)))
             {
-                screen = Create(type, parameter);
+                screen = (IScreen)(constructor?.Invoke(parameter as object[] ?? new[] { parameter }) ?? Activator.CreateInstance(type, true));
                 if (createNewInstance)
                 {
                     screen.IsCreatedAsANewInstance = true;
@@ -166,17 +167,8 @@ namespace Dorveza.Droid.Views.Navigator
         }
 
         /// <summary>
-        /// A screen whose constructor takes the parameter (an object[] spread over its
-        /// arguments) gets it there; any other is made with its parameterless constructor.
-        /// </summary>
-        private static IScreen Create(Type type, object parameter)
-        {
-            var constructor = ConstructorFor(type, parameter);
-            return (IScreen)(constructor?.Invoke(parameter as object[] ?? new[] { parameter }) ?? Activator.CreateInstance(type, true));
-        }
-
-        /// <summary>
-        /// The screen's constructor that takes the parameter, or null.
+        /// The screen's constructor that takes the parameter (an object[] spread over its
+        /// arguments), or null; a screen without one is made with its parameterless constructor.
         /// </summary>
         private static ConstructorInfo ConstructorFor(Type type, object parameter)
         {
