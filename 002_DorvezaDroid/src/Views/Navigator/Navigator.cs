@@ -14,16 +14,18 @@ namespace Dorveza.Droid.Views.Navigator
     /// <summary>
     /// Shows screens (fragments that are IScreen) by key in one container of a FragmentManager,
     /// and keeps their back stack. The key-to-type table and the configuration are the app's, so
-    /// every navigator (a tab's too) shares them. A screen is reused for its key unless a new
-    /// instance is asked for or it is NoCache; navigating to a [BackStackIgnore] screen keeps no
-    /// back stack entry for it, and a [BackStackRoot] screen clears the back stack.
+    /// every navigator (a tab's too) shares them. As a fragment transaction on Android's back
+    /// stack, a screen left for another stays detached under it, losing only its view, and comes
+    /// back with its state and child screens; a screen popped or replaced without an entry is
+    /// destroyed, and the next navigation to its key makes a new one. A [BackStackIgnore] screen
+    /// that the back stack holds is not stacked again: navigating to it drops it and the screens
+    /// above it. A [BackStackRoot] screen clears the back stack.
     /// </summary>
     public class Navigator : INavigator
     {
         private static readonly Dictionary<int, Type> _screenTypes = new Dictionary<int, Type>();
         private static INavigationConfig _configuration;
 
-        private readonly Dictionary<int, IScreen> _screens = new Dictionary<int, IScreen>();
         private readonly List<IScreen> _backStack = new List<IScreen>();
         private FragmentManager _fragmentManager;
         private int _containerId;
@@ -77,53 +79,39 @@ namespace Dorveza.Droid.Views.Navigator
                 return;
             }
 
-            // A kept screen that took another parameter through its constructor cannot show this one.
             var constructor = ConstructorFor(type, parameter);
-            if (createNewInstance || !_screens.TryGetValue(pageKey, out var screen)
-                || (constructor != null && !Equals(screen.NavigationParameter, parameter)))
+            var screen = (IScreen)(constructor?.Invoke(parameter as object[] ?? new[] { parameter }) ?? Activator.CreateInstance(type, true));
+            if (createNewInstance)
             {
-                screen = (IScreen)(constructor?.Invoke(parameter as object[] ?? new[] { parameter }) ?? Activator.CreateInstance(type, true));
-                if (createNewInstance)
-                {
-                    screen.IsCreatedAsANewInstance = true;
-                }
+                screen.IsCreatedAsANewInstance = true;
             }
 
             screen.Key = pageKey;
             screen.NavigationParameter = parameter;
-            screen.IsNavigateBack = false;
             screen.IsRoot = type.GetCustomAttribute<BackStackRootAttribute>() != null;
             screen.Navigator = this;
-            if (!screen.NoCache)
-            {
-                _screens[pageKey] = screen;
-            }
-
             Configuration?.Decorate(screen);
-            _backStack.Remove(screen);
-            if (screen.IsRoot)
+            var transaction = _fragmentManager.BeginTransaction();
+            var kept = type.GetCustomAttribute<BackStackIgnoreAttribute>() == null ? -1 : _backStack.FindIndex(s => s.Key == pageKey);
+            if (screen.IsRoot || kept >= 0)
             {
-                _backStack.Clear();
+                Drop(transaction, screen.IsRoot ? 0 : kept);
             }
-            else if (_current != null && type.GetCustomAttribute<BackStackIgnoreAttribute>() == null)
+            else if (_current != null)
             {
+                transaction.Detach((Fragment)_current);
                 _backStack.Add(_current);
             }
 
-            Show(screen, FragmentTransit.FragmentOpen);
+            Show(transaction.Replace(_containerId, (Fragment)screen, pageKey.ToString()), screen, FragmentTransit.FragmentOpen);
         }
 
         public void GoBack()
         {
-            if (_backStack.Count == 0)
+            if (_backStack.Count > 0)
             {
-                return;
+                GoBackTo(_backStack.Count - 1);
             }
-
-            var previous = _backStack[_backStack.Count - 1];
-            _backStack.RemoveAt(_backStack.Count - 1);
-            previous.IsNavigateBack = true;
-            Show(previous, FragmentTransit.FragmentClose);
         }
 
         /// <summary>
@@ -135,25 +123,24 @@ namespace Dorveza.Droid.Views.Navigator
             var index = _backStack.FindLastIndex(s => s.Key == pageKey);
             if (index < 0)
             {
-                _backStack.Clear();
-                _current = null;
+                Invalidate();
                 NavigateTo(pageKey);
-                _backStack.Clear();
-                return;
             }
-
-            _backStack.RemoveRange(index + 1, _backStack.Count - index - 1);
-            GoBack();
+            else
+            {
+                GoBackTo(index);
+            }
         }
 
         /// <summary>
-        /// Forgets the kept screens, the back stack and the current screen, so the next
-        /// navigation makes new ones; what is shown stays until then.
+        /// Forgets the back stack, whose screens are destroyed, and the current screen, so the
+        /// next navigation makes new ones; what is shown stays until then.
         /// </summary>
         public void Invalidate()
         {
-            _screens.Clear();
-            _backStack.Clear();
+            var transaction = _fragmentManager.BeginTransaction();
+            Drop(transaction, 0);
+            transaction.CommitAllowingStateLoss();
             _current = null;
         }
 
@@ -178,14 +165,51 @@ namespace Dorveza.Droid.Views.Navigator
                     && c.GetParameters().Zip(args, (p, a) => a == null ? !p.ParameterType.IsValueType : p.ParameterType.IsInstanceOfType(a)).All(ok => ok));
         }
 
-        private void Show(IScreen screen, FragmentTransit transit)
+        /// <summary>
+        /// Shows the back stack's screen at the index again, destroying the screens above it;
+        /// it and the screens inside it hear that they came back.
+        /// </summary>
+        private void GoBackTo(int index)
+        {
+            var previous = _backStack[index];
+            var transaction = _fragmentManager.BeginTransaction();
+            Drop(transaction, index + 1);
+            _backStack.RemoveAt(index);
+            MarkNavigateBack((Fragment)previous);
+            Show(transaction.Remove((Fragment)_current).Attach((Fragment)previous), previous, FragmentTransit.FragmentClose);
+        }
+
+        private static void MarkNavigateBack(Fragment fragment)
+        {
+            if (fragment is IScreen screen)
+            {
+                screen.IsNavigateBack = true;
+            }
+
+            foreach (var child in fragment.ChildFragmentManager.Fragments)
+            {
+                MarkNavigateBack(child);
+            }
+        }
+
+        /// <summary>
+        /// Removes the back stack's screens from the index up.
+        /// </summary>
+        private void Drop(FragmentTransaction transaction, int index)
+        {
+            foreach (var screen in _backStack.Skip(index))
+            {
+                transaction.Remove((Fragment)screen);
+            }
+
+            _backStack.RemoveRange(index, _backStack.Count - index);
+        }
+
+        private void Show(FragmentTransaction transaction, IScreen screen, FragmentTransit transit)
         {
             _current = screen;
             SystemBackHandler.Instance.Activate(this);
-            _fragmentManager.BeginTransaction()
-                .SetTransition((int)transit)
-                .Replace(_containerId, (Fragment)screen, screen.Key.ToString())
-                .CommitAllowingStateLoss();
+            transaction.SetTransition((int)transit).CommitAllowingStateLoss();
         }
     }
 }

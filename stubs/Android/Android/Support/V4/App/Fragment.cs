@@ -55,6 +55,8 @@ namespace Android.Support.V4.App
 
         public bool IsHidden { get; internal set; }
 
+        public bool IsDetached { get; internal set; }
+
         public bool IsResumed => State == FragmentManager.Resumed;
 
         public bool IsVisible => IsAdded && !IsHidden && View != null && View.WindowToken != null && View.Visibility == ViewStates.Visible;
@@ -168,10 +170,14 @@ namespace Android.Support.V4.App
             View = null;
         }
 
+        /// <summary>
+        /// As on Android, a fragment added again after this starts with a new child manager.
+        /// </summary>
         internal void PerformDestroy()
         {
             OnDestroy();
             OnDetach();
+            _childFragmentManager = null;
         }
 
         internal void DispatchChildState(int state) => _childFragmentManager?.DispatchState(state);

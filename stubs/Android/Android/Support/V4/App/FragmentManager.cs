@@ -1,8 +1,8 @@
 // Stands in for the support library's FragmentManager: the fragments of an activity (or of a
 // parent fragment, the child manager). A transaction takes effect when committed; one added to
 // the back stack is undone by PopBackStack. Each fragment is moved to the state its host is in:
-// added ones follow the host, removed ones kept by the back stack lose only their view, and the
-// others are destroyed and detached.
+// added ones follow the host, detached ones and removed ones kept by the back stack lose only
+// their view, and the others are destroyed and detached.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -182,7 +182,24 @@ namespace Android.Support.V4.App
             }
         }
 
-        internal void Remove(Fragment fragment) => _added.Remove(fragment);
+        internal void Remove(Fragment fragment)
+        {
+            _added.Remove(fragment);
+            fragment.IsDetached = false;
+        }
+
+        internal void SetDetached(Fragment fragment, bool detached)
+        {
+            fragment.IsDetached = detached;
+            if (detached)
+            {
+                _added.Remove(fragment);
+            }
+            else if (!_added.Contains(fragment))
+            {
+                _added.Add(fragment);
+            }
+        }
 
         internal IEnumerable<Fragment> AddedIn(int containerId) => _added.Where(f => f.ContainerId == containerId).ToList();
 
@@ -230,7 +247,7 @@ namespace Android.Support.V4.App
                 }
             }
 
-            _active.RemoveAll(f => f.State == Initializing && !_added.Contains(f) && !InBackStack(f));
+            _active.RemoveAll(f => f.State == Initializing && !_added.Contains(f) && !f.IsDetached && !InBackStack(f));
         }
 
         private int Target(Fragment fragment)
@@ -240,7 +257,7 @@ namespace Android.Support.V4.App
                 return _state;
             }
 
-            return InBackStack(fragment) ? Math.Min(Created, _state) : Initializing;
+            return fragment.IsDetached || InBackStack(fragment) ? Math.Min(Created, _state) : Initializing;
         }
 
         private bool InBackStack(Fragment fragment) => _backStack.Any(t => t.Refers(fragment));

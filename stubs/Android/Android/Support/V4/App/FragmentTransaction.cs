@@ -30,7 +30,7 @@ namespace Android.Support.V4.App
         internal IEnumerable<Fragment> Moved(bool entering, bool undo) => _operations.SelectMany(o =>
             o.Command == Command.Add || o.Command == Command.Replace
                 ? (entering != undo ? new[] { o.Fragment } : o.Replaced.ToArray())
-                : o.Command == Command.Remove && entering == undo ? new[] { o.Fragment } : new Fragment[0]);
+                : (o.Command == Command.Attach ? entering != undo : (o.Command == Command.Remove || o.Command == Command.Detach) && entering == undo) ? new[] { o.Fragment } : new Fragment[0]);
 
         public FragmentTransaction SetTransition(int transit)
         {
@@ -49,6 +49,14 @@ namespace Android.Support.V4.App
         public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => Op(Command.Replace, fragment, containerViewId, tag);
 
         public FragmentTransaction Remove(Fragment fragment) => Op(Command.Remove, fragment, 0, null);
+
+        /// <summary>
+        /// The fragment leaves the screen but stays with its manager: it loses only its view,
+        /// until Attach brings it back.
+        /// </summary>
+        public FragmentTransaction Detach(Fragment fragment) => Op(Command.Detach, fragment, 0, null);
+
+        public FragmentTransaction Attach(Fragment fragment) => Op(Command.Attach, fragment, 0, null);
 
         public FragmentTransaction Hide(Fragment fragment) => Op(Command.Hide, fragment, 0, null);
 
@@ -98,6 +106,10 @@ namespace Android.Support.V4.App
                     case Command.Remove:
                         _manager.Remove(operation.Fragment);
                         break;
+                    case Command.Detach:
+                    case Command.Attach:
+                        _manager.SetDetached(operation.Fragment, operation.Command == Command.Detach);
+                        break;
                     case Command.Hide:
                     case Command.Show:
                         _manager.SetHidden(operation.Fragment, operation.Command == Command.Hide);
@@ -123,6 +135,10 @@ namespace Android.Support.V4.App
                         break;
                     case Command.Remove:
                         _manager.Add(operation.Fragment);
+                        break;
+                    case Command.Detach:
+                    case Command.Attach:
+                        _manager.SetDetached(operation.Fragment, operation.Command == Command.Attach);
                         break;
                     case Command.Hide:
                     case Command.Show:
@@ -154,6 +170,8 @@ namespace Android.Support.V4.App
             Add,
             Replace,
             Remove,
+            Detach,
+            Attach,
             Hide,
             Show
         }
