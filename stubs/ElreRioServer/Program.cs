@@ -818,9 +818,9 @@ namespace ElreRio.Server
 
         private void MapNews()
         {
-            // A type or category of -1 (or none) means all.
-            On("GET api/News", call => News(call, Visible(call).Where(x => new[] { "type", "category" }.All(key => (call.Str(key) ?? "-1") == "-1" || Store.Text(x, key) == call.Str(key)))));
-            On("GET api/News/Favorites", call => News(call, Visible(call).Where(x => Pin(call, x)?.Value<bool>("AddFavorite") == true)));
+            On("GET api/News", call => News(call, OfTypeAndCategory(call)));
+            // A favourite is a post pinned (Status) with AddFavorite, as NewsDetailsViewModel sends it.
+            On("GET api/News/Favorites", call => News(call, OfTypeAndCategory(call).Where(x => new[] { "Status", "AddFavorite" }.All(key => Pin(call, x)?.Value<bool>(key) == true))));
             On("GET api/News/Posts", call => News(call, Visible(call).Where(x => Store.Text(x, "CreatedBy") == call.Str("id"))));
             On("GET api/News/Details", call => News(call, Visible(call).Where(x => Store.Text(x, "Id") == call.Str("newsId"))));
             On("DELETE api/News", call =>
@@ -935,6 +935,14 @@ namespace ElreRio.Server
         {
             var hidden = call.Mine("HiddenNews").Select(x => Store.Text(x, "NewsId")).ToList();
             return _store.Set("News").Where(x => !hidden.Contains(Store.Text(x, "Id")));
+        }
+
+        /// <summary>
+        /// The visible news of the type and category asked for; -1 (or none) means all.
+        /// </summary>
+        private IEnumerable<JObject> OfTypeAndCategory(Call call)
+        {
+            return Visible(call).Where(x => new[] { "type", "category" }.All(key => (call.Str(key) ?? "-1") == "-1" || Store.Text(x, key) == call.Str(key)));
         }
 
         private JObject NewsItem(Call call, string id)
@@ -1246,7 +1254,7 @@ namespace ElreRio.Server
                 return page == null ? Results.NotFound() : Html(Store.Text(page, "Title"), $"<p>{WebUtility.HtmlEncode(Store.Text(page, "Text"))}</p>");
             });
             On("GET api/Tenant/ReferralMessage", call => Data(new JObject { ["ReferralMessage"] = Tenant(null)["ReferralMessage"] }));
-            On("GET api/Bookings", call => Page(call, call.Mine("Bookings").Where(x => call.Str("id") == null || Store.Text(x, "OrganizerUserId") == call.Str("id")).OrderBy(x => (DateTime?)x["WhenFrom"])));
+            On("GET api/Bookings", call => Page(call, call.Mine("Bookings").Where(x => call.Str("id") == null || Store.Text(x, "OrganizerUserId") == Store.Text(FindAgent(call.Str("id")), "UserId")).OrderBy(x => (DateTime?)x["WhenFrom"])));
             On("GET api/Bookings/Details", call => call.MineById("Bookings", "Id", call.Str("id")));
             On("POST api/Bookings/Status", call =>
             {

@@ -216,6 +216,25 @@ namespace ElreRio.Tests.Server
             Assert.True(manager.GetMyServicesCommentList("s1", DateTime.UtcNow.AddMinutes(1), 15, 0).Single().IsFile);
         }
 
+        /// <summary>
+        /// An agent's bookings as AgentListViewHolder asks for them, by the agent's AgentId; and a
+        /// post pinned then unpinned as NewsDetailsViewModel sends it (its state with AddFavorite)
+        /// comes into the favourites and goes out again.
+        /// </summary>
+        [Fact]
+        public void AgentBookingsGoByAgentIdAndUnpinnedPostLeavesFavourites()
+        {
+            var manager = NewManager();
+            manager.Login("demo", "Demo@1234");
+
+            Assert.Equal("b1", manager.GetBookings(20, 0, "ag1").Single().BookingId);
+            Assert.Empty(manager.GetBookings(20, 0, "ag2"));
+            manager.PinNews(new PinNews { NewsId = "n1", Status = true, SendNotify = true, AddFavorite = true });
+            Assert.Equal("n1", manager.GetNewFavoriteList(DateTime.UtcNow, 99, 0, null, null).Single().NewPromotionId);
+            manager.PinNews(new PinNews { NewsId = "n1", Status = false, SendNotify = true, AddFavorite = true });
+            Assert.Empty(manager.GetNewFavoriteList(DateTime.UtcNow, 99, 0, null, null));
+        }
+
         [Fact]
         public void CallWithoutTokenIsUnauthorised()
         {
