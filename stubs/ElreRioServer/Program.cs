@@ -967,7 +967,8 @@ namespace ElreRio.Server
         }
 
         /// <summary>
-        /// News as the caller sees them, newest first: their interest, pin, likes and comments counted.
+        /// News as the caller sees them, newest first: their interest, pin, likes and comments
+        /// counted, each a News publication (PublicationType 1) with its writer's name.
         /// </summary>
         private JArray News(Call call, IEnumerable<JObject> news)
         {
@@ -978,6 +979,9 @@ namespace ElreRio.Server
                 view["InterestedCount"] = Interested(x);
                 view["Pinned"] = Pin(call, x)?.Value<bool>("Status") == true;
                 view["NumberOfComments"] = _store.Set("NewsComments").Count(c => Store.Text(c, "NewsPostId") == Store.Text(x, "Id"));
+                view["PostType"] = 1;
+                var writer = _store.Find("Users", "UserId", Store.Text(x, "CreatedBy"));
+                view["CreatedByName"] = writer == null ? null : $"{writer["FirstName"]} {writer["LastName"]}";
                 return view;
             }));
         }
