@@ -570,7 +570,8 @@ namespace ElreRio.Server
             On("GET api/Products", call => _store.Set("ProductCategories").OrderBy(x => x.Value<int>("OrderNumber")));
             On("GET api/Products/Search", call => _store.Set("ProductCategories").Where(x => Store.Text(x, "Name").IndexOf(call.Str("productName") ?? string.Empty, StringComparison.OrdinalIgnoreCase) >= 0)
                 .Take(call.Int("pageSize", int.MaxValue) > 0 ? call.Int("pageSize", int.MaxValue) : int.MaxValue));
-            On("GET api/Products/Types", call => _store.Set("ProductTypes").Where(x => Store.Text(x, "CategoryId") == call.Str("id")));
+            // AddPolicyViewModel asks by the category's name and " Insurance" ("Motor Insurance").
+            On("GET api/Products/Types", call => _store.Set("ProductTypes").Where(x => Store.Text(x, "CategoryId") == Store.Text(_store.Set("ProductCategories").FirstOrDefault(c => Store.Text(c, "Name") + " Insurance" == call.Str("id")), "ProductId")));
             On("GET api/Products/PremiumTypes", call => _store.Set("PremiumTypes").Select(x => x.Value<int>("Value")));
             On("GET api/Products/QAs", call => _store.Set("QAs").Where(x => Store.Text(x, "ProductId") == call.Str("productId")));
             On("GET api/Quotes", call => List(call.Mine("Quotes")));
