@@ -621,7 +621,8 @@ namespace ElreRio.Server
         }
 
         /// <summary>
-        /// Moves a pending quote or renewal of the caller to the status; one already answered is refused.
+        /// Moves a pending quote or renewal of the caller to the status, as modified now; one
+        /// already answered is refused.
         /// </summary>
         private bool SetStatus(Call call, string set, string idKey, int status)
         {
@@ -631,6 +632,7 @@ namespace ElreRio.Server
                 throw new ApiError(400, null, "This has already been answered.");
             }
             record["Status"] = status;
+            record["ModifiedAtUTC"] = DateTime.UtcNow;
             return true;
         }
 
