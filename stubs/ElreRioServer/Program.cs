@@ -570,7 +570,8 @@ namespace ElreRio.Server
             On("GET api/Products", call => _store.Set("ProductCategories").OrderBy(x => x.Value<int>("OrderNumber")));
             On("GET api/Products/Search", call => _store.Set("ProductCategories").Where(x => Store.Text(x, "Name").IndexOf(call.Str("productName") ?? string.Empty, StringComparison.OrdinalIgnoreCase) >= 0)
                 .Take(call.Int("pageSize", int.MaxValue) > 0 ? call.Int("pageSize", int.MaxValue) : int.MaxValue));
-            On("GET api/Products/Types", call => _store.Set("ProductTypes").Where(x => Store.Text(x, "CategoryId") == call.Str("id")));
+            // AddPolicyViewModel asks by the category's name and " Insurance" ("Motor Insurance").
+            On("GET api/Products/Types", call => _store.Set("ProductTypes").Where(x => Store.Text(x, "CategoryId") == Store.Text(_store.Set("ProductCategories").FirstOrDefault(c => Store.Text(c, "Name") + " Insurance" == call.Str("id")), "ProductId")));
             On("GET api/Products/PremiumTypes", call => _store.Set("PremiumTypes").Select(x => x.Value<int>("Value")));
             On("GET api/Products/QAs", call => _store.Set("QAs").Where(x => Store.Text(x, "ProductId") == call.Str("productId")));
             On("GET api/Quotes", call => List(call.Mine("Quotes")));
@@ -620,7 +621,8 @@ namespace ElreRio.Server
         }
 
         /// <summary>
-        /// Moves a pending quote or renewal of the caller to the status; one already answered is refused.
+        /// Moves a pending quote or renewal of the caller to the status, as modified now; one
+        /// already answered is refused.
         /// </summary>
         private bool SetStatus(Call call, string set, string idKey, int status)
         {
@@ -630,6 +632,7 @@ namespace ElreRio.Server
                 throw new ApiError(400, null, "This has already been answered.");
             }
             record["Status"] = status;
+            record["ModifiedAtUTC"] = DateTime.UtcNow;
             return true;
         }
 
@@ -818,9 +821,9 @@ namespace ElreRio.Server
 
         private void MapNews()
         {
-            // A type or category of -1 (or none) means all.
-            On("GET api/News", call => News(call, Visible(call).Where(x => new[] { "type", "category" }.All(key => (call.Str(key) ?? "-1") == "-1" || Store.Text(x, key) == call.Str(key)))));
-            On("GET api/News/Favorites", call => News(call, Visible(call).Where(x => Pin(call, x)?.Value<bool>("AddFavorite") == true)));
+            On("GET api/News", call => News(call, OfTypeAndCategory(call)));
+            // A favourite is a post pinned (Status) with AddFavorite, as NewsDetailsViewModel sends it.
+            On("GET api/News/Favorites", call => News(call, OfTypeAndCategory(call).Where(x => new[] { "Status", "AddFavorite" }.All(key => Pin(call, x)?.Value<bool>(key) == true))));
             On("GET api/News/Posts", call => News(call, Visible(call).Where(x => Store.Text(x, "CreatedBy") == call.Str("id"))));
             On("GET api/News/Details", call => News(call, Visible(call).Where(x => Store.Text(x, "Id") == call.Str("newsId"))));
             On("DELETE api/News", call =>
@@ -937,6 +940,14 @@ namespace ElreRio.Server
             return _store.Set("News").Where(x => !hidden.Contains(Store.Text(x, "Id")));
         }
 
+        /// <summary>
+        /// The visible news of the type and category asked for; -1 (or none) means all.
+        /// </summary>
+        private IEnumerable<JObject> OfTypeAndCategory(Call call)
+        {
+            return Visible(call).Where(x => new[] { "type", "category" }.All(key => (call.Str(key) ?? "-1") == "-1" || Store.Text(x, key) == call.Str(key)));
+        }
+
         private JObject NewsItem(Call call, string id)
         {
             return Visible(call).FirstOrDefault(x => Store.Text(x, "Id") == id) ?? throw NotFound("news", id);
@@ -959,7 +970,8 @@ namespace ElreRio.Server
         }
 
         /// <summary>
-        /// News as the caller sees them, newest first: their interest, pin, likes and comments counted.
+        /// News as the caller sees them, newest first: their interest, pin, likes and comments
+        /// counted, each a News publication (PublicationType 1) with its writer's name.
         /// </summary>
         private JArray News(Call call, IEnumerable<JObject> news)
         {
@@ -970,6 +982,9 @@ namespace ElreRio.Server
                 view["InterestedCount"] = Interested(x);
                 view["Pinned"] = Pin(call, x)?.Value<bool>("Status") == true;
                 view["NumberOfComments"] = _store.Set("NewsComments").Count(c => Store.Text(c, "NewsPostId") == Store.Text(x, "Id"));
+                view["PostType"] = 1;
+                var writer = _store.Find("Users", "UserId", Store.Text(x, "CreatedBy"));
+                view["CreatedByName"] = writer == null ? null : $"{writer["FirstName"]} {writer["LastName"]}";
                 return view;
             }));
         }
@@ -1246,7 +1261,7 @@ namespace ElreRio.Server
                 return page == null ? Results.NotFound() : Html(Store.Text(page, "Title"), $"<p>{WebUtility.HtmlEncode(Store.Text(page, "Text"))}</p>");
             });
             On("GET api/Tenant/ReferralMessage", call => Data(new JObject { ["ReferralMessage"] = Tenant(null)["ReferralMessage"] }));
-            On("GET api/Bookings", call => Page(call, call.Mine("Bookings").Where(x => call.Str("id") == null || Store.Text(x, "OrganizerUserId") == call.Str("id")).OrderBy(x => (DateTime?)x["WhenFrom"])));
+            On("GET api/Bookings", call => Page(call, call.Mine("Bookings").Where(x => call.Str("id") == null || Store.Text(x, "OrganizerUserId") == Store.Text(FindAgent(call.Str("id")), "UserId")).OrderBy(x => (DateTime?)x["WhenFrom"])));
             On("GET api/Bookings/Details", call => call.MineById("Bookings", "Id", call.Str("id")));
             On("POST api/Bookings/Status", call =>
             {
