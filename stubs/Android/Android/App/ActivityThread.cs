@@ -6,9 +6,10 @@
 // phone's own apps (PhoneApps); a SingleTask activity already running gets a new intent through
 // OnNewIntent. The app's data (shared preferences, files) is kept in a folder of the system's
 // temporary folder, android-device/data/PACKAGE, which a fresh install empties first; push
-// messages go to the app's Firebase messaging service.
+// messages go to the app's Firebase messaging service. The app runs with the phone's locale, en-SG.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -27,6 +28,7 @@ namespace Android.App
         private const int Created = 1;
         private const int Started = 2;
         private const int Resumed = 3;
+        private const string PhoneLocale = "en-SG";
 
         private readonly List<Activity> _stack = new List<Activity>();
         private readonly Dictionary<Activity, int> _states = new Dictionary<Activity, int>();
@@ -87,6 +89,17 @@ namespace Android.App
             {
                 Manifest = manifest == null ? null : XDocument.Load(manifest).Root;
                 PackageName = (string)Manifest?.Attribute("package") ?? app.GetName().Name.ToLowerInvariant();
+            }
+
+            try
+            {
+                // The phone's locale, Singapore's English, is the app process's culture, as
+                // Xamarin.Android's runtime takes the phone's; without culture data (.NET's
+                // invariant globalization mode) the invariant culture stays.
+                CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo(PhoneLocale);
+            }
+            catch (CultureNotFoundException)
+            {
             }
 
             if (freshInstall && Directory.Exists(DataPath))
