@@ -1,8 +1,9 @@
 // The user's input on the stand-in device: taps (dispatched as Android dispatches a touch),
-// typing, list rows, picks in spinners, drop-downs and date pickers, and the back key. A view is
-// named by its id name, by its class name when it has no id (as the screen lists it), or by the
-// "text" it shows; a number after the name takes the Nth of those (0 the first, counted as the
-// screen lists them, the topmost window first), for type, row and pick only when more follows.
+// typing, the keyboard's action key, list rows, picks in spinners, drop-downs and date pickers,
+// drags of seek bars, and the back key. A view is named by its id name, by its class name when it
+// has no id (as the screen lists it), or by the "text" it shows; a number after the name takes the
+// Nth of those (0 the first, counted as the screen lists them, the topmost window first), for
+// type, row, pick and drag only when more follows.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -10,13 +11,14 @@ using System.Text.RegularExpressions;
 using Android.App;
 using Android.Support.V7.Widget;
 using Android.Views;
+using Android.Views.InputMethods;
 using Android.Widget;
 
 namespace Device
 {
     public class Commands
     {
-        private const string Usage = "commands: show | tap VIEW | type VIEW TEXT | row VIEW N | pick VIEW N | pick VIEW YYYY-MM-DD | back | push KEY=VALUE... | quit"
+        private const string Usage = "commands: show | tap VIEW | type VIEW TEXT | action VIEW | row VIEW N | pick VIEW N | pick VIEW YYYY-MM-DD | drag VIEW N | back | push KEY=VALUE... | quit"
             + "\n  VIEW: ID, Class or \"text\", then a count N for the Nth of them (0 the first)";
 
         private readonly ActivityThread _thread;
@@ -49,7 +51,7 @@ namespace Device
             var name = Name(words.Length == 2 ? words[1] : string.Empty, out var rest);
             var first = rest.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             var count = 0;
-            if (first.Length > 0 && (words[0] == "tap" || first.Length == 2) && int.TryParse(first[0], out count))
+            if (first.Length > 0 && (words[0] == "tap" || words[0] == "action" || first.Length == 2) && int.TryParse(first[0], out count))
             {
                 rest = first.Length == 2 ? first[1] : string.Empty;
             }
@@ -61,15 +63,12 @@ namespace Device
                 case "tap" when name != null && rest.Length == 0:
                     return Find(name, count, out view) ?? (view is Spinner spinner ? Rows(spinner) : Tap(view, name));
                 case "type" when name != null:
-                    var message = Find(name, count, out view);
-                    var field = view is ViewGroup ? Screen.Shown(view).OfType<EditText>().FirstOrDefault() : view as EditText;
-                    if (message != null || field == null)
-                    {
-                        return message ?? name + " takes no text";
-                    }
-
-                    field.Text = rest;
-                    return null;
+                    return Find(name, count, out view) ?? Input<EditText>(view, name, " takes no text", field => field.Text = rest);
+                case "action" when name != null && rest.Length == 0:
+                    // The keyboard's action key: the field's IME action, Done where it names none.
+                    return Find(name, count, out view) ?? Input<EditText>(view, name, " takes no text", field => field.OnEditorAction(field.ImeOptions == ImeAction.Unspecified ? ImeAction.Done : field.ImeOptions));
+                case "drag" when name != null && int.TryParse(rest, out var progress):
+                    return Find(name, count, out view) ?? Input<SeekBar>(view, name, " has no seek bar", bar => bar.Drag(progress));
                 case "row" when name != null && int.TryParse(rest, out var row):
                     return Find(name, count, out view) ?? Row(view, row);
                 case "pick" when name != null && rest.Length > 0 && !rest.Contains(' '):
@@ -117,6 +116,23 @@ namespace Device
             }
 
             return view.Enabled ? null : name + " is disabled";
+        }
+
+        /// <summary>
+        /// Hands the view, when of the kind, else the group's first shown one of it, to the input;
+        /// a message when there is none or it is disabled.
+        /// </summary>
+        private static string Input<T>(View view, string name, string none, Action<T> input)
+            where T : View
+        {
+            var target = Screen.Shown(view).OfType<T>().FirstOrDefault();
+            if (target == null || !target.Enabled)
+            {
+                return name + (target == null ? none : " is disabled");
+            }
+
+            input(target);
+            return null;
         }
 
         /// <summary>

@@ -1,8 +1,8 @@
 // The stand-in device: does the phone's part for the app. It starts the app as the launcher does
 // (its Application, then its MainLauncher activity), shows the screen as text, and takes the
 // user's input on standard input, one command a line, run on the app's UI thread:
-//   show | tap VIEW | type VIEW TEXT | row VIEW N | pick VIEW N | pick VIEW YYYY-MM-DD | back |
-//   push KEY=VALUE... | quit
+//   show | tap VIEW | type VIEW TEXT | action VIEW | row VIEW N | pick VIEW N |
+//   pick VIEW YYYY-MM-DD | drag VIEW N | back | push KEY=VALUE... | quit
 // The app's data lasts from one run to the next; with --fresh the app starts as a fresh install.
 // An exception that reaches the device stops the app, as on a phone.
 using System;

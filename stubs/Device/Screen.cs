@@ -1,7 +1,7 @@
 // Shows the stand-in device's screen as text: the top activity's window, then each dialog over
 // it, one shown view a line, indented by depth: class, #id name, then its text or state (a date
-// picker's date; an open drop-down's rows below its field). Layout groups with no id add no line
-// of their own.
+// picker's date, a seek bar's progress of its max; an open drop-down's rows below its field).
+// Layout groups with no id add no line of their own.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -128,6 +128,11 @@ namespace Device
             if (view is DatePicker picker)
             {
                 text += " " + picker.Year.ToString("D4") + "-" + (picker.Month + 1).ToString("D2") + "-" + picker.DayOfMonth.ToString("D2");
+            }
+
+            if (view is SeekBar bar)
+            {
+                text += " " + bar.Progress + "/" + bar.Max;
             }
 
             if (view is CompoundButton button)

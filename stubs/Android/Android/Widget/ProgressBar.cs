@@ -30,23 +30,29 @@ namespace Android.Widget
         public int Max { get; set; } = 100;
 
         /// <summary>
-        /// Kept within 0..Max; a change is told to OnProgressChanged.
+        /// Kept within 0..Max; a change is told to OnProgressChanged, as not the user's.
         /// </summary>
         public int Progress
         {
             get => _progress;
-            set
+            set => SetProgress(value, false);
+        }
+
+        /// <summary>
+        /// Android's setProgressInternal: the progress kept within 0..Max, a change told to
+        /// OnProgressChanged with whether the user made it.
+        /// </summary>
+        internal void SetProgress(int value, bool fromUser)
+        {
+            var progress = Math.Max(0, Math.Min(value, Max));
+            if (progress != _progress)
             {
-                var progress = Math.Max(0, Math.Min(value, Max));
-                if (progress != _progress)
-                {
-                    _progress = progress;
-                    OnProgressChanged(progress);
-                }
+                _progress = progress;
+                OnProgressChanged(progress, fromUser);
             }
         }
 
-        internal virtual void OnProgressChanged(int progress)
+        internal virtual void OnProgressChanged(int progress, bool fromUser)
         {
         }
     }
