@@ -56,7 +56,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public void NavigateToAddPolicy()
         {
-            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.AddPolicy);
+            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.AddPolicyContainer);
         }
 
         public void NavigateToDownloadReport()
