@@ -648,7 +648,7 @@ namespace ElreRio.Server
                 ["SubmitedDateUTC"] = DateTime.UtcNow,
                 ["ImageIds"] = new JArray(),
             })), "Code"));
-            On("PUT api/Claims", call => Store.Text(FillClaim(call, call.MineById("Claims", "Id", call.Need("ClaimId"))), "Code"));
+            On("PUT api/Claims", call => Store.Text(FillClaim(call, call.MineById("Claims", "Code", call.Need("ClaimId"))), "Code"));
             On("DELETE api/Claims", call => Remove(call, "Claims", "Code", call.Str("id")));
             On("POST api/Claims/Attachments", call =>
             {
@@ -660,12 +660,14 @@ namespace ElreRio.Server
         }
 
         /// <summary>
-        /// Takes the claim's fields and files from the call; the policy it names must be the caller's.
+        /// Takes the claim's fields and files from the call; the policy it names (on an edit, the
+        /// stored one when none is sent) must be the caller's.
         /// </summary>
         private JObject FillClaim(Call call, JObject claim)
         {
-            var policy = call.Mine("Policies").FirstOrDefault(x => Store.Text(x, "Code") == call.Str("PolicyCode"))
-                ?? throw new ApiError(400, null, $"The policy '{call.Str("PolicyCode")}' is not one of yours.");
+            var code = call.Str("PolicyCode") ?? Store.Text(claim, "PolicyCode");
+            var policy = call.Mine("Policies").FirstOrDefault(x => Store.Text(x, "Code") == code)
+                ?? throw new ApiError(400, null, $"The policy '{code}' is not one of yours.");
             foreach (var key in new[] { "ProductCategory", "ProductName", "AgentId" })
             {
                 claim[key] = policy[key];

@@ -354,7 +354,7 @@ namespace Zalvenia.ElreRio.Core.Services
 
         public string EditClaim(Claim claim)
         {
-            var request = new EditClaimRequest { ClaimId = claim.ClaimId };
+            var request = new EditClaimRequest { ClaimId = claim.Code };
             request.SetClaim(claim);
             return Get<EditClaimRequest, string>(ServiceFunction.EditClaim, request);
         }
