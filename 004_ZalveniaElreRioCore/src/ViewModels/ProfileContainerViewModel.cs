@@ -114,12 +114,12 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             navigateToProfileCommand = new RelayCommand<int>((tabIndex) =>
             {
-                Navigator.NavigateTo((int)ScreenKey.QAProfileDetail, tabIndex);
+                Navigator.NavigateTo((int)ScreenKey.MyProfile, tabIndex);
             });
 
             navigateToProfileByScreenKeyCommand = new RelayCommand<ScreenKey>((key) =>
             {
-                Navigator.NavigateTo((int)ScreenKey.QAProfileDetail, key);
+                Navigator.NavigateTo((int)ScreenKey.MyProfile, key);
             });
 
             navigateToMyFinancialCommand = new RelayCommand(() =>
