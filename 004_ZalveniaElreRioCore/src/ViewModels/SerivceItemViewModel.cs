@@ -52,7 +52,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         _getConciergeAssistanceDetailCommand.ExecuteAsync(this, (conciergeAssistance) =>
                         {
                             if (conciergeAssistance != null)
-                                Navigator.NavigateTo((int)ScreenKey.ServiceDetails, conciergeAssistance);
+                                Navigator.NavigateTo((int)ScreenKey.ServiceDetailsForm, conciergeAssistance);
                         });
                     }));
             }
