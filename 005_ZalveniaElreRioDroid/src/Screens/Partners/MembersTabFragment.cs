@@ -32,6 +32,7 @@ namespace Zalvenia.ElreRio.Droid.Screens.Partners
         {
             base.OnCreatedView(inflater);
             ViewModel.OpenCallDialog = OpenCallDialog;
+            ViewModel.OpenMobileBrowser = url => ViewModel.Navigator.NavigateExternal(url);
             _recyclerView = RootView.FindViewById<RecyclerView>(Resource.Id.recyclerView);
             _recyclerView.SetLayoutManager(new LinearLayoutManager(Context, LinearLayoutManager.Vertical, false));
             _recyclerView.SetAdapter(new MembersTabAdapter(ViewModel.GetGridItems()));
