@@ -19,6 +19,8 @@ namespace ElreRio.Server
 
         private string _token;
 
+        private IHeaderDictionary _headers;
+
         #endregion
 
         #region Properties
@@ -82,6 +84,7 @@ namespace ElreRio.Server
                     call.In.Merge(string.IsNullOrWhiteSpace(text) ? null : JToken.Parse(text) as JObject);
                 }
             }
+            call._headers = request.Headers;
             var header = request.Headers.Authorization.ToString();
             call._token = header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) ? header.Substring(7).Trim() : null;
             return call;
@@ -122,6 +125,14 @@ namespace ElreRio.Server
         public JObject Obj(string name)
         {
             return In.GetValue(name, StringComparison.OrdinalIgnoreCase) as JObject ?? In;
+        }
+
+        /// <summary>
+        /// A request header's value (null when it was not sent).
+        /// </summary>
+        public string Header(string name)
+        {
+            return _headers.TryGetValue(name, out var value) ? value.ToString() : null;
         }
 
         /// <summary>

@@ -508,12 +508,34 @@ namespace ElreRio.Server
             On("GET api/Agents/Claims", call => List(call.Mine("Claims").Where(x => Store.Text(x, "AgentId") == call.Str("agentId"))));
             On("GET api/Agents/Renewals", call => List(call.Mine("Renewals").Where(x => Store.Text(x, "AgentId") == call.Str("agentId"))));
             On("GET api/InsuranceMarket/Agents", call => new JArray(_store.Set("Agents").Where(x => x.Value<bool>("QuickBuy")).Select(x => AgentView(call, x))));
-            On("GET api/InsuranceMarket/Products", call => _store.Set("ProductCategories").Where(x => x.Value<bool>("InsuranceMarket")));
+            // Each market category's address (IMUrl, kept as a path on this server) is answered
+            // with the server's address.
+            On("GET api/InsuranceMarket/Products", call => _store.Set("ProductCategories").Where(x => x.Value<bool>("InsuranceMarket")).Select(x =>
+            {
+                var view = (JObject)x.DeepClone();
+                view["IMUrl"] = BaseUrl(call) + Store.Text(x, "IMUrl");
+                return view;
+            }));
             On("GET api/InsuranceMarket/Token", call => Store.Text(Add(call, "MarketTokens", "Id", new JObject
             {
                 ["AgentId"] = Store.Text(FindAgent(call.Str("id")) ?? throw new ApiError(400, "-30001", "The agent does not exist."), "AgentId"),
                 ["ProductCategoryId"] = call.Need("relatedId"),
             }), "Id"));
+            // The market's page for a category, which the app's web view opens with the market
+            // token (access-token: the customer it was issued to) and the agent (agent-id).
+            OnPage("InsuranceMarket/{productId}", call =>
+            {
+                var category = _store.Find("ProductCategories", "ProductId", call.Str("productId"));
+                var token = _store.Find("MarketTokens", "Id", call.Header("access-token"));
+                var customer = token == null ? null : _store.Find("Users", "UserId", Store.Text(token, "OwnerId"));
+                var agent = FindAgent(call.Header("agent-id"));
+                if (category == null || agent == null)
+                {
+                    return Results.NotFound();
+                }
+                return customer == null ? Results.Unauthorized() : Html($"{category["Name"]} insurance market for {customer["FirstName"]} {customer["LastName"]} with {agent["FirstName"]} {agent["LastName"]}",
+                    $"<p>{WebUtility.HtmlEncode($"Plans of {agent["CompanyName"]}, offered by your agent.")}</p>");
+            });
         }
 
         private JObject FindAgent(string id)

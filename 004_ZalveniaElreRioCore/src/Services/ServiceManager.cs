@@ -157,7 +157,16 @@ namespace Zalvenia.ElreRio.Core.Services
 
         public IEnumerable<Agent> GetQuickBuyAgents() => Send<EmptyRequest, SearchAgentsResponse>(ServiceFunction.GetIMAgents, new EmptyRequest()).Content;
 
-        public IEnumerable<ProductCategory> GetInsuranceMarketProductCategories() => Send<EmptyRequest, GetProductsResponse>(ServiceFunction.GetIMProducts, new EmptyRequest()).Content;
+        /// <summary>
+        /// The market's categories as IMProductCategory, each with its market address (IMUrl), as
+        /// agent selection takes them; icons as GetProductsResponse repairs them.
+        /// </summary>
+        public IEnumerable<ProductCategory> GetInsuranceMarketProductCategories()
+        {
+            var categories = Get<EmptyRequest, List<IMProductCategory>>(ServiceFunction.GetIMProducts, new EmptyRequest());
+            categories?.ForEach(x => x.IconURL = GetImageUrl(x.IconId, true));
+            return categories;
+        }
 
         public string GetInsuranceMarketToken(string agentId, string productCategoryId) => Get<IdPairRequest, string>(ServiceFunction.GetIMToken, new IdPairRequest { Id = agentId, RelatedId = productCategoryId });
 

@@ -20,7 +20,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 {
                     Title = product.Name,
                     IconUrl = product.IconURL,
-                    OnClick = () => viewModel.NavigateToAgentSelectionScreenIfPossible(new IMProductCategory { ProductId = product.ProductId, Name = product.Name })
+                    OnClick = () => viewModel.NavigateToAgentSelectionScreenIfPossible(product)
                 };
             }).ToList();
 

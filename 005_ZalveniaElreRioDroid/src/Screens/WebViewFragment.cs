@@ -257,8 +257,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
             if (url != null)
             {
-                // The extra headers given to LoadUrl are stored but not sent. WebView.LoadUrl is
-                // called with the URL only.
+                // The extra headers given to LoadUrl are sent with the page again.
                 LoadUrl(url, additionalHttpHeaders);
             }
         }
@@ -398,14 +397,15 @@ namespace Zalvenia.ElreRio.Droid.Screens
         }
 
         /// <summary>
-        /// The URL is kept so InitControls can load it again once the view exists.
+        /// The URL (and the headers last given) is kept so InitControls can load it again once the
+        /// view exists.
         /// </summary>
         public void LoadUrl(string url)
         {
             this.url = url;
             if (WebView != null)
             {
-                WebView.LoadUrl(this.url);
+                WebView.LoadUrl(this.url, additionalHttpHeaders ?? new Dictionary<string, string>());
             }
         }
 

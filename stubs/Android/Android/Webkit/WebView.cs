@@ -1,8 +1,8 @@
 // Stands in for android.webkit.WebView. The stand-in device has no browser engine: LoadUrl fetches
-// the page over HTTP and tells its client, in Android's order, of each server redirect (which the
-// client may take over, ending the load), then the page started and finished (or failed) at the
-// address it ended at; it keeps the history of the pages loaded, and shows a page as one line of
-// text, its address and its title (else its text).
+// the page over HTTP (the extra headers given go with the first request) and tells its client, in
+// Android's order, of each server redirect (which the client may take over, ending the load), then
+// the page started and finished (or failed) at the address it ended at; it keeps the history of the
+// pages loaded, and shows a page as one line of text, its address and its title (else its text).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -60,6 +60,8 @@ namespace Android.Webkit
 
         public void LoadUrl(string url) => Load(url, -1);
 
+        public void LoadUrl(string url, IDictionary<string, string> additionalHttpHeaders) => Load(url, -1, additionalHttpHeaders);
+
         public void GoBack()
         {
             if (CanGoBack())
@@ -91,9 +93,9 @@ namespace Android.Webkit
         /// Fetches the page, following redirects (each one the client may take over), then tells
         /// the client the page started and finished at the address it ended at, which becomes the
         /// history entry at the index (-1: a new entry after the current one). A later load
-        /// cancels one not yet shown.
+        /// cancels one not yet shown. The extra headers go with the first request only.
         /// </summary>
-        private void Load(string url, int index)
+        private void Load(string url, int index, IDictionary<string, string> headers = null)
         {
             var load = ++_loads;
             Task.Run(async () =>
@@ -112,7 +114,8 @@ namespace Android.Webkit
                             break;
                         }
 
-                        using (var response = await _http.GetAsync(url))
+                        using (var get = new HttpRequestMessage(HttpMethod.Get, url))
+                        using (var response = await _http.SendAsync(Headed(get, hops == 0 ? headers : null)))
                         {
                             var location = response.Headers.Location;
                             if ((int)response.StatusCode / 100 != 3 || location == null || hops == 20)
@@ -184,6 +187,19 @@ namespace Android.Webkit
             }
 
             _page.Text = url + " | " + (text.Length > 200 ? text.Substring(0, 200) + "..." : text);
+        }
+
+        /// <summary>
+        /// The request with the headers added (none when null).
+        /// </summary>
+        private static HttpRequestMessage Headed(HttpRequestMessage request, IDictionary<string, string> headers)
+        {
+            foreach (var header in headers ?? new Dictionary<string, string>())
+            {
+                request.Headers.TryAddWithoutValidation(header.Key, header.Value);
+            }
+
+            return request;
         }
 
         private Task<T> OnUi<T>(Func<T> work)
