@@ -145,11 +145,13 @@ namespace Dorveza.Droid.Views.Navigator
         }
 
         /// <summary>
-        /// The device's browser opens the address.
+        /// The phone's app for the address opens it: the browser a web address, the dialer a phone
+        /// number (the view models hand it bare, with no scheme).
         /// </summary>
         public void NavigateExternal(string url)
         {
-            var intent = new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(url));
+            var uri = Android.Net.Uri.Parse(url);
+            var intent = new Android.Content.Intent(Android.Content.Intent.ActionView, uri.Scheme == null ? Android.Net.Uri.Parse("tel:" + url) : uri);
             BaseActivity.Instance.StartActivity(intent);
         }
 
