@@ -25,6 +25,7 @@ namespace Device
             try
             {
                 var thread = ActivityThread.Launch(Assembly.Load(args.FirstOrDefault(a => !a.StartsWith("--")) ?? AppAssembly), args.Contains("--fresh"));
+                Looper.MainLooper.RunPending();
                 screen.Print(thread);
                 var handler = new Handler(Looper.MainLooper);
                 new Thread(() =>
@@ -54,6 +55,9 @@ namespace Device
             try
             {
                 var output = new Commands(thread).Run(line);
+                // What the command set going on the UI thread (a committed fragment transaction) runs
+                // before the screen is shown.
+                Looper.MainLooper.RunPending();
                 if (output != null)
                 {
                     Console.WriteLine(output);

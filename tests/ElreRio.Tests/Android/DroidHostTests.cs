@@ -24,6 +24,7 @@ namespace ElreRio.Tests.Android
         public void ImagePickerShowsItsLayoutWithoutTheDocumentButtonUnlessAsked()
         {
             new ImagePickerDialog { HasDocument = false }.PickImage((content, kind) => { });
+            Looper.MainLooper.RunPending();
 
             var dialog = _thread.Windows.Last();
             Assert.Equal(ViewStates.Visible, dialog.FindViewById(Resource.Id.imagePickerTakePhotoButton).Visibility);
@@ -40,13 +41,16 @@ namespace ElreRio.Tests.Android
             var container = Activity.FindViewById<FrameLayout>(HostActivity.ContainerId);
 
             navigator.NavigateTo((int)Keys.First);
+            Looper.MainLooper.RunPending();
             var first = (FirstScreen)Activity.SupportFragmentManager.Fragments.Single();
             navigator.NavigateTo((int)Keys.Second, "policy 7");
+            Looper.MainLooper.RunPending();
             var second = (SecondScreen)Activity.SupportFragmentManager.Fragments.Single();
             Assert.Equal("policy 7", second.Loaded);
             Assert.Same(second.RootView, container.GetChildAt(0));
 
             _thread.Back();
+            Looper.MainLooper.RunPending();
             Assert.Same(first, Activity.SupportFragmentManager.Fragments.Single());
             Assert.Same(first.RootView, container.GetChildAt(0));
             Assert.True(first.CameBack);

@@ -43,19 +43,20 @@ namespace ElreRio.Tests.Droid
 
         /// <summary>
         /// Runs the UI thread's queue until the condition holds (or, without one, until the queue
-        /// has stayed empty a moment), for at most ten seconds.
+        /// has stayed empty a moment), for at most ten seconds; what is queued runs at least once.
         /// </summary>
         public void Pump(Func<bool> until = null)
         {
             var watch = Stopwatch.StartNew();
             var idle = 0;
-            while (watch.Elapsed < TimeSpan.FromSeconds(10) && (until == null ? idle < 5 : !until()))
+            do
             {
                 var before = watch.Elapsed;
                 Looper.MainLooper.RunPending();
                 idle = watch.Elapsed - before < TimeSpan.FromMilliseconds(1) ? idle + 1 : 0;
                 System.Threading.Thread.Sleep(20);
             }
+            while (watch.Elapsed < TimeSpan.FromSeconds(10) && (until == null ? idle < 5 : !until()));
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 // Stands in for the support library's FragmentManager: the fragments of an activity (or of a
-// parent fragment, the child manager). A transaction takes effect when committed; one added to
-// the back stack is undone by PopBackStack. Each fragment is moved to the state its host is in:
+// parent fragment, the child manager). As on Android, a committed transaction is scheduled on the
+// main thread and takes effect when the thread next gets to it (or ExecutePendingTransactions
+// runs it); one added to the back stack is undone by PopBackStack. Each fragment is moved to the state its host is in:
 // added ones follow the host, detached ones and removed ones kept by the back stack lose only
 // their view, and the others are destroyed and detached.
 using System;
@@ -50,9 +51,30 @@ namespace Android.Support.V4.App
         public Fragment FindFragmentByTag(string tag) => _added.LastOrDefault(f => f.Tag == tag) ?? _active.LastOrDefault(f => f.Tag == tag);
 
         /// <summary>
-        /// Commits take effect at once (or right after the one running), so nothing is left pending.
+        /// Runs the committed transactions not yet run; whether there were any.
         /// </summary>
-        public bool ExecutePendingTransactions() => false;
+        public bool ExecutePendingTransactions()
+        {
+            if (_executing || _pending.Count == 0)
+            {
+                return false;
+            }
+
+            _executing = true;
+            try
+            {
+                while (_pending.Count > 0)
+                {
+                    Run(_pending.Dequeue());
+                }
+            }
+            finally
+            {
+                _executing = false;
+            }
+
+            return true;
+        }
 
         public void PopBackStack() => PopBackStackImmediate();
 
@@ -64,6 +86,7 @@ namespace Android.Support.V4.App
         /// </summary>
         public bool PopBackStackImmediate(string name, int flags)
         {
+            ExecutePendingTransactions();
             var inclusive = (flags & PopBackStackInclusive) != 0;
             int keep;
             if (name == null)
@@ -124,28 +147,16 @@ namespace Android.Support.V4.App
         }
 
         /// <summary>
-        /// As on Android, a commit made while a transaction runs (from a fragment's lifecycle
-        /// call) waits until that one is done, so its container is in place by then.
+        /// As on Android, a commit is run later on the main thread, in the order of commits, so a
+        /// commit made while a transaction runs (from a fragment's lifecycle call) waits until
+        /// that one is done and its container is in place.
         /// </summary>
-        internal void Execute(FragmentTransaction transaction)
+        internal void Enqueue(FragmentTransaction transaction)
         {
             _pending.Enqueue(transaction);
-            if (_executing)
+            if (_pending.Count == 1)
             {
-                return;
-            }
-
-            _executing = true;
-            try
-            {
-                while (_pending.Count > 0)
-                {
-                    Run(_pending.Dequeue());
-                }
-            }
-            finally
-            {
-                _executing = false;
+                new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(() => ExecutePendingTransactions());
             }
         }
 

@@ -77,7 +77,7 @@ namespace Android.Support.V4.App
             }
 
             _committed = true;
-            _manager.Execute(this);
+            _manager.Enqueue(this);
             return 0;
         }
 
