@@ -149,6 +149,37 @@ namespace ElreRio.Tests.Droid
         }
 
         [Fact]
+        public void AScreenLeftComesBackWithItsTabsAndOnePoppedOpensAgainEmpty()
+        {
+            SignIn();
+            Tap("🔔");
+            _app.Thread.Back();
+            _app.Pump();
+            Tap("Wellnex helpline");
+            Assert.NotNull(Shown(_app.Thread.Windows.Last(), "Call"));
+            _app.Thread.Back();
+
+            Tap("Membership Cards");
+            Tap("My Profile");
+            Tap("My Vehicles");
+            _app.View("addNewVehicle").PerformClick();
+            _app.Pump();
+            Plate().Text = "SGX9999Z";
+            _app.Thread.Back();
+            _app.Pump();
+            _app.View("addNewVehicle").PerformClick();
+            _app.Pump();
+
+            Assert.Equal(string.Empty, Plate().Text);
+            _app.Thread.Activities.ToList().ForEach(a => a.Finish());
+            _app.Pump();
+        }
+
+        private EditText Plate() => Tree(_app.View("fragment_vehicle_details_plateNumberInput")).OfType<EditText>().First();
+
+        private static IEnumerable<View> Tree(View view) => new[] { view }.Concat(Enumerable.Range(0, (view as ViewGroup)?.ChildCount ?? 0).SelectMany(i => Tree(((ViewGroup)view).GetChildAt(i))));
+
+        [Fact]
         public void EveryBoundScreenOpensForTheSignedInCustomer()
         {
             SignIn();
