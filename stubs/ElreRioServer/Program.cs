@@ -580,6 +580,16 @@ namespace ElreRio.Server
                 policy["Code"] = "POL-" + (_store.Set("Policies").Count + 1).ToString("D5");
                 policy["AgentId"] = agentId == null ? null : FindAgent(agentId)?["AgentId"] ?? throw new ApiError(400, "-30001", "The agent does not exist.");
                 policy["AttachmentIds"] = new JArray(call.List("AttachmentIds"));
+                // A product type picked from the category's list comes as its id (AddPolicyFragment):
+                // the policy takes the type's name and its category.
+                var type = _store.Find("ProductTypes", "Id", Store.Text(policy, "ProductType"));
+                if (type != null)
+                {
+                    var category = _store.Find("ProductCategories", "ProductId", Store.Text(type, "CategoryId"));
+                    policy["ProductType"] = type["Name"];
+                    policy["ProductId"] = category["ProductId"];
+                    policy["ProductCategory"] = category["Name"];
+                }
                 Add(call, "Policies", "Id", policy);
                 return true;
             });
