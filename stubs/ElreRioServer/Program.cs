@@ -909,7 +909,8 @@ namespace ElreRio.Server
                     ["Title"] = Store.Text(sent, "Title") ?? throw new ApiError(400, null, "The Title field is required."),
                     ["Description"] = sent["Description"],
                     ["CreatedBy"] = call.UserId,
-                    ["CreatedByType"] = Store.Text(call.User, "Role") == "Agent" ? 1 : 0,
+                    // The app's NewsCreatedByType: ByAgent 0, ByAdmin 1.
+                    ["CreatedByType"] = Store.Text(call.User, "Role") == "Agent" ? 0 : 1,
                     ["Commentable"] = true,
                     ["ModifiedDate"] = DateTime.UtcNow,
                 });
