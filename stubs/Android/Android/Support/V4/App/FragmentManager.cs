@@ -1,9 +1,9 @@
 // Stands in for the support library's FragmentManager: the fragments of an activity (or of a
 // parent fragment, the child manager). As on Android, a committed transaction is scheduled on the
 // main thread and takes effect when the thread next gets to it (or ExecutePendingTransactions
-// runs it); one added to the back stack is undone by PopBackStack. Each fragment is moved to the state its host is in:
-// added ones follow the host, detached ones and removed ones kept by the back stack lose only
-// their view, and the others are destroyed and detached.
+// runs it); one added to the back stack is undone by PopBackStack. Each fragment is moved to the
+// state its host is in: added ones follow the host, detached ones and removed ones kept by the
+// back stack lose only their view, and the others are destroyed and detached.
 using System;
 using System.Collections.Generic;
 using System.Linq;
