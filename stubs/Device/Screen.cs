@@ -1,11 +1,13 @@
 // Shows the stand-in device's screen as text: the top activity's window, then each dialog over
 // it, one shown view a line, indented by depth: class, #id name, then its text or state (a date
 // picker's date, a seek bar's progress of its max; an open drop-down's rows below its field).
+// Views that a later opaque sibling covers in a frame are not shown, as Android draws it over them.
 // Layout groups with no id add no line of their own.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Android.App;
+using Android.Graphics.Drawables;
 using Android.Runtime;
 using Android.Support.V4.View;
 using Android.Support.V7.Widget;
@@ -117,9 +119,14 @@ namespace Device
         }
 
         /// <summary>
-        /// The group's child is on the screen: of a pager's pages, only the current one is.
+        /// The group's child is on the screen: of a pager's pages, only the current one is; in a
+        /// frame, none that a later shown sibling matching the frame with an opaque colour covers.
         /// </summary>
-        private static bool OnScreen(View group, int child) => !(group is ViewPager pager) || pager.IsCurrentPage(pager.GetChildAt(child));
+        private static bool OnScreen(View group, int child) => group is ViewPager pager ? pager.IsCurrentPage(pager.GetChildAt(child))
+            : !(group is FrameLayout frame) || !Enumerable.Range(child + 1, frame.ChildCount - child - 1).Select(frame.GetChildAt).Any(Covers);
+
+        private static bool Covers(View view) => view.Visibility == ViewStates.Visible && view.Background is ColorDrawable colour && colour.Color.A == 255
+            && view.LayoutParameters?.Width == ViewGroup.LayoutParams.MatchParent && view.LayoutParameters.Height == ViewGroup.LayoutParams.MatchParent;
 
         private static string Describe(View view)
         {

@@ -59,6 +59,8 @@ namespace Dorveza.Droid.Views
 
         protected View FindViewById(int id) => RootView?.FindViewById(id);
 
+        private bool _viewCreated;
+
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             if (RootView == null)
@@ -80,15 +82,7 @@ namespace Dorveza.Droid.Views
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            if (IsNavigateBack)
-            {
-                IsNavigateBack = false;
-                OnNavigateBack();
-            }
-            else
-            {
-                LoadData(NavigationParameter);
-            }
+            _viewCreated = true;
         }
 
         protected virtual void LoadData(object arg)
@@ -103,9 +97,27 @@ namespace Dorveza.Droid.Views
 
         #region Events
 
+        /// <summary>
+        /// A view just made loads its data, or comes back, here: after the bindings that the
+        /// typed fragments make before base.OnResume, so what LoadData shows stays.
+        /// </summary>
         public override void OnResume()
         {
             base.OnResume();
+            if (_viewCreated)
+            {
+                _viewCreated = false;
+                if (IsNavigateBack)
+                {
+                    IsNavigateBack = false;
+                    OnNavigateBack();
+                }
+                else
+                {
+                    LoadData(NavigationParameter);
+                }
+            }
+
             RegisterEvents();
         }
 

@@ -220,7 +220,7 @@ namespace Zalvenia.ElreRio.Core.Resources
         public static string ISmoke => "I smoke";
         public static string IsQuoteRequest => "{0} quote requests";
         public static string ItRepresentsAMonthlyIncome => "It represents a monthly income of {0}.";
-        public static string IWillNeddToSaveEveryMonth => "I will need to save {0} every month for {1} years.";
+        public static string IWillNeddToSaveEveryMonth => "I will need to save {0} every month if I start saving in {1} years.";
         public static string IWillNeedMySavingsIn => "I will need my savings in";
         public static string IWillNeedToFinance => "I will need to finance";
         public static string IWillNeedToHaveSaved => "At {0} years old I will need to have saved {1}.";

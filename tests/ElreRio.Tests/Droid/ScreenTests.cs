@@ -14,6 +14,7 @@ using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels.Models.SignIn;
+using Zalvenia.ElreRio.Droid.Views.InputFields;
 
 namespace ElreRio.Tests.Droid
 {
@@ -171,6 +172,21 @@ namespace ElreRio.Tests.Droid
             _app.Pump();
 
             Assert.Equal(string.Empty, Plate().Text);
+            _app.Thread.Activities.ToList().ForEach(a => a.Finish());
+            _app.Pump();
+        }
+
+        [Fact]
+        public void APropertyOpenedForEditShowsItsOwnType()
+        {
+            SignIn();
+            Get(() => Manager<PropertyManager>().AddProperty(new Property { Type = "Landed house", Address1 = "Bukit Timah Road", PostCode = "259760", Country = "Singapore", Financing = "Loan" }));
+            Tap("Membership Cards");
+            Tap("My Profile");
+            Tap("My Property");
+            Tap("Bukit Timah Road");
+
+            Assert.Equal("Landed house", ((SpinnerInputField)_app.View("fragment_property_details_propertyTypeSpinner")).Value);
             _app.Thread.Activities.ToList().ForEach(a => a.Finish());
             _app.Pump();
         }

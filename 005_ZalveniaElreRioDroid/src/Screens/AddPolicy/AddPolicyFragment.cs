@@ -192,7 +192,7 @@ namespace Zalvenia.ElreRio.Droid.Screens.AddPolicy
         /// <summary>
         /// Copies the form into ViewModel.Policy by section position: 0 product type, 1 premium, 2
         /// premium type, 3 start date, 4 expiry date, 5 product name, 6 insurer name, 7 policy
-        /// number, 9 notes. Reordering the questions breaks this mapping silently.
+        /// number, 10 notes. Reordering the questions breaks this mapping silently.
         /// </summary>
         private void SubmitData()
         {
@@ -328,7 +328,7 @@ namespace Zalvenia.ElreRio.Droid.Screens.AddPolicy
                                     break;
 
                                 // Additional notes
-                                case 9:
+                                case 10:
                                     if (sectionView.ContentView is AppCompatEditText)
                                     {
                                         var etSectionView = (sectionView.ContentView as AppCompatEditText);

@@ -95,8 +95,11 @@ namespace Android.App
             {
                 // The phone's locale, Singapore's English, is the app process's culture, as
                 // Xamarin.Android's runtime takes the phone's; without culture data (.NET's
-                // invariant globalization mode) the invariant culture stays.
-                CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo(PhoneLocale);
+                // invariant globalization mode) the invariant culture stays. Numbers take the two
+                // decimal digits that runtime gives en-SG, where .NET's ICU data gives three.
+                var locale = new CultureInfo(PhoneLocale);
+                locale.NumberFormat.NumberDecimalDigits = 2;
+                CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = locale;
             }
             catch (CultureNotFoundException)
             {

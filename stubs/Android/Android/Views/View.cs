@@ -1,5 +1,5 @@
 // Stands in for android.view.View. Nothing is drawn or measured: a view keeps what is set on it
-// (id, visibility, enabled, tag, layout params, listeners) and reads the framework attributes of
+// (id, visibility, enabled, tag, colour background, layout params, listeners) and reads the framework attributes of
 // its layout element in its (Context, IAttributeSet) constructor, as Android's does.
 using System;
 using Android.Content;
@@ -55,6 +55,11 @@ namespace Android.Views
                 if (tag != null)
                 {
                     Tag = new Java.Lang.String(tag);
+                }
+
+                if (set.Resolved("android:background") is string background && background.StartsWith("#"))
+                {
+                    Background = new ColorDrawable(Color.ParseColor(background));
                 }
 
                 LayoutParameters = new ViewGroup.LayoutParams(context, attrs);
