@@ -1212,9 +1212,14 @@ namespace ElreRio.Server
             {
                 var clinic = _store.Find("Clinics", "Id", call.Str("BraririoId"));
                 var current = CurrentCheckIn(call);
-                if (clinic == null || current != null)
+                // As ClinicViewModel allows: a new check-in replaces the current one, unless that is at the same clinic on the same UTC day.
+                if (clinic == null || current != null && Store.Text(current, "FullertonId") == Store.Text(clinic, "Id") && current.Value<DateTime>("CheckInTime").Date == DateTime.UtcNow.Date)
                 {
                     return new JObject { ["IsSuccess"] = false, ["Id"] = current?["Id"] };
+                }
+                if (current != null)
+                {
+                    current["Active"] = false;
                 }
                 var checkIn = Add(call, "CheckIns", "Id", new JObject
                 {
