@@ -348,7 +348,14 @@ namespace ElreRio.Server
                 {
                     var answer = call.Mine("Answers").FirstOrDefault(x => Store.Text(x, "Kind") == kind) ?? Add(call, "Answers", "Id", new JObject { ["Kind"] = kind });
                     answer["Data"] = call.In["Data"] ?? call.In["Questions"];
-                    answer["Health"] = call.In["Health"];
+                    if (call.In["Health"] is JObject health)
+                    {
+                        // The need assessment's health answers are kept in FutureNeeds' Health, where NeedAssessmentViewModel reads them.
+                        var needs = call.Mine("Answers").FirstOrDefault(x => Store.Text(x, "Kind") == "FutureNeeds") ?? Add(call, "Answers", "Id", new JObject { ["Kind"] = "FutureNeeds", ["Data"] = new JObject() });
+                        var kept = needs["Data"]["Health"] as JObject ?? new JObject();
+                        kept.Merge(health);
+                        needs["Data"]["Health"] = kept;
+                    }
                     return null;
                 });
             }
