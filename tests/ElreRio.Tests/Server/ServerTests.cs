@@ -235,6 +235,26 @@ namespace ElreRio.Tests.Server
             Assert.Empty(manager.GetNewFavoriteList(DateTime.UtcNow, 99, 0, null, null));
         }
 
+        /// <summary>
+        /// A check-in as ClinicViewModel allows it: one at another clinic replaces the current
+        /// one, one at the same clinic the same day is refused; and the health answers sent with
+        /// the need assessment come back in FutureNeeds' Health, where NeedAssessmentViewModel reads them.
+        /// </summary>
+        [Fact]
+        public void CheckInAtAnotherClinicReplacesAndNeedAssessmentHealthIsInFutureNeeds()
+        {
+            var manager = SignedUp("hal");
+
+            Assert.True(manager.CheckInClinic("cl2", 1.3f, 103.8f, 1.3f, 103.8f).IsSuccess);
+            Assert.True(manager.CheckInClinic("cl1", 1.3f, 103.8f, 1.3f, 103.8f).IsSuccess);
+            Assert.False(manager.CheckInClinic("cl1", 1.3f, 103.8f, 1.3f, 103.8f).IsSuccess);
+            Assert.Equal("cl1", manager.GetCurrentCheckIn().FullertonId);
+            manager.UpdateNeedAssessment(manager.GetNeedAssessment(null), new NeedAssessmentHealth { MedicalCheckUp = 60, Accident = 20 });
+
+            Assert.Equal(60, manager.GetFutureNeeds().Health.MedicalCheckUp);
+            Assert.Equal(20, manager.GetFutureNeeds().Health.Accident);
+        }
+
         [Fact]
         public void CallWithoutTokenIsUnauthorised()
         {
