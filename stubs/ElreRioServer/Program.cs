@@ -348,7 +348,14 @@ namespace ElreRio.Server
                 {
                     var answer = call.Mine("Answers").FirstOrDefault(x => Store.Text(x, "Kind") == kind) ?? Add(call, "Answers", "Id", new JObject { ["Kind"] = kind });
                     answer["Data"] = call.In["Data"] ?? call.In["Questions"];
-                    answer["Health"] = call.In["Health"];
+                    if (call.In["Health"] is JObject health)
+                    {
+                        // The need assessment's health answers are kept in FutureNeeds' Health, where NeedAssessmentViewModel reads them.
+                        var needs = call.Mine("Answers").FirstOrDefault(x => Store.Text(x, "Kind") == "FutureNeeds") ?? Add(call, "Answers", "Id", new JObject { ["Kind"] = "FutureNeeds", ["Data"] = new JObject() });
+                        var kept = needs["Data"]["Health"] as JObject ?? new JObject();
+                        kept.Merge(health);
+                        needs["Data"]["Health"] = kept;
+                    }
                     return null;
                 });
             }
@@ -580,6 +587,8 @@ namespace ElreRio.Server
                 policy["Code"] = "POL-" + (_store.Set("Policies").Count + 1).ToString("D5");
                 policy["AgentId"] = agentId == null ? null : FindAgent(agentId)?["AgentId"] ?? throw new ApiError(400, "-30001", "The agent does not exist.");
                 policy["AttachmentIds"] = new JArray(call.List("AttachmentIds"));
+                // The app sends no questions for a policy it adds: it is kept with an empty list, as p2.
+                policy["Content"] = Store.Text(policy, "Content") ?? "[]";
                 // A product type picked from the category's list comes as its id (AddPolicyFragment):
                 // the policy takes the type's name and its category.
                 var type = _store.Find("ProductTypes", "Id", Store.Text(policy, "ProductType"));
@@ -1210,9 +1219,14 @@ namespace ElreRio.Server
             {
                 var clinic = _store.Find("Clinics", "Id", call.Str("BraririoId"));
                 var current = CurrentCheckIn(call);
-                if (clinic == null || current != null)
+                // As ClinicViewModel allows: a new check-in replaces the current one, unless that is at the same clinic on the same UTC day.
+                if (clinic == null || current != null && Store.Text(current, "FullertonId") == Store.Text(clinic, "Id") && current.Value<DateTime>("CheckInTime").Date == DateTime.UtcNow.Date)
                 {
                     return new JObject { ["IsSuccess"] = false, ["Id"] = current?["Id"] };
+                }
+                if (current != null)
+                {
+                    current["Active"] = false;
                 }
                 var checkIn = Add(call, "CheckIns", "Id", new JObject
                 {
