@@ -36,9 +36,9 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
-            Initialize();
-
             base.OnViewCreated(view, savedInstanceState);
+
+            Initialize();
 
             var headerItemBackButton = ZalveniaHeaderItem.CreateImageButton(Activity,
                                                                          Resource.Drawable.back_button,

@@ -79,8 +79,7 @@ namespace Dorveza.Droid.Views.Navigator
                 return;
             }
 
-            var constructor = ConstructorFor(type, parameter);
-            var screen = (IScreen)(constructor?.Invoke(parameter as object[] ?? new[] { parameter }) ?? Activator.CreateInstance(type, true));
+            var screen = Create(type, parameter);
             if (createNewInstance)
             {
                 screen.IsCreatedAsANewInstance = true;
@@ -156,15 +155,16 @@ namespace Dorveza.Droid.Views.Navigator
         }
 
         /// <summary>
-        /// The screen's constructor that takes the parameter (an object[] spread over its
-        /// arguments), or null; a screen without one is made with its parameterless constructor.
+        /// A screen whose constructor takes the parameter (an object[] spread over its
+        /// arguments) gets it there; any other is made with its parameterless constructor.
         /// </summary>
-        private static ConstructorInfo ConstructorFor(Type type, object parameter)
+        private static IScreen Create(Type type, object parameter)
         {
             var args = parameter as object[] ?? new[] { parameter };
-            return parameter == null ? null : type.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+            var constructor = parameter == null ? null : type.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
                 .FirstOrDefault(c => c.GetParameters().Length == args.Length
                     && c.GetParameters().Zip(args, (p, a) => a == null ? !p.ParameterType.IsValueType : p.ParameterType.IsInstanceOfType(a)).All(ok => ok));
+            return (IScreen)(constructor?.Invoke(args) ?? Activator.CreateInstance(type, true));
         }
 
         /// <summary>
