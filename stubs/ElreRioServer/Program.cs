@@ -587,8 +587,15 @@ namespace ElreRio.Server
                 policy["Code"] = "POL-" + (_store.Set("Policies").Count + 1).ToString("D5");
                 policy["AgentId"] = agentId == null ? null : FindAgent(agentId)?["AgentId"] ?? throw new ApiError(400, "-30001", "The agent does not exist.");
                 policy["AttachmentIds"] = new JArray(call.List("AttachmentIds"));
-                // The app sends no questions for a policy it adds: it is kept with an empty list, as p2.
+                // The app sends no questions, benefits, sums assured or documents for a policy it adds:
+                // it is kept with empty lists, as p2.
                 policy["Content"] = Store.Text(policy, "Content") ?? "[]";
+                foreach (var list in new[] { "Benefits", "SumAssureds", "Documents" })
+                {
+                    policy[list] = policy[list] as JArray ?? new JArray();
+                }
+                // With no insurer record, the insurer is the name typed as "Agent Company Name" (AddPolicyFragment).
+                policy["Insurer"] = Store.Text(policy, "Insurer") ?? Store.Text(policy, "AgentCompanyName");
                 // A product type picked from the category's list comes as its id (AddPolicyFragment):
                 // the policy takes the type's name and its category.
                 var type = _store.Find("ProductTypes", "Id", Store.Text(policy, "ProductType"));

@@ -1,7 +1,7 @@
 // Stands in for android.view.View. Nothing is drawn or measured: a view keeps what is set on it
-// (id, visibility, enabled, tag, colour background, layout params, listeners) and reads the
-// framework attributes of its layout element in its (Context, IAttributeSet) constructor, as
-// Android's does.
+// (id, visibility, enabled, clickable, tag, colour background, layout params, listeners) and
+// reads the framework attributes of its layout element in its (Context, IAttributeSet)
+// constructor, as Android's does.
 using System;
 using Android.Content;
 using Android.Content.Res;
@@ -52,6 +52,7 @@ namespace Android.Views
                     _ => ViewStates.Visible
                 };
                 _enabled = set.Get("android:enabled") != "false";
+                Clickable = set.Get("android:clickable") == "true";
                 var tag = set.Resolved("android:tag");
                 if (tag != null)
                 {
