@@ -181,7 +181,7 @@ namespace Dorveza.Core.Repository
 
         /// <summary>
         /// The filter picks from the given in-memory list, not the table. This overload is not
-        /// virtual, so subclasses do not intercept it.
+        /// virtual; it passes the matches to the virtual Update, so subclass handling applies.
         /// </summary>
         public void Update<T>(IList<T> items, Func<T, bool> filter) where T : IEntity, new()
         {
@@ -190,7 +190,7 @@ namespace Dorveza.Core.Repository
                 var list = items.Where(filter).ToList();
                 if (list != null && list.Count > 0)
                 {
-                    _db.UpdateAll(list);
+                    Update<T>(list);
                 }
             }
         }
