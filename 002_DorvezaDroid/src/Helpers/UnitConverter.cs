@@ -10,7 +10,7 @@ namespace Dorveza.Droid.Helpers
     {
         public static float ConvertPxToDp(Context ctx, float px)
         {
-            return TypedValue.ApplyDimension(ComplexUnitType.Px, px, ctx.Resources.DisplayMetrics);
+            return px / ctx.Resources.DisplayMetrics.Density;
         }
 
         /// <summary>
