@@ -32,6 +32,7 @@ namespace Dorveza.Droid.Helpers
             while (view.Parent != null && !isParent)
             {
                 view = view.Parent as View;
+                if (view == null) break;
                 isParent |= view == parentView;
                 if (!isParent)
                 {
@@ -54,6 +55,7 @@ namespace Dorveza.Droid.Helpers
             while (view.Parent != null && !isParent)
             {
                 view = view.Parent as View;
+                if (view == null) break;
                 isParent |= view == parentView;
                 if (!isParent)
                 {
