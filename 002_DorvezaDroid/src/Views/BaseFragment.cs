@@ -105,7 +105,7 @@ namespace Dorveza.Droid.Views
         public override void OnDetach()
         {
             base.OnDetach();
-            ViewModel?.Cleanup();
+            _viewModel?.Cleanup();
             ViewModel = null;
         }
 
@@ -171,7 +171,10 @@ namespace Dorveza.Droid.Views
             ViewModel.UnregisterMessages();
             // Only view models made for this fragment are released here; located ones are kept.
             if (IsCreatedAsANewInstance)
+            {
+                _viewModel?.Cleanup();
                 ViewModel = null;
+            }
 
             base.OnDestroy();
         }
