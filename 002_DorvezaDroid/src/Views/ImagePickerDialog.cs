@@ -34,8 +34,8 @@ namespace Dorveza.Droid.Views
     public class ImagePickerDialog : AppCompatDialogFragment, IImagePicker
     {
         /// <summary>
-        /// Compared against the exact text after the last dot of the file path, so the match is
-        /// case-sensitive: ".JPG" or ".PNG" fall through to the unsupported-extension error.
+        /// Compared against the lower-cased text after the last dot of the file path, so ".JPG"
+        /// or ".PNG" are accepted as well.
         /// </summary>
         private readonly string[] SupportedExtensions = new string[] { ".jpeg", ".jpg", ".png" };
         private const string ImagePickerDialogTag = "ImagePickerDialog";
@@ -150,7 +150,7 @@ namespace Dorveza.Droid.Views
 
                 // Asks for WriteExternalStorage but under the ReadExternalStorageRequestCode, so
                 // the result is routed back to ChooseFromGallery.
-                ActivityCompat.RequestPermissions(Activity, new[] { Manifest.Permission.WriteExternalStorage }, ReadExternalStorageRequestCode);
+                RequestPermissions(new[] { Manifest.Permission.WriteExternalStorage }, ReadExternalStorageRequestCode);
                 return;
             }
 
@@ -166,8 +166,8 @@ namespace Dorveza.Droid.Views
                 case WriteExternalStorageRequestCode:
                 case CameraPermissionRequestCode:
                     // Only the first result is checked. If the request was cancelled, grantResults
-                    // is empty and indexing it throws.
-                    if (grantResults[0] == Permission.Granted)
+                    // is empty and nothing happens.
+                    if (grantResults.Length > 0 && grantResults[0] == Permission.Granted)
                     {
                         TakePhoto();
                     }
@@ -189,7 +189,7 @@ namespace Dorveza.Droid.Views
 
                     break;
                 case ReadExternalStorageRequestCode:
-                    if (grantResults[0] == Permission.Granted)
+                    if (grantResults.Length > 0 && grantResults[0] == Permission.Granted)
                         ChooseFromGallery();
                     break;
                 default:
@@ -351,9 +351,10 @@ namespace Dorveza.Droid.Views
 
         private void HandleBitmap(string imgPath, bool isDeleteFileAfterGenBitmap)
         {
-            // A path with no dot makes LastIndexOf return -1, and Substring then throws.
-            var fileExtension = imgPath.Substring(imgPath.LastIndexOf("."));
-            if (SupportedExtensions.Contains(fileExtension))
+            // A null path or a path with no dot gives an empty extension, which is unsupported.
+            var dotIndex = imgPath?.LastIndexOf(".") ?? -1;
+            var fileExtension = dotIndex >= 0 ? imgPath.Substring(dotIndex) : string.Empty;
+            if (SupportedExtensions.Contains(fileExtension.ToLowerInvariant()))
             {
                 var bitmap = GetBitmap(imgPath);
                 var imageContent = ConvertToByteArray(bitmap);
