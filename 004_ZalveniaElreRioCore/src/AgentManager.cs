@@ -88,7 +88,7 @@ namespace Zalvenia.ElreRio.Core
         /// </summary>
         public List<Agent> SyncAgentsData()
         {
-            var remoteResult = GetAgentsByUser();
+            var remoteResult = ServiceManager.GetAgentByUser();
             var localResult = GetLocalAgents();
             if (!EnumerableExtendtion.ScrambledEquals(remoteResult, localResult))
             {
