@@ -161,7 +161,7 @@ namespace Zalvenia.ElreRio.Core.Definition
 
 		public const string PRODUCT_HEALTH_SUBMIT = "product_health_submit";
 
-		public const string PRODUCT_LIFE_SUBMIT = "product_health_submit";
+		public const string PRODUCT_LIFE_SUBMIT = "product_life_submit";
 
 		public const string PRODUCT_OTHER_SUBMIT = "product_other_submit";
 
@@ -210,7 +210,7 @@ namespace Zalvenia.ElreRio.Core.Definition
 
 		#endregion
 
-		public const string CheckEmailValidationPatern = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$";
+		public const string CheckEmailValidationPatern = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$";
 
 		#region Sign in providers
 
