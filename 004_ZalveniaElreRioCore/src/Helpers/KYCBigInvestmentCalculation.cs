@@ -13,9 +13,9 @@ namespace Zalvenia.ElreRio.Core.Helpers
 			long investmentRates, long inflationRates)
 		{
 
-			// When there is no current saving, or no time between the financing start and the
+			// When there is no time between the financing start and the
 			// project end, the result is 0.
-			if (currentSaving == 0 || financeSpecialProjectDuration == startFinancingFromNow) {
+			if (financeSpecialProjectDuration == startFinancingFromNow) {
 				return 0;
 			}
 
