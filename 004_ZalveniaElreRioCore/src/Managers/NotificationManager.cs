@@ -235,6 +235,7 @@ namespace Zalvenia.ElreRio.Core.Managers
                     // returns at once, with no dialog and no navigation.
                     case "CheckInCompleted":
                         Messenger.Default.Send(_notificationData.Id, "NotificationSelected");
+                        _notificationData = null;
                         return;
                     case "PaymentCompleted":
                     case "NoPaymentAfterCheckIn":
