@@ -32,9 +32,9 @@ namespace Zalvenia.ElreRio.Core.Services.Response
             // Content is not null-checked here, unlike most siblings, so the loop expects a list.
             foreach (var item in Content)
             {
-                // The year is approximated as 365 days. For example, a 2-year term from 1 Jan 2020
-                // gives 31 Dec 2021, because 2020 has 366 days.
-                item.ExpiryDate = item.EffectiveDateUTC.AddDays(item.PolicyTerm * 365);
+                // The term is added as whole calendar years. For example, a 2-year term from 1 Jan 2020
+                // gives 1 Jan 2022, whatever leap years it spans.
+                item.ExpiryDate = item.EffectiveDateUTC.AddYears((int)item.PolicyTerm);
                 item.IsQuoteRequest = false;
             }
         }
