@@ -67,7 +67,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         }
                         catch (Exception ex)
                         {
-                            return new List<Policy>();
+                            throw;
                         }
                     }));
             }
@@ -116,7 +116,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         SyncPoliciesCommand.ExecuteAsync(this, updatedData =>
                         {
                             SetData(updatedData);
-                        }, defaultErrorHandlerEnabled: true);
+                        }, ex => RaisePropertyChanged(() => Policies), defaultErrorHandlerEnabled: true);
                     }));
             }
         }
