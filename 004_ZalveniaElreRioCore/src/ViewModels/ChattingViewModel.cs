@@ -211,7 +211,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     IsLoadMore = true;
                     // The offset grows by the size of the last received page, not the total shown;
                     // e.g. two pages of 15 give offsets 15 then 30.
-                    _skip += ChatMessages == null ? 0 : ChatMessages.Count;
+                    _skip += ChatMessages == null ? 0 : ChatMessages.Count(m => m.ModifiedDatetimeUTC <= _time);
                     _getChatMessagesServiceCommand.ExecuteAsync(obj =>
                     {
                         // ChatMessages holds only the older page here; the view merges it, guided
@@ -220,7 +220,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     }, exception =>
                     {
                         // Undoes the increment so a retry asks for the same page again.
-                        _skip -= ChatMessages == null ? 0 : ChatMessages.Count;
+                        _skip -= ChatMessages == null ? 0 : ChatMessages.Count(m => m.ModifiedDatetimeUTC <= _time);
                         IsServiceFail = true;
                     });
                 }));
