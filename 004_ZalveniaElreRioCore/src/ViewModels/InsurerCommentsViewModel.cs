@@ -230,7 +230,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             var newComment = new Comment()
             {
                 CreatedBy = "Customer",
-                CreatedAtUTC = DateTime.Now,
+                CreatedAtUTC = DateTime.UtcNow,
                 PostType = PostType,
                 AvatarUrl = CurrentUser.Avatar,
                 PostId = PostId,
