@@ -399,19 +399,19 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             int expenseYears = 0;
             var cessation = StopSupportingAge;
             var familySupport = FamilyMonthlyLifestyleExpenses;
-            // The same clamp applies to support years. If the stop age is at or before the event
-            // year, family support adds 0 and the total is only the remaining loan.
-            if ((cessation - unplannedEvent) > 0)
+            // The same clamp applies to support years. If the stop age is at or before the user's
+            // age at the event, family support adds 0 and the total is only the remaining loan.
+            if ((cessation - UserAge - unplannedEvent) > 0)
             {
-                expenseYears = cessation - unplannedEvent;
+                expenseYears = (int)(cessation - UserAge - unplannedEvent);
             }
 
             var inflation = InflationRates;
             // Projected family support is yearly support times the years left, scaled by (1 +
-            // years) raised to the inflation percentage divided by 100. Example: 2,000 a month,
-            // stop age 25, 5 years unplanned, 4 % gives 24,000 × 20 × 21^0.04 ≈ 540,000. The
-            // inflation rate is an exponent applied to the year count, not compounded per year.
-            double unplannedExpensesCalculation = (familySupport * 12d) * expenseYears * Math.Pow(1 + expenseYears, (inflation / 100d));
+            // inflation percentage divided by 100) raised to the years left. Example: 2,000 a month,
+            // 20 years left, 4 % gives 24,000 × 20 × 1.04^20 ≈ 1,052,000. The
+            // inflation rate compounds once per year.
+            double unplannedExpensesCalculation = (familySupport * 12d) * expenseYears * Math.Pow(1 + (inflation / 100d), expenseYears);
             var unplannedTotal = unplannedLoanCalculation + unplannedExpensesCalculation;
 
             return unplannedTotal;
