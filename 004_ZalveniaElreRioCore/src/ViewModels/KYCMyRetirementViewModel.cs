@@ -193,11 +193,12 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             }
         }
         /// <summary>
-        /// Saving length counts from age 40 plus the chosen delay, not from the user's real age.
-        /// Example: retiring at 65 and starting in 5 years gives 65 - 40 - 5 = 20. The result can
-        /// be zero or negative when the retirement age is 45 or lower.
+        /// Saving length counts from the user's current age plus the chosen delay.
+        /// Example: a user aged 40 retiring at 65 and starting in 5 years gives 65 - 40 - 5 = 20.
+        /// The result can be zero or negative when the retirement age is not beyond the user's
+        /// age plus the delay.
         /// </summary>
-        public long SavingDuration => RetireAtAge - 40 - StartSavingInYear;
+        public long SavingDuration => RetireAtAge - UserAge - StartSavingInYear;
 
         public string DisplayedRetireAtAge
         {
