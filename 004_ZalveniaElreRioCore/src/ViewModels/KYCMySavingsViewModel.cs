@@ -401,7 +401,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             // The BigInvestmentPlan is copied as well, so it is saved with this step.
             var bigInvestmentPlan = new BigInvestmentPlan(FutureNeeds.BigInvestmentPlan)
             {
-                CurrentSavings = (ulong)YearlyIncome
+                CurrentSavings = (ulong)CurrentSaving
             };
 
             // A new FutureNeeds is built from the current one so that SaveFutureNeeds receives a
