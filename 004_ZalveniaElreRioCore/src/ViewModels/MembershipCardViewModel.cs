@@ -46,9 +46,8 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 var data = MembershipManager.GetMembership(AppData.Instance.User.UserId);
 
                 var missingFields = GetMissingFields(data.RequiredData);
-                // Only null means "nothing to report"; a non-null result, even with no entries,
-                // blocks the card.
-                if (missingFields == null)
+                // Null or an empty result means "nothing to report"; any entry blocks the card.
+                if (missingFields == null || missingFields.Count == 0)
                 {
                     var membership = new Membership
                     {
