@@ -61,8 +61,8 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 										   _getDashboardBAPCommand.ExecuteAsync(this, arr =>
 										   {
 											   // Only the first portfolio returned is shown; an
-											   // empty list would fail here.
-											   DashboardPorfolio = porfolios[0];
+											   // empty list leaves no portfolio.
+											   DashboardPorfolio = porfolios.Count > 0 ? porfolios[0] : null;
 											   DashboardBeneficiaries = arr;
 										   }, obj =>
 										   {
@@ -86,7 +86,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 								   {
 									   _getDashboardBAPCommand.ExecuteAsync(arr =>
 									   {
-										   DashboardPorfolio = porfolios[0];
+										   DashboardPorfolio = porfolios.Count > 0 ? porfolios[0] : null;
 										   DashboardBeneficiaries = arr;
 									   }, obj =>
 									   {
@@ -116,7 +116,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 								   {
 									   _getDashboardBAPCommand.ExecuteAsync(arr =>
 									   {
-										   DashboardPorfolio = porfolios[0];
+										   DashboardPorfolio = porfolios.Count > 0 ? porfolios[0] : null;
 										   DashboardBeneficiaries = arr;
 									   }, obj =>
 									   {
