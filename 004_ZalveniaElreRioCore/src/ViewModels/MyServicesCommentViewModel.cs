@@ -182,7 +182,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 MyServicesId = ConciergeAndAssistance?.ConciergeAndAssistanceId,
                 CreatedBy = "Customer",
-                CreatedAtUTC = DateTime.Now,
+                CreatedAtUTC = DateTime.UtcNow,
                 AvatarUrl = CurrentUser.Avatar,
                 IsCreatedByAgent = false
             };
