@@ -106,8 +106,8 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         public NewsListByTypeAndCategoryViewModel()
         {
             // A pin both marks the post as pinned and counts as a like. The like count is raised
-            // on every list that holds the post, independently of which list the pinned post was
-            // found in.
+            // once on each distinct copy of the post, independently of which list the pinned post
+            // was found in.
             Messenger.Default.Register<string>(this, "MESSAGE_PIN_NEWS", (string id) => {
                 NewPromotion news = NewsPromotions.FirstOrDefault(n => n.NewPromotionId == id);
                 if (news != null)
@@ -136,7 +136,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     this.RaisePropertyChanged(nameof(NewsPromotions));
                 }
                 NewPromotion newsPost2 = NewsFavourites.FirstOrDefault(n => n.NewPromotionId == id);
-                if (newsPost2 != null)
+                if (newsPost2 != null && !ReferenceEquals(newsPost2, newsPost))
                 {
                     newsPost2.NumberOfLikes++;
                     this.RaisePropertyChanged(nameof(NewsFavourites));
@@ -156,7 +156,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 if (news2 != null)
                 {
                     news2.Pinned = false;
-                    news2.NumberOfLikes--;
+                    if (!ReferenceEquals(news2, news)) news2.NumberOfLikes--;
                     NewsFavourites.Remove(news2);
                     this.RaisePropertyChanged(nameof(NewsFavourites));
                 }
@@ -261,9 +261,9 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             _loadMoreFavouritesCommand = new RelayCommand(() =>
             {
                 IsLoadMore = true;
-                // The favourites offset grows by the number of favourites currently held. For
+                // The favourites offset is set to the number of favourites currently held. For
                 // example, with 0 already skipped and 12 shown, the next request skips 12.
-                skipFavourite += NewsFavourites?.Count ?? 0;
+                skipFavourite = NewsFavourites?.Count ?? 0;
                 _getFavouriteNewsServiceCommand.ExecuteAsync((obj) =>
                 {
                     lock (_locker)
@@ -273,7 +273,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     }
                 }, (ex) =>
                 {
-                    // This subtracts the current favourites count, which matches what was added at
+                    // This subtracts the current favourites count, which matches what was set at
                     // the start as long as the list has not changed in between.
                     skipFavourite -= NewsFavourites?.Count ?? 0;
                     IsServiceFail = true;
