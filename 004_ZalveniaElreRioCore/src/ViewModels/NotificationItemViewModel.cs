@@ -54,7 +54,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
                          // The notification's own id replaces the payload's Id before
                          // broadcasting, so listeners see which notification opened the content.
-                         var notificationData = JsonConvert.DeserializeObject<NotificationData>(Notification?.NotificationData);
+                         var notificationData = string.IsNullOrEmpty(Notification?.NotificationData) ? null : JsonConvert.DeserializeObject<NotificationData>(Notification.NotificationData);
                          if (notificationData != null)
                          {
                              notificationData.Id = Notification.NotificationId;
