@@ -133,7 +133,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     _getNewPromotionsServiceCommand
                         .ExecuteAsync((s) =>
                         {
-                            SetNewPromotions(s);
+                            SetNewPromotions(NewPromotions.Concat(s).ToList());
 
                         }, (e) =>
                         {
