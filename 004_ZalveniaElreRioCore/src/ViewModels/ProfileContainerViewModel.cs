@@ -239,12 +239,11 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             getMissingFieldsCommand.ExecuteAsync(this, (membershipCard) =>
             {
-                // membershipCard is dereferenced here before the null check further down, so a
-                // null card throws at this line.
-                MissingFields = GetMissingFields(membershipCard.RequiredData);
-                // The card counts as active only when no required-data block came back; an empty
-                // map still counts as inactive.
-                AppData.Instance.MembershipCardActived = MissingFields == null;
+                // A null card is treated here as a card with no required data.
+                MissingFields = GetMissingFields(membershipCard?.RequiredData);
+                // The card counts as active only when a card came back with no required-data
+                // block; an empty map still counts as inactive.
+                AppData.Instance.MembershipCardActived = membershipCard != null && MissingFields == null;
                 // Sent to every recipient of the key even when no observable is attached.
                 Messenger.Default.Send(AppData.Instance.MembershipCardActived, "MESSAGE_KEY_GET_MEMBERSHIP_CARD_COMPLETED");
                 if (MembershipInfoObservable != null)
