@@ -1,5 +1,6 @@
 using System;
 using Android.Gms.Tasks;
+using Android.Runtime;
 using Firebase.Iid;
 
 namespace Zalvenia.ElreRio.Droid.Implementations
@@ -24,7 +25,7 @@ namespace Zalvenia.ElreRio.Droid.Implementations
         #region Methods
         public void OnSuccess(Java.Lang.Object result)
         {            
-            _onComplete?.Invoke(result.ToString());
+            _onComplete?.Invoke(result.JavaCast<IInstanceIdResult>().Token);
         }
 
         public void GetFirebaseInstanceId() 

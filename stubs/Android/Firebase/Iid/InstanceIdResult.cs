@@ -1,7 +1,15 @@
-// Stands in for Firebase's InstanceIdResult (not served here): the id and token; as text, the token.
+// Stands in for Firebase's InstanceIdResult (not served here): the id and token. As in the Java
+// library, it is an interface, and its text is the object's description, not the token.
 namespace Firebase.Iid
 {
-    public sealed class InstanceIdResult : Java.Lang.Object
+    public interface IInstanceIdResult
+    {
+        string Id { get; }
+
+        string Token { get; }
+    }
+
+    internal sealed class InstanceIdResult : Java.Lang.Object, IInstanceIdResult
     {
         internal InstanceIdResult(string id, string token)
         {
@@ -12,7 +20,5 @@ namespace Firebase.Iid
         public string Id { get; }
 
         public string Token { get; }
-
-        public override string ToString() => Token;
     }
 }
