@@ -105,8 +105,14 @@ namespace Zalvenia.ElreRio.Droid.Implementations
 if (currentImagePosition < ImageData.Count())
             {
                 // The toast is shown once the save task completes.
-                SaveImage(ImageData.ElementAt(currentImagePosition)).GetAwaiter().
-OnCompleted(() => Toast.MakeText(Context, AppResources.SavedImage, ToastLength.Long).Show());
+                var saveTask = SaveImage(ImageData.ElementAt(currentImagePosition));
+                saveTask.GetAwaiter().OnCompleted(() =>
+                {
+                    if (saveTask.Status == TaskStatus.RanToCompletion)
+                        Toast.MakeText(Context, AppResources.SavedImage, ToastLength.Long).Show();
+                    else
+                        _ = saveTask.Exception;
+                });
             }
         }
 
@@ -115,7 +121,7 @@ OnCompleted(() => Toast.MakeText(Context, AppResources.SavedImage, ToastLength.L
             // Only WriteExternalStorage is requested with this code, so the first result is the
             // one that decides.
             if (requestCode == WriteExternalStorageRequestCode)
-                return grantResults[0] == Permission.Granted;
+                return grantResults.Length > 0 && grantResults[0] == Permission.Granted;
             else
                 return base.IsRuntimePermissionGranted(requestCode, permissions, grantResults);
         }
