@@ -92,16 +92,18 @@ foreach (var item in payload)
             var sdkVer = (int)Android.OS.Build.VERSION.SdkInt;
 
             // From API 31 a PendingIntent must declare its mutability, so Immutable is used there.
-            // Older versions get OneShot instead.
+            // Older versions get OneShot instead. UpdateCurrent puts a new push's extras into the
+            // pending intent that an earlier notification still holds.
             var flag = sdkVer >= 31 ?
-                PendingIntentFlags.Immutable : PendingIntentFlags.OneShot;
+                PendingIntentFlags.Immutable | PendingIntentFlags.UpdateCurrent : PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent;
             var pendingIntent = PendingIntent.GetActivity(this, 0, intent, flag);
 
             var defaultSoundUri = RingtoneManager.GetDefaultUri(RingtoneType.Notification);
 
-            // The indexer requires both Title and Body in the payload.
-            string title = payload["Title"];
-            string body = payload["Body"];
+            // A payload without both Title and Body shows no notification.
+            string title, body;
+            if (!payload.TryGetValue("Title", out title) || !payload.TryGetValue("Body", out body))
+                return;
             var notificationId = GetNotificationId();
 
             var bigTextStyle = new NotificationCompat.BigTextStyle();
