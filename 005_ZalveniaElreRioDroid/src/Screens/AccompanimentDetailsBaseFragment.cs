@@ -88,14 +88,14 @@ namespace Zalvenia.ElreRio.Droid.Screens
             LastNameInputField.IsRequire = true;
 
             // Only first and last name are marked required; the other fields may be left empty.
-            FirstNameInputField.InputType = Android.Text.InputTypes.TextVariationPersonName;
-            LastNameInputField.InputType = Android.Text.InputTypes.TextVariationPersonName;
-            NricInputField.InputType = Android.Text.InputTypes.TextVariationShortMessage;
+            FirstNameInputField.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPersonName;
+            LastNameInputField.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPersonName;
+            NricInputField.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationShortMessage;
             PhoneNumberInputField.InputType = Android.Text.InputTypes.ClassPhone;
 
             EmailInputField.ValidationPattern = ViewModel.EmailValidationPattern;
             NricInputField.ValidationPattern = ViewModel.NRICValidationPattern;
-            ((TextView)EmailInputField.InputView).InputType = Android.Text.InputTypes.TextVariationEmailAddress;
+            ((TextView)EmailInputField.InputView).InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationEmailAddress;
         }
 
         protected void AddBackButton()
@@ -158,7 +158,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 NRIC = NricInputField.Value,
                 PhoneNumber = PhoneNumberInputField.Value,
                 Email = EmailInputField.Value,
-                Relationship = RelationshipInputField.Value
+                Relationship = ViewModel.Relationships.Where(arg => arg.Value.LocalizedName == RelationshipInputField.Value).Select(arg => arg.Value.Key).FirstOrDefault()
             };
 
             return model;
