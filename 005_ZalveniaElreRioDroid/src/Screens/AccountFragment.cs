@@ -159,7 +159,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
         /// </summary>
         private void AddFragment(Android.Support.V4.App.Fragment fragment)
         {
-            FragmentManager.BeginTransaction().Add(Resource.Id.SignInFragmentContainer, fragment).Commit();
+            ChildFragmentManager.BeginTransaction().Add(Resource.Id.SignInFragmentContainer, fragment).Commit();
         }
     }
 }
