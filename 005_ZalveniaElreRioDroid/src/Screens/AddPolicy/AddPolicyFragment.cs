@@ -201,8 +201,10 @@ namespace Zalvenia.ElreRio.Droid.Screens.AddPolicy
                 var sectionViews = _manager._sectionViews;
                 if (sectionViews != null && sectionViews.Count > 0)
                 {
-                    // Attachments are appended with no clearing beforehand, so each call adds the
-                    // same files again. Both Next and the bottom Submit button call this method.
+                    // Attachments are cleared before being appended, so each call starts from the
+                    // current files. Both Next and the bottom Submit button call this method.
+                    ViewModel.AttachmentFiles.Clear();
+                    ViewModel.AttachmentTypes.Clear();
                     for (var i = 0; i < sectionViews.Count; i++)
                     {
                         var v = sectionViews[i];
