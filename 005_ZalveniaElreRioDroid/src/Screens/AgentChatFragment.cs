@@ -99,9 +99,9 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
         private void OnMessageChatViewDeleteButtonPress(object sender, EventArgs e)
         {
-            // Selection is read from the view model's ChatMessages, which the adapter's checkboxes
+            // Selection is read from all loaded messages, which the adapter's checkboxes
             // set through IsSelected.
-            string[] deleteIds = ViewModel.ChatMessages.Where(message => message.IsSelected).Select(message => message.ChatMessageId).ToArray();
+            string[] deleteIds = _messages.Where(message => message.IsSelected).Select(message => message.ChatMessageId).ToArray();
             ViewModel.DeleteMessages(deleteIds);
         }
 
@@ -274,11 +274,12 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     if (_adapter == null)
                     {
                         _adapter = new AgentChatAdapter(Application.Context);
+                        MessageChatView.Adapter = _adapter;
                     }
 
                     // ToList makes one fixed snapshot of the deferred groups, so the inserts below
                     // persist in the stored data.
-                    List<GroupSections<ChatMessage>> groups = _adapter.Data.ToList();
+                    List<GroupSections<ChatMessage>> groups = _adapter.Data?.ToList();
                     groups = InsertNewMessage(groups, message);
                     _adapter.Data = groups;
                     // Kept in step with the adapter so a later regroup after load or delete keeps
@@ -293,7 +294,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     }
                     else
                     {
-                        _adapter.NotifyItemInserted(0);
+                        _adapter.NotifyItemRangeInserted(0, groups[0].Items.Count == 1 ? 2 : 1);
                         MessageChatView.ScrollToItem(0, true);
                     }
                 }
