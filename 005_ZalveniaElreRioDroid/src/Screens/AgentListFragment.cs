@@ -118,9 +118,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 {
                     // A null list and an empty list both show the no-data message.
                     NoDataTextView.Visibility = ViewModel.Agents != null && ViewModel.Agents.Count > 0 ? ViewStates.Gone : ViewStates.Visible;
-                    // Gives AddAgentFragment the adapter's current items before they are replaced,
-                    // so it receives the previous list, not the new one.
-                    AddAgentFragment.Agents = _adapter.Items;
+                    // Gives AddAgentFragment the current agents list.
+                    AddAgentFragment.Agents = ViewModel.Agents;
                     _adapter.Items = ViewModel.Agents;
                     _adapter.NotifyDataSetChanged();
                     // Stops the refresh spinner whenever Agents changes, whatever started the
