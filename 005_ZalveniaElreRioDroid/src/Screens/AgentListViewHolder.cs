@@ -134,7 +134,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 _btnDynamic2.SetImageResource(Resource.Drawable.ic_language_b25);
                 _btnDynamic2.SetPadding(padding, padding, padding, padding);
                 _btnDynamic2Action = new Action(ViewModel.OpenUrl2);
-
+                _btnDynamic2.Visibility = ViewStates.Visible;
             }
 
             padding = (int)TypedValue.ApplyDimension(ComplexUnitType.Dip, 3, displayMetrics);
@@ -211,8 +211,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
         /// <summary>
         /// Gives a slot the pay-later icon with negative padding of minus twelve dip, which lets
-        /// the icon fill more of the button; it is left Invisible, so the caller must decide when
-        /// to show it.
+        /// the icon fill more of the button, and makes the slot visible.
         /// </summary>
         private void SetGrabpayBtn(AppCompatImageButton btn)
         {
@@ -221,7 +220,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
             btn.SetImageResource(Resource.Drawable.Icon_grabpay);
             btn.SetPadding(grabpaddings, grabpaddings, grabpaddings, grabpaddings);
-            btn.Visibility = ViewStates.Invisible;
+            btn.Visibility = ViewStates.Visible;
         }
 
         /// <summary>
