@@ -207,10 +207,10 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 var bene = benes[i];
 
                 // Role "Other" falls back to OtherRelationshipRole, with "Applicant" shown as
-                // LabelYou. Both roles are read without a null check.
-                if (bene.Beneficiary.RelationshipRole.Equals("Other"))
+                // LabelYou. A missing role leaves the name empty.
+                if ("Other".Equals(bene.Beneficiary.RelationshipRole))
                 {
-                    name = bene.Beneficiary.OtherRelationshipRole.Equals("Applicant") ?
+                    name = "Applicant".Equals(bene.Beneficiary.OtherRelationshipRole) ?
                             AppResources.LabelYou : bene.Beneficiary.OtherRelationshipRole;
                 }
                 else
