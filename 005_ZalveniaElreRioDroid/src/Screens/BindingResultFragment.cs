@@ -15,6 +15,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
     {
         private View _btnDone;
         private TextView _lblMessage;
+        private View _commandView;
 
         protected override int LayoutResource => Resource.Layout.FragmentBindingResult;
 
@@ -32,9 +33,12 @@ namespace Zalvenia.ElreRio.Droid.Screens
         {
             base.OnStart();
 
-            // The command is set in OnStart, so it is wired again each time the fragment becomes
-            // visible.
-            _btnDone.SetCommand("Click", ViewModel.CloseResultCommand);
+            // The command is set in OnStart, once for each created view of the button.
+            if (_commandView != _btnDone)
+            {
+                _btnDone.SetCommand("Click", ViewModel.CloseResultCommand);
+                _commandView = _btnDone;
+            }
 
             // The link status is fetched on each start; the message text follows through the
             // binding.
