@@ -83,10 +83,10 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
             double amountResultValue;
             // Parsing uses AmountEditText.Value while validation used .Text; submission rests only
-            // on this parse. A value of zero or less parses, so it is still submitted with the
-            // error label showing.
+            // on this parse. A value of zero or less parses but is not submitted, and the
+            // error label stays showing.
             var isAmountCorrectFormat = double.TryParse(AmountEditText.Value, out amountResultValue);
-            if (isAmountCorrectFormat)
+            if (isAmountCorrectFormat && amountResultValue > 0)
             {
                 // Only these form fields are sent; the view model is left to supply the policy or
                 // claim identity.
