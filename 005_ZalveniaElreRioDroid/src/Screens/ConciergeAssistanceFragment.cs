@@ -1,3 +1,4 @@
+using Android.OS;
 using Android.Support.V7.App;
 using Android.Views;
 using Dorveza.Core.Helpers;
@@ -25,12 +26,14 @@ namespace Zalvenia.ElreRio.Droid.Screens
         }
 
         /// <summary>
-        /// The parameterless constructor leaves _type at the enum default, so a fragment created
-        /// that way filters by that value.
+        /// The parameterless constructor leaves _type at the enum default until it is read back
+        /// from Arguments, so a fragment created without Arguments filters by that value.
         /// </summary>
         public ConciergeAssistanceFragment(MyServicesType type)
         {
             _type = type   ;
+            Arguments = new Bundle();
+            Arguments.PutInt("type", (int)type);
         }
 
 
@@ -103,6 +106,10 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
         protected override void OnCreatedView(LayoutInflater inflater)
         {
+            if (Arguments != null && Arguments.ContainsKey("type"))
+            {
+                _type = (MyServicesType)Arguments.GetInt("type");
+            }
             base.OnCreatedView(inflater);
             InitControls();
         }

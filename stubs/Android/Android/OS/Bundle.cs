@@ -23,5 +23,9 @@ namespace Android.OS
         public bool ContainsKey(string key) => _values.ContainsKey(key);
 
         public string GetString(string key) => _values.TryGetValue(key, out var value) ? value as string : null;
+
+        public void PutInt(string key, int value) => _values[key] = value;
+
+        public int GetInt(string key) => _values.TryGetValue(key, out var value) && value is int number ? number : 0;
     }
 }
