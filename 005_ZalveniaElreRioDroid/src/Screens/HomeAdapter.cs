@@ -230,7 +230,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
         /// <summary>
         /// Rebuilds the position-to-type map and _notificationCount. When Notifications is null,
-        /// _notificationCount keeps its previous value.
+        /// _notificationCount is 0.
         /// </summary>
         private void UpdateListType()
 		{
@@ -242,6 +242,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             }
 
             // Show all or less for notification
+			_notificationCount = 0;
 			if (Notifications != null)
 			{
 				if (!_isShowAll)
@@ -386,13 +387,13 @@ namespace Zalvenia.ElreRio.Droid.Screens
             }
             else
             {
-                var notification = GetFirstUnreadNotificationOrDefault(position);
+                var notification = position >= 2 ? null : GetFirstUnreadNotificationOrDefault(position);
                 // Collapsed, position 1 is the only notification row and anything from 2 onward is
                 // news.
                 if (position >= 2)
                 {
                     int index = position;
-                    if (notification != null)
+                    if (_notificationCount > 0)
                         index -= 3;
                     else
                         index -= 2;
@@ -403,8 +404,12 @@ namespace Zalvenia.ElreRio.Droid.Screens
 				else
 					InvokeNotificationRemoved(notification);
 			}
+			var previousRowCount = _listType.Count;
 			UpdateListType();
-            NotifyItemRemoved(position);
+            if (_listType.Count < previousRowCount)
+                NotifyItemRemoved(position);
+            else
+                NotifyItemChanged(position);
         }
 
         /// <summary>
