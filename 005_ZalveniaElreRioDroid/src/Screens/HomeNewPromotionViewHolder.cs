@@ -111,8 +111,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
         }
 
         /// <summary>
-        /// Async void: callers cannot await it, and because the image loads are awaited, a holder
-        /// rebound during a load can still have later lines of the earlier call write into it.
+        /// Async void: callers cannot await it; after each awaited image load the call stops if the
+        /// holder has been rebound to another item meanwhile.
         /// </summary>
         public async void Update(NewPromotion item)
         {
@@ -123,14 +123,18 @@ namespace Zalvenia.ElreRio.Droid.Screens
             }
             ViewModel.NewPromotion = item;
 
-            // A null description leaves the previous text in place, so a recycled holder can show
-            // another item's content.
+            // A null description clears the text, so a recycled holder does not show another
+            // item's content.
             if (item.Description != null)
             {
                 // The HTML is parsed only to strip markup; ToString drops all spans, so links and
                 // styling are not kept.
                 var htmlDescription = HtmlCompat.FromHtml(item.Description, HtmlCompat.FromHtmlModeLegacy);
                 ContentNewsTextView.Text = htmlDescription.ToString();
+            }
+            else
+            {
+                ContentNewsTextView.Text = string.Empty;
             }
 
             // The template takes the relative time of the last change as its first argument and
@@ -142,7 +146,15 @@ namespace Zalvenia.ElreRio.Droid.Screens
             // Cover and avatar load one after the other, so the counts and icons below are set
             // only once both loads finish.
             await ApplyCoverImage(item);
+            if (!ReferenceEquals(ViewModel.NewPromotion, item))
+            {
+                return;
+            }
             await ApplyAvatar(item);
+            if (!ReferenceEquals(ViewModel.NewPromotion, item))
+            {
+                return;
+            }
             LikedNumberTextView.Text = $"{item.NumberOfLikes}";
             CommentNumberTextView.Text = $"{item.NumberOfComments}";
             // The pinned flag picks the liked or unliked icon.
