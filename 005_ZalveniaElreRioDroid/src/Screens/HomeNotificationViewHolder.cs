@@ -110,6 +110,12 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 HandleNotificationIcon(notificationData);
             }
 
+            // The holder may have been rebound to another notification while the avatar loaded.
+            if (ViewModel.Notification != item)
+            {
+                return;
+            }
+
             // set desciption
             if(notificationData.Description != null)
             {
