@@ -92,7 +92,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             var selectedAgentUserId = _adapter.SelectedAgentUserIds.SingleOrDefault();
             // A null agentId is passed on when nothing matches or nothing is selected. The
             // handling of that is left to GoToInsuranceMarket.
-            var agentId = _agents.SingleOrDefault(x => x.UserId == selectedAgentUserId)?.AgentId;
+            var agentId = _agents?.SingleOrDefault(x => x.UserId == selectedAgentUserId)?.AgentId;
 
             ViewModel.GoToInsuranceMarket(agentId);
         }
