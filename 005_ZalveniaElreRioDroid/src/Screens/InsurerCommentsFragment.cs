@@ -211,10 +211,10 @@ namespace Zalvenia.ElreRio.Droid.Screens
 			}
 			else if (oldCount != 0 && newCount > oldCount)
 			{
-				// Appended pages land after the existing rows, and the start index is one before
-				// the old count. For example, old 10 and new 14 reports 4 rows inserted from
-				// position 9.
-				_adapter.NotifyItemRangeInserted(oldCount - 1, newCount - oldCount);
+				// Appended pages land after the existing rows, and the start index is the old
+				// count. For example, old 10 and new 14 reports 4 rows inserted from
+				// position 10.
+				_adapter.NotifyItemRangeInserted(oldCount, newCount - oldCount);
 			}
 			else if (newCount == oldCount)
 			{
