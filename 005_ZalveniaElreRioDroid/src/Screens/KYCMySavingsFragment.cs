@@ -194,6 +194,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
             MonthlyIncomeSlider.OnCurrentValueChanged -= OnSliderValueChanged;
             InvestmentRateSlider.OnCurrentValueChanged -= OnSliderValueChanged;
             InflationRateSlider.OnCurrentValueChanged -= OnSliderValueChanged;
+
+            SaveButton.Click -= OnSaveButtonClick;
         }
 
         /// <summary>
