@@ -177,20 +177,33 @@ namespace Zalvenia.ElreRio.Droid.Screens.MembershipCardV2
         private void UpdateItemsPartlyFinishedColor()
         {
             Color color = Color.ParseColor(PartlyFinishedColor);
+            Color notFinishedColor = Color.ParseColor(NotFinishedColor);
 
             if (Item1Finish)
             {
                 item1ImageView.SetColorFilter(color);
+            }
+            else
+            {
+                item1ImageView.SetColorFilter(notFinishedColor);
             }
 
             if (Item2Finish)
             {
                 item2ImageView.SetColorFilter(color);
             }
+            else
+            {
+                item2ImageView.SetColorFilter(notFinishedColor);
+            }
 
             if (Item3Finish)
             {
                 item3ImageView.SetColorFilter(color);
+            }
+            else
+            {
+                item3ImageView.SetColorFilter(notFinishedColor);
             }
         }
 
