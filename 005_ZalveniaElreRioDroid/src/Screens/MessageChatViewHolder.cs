@@ -62,10 +62,11 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
             ItemView.Click += (sender, e) =>
                 {
-                    // In edit mode a tap on a file row both opens the file and toggles selection.
-                    _onClicked?.Invoke();
+                    // In edit mode a tap toggles selection; otherwise a tap on a file row opens the file.
                     if (IsEditMode)
                         SelectedCheckBox.Checked = !SelectedCheckBox.Checked;
+                    else
+                        _onClicked?.Invoke();
                 };
 
             ItemView.LongClick += (sender, e) =>
