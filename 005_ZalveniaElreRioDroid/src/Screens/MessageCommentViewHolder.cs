@@ -89,12 +89,15 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
             this.SelectedCheckBox.CheckedChange += this.OnCheckedChange;
 
-            // The file-open action runs on every tap, also in edit mode, before the checkbox is
-            // toggled.
+            // The file-open action runs on a tap outside edit mode; in edit mode a tap only
+            // toggles the checkbox.
             ItemView.Click += (sender, e) =>
             {
-                _onClicked?.Invoke();
-                if (this.IsEditMode)
+                if (!this.IsEditMode)
+                {
+                    _onClicked?.Invoke();
+                }
+                else
                 {
                     // Toggling Checked raises CheckedChange, which reports the new state through
                     // OnCheckChange.
