@@ -45,9 +45,9 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 // The grouping is recomputed on every bind and must match the ItemCount logic
                 // exactly, or position can fall outside groupProductCate.
                 var groupProductCate = Items.Select(p => p.ProductCategory).Distinct().ToList(); // GET product category
-                // Equals is called on each quote's ProductCategory before the empty check, so a
-                // null category throws here; empty-category quotes are left out of the group.
-                var itemGroupedByProductCate = Items.FindAll(obj => obj.ProductCategory.Equals(groupProductCate[position]) && !string.IsNullOrEmpty(obj.ProductCategory)); // grouping item by product category
+                // The empty check runs before Equals, so null and empty-category quotes are left
+                // out of the group.
+                var itemGroupedByProductCate = Items.FindAll(obj => !string.IsNullOrEmpty(obj.ProductCategory) && obj.ProductCategory.Equals(groupProductCate[position])); // grouping item by product category
                 itemHolder.UpdateData(itemGroupedByProductCate); // update data by product category
             }
         }
@@ -89,9 +89,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
             if (Items != null && Items.Count > 0)
             {
                 var groupAgent = Items.Select(p => p.AgentId).Distinct().ToList(); // group by agentId
-                // A null AgentId throws on Equals; quotes with an empty AgentId are dropped from
-                // their group.
-                var itemGroupedByAgent = Items.FindAll(obj => obj.AgentId.Equals(groupAgent[position]) && !string.IsNullOrEmpty(obj.AgentId)); // group item by agentId
+                // Quotes with a null or empty AgentId are dropped from their group.
+                var itemGroupedByAgent = Items.FindAll(obj => !string.IsNullOrEmpty(obj.AgentId) && obj.AgentId.Equals(groupAgent[position])); // group item by agentId
                 itemHolder.UpdateData(itemGroupedByAgent); // update data by agentId
             }
         }
@@ -180,7 +179,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             var agentLinearLayoutManager = new Android.Support.V7.Widget.LinearLayoutManager(ItemView.Context);
             _myQuotesRecyclerView.SetLayoutManager(agentLinearLayoutManager);
 
-            _adapter = new MyQuotesByAgentAdater();
+            _adapter = new MyQuotesByAgentAdater { Items = new List<Quote>() };
             _myQuotesRecyclerView.SetAdapter(_adapter);
             // The configured main color tints the product icon, including the fallback image.
             var adx = Dorveza.Droid.Helpers.ColorUtils.FromHex(App.Instance.Configs.MainColor1);
