@@ -121,6 +121,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 if (_adapter == null)
                 {
                     _adapter = new InsurerCommentAdapter(Application.Context);
+                    CommentChatView.Adapter = _adapter;
                 }
                 if (_adapter.Data == null)
                 {
@@ -242,8 +243,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
             {
                 if (originSize != 0 && updatedSize > originSize)
                 {
-                    // Example: from 10 items to 15, the notify covers 5 rows starting at index 9.
-                    _adapter.NotifyItemRangeInserted(originSize - 1, updatedSize - originSize);
+                    // Example: from 10 items to 15, the notify covers 5 rows starting at index 10.
+                    _adapter.NotifyItemRangeInserted(originSize, updatedSize - originSize);
                 }
                 else if (updatedSize == originSize)
                 {
