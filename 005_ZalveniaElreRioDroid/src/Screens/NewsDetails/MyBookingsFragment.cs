@@ -159,17 +159,17 @@ namespace Zalvenia.ElreRio.Droid.Screens.MyBookings
                 BookingTypeTextView.Text = model.EventType;
                 BookingTitleTextView.Text = model.Title;
                 BookingTimeLocationTextView.Text = model.TimeDateLocation;
-                await ApplyAvatar(model);
-                // Set after the avatar await, so a tap made while the avatar is still loading runs
-                // the previous binding's action, or nothing on first bind.
+                // Set before the avatar await, so a tap made while the avatar is still loading
+                // targets this booking.
                 onItemSelected = () => ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>().NavigateTo(163, model.BookingId, false);
+                await ApplyAvatar(model);
             });
         }
 
         async Task ApplyAvatar(Booking item)
         {
-            // Unlike the comment holder, nothing is cleared when there is no avatar, so a recycled
-            // row keeps the earlier organizer's image.
+            // As in the comment holder, the image is cleared when there is no avatar, so a recycled
+            // row does not keep the earlier organizer's image.
             if (!string.IsNullOrEmpty(item.OrganizerAvatarFileId))
             {
                 try
@@ -185,6 +185,10 @@ namespace Zalvenia.ElreRio.Droid.Screens.MyBookings
                 catch (Exception)
                 {
                 }
+            }
+            else
+            {
+                AgentAvatarImageView.SetImageBitmap(null);
             }
         }
 
