@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Android.Graphics;
 using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
@@ -403,13 +404,14 @@ namespace Zalvenia.ElreRio.Droid.Screens
         }
 
         /// <summary>
-        /// Called from image click handlers, so the download in GetBytesFromUrl runs on the UI
-        /// thread before the viewer opens.
+        /// Called from image click handlers; the download in GetBytesFromUrl runs on a background
+        /// thread and the viewer opens on the UI thread once it completes.
         /// </summary>
-        private void ShowImagesFullScreen()
+        private async void ShowImagesFullScreen()
         {
             var images = new List<Dorveza.Droid.Views.ImageViewer.Model>();
-            byte[] imageBytes = GetBytesFromUrl(ViewModel.NewPromotion.ImageUrl);
+            var imageUrl = ViewModel.NewPromotion.ImageUrl;
+            byte[] imageBytes = await Task.Run(() => GetBytesFromUrl(imageUrl));
             images.Add(new ImageDataModel { ImageData = imageBytes });
 
             var imageData = new List<byte[]>();
