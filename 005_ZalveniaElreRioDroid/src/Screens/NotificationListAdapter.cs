@@ -213,6 +213,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
         /// </summary>
         public void OnItemDismiss(int position)
         {
+            int previousCount = _notificationCount;
             Notification notification;
             if (IsShowAll)
             {
@@ -227,7 +228,14 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 InvokeNotificationRemoved(notification);
             }
             UpdateListType();
-            NotifyItemRemoved(position);
+            if (_notificationCount < previousCount)
+            {
+                NotifyItemRemoved(position);
+            }
+            else
+            {
+                NotifyItemChanged(position);
+            }
         }
 
         /// <summary>
