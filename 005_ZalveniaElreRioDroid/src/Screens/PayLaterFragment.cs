@@ -176,11 +176,12 @@ namespace Zalvenia.ElreRio.Droid.Screens
         {
             // If the text was edited after an agent was picked, the choice is dropped so the typed
             // text is not paid to the earlier agent.
-            if(ViewModel.Agent != null && AtcPayee.Text != ViewModel.Agent.Name)
+            var payeeText = this.AtcPayee.Text;
+            if(ViewModel.Agent != null && payeeText != ViewModel.Agent.Name)
             {
                 ViewModel.Agent = null;
             }
-            ViewModel.PayWithGrab(this.TvAmount.Text, this.AtcPayee.Text);
+            ViewModel.PayWithGrab(this.TvAmount.Text, payeeText);
         }
 
         private void SearchClubChange()
@@ -195,6 +196,9 @@ namespace Zalvenia.ElreRio.Droid.Screens
             ViewAmount.Click -= ViewAmount_Click;
             TvAmount.Touch -= ViewAmount_Click;
             PayWithGrabButton.Click -= PayWithGrabButton_Click;
+            AtcPayee.AfterTextChanged -= AtcPayeeAfterTextChanged;
+            AtcPayee.ItemClick -= AtcPayeeClick;
+            AtcPayee.FocusChange -= AtcPayee_FocusChange;
         }
 
         private void ViewAmount_Click(object sender, EventArgs e)
