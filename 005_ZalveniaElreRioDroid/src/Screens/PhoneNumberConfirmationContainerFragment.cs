@@ -24,6 +24,10 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
         protected override int LayoutResource => Resource.Layout.fragment_register;
 
+        public PhoneNumberConfirmationContainerFragment() : this(null, null)
+        {
+        }
+
         public PhoneNumberConfirmationContainerFragment(ISignInModel model, string userId)
         {
             _signInModel = model;
