@@ -72,7 +72,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 		{
 			// Runs on every assignment of Data, including null, so the empty label and spinner are
 			// always reset.
-			this.SetBinding(() => ViewModel.Data)
+			_bindings.Add(this.SetBinding(() => ViewModel.Data)
 				.WhenSourceChanges(() => {
 
 					// Null and zero items both show the empty-list label.
@@ -87,7 +87,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 					}
 
 					SwipeRefreshLayout.Refreshing = false;
-				});
+				}));
         }
 
 		private void InitControls()
