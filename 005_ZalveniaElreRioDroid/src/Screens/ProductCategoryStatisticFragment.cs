@@ -153,10 +153,10 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 {
                     foreach (var policy in policies)
                     {
-                        if (!string.IsNullOrEmpty(policy.ProductType))
+                        if (!string.IsNullOrEmpty(policy.ProductType) && expandableProductTypeDictionary.ContainsKey(policy.ProductType))
                         {
-                            // Indexing a key not listed in the category's ProductTypes throws
-                            // KeyNotFoundException; only null or empty types are skipped.
+                            // Types that are null, empty or not listed in the category's
+                            // ProductTypes are skipped.
                             expandableProductTypeDictionary[policy.ProductType]++;
                         }
                     }
@@ -242,9 +242,9 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     }
 
                     // Shows the category's display name for the type, falling back to the raw type
-                    // when the category has no ProductTypes map; a type missing from a non-null
-                    // map throws.
-                    view.ProductType = _productCategory.ProductTypes?[policy.ProductType] ?? policy.ProductType;
+                    // when the category has no ProductTypes map or the type is missing from it.
+                    string productTypeName = null;
+                    view.ProductType = (_productCategory.ProductTypes != null && _productCategory.ProductTypes.TryGetValue(policy.ProductType, out productTypeName) ? productTypeName : null) ?? policy.ProductType;
                     view.CompanyPolicyNumber = policy.CompanyPolicyNumber;
                     view.Benefits = benefits;
                     view.PolicyId = policy.PolicyId;
