@@ -94,20 +94,20 @@ namespace Zalvenia.ElreRio.Droid.Screens
         #region Bindings
         protected override void SetBindings()
         {
-            this.SetBinding( () => ViewModel.FullName).WhenSourceChanges(()=>
-                HeaderView.UserNameText = ViewModel.FullName);
+            _bindings.Add(this.SetBinding( () => ViewModel.FullName).WhenSourceChanges(()=>
+                HeaderView.UserNameText = ViewModel.FullName));
 
-            this.SetBinding( () => ViewModel.NumberOfAgent).WhenSourceChanges(
-                () => HeaderView.BtnAgentTitle = ViewModel.NumberOfAgent);
+            _bindings.Add(this.SetBinding( () => ViewModel.NumberOfAgent).WhenSourceChanges(
+                () => HeaderView.BtnAgentTitle = ViewModel.NumberOfAgent));
 
-            this.SetBinding( () => ViewModel.NumberOfInsurances).WhenSourceChanges(
-                () => HeaderView.BtnInsuranceTitle = ViewModel.NumberOfInsurances);
+            _bindings.Add(this.SetBinding( () => ViewModel.NumberOfInsurances).WhenSourceChanges(
+                () => HeaderView.BtnInsuranceTitle = ViewModel.NumberOfInsurances));
 
-            this.SetBinding( () => ViewModel.AvatarUrl).WhenSourceChanges(
-                () => HeaderView.AvatarURL = ViewModel.AvatarUrl);
+            _bindings.Add(this.SetBinding( () => ViewModel.AvatarUrl).WhenSourceChanges(
+                () => HeaderView.AvatarURL = ViewModel.AvatarUrl));
 
-            this.SetBinding(() => ViewModel.IsLoadAvatar).WhenSourceChanges(
-                () => HeaderView.LoadAvatar(ViewModel.IsLoadAvatar));
+            _bindings.Add(this.SetBinding(() => ViewModel.IsLoadAvatar).WhenSourceChanges(
+                () => HeaderView.LoadAvatar(ViewModel.IsLoadAvatar)));
         }
 		#endregion
 
