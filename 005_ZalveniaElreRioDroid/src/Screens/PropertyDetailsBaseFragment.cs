@@ -222,9 +222,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
             PropertyTypeSpinner.SetCurrentPosition(propertyIdx);
             SizeTextField.Value = model.Size.ToString();
             NumberOfRoomTextField.Value = model.NumberOfRooms;
-            // This compares Status.ToString() with the localized labels, so it only finds a match
-            // when the two strings are equal.
-            var ownerIdx = OwnerStatusSpinner.DataSource.ToList().IndexOf(model.Status.ToString());
+            // Finds the stored status among the owner state keys, whose order matches the spinner.
+            var ownerIdx = ViewModel.OwnerStates.Keys.ToList().FindIndex(key => Equals(key, model.Status));
             ownerIdx = ownerIdx < 0 ? 0 : ownerIdx;
             OwnerStatusSpinner.SetCurrentPosition(ownerIdx);
             ValueRangeTextField.Value = model.ValueRange.ToString();
