@@ -429,9 +429,9 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 // The empty-state label shows for both a null and an empty list.
                 LabelNoData.Visibility = ViewModel.Publications != null && ViewModel.Publications.Count > 0 ? ViewStates.Gone : ViewStates.Visible;
 
-                // While the screen is paused, the list is left untouched; the empty label above is
-                // still updated.
-                if (_isNavigated)
+                // While the screen is paused, the list is left untouched unless a load-more page
+                // arrives; the empty label above is still updated.
+                if (_isNavigated && !_adapter.IsLoadMore)
                     return;
                 if (ViewModel.Publications != null)
                 {
