@@ -151,8 +151,11 @@ namespace Zalvenia.ElreRio.Droid.Screens.QuoteRequest
                 group.QuestionView.Dispose();
 
                 var section = _sectionViews[i];
-                section.RemoveFromParent();
-                section.Dispose();
+                if (!ReferenceEquals(section, group.QuestionView))
+                {
+                    section.RemoveFromParent();
+                    section.Dispose();
+                }
 
                 foreach (var view in group.DetailViews)
                 {
