@@ -82,12 +82,15 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
         public IEnumerable<string> SelectedAgentIds
         {
-            // This reads from the adapter, so Agents must be assigned first. It caches the result
-            // so a later Agents assignment keeps the same selection.
+            // This reads from the adapter once Agents is assigned, else returns the buffered value
+            // (empty if none). It caches the result so a later Agents assignment keeps the same selection.
             get
             {
-                _selectedAgentIds = _adapter.SelectedAgentUserIds;
-                return _selectedAgentIds;
+                if (_adapter != null)
+                {
+                    _selectedAgentIds = _adapter.SelectedAgentUserIds;
+                }
+                return _selectedAgentIds ?? new List<string>();
             }
             set
             {
