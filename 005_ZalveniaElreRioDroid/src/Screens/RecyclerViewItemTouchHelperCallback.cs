@@ -99,11 +99,11 @@ namespace Zalvenia.ElreRio.Droid.Screens
         }
 
         /// <summary>
-        /// Empty on purpose: the base reset of the row's translation and elevation is skipped when
-        /// a swipe or drag ends.
+        /// Runs the base reset of the row's translation and elevation when a swipe or drag ends.
         /// </summary>
         public override void ClearView(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder)
         {
+            base.ClearView(recyclerView, viewHolder);
         }
     }
 }
