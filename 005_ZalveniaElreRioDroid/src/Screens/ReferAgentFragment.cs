@@ -49,7 +49,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             ContactEmailInputField.Title = AppResources.ContactEmail;
             ContactEmailInputField.IsRequire = true;
             ContactEmailInputField.InputType = InputTypes.TextVariationEmailAddress;
-            ContactEmailInputField.ValidationPattern = "^([\\w\\.\\-]+)@([\\w\\-]+)((\\.(\\w){2,3})+)$";
+            ContactEmailInputField.ValidationPattern = "^([\\w\\.\\-]+)@([\\w\\-]+)((\\.(\\w){2,})+)$";
 
             ReasonForReferralInputField.Title = AppResources.ReasonForReferral;
             ReasonForReferralInputField.IsRequire = true;
