@@ -110,11 +110,12 @@ namespace Zalvenia.ElreRio.Droid.Screens
         }
 
         /// <summary>
-        /// This only drops the AccountFragment reference. Nothing here calls base.Dispose.
+        /// This drops the AccountFragment reference and then calls base.Dispose.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             AccountFragment = null;
+            base.Dispose(disposing);
         }
 
         protected override void SetBindings()
