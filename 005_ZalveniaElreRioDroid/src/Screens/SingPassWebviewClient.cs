@@ -54,8 +54,12 @@ namespace Zalvenia.ElreRio.Droid.Screens
                             try
                             {
                                 var intent = Intent.ParseUri(uri.ToString(), IntentUriType.Scheme);
+                                intent.AddCategory(Intent.CategoryBrowsable);
+                                intent.SetComponent(null);
+                                intent.SetSelector(null);
                                 // If no installed activity can handle the intent, the page's
-                                // browser_fallback_url extra is loaded in place.
+                                // browser_fallback_url extra is loaded in place when it is an
+                                // http(s) address; otherwise the web login page is loaded.
                                 var resolvedActivity = packageManager.ResolveActivity(intent, 0);
                                 if (resolvedActivity != null)
                                 {
@@ -64,7 +68,10 @@ namespace Zalvenia.ElreRio.Droid.Screens
                                 else
                                 {
                                     string fallbackUrl = intent.GetStringExtra("browser_fallback_url");
-                                    view.LoadUrl(fallbackUrl);
+                                    if (URLUtil.IsNetworkUrl(fallbackUrl))
+                                        view.LoadUrl(fallbackUrl);
+                                    else
+                                        view.LoadUrl("https://app.singpass.gov.sg/qrlogin");
                                 }
                             }
                             catch (URISyntaxException)
