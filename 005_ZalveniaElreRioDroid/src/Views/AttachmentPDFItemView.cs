@@ -15,6 +15,7 @@ using System.Net.Http;
 using Zalvenia.ElreRio.Core;
 using Dorveza.Droid.Managers;
 using  System.Net.Http.Headers;
+using System.Threading.Tasks;
 
 namespace Zalvenia.ElreRio.Droid.Views
 {
@@ -29,6 +30,7 @@ namespace Zalvenia.ElreRio.Droid.Views
         private File _file;
         private string _url;
         public Action OnRemove { get; set; }
+        public Task Download { get; private set; } = Task.CompletedTask;
         /// <summary>
         /// A null value is ignored and keeps the previous file; only ".pdf" gets the PDF icon.
         /// </summary>
@@ -58,8 +60,9 @@ namespace Zalvenia.ElreRio.Droid.Views
         }
 
         /// <summary>
-        /// A non-empty value downloads the file and saves it to a local path, blocking the calling
-        /// thread until both finish.
+        /// A non-empty value downloads the file and saves it to a local path on a background
+        /// thread; the setter returns without waiting for either, and Download completes when both
+        /// are done.
         /// </summary>
         public string Url
         {
@@ -72,8 +75,19 @@ namespace Zalvenia.ElreRio.Droid.Views
                     // When Url is set before File, nothing is downloaded.
                     if (File != null)
                     { 
-                    File.Data = GetBytesFromUrl(value);
-                    File.FullPath = new FileManager().SaveToFile(File.Name, File.Data);
+                    var file = File;
+                    Download = Task.Run(() =>
+                    {
+                        try
+                        {
+                            file.Data = GetBytesFromUrl(value);
+                            file.FullPath = new FileManager().SaveToFile(file.Name, file.Data);
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.Warn(nameof(AttachmentPDFItemView), ex.ToString());
+                        }
+                    });
                     }
 
                 }
