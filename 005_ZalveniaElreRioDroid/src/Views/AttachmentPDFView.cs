@@ -99,8 +99,8 @@ namespace Zalvenia.ElreRio.Droid.Views
         {
             _itemContainerView.RemoveAllViews();
             _itemViews.Clear();
-            // If value is the list that _filesList refers to, clearing it empties value too and
-            // nothing is re-added.
+            // value is copied first, since it may be the list that _filesList refers to.
+            value = value == null ? null : new List<Core.Models.File>(value);
             _filesList?.Clear();
 
             if (value != null && value.Count > 0)
