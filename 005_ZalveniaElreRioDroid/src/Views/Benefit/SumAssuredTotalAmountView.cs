@@ -285,9 +285,10 @@ namespace Zalvenia.ElreRio.Droid.Views.Benefit
                 Name = name;
             }
 
-            // GetDimension returns pixels, which the setter then applies as sp, so an XML size of
-            // 12sp on a density-3 screen becomes 36 sp.
-            NameTextSize = typedArray.GetDimension(Resource.Styleable.SumAssuredTotalAmountView_nameTextSize, NameTextSize);
+            // GetDimension returns pixels, which are converted back to sp before the setter
+            // applies them as sp.
+            var nameScaledDensity = context.Resources.DisplayMetrics.ScaledDensity;
+            NameTextSize = typedArray.GetDimension(Resource.Styleable.SumAssuredTotalAmountView_nameTextSize, NameTextSize * nameScaledDensity) / nameScaledDensity;
             NameTextColor = typedArray.GetColor(Resource.Styleable.SumAssuredTotalAmountView_nameTextColor, NameTextColor);
 
             var nameFontPath = typedArray.GetString(Resource.Styleable.SumAssuredTotalAmountView_nameFontPath);
@@ -305,7 +306,8 @@ namespace Zalvenia.ElreRio.Droid.Views.Benefit
                 TotalAmountText = totalAmountText;
             }
 
-            TotalAmountTextSize = typedArray.GetDimension(Resource.Styleable.SumAssuredTotalAmountView_totalAmountTextSize, TotalAmountTextSize);
+            var amountScaledDensity = context.Resources.DisplayMetrics.ScaledDensity;
+            TotalAmountTextSize = typedArray.GetDimension(Resource.Styleable.SumAssuredTotalAmountView_totalAmountTextSize, TotalAmountTextSize * amountScaledDensity) / amountScaledDensity;
             TotalAmountTextColor = typedArray.GetColor(Resource.Styleable.SumAssuredTotalAmountView_totalAmountTextColor, TotalAmountTextColor);
 
             var totalAmountFontPath = typedArray.GetString(Resource.Styleable.SumAssuredTotalAmountView_totalAmountFontPath);
@@ -384,7 +386,7 @@ namespace Zalvenia.ElreRio.Droid.Views.Benefit
 
             // Name is placed first, then the bar above it, then the amount above the bar, since
             // each position depends on the one below.
-            LayoutNameTextView(right - left, bottom);
+            LayoutNameTextView(right - left, bottom - top);
             var percentRect = LayoutPercentView(0, right - left, bottom - top);
             LayoutTotalAmountTextView(right - left, percentRect);
         }
@@ -453,8 +455,8 @@ namespace Zalvenia.ElreRio.Droid.Views.Benefit
             var width = _nameTextView.MeasuredWidth;
             var height = _nameTextView.MeasuredHeight;
 
-            // Bottom-aligned inside the bottom padding; bottom is the parent-relative value passed
-            // in by OnLayout.
+            // Bottom-aligned inside the bottom padding; bottom is the view height passed in by
+            // OnLayout.
             var top = bottom - height - PaddingBottom;
             var left = (int)((right - width) / 2F);
             _nameTextView.Layout(left, top, left + width, top + height);
@@ -492,7 +494,7 @@ namespace Zalvenia.ElreRio.Droid.Views.Benefit
             int measuredWidth;
             if (widthSpecMode == MeasureSpecMode.Exactly)
             {
-                measuredWidth = widthSpecSize;
+                measuredWidth = widthSpecSize - PaddingLeft - PaddingRight;
             }
             else
             {
@@ -502,7 +504,7 @@ namespace Zalvenia.ElreRio.Droid.Views.Benefit
             int measuredHeight;
             if (hightSpecMode == MeasureSpecMode.Exactly)
             {
-                measuredHeight = heightSpecSize;
+                measuredHeight = heightSpecSize - PaddingTop - PaddingBottom;
             }
             else if (hightSpecMode == MeasureSpecMode.AtMost)
             {
@@ -514,8 +516,8 @@ namespace Zalvenia.ElreRio.Droid.Views.Benefit
                 measuredHeight = DefaultHeight;
             }
 
-            // Padding is added on top even in Exactly mode, so the result can exceed the given
-            // size.
+            // Padding is added on top; in Exactly mode it was subtracted above, so the result
+            // matches the given size.
             SetMeasuredDimension(measuredWidth + PaddingLeft + PaddingRight, measuredHeight + PaddingTop + PaddingBottom);
         }
 
