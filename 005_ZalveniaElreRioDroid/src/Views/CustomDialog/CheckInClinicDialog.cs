@@ -59,9 +59,8 @@ namespace Zalvenia.ElreRio.Droid.Views.CustomDialog
         {
             _name = clinicName;
             _address = clinicAddress;
-            // Day/month/year with 24-hour hour. After the colon is "g", which is a .NET era
-            // specifier, not minutes.
-            _registerNumber = dateTime == null ? string.Empty : dateTime.Value.ToString("dd/MM/yyyy HH:g");
+            // Day/month/year with 24-hour hour. After the colon are the minutes.
+            _registerNumber = dateTime == null ? string.Empty : dateTime.Value.ToString("dd/MM/yyyy HH:mm");
         }
 
         private void InitEvents()
