@@ -66,8 +66,9 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
             };
             
             this.SignUpButton.Typeface = typeface;
-            // Reading feature "801" directly throws when the configuration has no such entry.
-            this.SignUpButton.Text = App.Instance.Configs.Features["801"].Name;
+            // Feature "801" is read only when enabled, since the configuration may have no such entry.
+            if (App.Instance.Configs.IsFeatureEnabled("801"))
+                this.SignUpButton.Text = App.Instance.Configs.Features["801"].Name;
             this.SignUpButton.Click += (sender, e) =>
             {
                 this.SetCurrentItem(ScreenKey.SignUp);
