@@ -34,6 +34,7 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
             var btn = new AppCompatImageButton(context, null, 2131755437);
 
             btn.SetImageResource(imageResourceId);
+            btn.Clickable = false;
             // The tint comes from the brand configuration. FromHex gets the configured string as
             // it stands, so an empty or malformed value is handled by ColorUtils, not here.
             btn.SetColorFilter(ColorUtils.FromHex(App.Instance.Configs.ProfileNotificationArrowColor));
