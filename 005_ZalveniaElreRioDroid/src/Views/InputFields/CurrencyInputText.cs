@@ -53,9 +53,10 @@ namespace Zalvenia.ElreRio.Droid.Views.InputFields
 
             if (Decimals)
             {
-                // With decimals on, the digits are read as a whole number of cents, so "SGD 12.34"
-                // gives 1234, and text with no digits throws FormatException.
-                value = System.Double.Parse(regex.Replace(Text, ""));
+                // The digits are cents, converted to units: "SGD 12.34" gives 12.34, and text with
+                // no digits gives 0.
+                System.Double.TryParse(regex.Replace(Text, ""), out value);
+                value /= 100;
             }
             else
             {
@@ -75,9 +76,10 @@ namespace Zalvenia.ElreRio.Droid.Views.InputFields
 
             if (Decimals)
             {
-                // Cents as well: "SGD 12.34" gives 1234, not 12.
-                double db = System.Double.Parse(regex.Replace(Text, ""));
-                value = (int)System.Math.Round(db);
+                // The digits are cents, converted to units: "SGD 12.34" gives 12.
+                double db;
+                System.Double.TryParse(regex.Replace(Text, ""), out db);
+                value = (int)System.Math.Round(db / 100);
             }
             else
             {
