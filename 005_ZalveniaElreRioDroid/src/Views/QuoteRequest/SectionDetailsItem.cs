@@ -51,9 +51,9 @@ namespace Zalvenia.ElreRio.Droid.Views.QuoteRequest
                 }
                 else if(Title.Equals(AppResources.DOB))
                 {
-                    // For a date of birth the warning depends only on the flags, whether or not a
+                    // For a date of birth the warning depends only on the warning flag once a
                     // value exists.
-                    if (HasRequired || HasWarning)
+                    if (HasWarning)
                     {
                         _ivWarning.Visibility = ViewStates.Visible;
                         _txtRequired.Text = string.Empty;
