@@ -116,7 +116,10 @@ namespace Zalvenia.ElreRio.Droid.Views
                 var types = param.ToList()
                                 .Select(arg => arg?.GetType()).ToArray();
 
-                constructor = contentType.GetTypeInfo().GetConstructor(types);
+                if (types.All(t => t != null))
+                {
+                    constructor = contentType.GetTypeInfo().GetConstructor(types);
+                }
             }
 
             // Cannot find any constructor with parameter, find constructor without parameter
