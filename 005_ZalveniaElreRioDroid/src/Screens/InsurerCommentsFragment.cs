@@ -280,9 +280,10 @@ namespace Zalvenia.ElreRio.Droid.Screens
 				if (_adapter == null)
 				{
 					_adapter = new InsurerCommentAdapter(Application.Context);
+					CommentChatView.Adapter = _adapter;
 				}
 
-				var groups = _adapter.Data.ToList();
+				var groups = _adapter.Data?.ToList();
 				groups = InsertNewComment(groups, comment);
                 _adapter.Data = groups;
 
