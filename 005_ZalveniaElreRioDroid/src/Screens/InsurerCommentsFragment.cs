@@ -288,15 +288,15 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 _adapter.Data = groups;
 
                 // The first comment in an empty thread also creates the first section, so the
-                // whole list is refreshed. Otherwise one row at the top is reported and the view
-                // scrolls to it.
+                // whole list is refreshed. Otherwise the row at the top, and the header of a new day
+                // below it, are reported and the view scrolls to it.
                 if (groups.Count() == 1 && groups.ElementAt(0).Items.Count == 1)
                 {
                     _adapter.NotifyDataSetChanged();
                 }
                 else
                 {
-                    _adapter.NotifyItemInserted(0);
+                    _adapter.NotifyItemRangeInserted(0, groups.ElementAt(0).Items.Count == 1 ? 2 : 1);
 
                     CommentChatView.ScrollToItem(0, true);
                 }
