@@ -132,15 +132,16 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 var groups = _adapter.Data.ToList();
                 groups = InsertNewComment(groups, comment);
                 _adapter.Data = groups;
-                // The first comment ever gets a full refresh; after that the new row is inserted
-                // at position 0 and scrolled into view, since the list shows newest first.
+                // The first comment ever gets a full refresh; after that the new row, and the header
+                // of a new day below it, are inserted at position 0 and scrolled into view, since the
+                // list shows newest first.
                 if(groups.Count == 1 && groups[0].Items.Count == 1)
                 {
                     _adapter.NotifyDataSetChanged();
                 }
                 else
                 {
-                    _adapter.NotifyItemInserted(0);
+                    _adapter.NotifyItemRangeInserted(0, groups[0].Items.Count == 1 ? 2 : 1);
                     CommentChatView.ScrollToItem(0, true);
                 }
                 // Kept in _comments too, so a later UpdateComments rebuild still contains the sent
