@@ -56,10 +56,10 @@ namespace Zalvenia.ElreRio.Droid.Screens
         {
             get
             {
-                // Reads the live ticks from the adapter, so Agents must have been assigned first.
-                // The cached copy is also refreshed here.
-                _selectedAgentIds = _adapter.SelectedAgentUserIds;
-                return _selectedAgentIds;
+                // Reads the live ticks from the adapter once Agents is assigned, else the cached copy
+                // (empty if none). The cached copy is also refreshed here.
+                if (_adapter != null) _selectedAgentIds = _adapter.SelectedAgentUserIds;
+                return _selectedAgentIds ?? new List<string>();
             }
             set
             {
