@@ -246,7 +246,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             HeaderView.SetRightItems(new List<ZalveniaHeaderItem>() { doneButton });
         }
 
-        protected virtual void SubmitDocument()
+        protected virtual async void SubmitDocument()
         {
             // The keyboard is hidden first so it does not stay over the screen that follows
             // submission.
@@ -270,6 +270,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
             // Attachments and files go through the view model rather than the Document, so they
             // must be set before the command runs.
             viewModel.Attachments = AttachmentView.FileData;
+            // Files given by URL are still downloading in the background until Downloads ends.
+            await FileAttachmentView.Downloads;
             viewModel.Files = FileAttachmentView.Files;
             viewModel.SubmitDocumentCommand.Execute(data);
         }

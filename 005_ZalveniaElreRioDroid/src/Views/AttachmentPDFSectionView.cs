@@ -8,6 +8,7 @@ using Zalvenia.ElreRio.Droid.Helper;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using AndroidPath = Android.Graphics.Path;
 using Android.Graphics;
 using Android.Support.V7.Widget;
@@ -52,6 +53,8 @@ namespace Zalvenia.ElreRio.Droid.Views
         /// Delegates to the strip, so the bytes come back in on-screen order.
         /// </summary>
         public List<byte[]> FileData => _attachmentPDFView.FileData;
+
+        public Task Downloads => _attachmentPDFView.Downloads;
 
         public string Title
         {

@@ -6,6 +6,8 @@ using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Droid.Implementations;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 
 
@@ -57,6 +59,11 @@ namespace Zalvenia.ElreRio.Droid.Views
                 return filesData;
             }
         }
+
+        /// <summary>
+        /// Completes when every tile's download of its file has ended.
+        /// </summary>
+        public Task Downloads => Task.WhenAll(_itemViews.Select(itemView => itemView.Download));
 
         public AttachmentPDFView(Context context) : base(context)
         {
@@ -136,6 +143,7 @@ namespace Zalvenia.ElreRio.Droid.Views
             itemView.Click += async (object sender, EventArgs e) =>
             {
                 // A local copy is preferred; the URL is opened only when there is no saved path.
+                await itemView.Download;
                 if (!string.IsNullOrEmpty(itemView.File.FullPath))
                 {
                     await Launcher.OpenAsync(new OpenFileRequest()
