@@ -182,7 +182,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             LastNameTextField.IsRequire = true;
             PhoneNumberTextField.InputType = Android.Text.InputTypes.ClassPhone;
             EmailTextField.ValidationPattern = ViewModel.EmailValidationPattern;
-            EmailTextField.InputView.InputType = Android.Text.InputTypes.TextVariationEmailAddress;
+            EmailTextField.InputView.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationEmailAddress;
             HideStateOtherRelationship = true;
         }
         protected void AddBackButton()
