@@ -172,7 +172,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 NextButton.Enabled = false;
                 GoTo(ViewPager.CurrentItem + 1);
             }
-            else if (ViewPager.CurrentItem + 1 == _adapter.Count)
+            else if (!canGoToNextView && ViewPager.CurrentItem + 1 == _adapter.Count)
             {
                 OnGotItButtonClick();
             }
