@@ -48,7 +48,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
             ContactEmailInputField.Title = AppResources.ContactEmail;
             ContactEmailInputField.IsRequire = true;
-            ContactEmailInputField.InputType = InputTypes.TextVariationEmailAddress;
+            ContactEmailInputField.InputType = InputTypes.ClassText | InputTypes.TextVariationEmailAddress;
             ContactEmailInputField.ValidationPattern = "^([\\w\\.\\-]+)@([\\w\\-]+)((\\.(\\w){2,})+)$";
 
             ReasonForReferralInputField.Title = AppResources.ReasonForReferral;
