@@ -295,7 +295,7 @@ namespace Dorveza.Droid.Views
                     return;
                 }
 
-                ActivityCompat.RequestPermissions(Activity, new[] { Manifest.Permission.WriteExternalStorage, Manifest.Permission.Camera }, ExternalStorageAndCameraRequestCode);
+                RequestPermissions(new[] { Manifest.Permission.WriteExternalStorage, Manifest.Permission.Camera }, ExternalStorageAndCameraRequestCode);
 
                 return;
             }
@@ -309,7 +309,7 @@ namespace Dorveza.Droid.Views
                     return;
                 }
 
-                ActivityCompat.RequestPermissions(Activity, new[] { Manifest.Permission.WriteExternalStorage }, WriteExternalStorageRequestCode);
+                RequestPermissions(new[] { Manifest.Permission.WriteExternalStorage }, WriteExternalStorageRequestCode);
 
                 return;
             }
@@ -323,7 +323,7 @@ namespace Dorveza.Droid.Views
                     return;
                 }
 
-                ActivityCompat.RequestPermissions(Activity, new[] { Manifest.Permission.Camera }, CameraPermissionRequestCode);
+                RequestPermissions(new[] { Manifest.Permission.Camera }, CameraPermissionRequestCode);
 
                 return;
             }
