@@ -176,7 +176,7 @@ namespace Dorveza.Droid.Views
                 case ExternalStorageAndCameraRequestCode:
                     // Indices 0 and 1 follow the order storage, camera in the request made by
                     // TakePhoto.
-                    if (grantResults[0] == Permission.Granted && grantResults[1] == Permission.Granted)
+                    if (grantResults.Length > 1 && grantResults[0] == Permission.Granted && grantResults[1] == Permission.Granted)
                     {
                         TakePhoto();
                     }
