@@ -208,7 +208,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 // When the system would show a rationale, no request is made and the file is not
                 // opened.
                 if (!ActivityCompat.ShouldShowRequestPermissionRationale(Activity, Manifest.Permission.WriteExternalStorage))
-                    ActivityCompat.RequestPermissions(Activity, new[] { Manifest.Permission.WriteExternalStorage }, WriteExternalStorageRequestCode);
+                    RequestPermissions(new[] { Manifest.Permission.WriteExternalStorage }, WriteExternalStorageRequestCode);
             }
         }
 
