@@ -239,9 +239,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
             else if (newDataCount > currentDataCount)
             {
                 // With day sections at the bottom of each group, older items land at the end of
-                // the list; the range starts one row early so the previous last row is refreshed
-                // too.
-                _adapter.NotifyItemRangeInserted(currentDataCount - 1, newDataCount - currentDataCount);
+                // the list, after the rows already shown.
+                _adapter.NotifyItemRangeInserted(currentDataCount, newDataCount - currentDataCount);
             }
             else if (newDataCount == currentDataCount)
             {
