@@ -84,9 +84,9 @@ namespace Zalvenia.ElreRio.Droid.Screens
         {
             // set data
             ViewModel.Notification = item;
-            // The payload is stored as a JSON string; a null result here would fail on the next
-            // access.
-            NotificationData notificationData = JsonConvert.DeserializeObject<NotificationData>(item.NotificationData);
+            // The payload is stored as a JSON string; a notification without one is shown with an
+            // empty payload.
+            NotificationData notificationData = string.IsNullOrEmpty(item.NotificationData) ? new NotificationData() : JsonConvert.DeserializeObject<NotificationData>(item.NotificationData);
 
             // set icon
             if(notificationData.SenderAvatarId != null)
