@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using Dorveza.Core.Models;
 using Dorveza.Core.Repository;
@@ -43,6 +44,11 @@ namespace ElreRio.Tests.Dorveza
             Assert.Single(stored);
             Assert.NotEqual("T7654321A", stored[0].Value);
             Assert.Equal("T7654321A", repository.Get<Secret>(secret.Id).Value);
+
+            secret.Value = "U1111111B";
+            repository.Update(new List<Secret> { secret }, s => true);
+            Assert.NotEqual("U1111111B", repository.Db.Table<Secret>().ToList()[0].Value);
+            Assert.Equal("U1111111B", repository.Get<Secret>(secret.Id).Value);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Android.Support.Design.Widget;
 using Android.Views;
 using Android.Widget;
@@ -49,6 +50,17 @@ namespace ElreRio.Tests.Droid
             var container = (ViewGroup)((ViewGroup)_app.View("flContent")).GetChildAt(tabs.TabCount - 1);
             Assert.Equal(ViewStates.Visible, container.Visibility);
             Assert.True(((ViewGroup)container.FindViewById(Zalvenia.ElreRio.Droid.Resource.Id.view_container)).ChildCount > 0);
+        }
+
+        [Fact]
+        public void APushWithoutTitleOrBodyLeavesTheAppOnItsScreen()
+        {
+            TheSeededCustomerSignsInToTheMainTabs();
+
+            _app.Thread.Push(new Dictionary<string, string> { ["NotificationType"] = "Other", ["TotalCount"] = "2" });
+            _app.Pump();
+
+            Assert.Equal(ScreenKey.Main, _app.Screen);
         }
     }
 }
