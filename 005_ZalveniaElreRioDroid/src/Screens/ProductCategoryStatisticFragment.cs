@@ -243,8 +243,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
                     // Shows the category's display name for the type, falling back to the raw type
                     // when the category has no ProductTypes map or the type is missing from it.
-                    string productTypeName = null;
-                    view.ProductType = (_productCategory.ProductTypes != null && _productCategory.ProductTypes.TryGetValue(policy.ProductType, out productTypeName) ? productTypeName : null) ?? policy.ProductType;
+                    view.ProductType = (_productCategory.ProductTypes != null && _productCategory.ProductTypes.TryGetValue(policy.ProductType, out var productTypeName) ? productTypeName : null) ?? policy.ProductType;
                     view.CompanyPolicyNumber = policy.CompanyPolicyNumber;
                     view.Benefits = benefits;
                     view.PolicyId = policy.PolicyId;

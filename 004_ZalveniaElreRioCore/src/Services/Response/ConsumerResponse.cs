@@ -34,7 +34,7 @@ namespace Zalvenia.ElreRio.Core.Services.Response
             {
                 // The term is added as whole calendar years. For example, a 2-year term from 1 Jan 2020
                 // gives 1 Jan 2022, whatever leap years it spans.
-                item.ExpiryDate = item.EffectiveDateUTC.AddYears((int)item.PolicyTerm);
+                item.ExpiryDate = item.EffectiveDateUTC.AddYears(item.PolicyTerm);
                 item.IsQuoteRequest = false;
             }
         }
