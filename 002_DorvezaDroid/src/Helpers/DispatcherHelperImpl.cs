@@ -6,7 +6,7 @@ using Dorveza.Core.Helpers;
 
 using Dorveza.Droid.Views;
 
-using IC = GalaSoft.MvvmLight.Threading.DispatcherHelper;
+using MvvmLightDispatcherHelper = GalaSoft.MvvmLight.Threading.DispatcherHelper;
 
 namespace Dorveza.Droid.Helpers
 {
@@ -15,7 +15,7 @@ namespace Dorveza.Droid.Helpers
         public DispatcherHelperImpl()
         {
             // Sets up MVVM Light's dispatcher helper each time an instance is created.
-            IC.Initialize();
+            MvvmLightDispatcherHelper.Initialize();
         }
 
         public override void RunOnUIThread(Action action)

@@ -18,7 +18,6 @@ using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.Services.DTOs;
 using Zalvenia.ElreRio.Core.ViewModels.Models.SignIn;
 using Xamarin.Essentials;
-using BreachResources = Zalvenia.ElreRio.Core.Resources.AppResources;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
 {
@@ -359,15 +358,15 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             switch (serviceException.ErrorType)
             {
                 case ErrorTypes.TrustFailure:
-                    DialogService.ShowError(BreachResources.InsecureConnection, BreachResources.Warning,
-                        BreachResources.ButtonOK, null);
+                    DialogService.ShowError(AppResources.InsecureConnection, AppResources.Warning,
+                        AppResources.ButtonOK, null);
                     break;
 
                 case ErrorTypes.NotAuthorized:
                     // The stored user is cleared before the role error is shown, so no session
                     // with the wrong role remains.
                     UserManager.SetUser(null, true);
-                    ErrorInfo = BreachResources.LoginWithWrongRole;
+                    ErrorInfo = AppResources.LoginWithWrongRole;
                     break;
                 case ErrorTypes.UnknownError:
                     HandleUnknownError(serviceException, model);
@@ -391,9 +390,9 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                         ErrorInfo = AppResources.LabelUsernamePasswordNotCorrect;
                         break;
                     case "phone_number_not_confirm":
-                        DialogService.ShowMessage(BreachResources.PhoneNumberIsNotConfirmedContent,
-                            BreachResources.PhoneNumberIsNotConfirmed, BreachResources.ButtonOK,
-                            BreachResources.ButtonCancel,
+                        DialogService.ShowMessage(AppResources.PhoneNumberIsNotConfirmedContent,
+                            AppResources.PhoneNumberIsNotConfirmed, AppResources.ButtonOK,
+                            AppResources.ButtonCancel,
                             obj =>
                             {
                                 if (obj)

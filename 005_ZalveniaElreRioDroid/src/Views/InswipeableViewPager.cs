@@ -4,11 +4,11 @@ using Android.Content;
 using Android.Util;
 using Android.Views;
 
-using InswipeableViewPagerExternal = Android.Support.V4.View.ViewPager;
+using Android.Support.V4.View;
 
 namespace Zalvenia.ElreRio.Droid.Views
 {
-    public class InswipeableViewPager : InswipeableViewPagerExternal
+    public class InswipeableViewPager : ViewPager
     {
         public InswipeableViewPager(IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
         {
