@@ -9,7 +9,6 @@ using Android.Widget;
 using Dorveza.Droid.Views;
 using Android.Support.V7.Widget;
 using Zalvenia.ElreRio.Droid.Views;
-using ImageUtils = Dorveza.Droid.Helpers.ColorUtils;
 using Android.Graphics;
 using Zalvenia.ElreRio.Core.Models;
 

@@ -11,7 +11,6 @@ using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 
 using Fragment = Android.Support.V4.App.Fragment;
 using FragmentManager = Android.Support.V4.App.FragmentManager;
-using FragmentViewPager = Android.Support.V4.View.ViewPager;
 using Dorveza.Core.Models;
 using Zalvenia.ElreRio.Droid.Views;
 
