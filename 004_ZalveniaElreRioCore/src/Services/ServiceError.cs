@@ -147,7 +147,7 @@ namespace Zalvenia.ElreRio.Core.Services
             UserManager.Logout();
             Cleanup();
             NotificationManager.Instance.UnregisterItems();
-            ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>().GoBack(1);
+            ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>().GoBack((int)ScreenKey.Account);
         }
 
         protected void Cleanup()

@@ -108,7 +108,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                                         // Leaves the details stack by going back eight pages, then
                                         // switches to the first tab, because the removed agent's
                                         // pages no longer apply.
-                                        Navigator.GoBack(8);
+                                        Navigator.GoBack((int)ScreenKey.Main);
                                         ServiceLocator.Current.GetInstance<ISwitchableTab>().SetCurrentTab(0);
                                     });
                                 }

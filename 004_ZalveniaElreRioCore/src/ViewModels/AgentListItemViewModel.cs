@@ -79,7 +79,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public RelayCommand NavigateToAgentDetailsCommand => _navigateToAgentDetailsForm ?? (_navigateToAgentDetailsForm = new RelayCommand(delegate
         {
-            Navigator.NavigateTo(64, Agent);
+            Navigator.NavigateTo((int)ScreenKey.AgentDetails, Agent);
         }));
 
         public RelayCommand<string> CallCommand => _callCommand ?? (_callCommand = new RelayCommand<string>(delegate (string numnber)
@@ -114,13 +114,13 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             // Without the membership card feature this does nothing; no message is shown.
             if (_membershipCardAvailable)
             {
-                Navigator.NavigateTo(11, Agent);
+                Navigator.NavigateTo((int)ScreenKey.AgentProfileForm, Agent);
             }
         }
 
         public void NavigateToPublications()
         {
-            Navigator.NavigateTo(130, Agent.UserId);
+            Navigator.NavigateTo((int)ScreenKey.Publications, Agent.UserId);
         }
 
         private void NavigateToPayWithGrab()
@@ -132,7 +132,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 Name = Agent.FullName,
                 Percentage = Agent.Percentage
             };
-            Navigator.NavigateTo(132, agent);
+            Navigator.NavigateTo((int)ScreenKey.PayLater, agent);
         }
 
         public RelayCommand NavigateToChattingCommand => _navigateToChattingCommand ?? (_navigateToChattingCommand =
@@ -146,12 +146,12 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public RelayCommand NavigateToMessageChattingCommand => _navigateToMessageChattingCommand ?? (_navigateToMessageChattingCommand = new RelayCommand(delegate
         {
-            Navigator.NavigateTo(35, Agent);
+            Navigator.NavigateTo((int)ScreenKey.Chatting, Agent);
         }));
 
         public RelayCommand<string> NavigateToAgentBookingsCommand => _navigateToAgentBookingsCommand ?? (_navigateToAgentBookingsCommand = new RelayCommand<string>(delegate (string agentId)
         {
-            Navigator.NavigateTo(162, agentId);
+            Navigator.NavigateTo((int)ScreenKey.MyBookings, agentId);
         }));
 
         public int GrabpayPosition => _grabpayPosition;
@@ -245,7 +245,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             if (!string.IsNullOrEmpty(url))
             {
-                Navigator.NavigateTo(112, url);
+                Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, url);
             }
             else
             {

@@ -36,7 +36,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             DialogService.ShowMessage(AppResources.ClaimAdded,
                 AppResources.LabelAddClaim,
                 AppResources.ButtonOK,
-                () => Navigator.GoBack(8));
+                () => Navigator.GoBack((int)ScreenKey.Main));
         }
         #endregion Methods
     }

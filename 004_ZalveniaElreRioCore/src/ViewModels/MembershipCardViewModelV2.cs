@@ -220,11 +220,11 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
                 // Cleanup runs after UserManager.Logout. Navigator is invalidated and then
                 // re-resolved from the container, because the old instance is no longer used once
-                // invalidated. GoBack(1) then returns to the root screen.
+                // invalidated. GoBack((int)ScreenKey.Account) then returns to the root screen.
                 Cleanup();
                 Navigator.Invalidate();
                 Navigator = ServiceLocator.Current.GetInstance<INavigator>();
-                Navigator.GoBack(1);
+                Navigator.GoBack((int)ScreenKey.Account);
 
                 // This removes the static "log_out" registration made in the constructor.
                 // _repicient is static, so leaving it registered would keep triggering LogOut on

@@ -73,7 +73,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public RelayCommand NavigateToMyDocumentsCommand => _navigateToMyDocumentsCommand ?? (_navigateToMyDocumentsCommand = new RelayCommand(delegate
         {
-            Navigator.NavigateTo(61);
+            Navigator.NavigateTo((int)ScreenKey.MyDocumentList);
         }));
 
         public FutureNeeds FutureNeeds { get; set; } = new FutureNeeds();
@@ -119,7 +119,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 // going back, so the back step runs on the new instance.
                 Navigator.Invalidate();
                 Navigator = ServiceLocator.Current.GetInstance<INavigator>();
-                Navigator.GoBack(1);
+                Navigator.GoBack((int)ScreenKey.Account);
                 Messenger.Default.Unregister<object>(_repicient, "log_out");
                 // Removes this view model from the container so the next session gets a new
                 // instance rather than this one.
@@ -186,7 +186,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     IconUrl = Configs.GetLogoUrl("701"),
                     OnClick = delegate
                     {
-                        Navigator.NavigateTo(112, Configs.GetExternalWebLink("701"));
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("701"));
                     }
                 });
             }
@@ -199,7 +199,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     IconUrl = Configs.GetLogoUrl("702"),
                     OnClick = delegate
                     {
-                        Navigator.NavigateTo(33);
+                        Navigator.NavigateTo((int)ScreenKey.Settings);
                     }
                 });
             }
@@ -226,7 +226,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     HasColor = true,
                     OnClick = delegate
                     {
-                        Navigator.NavigateTo(132);
+                        Navigator.NavigateTo((int)ScreenKey.PayLater);
                     }
                 });
             }
@@ -239,7 +239,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     IconUrl = Configs.GetLogoUrl("705"),
                     OnClick = delegate
                     {
-                        Navigator.NavigateTo(112, Configs.GetExternalWebLink("705"));
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("705"));
                     }
                 });
             }
@@ -254,7 +254,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     IconUrl = Configs.GetLogoUrl("706"),
                     OnClick = delegate
                     {
-                        Navigator.NavigateTo(25);
+                        Navigator.NavigateTo((int)ScreenKey.QAProfileEdit);
                     }
                 });
             }
@@ -267,7 +267,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     IconUrl = Configs.GetLogoUrl("707"),
                     OnClick = delegate
                     {
-                        Navigator.NavigateTo(7, (object)true);
+                        Navigator.NavigateTo((int)ScreenKey.AgentList, (object)true);
                     }
                 });
             }
@@ -301,7 +301,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     UserManager.DeleteAccount();
                     Navigator.Invalidate();
                     Navigator = ServiceLocator.Current.GetInstance<INavigator>();
-                    Navigator.GoBack(1);
+                    Navigator.GoBack((int)ScreenKey.Account);
                     SimpleIoc.Default.Unregister(this);
                     NotificationManager.Instance.UnregisterItems();
                 }

@@ -24,7 +24,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 		public RelayCommand NavigateToNewsDetailsCommand => _navigateToNewsDetailsCommand ?? (_navigateToNewsDetailsCommand = new RelayCommand(() =>
 		{
 			// The item object itself is passed as the navigation parameter.
-			Navigator.NavigateTo(50, NewPromotion);
+			Navigator.NavigateTo((int)ScreenKey.NewsPromotionDetails, NewPromotion);
 		}));
 
 		protected override void InitCommands()

@@ -68,8 +68,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             DialogService.ShowMessage(AppResources.EditedNewsPostContent, AppResources.EditedNewsPost, AppResources.ButtonOK, () =>
             {
-                // Navigator.GoBack is called with 8.
-                Navigator.GoBack(8);
+                Navigator.GoBack((int)ScreenKey.Main);
             });
         }
 
@@ -89,7 +88,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 // be set for the list to drop the right post.
                 Messenger.Default.Send(NewsPostId, "DELETE_NEWS_POST_CREATED_BY_USER");
 
-                Navigator.GoBack(8);
+                Navigator.GoBack((int)ScreenKey.Main);
             }
         }
     }

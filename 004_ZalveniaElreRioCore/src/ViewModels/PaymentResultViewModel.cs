@@ -125,7 +125,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 return _closeResultCommand ?? (_closeResultCommand = new RelayCommand(() =>
                        {
                            string message = "";
-                           Navigator.GoBack(8);
+                           Navigator.GoBack((int)ScreenKey.Main);
                            // A non-empty AgentName selects the agent payment wording, which takes
                            // precedence over any stored clinic info.
                            if (!string.IsNullOrEmpty(AgentName))

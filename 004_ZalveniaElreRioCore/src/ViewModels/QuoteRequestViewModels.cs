@@ -240,7 +240,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             DialogService.ShowMessage(AppResources.QuoteRequestAdded, AppResources.LabelAddQuoteRequest, AppResources.ButtonOK, () =>
             {
                 // Back to QuoteRequest list
-                Navigator.GoBack(8);
+                Navigator.GoBack((int)ScreenKey.Main);
             });
         }
     }
@@ -301,7 +301,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             DialogService.ShowMessage(AppResources.QuoteRequestEditted, AppResources.LabelEditQuoteRequest, AppResources.ButtonOK, () =>
             {
                 // Back to QuoteRequest list
-                Navigator.GoBack(8);
+                Navigator.GoBack((int)ScreenKey.Main);
             });
         }
     }

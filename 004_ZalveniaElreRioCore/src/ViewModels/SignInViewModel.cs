@@ -255,8 +255,8 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             loginTask.ContinueWith(arg =>
             {
                 DialogService?.HideLoading();
-                // GoBack(1) here, while the SingPass login failure uses GoBack() with no argument.
-                DialogService?.ShowError("SingPass binding failed", "", "Close", () => Navigator.GoBack(1));
+                // GoBack((int)ScreenKey.Account) here, while the SingPass login failure uses GoBack() with no argument.
+                DialogService?.ShowError("SingPass binding failed", "", "Close", () => Navigator.GoBack((int)ScreenKey.Account));
             }, CancellationToken.None, TaskContinuationOptions.OnlyOnFaulted, TaskScheduler.FromCurrentSynchronizationContext());
         }
 

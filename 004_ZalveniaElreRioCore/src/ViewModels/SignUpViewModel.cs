@@ -82,7 +82,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     ?? (_navigateToTermCondtionsCommand = new RelayCommand(() =>
                     {
                         var templateConfig = ServiceLocator.Current.GetInstance<IBrandingConfigs>();
-                        GlobalNavigator.NavigateTo(112, templateConfig.GetExternalWebLink("701"), false);
+                        GlobalNavigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, templateConfig.GetExternalWebLink("701"), false);
                     }));
             }
         }
@@ -173,7 +173,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     }
                     _registerNotificationCommand.ExecuteAsync(isRegistered => { }, defaultErrorHandlerEnabled: true);
                     _getNationalityCommand.ExecuteAsync(() => { }, null, true);
-                    GlobalNavigator.NavigateTo(8, false);
+                    GlobalNavigator.NavigateTo((int)ScreenKey.Main, false);
                 }
             }, null, true);
         }
@@ -198,7 +198,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 Settings.Current.Set("RegisteredCustomerConfirmationCodeKey", obj.Code);
                 Settings.Current.Set("RegisteredCustomerConfirmationCodeStartTimeKey", DateTime.Now);
-                Navigator.NavigateTo(5, new object[]
+                Navigator.NavigateTo((int)ScreenKey.PhoneNumberConfirmation, new object[]
                 {
                     new Models.SignIn.PhoneNumberModel
                     {

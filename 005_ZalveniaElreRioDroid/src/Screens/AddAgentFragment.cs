@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Microsoft.Practices.ServiceLocation;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.ViewModels;
@@ -171,7 +172,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             var nav = ServiceLocator.Current.GetInstance<INavigator>();
             // Navigates by numeric screen id through the shared navigator rather than this
             // fragment's own Navigator.
-            nav.NavigateTo(46, false);
+            nav.NavigateTo((int)ScreenKey.ReferAgent, false);
         }
 
         private void SetDataResults(List<Agent> data) 

@@ -149,7 +149,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
             {
                 // Uses the agent's user id, so ViewModel.Agent must be set before the button is
                 // tapped.
-                Navigator.NavigateTo(130, ViewModel.Agent.UserId, false);
+                Navigator.NavigateTo((int)ScreenKey.Publications, ViewModel.Agent.UserId, false);
             };
 
 

@@ -19,6 +19,7 @@ using GalaSoft.MvvmLight.Helpers;
 using GalaSoft.MvvmLight.Ioc;
 using Microsoft.Practices.ServiceLocation;
 
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 
 namespace Zalvenia.ElreRio.Droid.Screens
@@ -253,7 +254,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                     header.OnMembershipButtonClicked += (sender, e) =>
                     {
                         var navigator = ServiceLocator.Current.GetInstance<INavigator>();
-                        navigator.NavigateTo(102, "SET_MY_CARD_TAB", false);
+                        navigator.NavigateTo((int)ScreenKey.QuickAccess, "SET_MY_CARD_TAB", false);
                     };
                 }
                 linearLayout.AddView(HeaderView);

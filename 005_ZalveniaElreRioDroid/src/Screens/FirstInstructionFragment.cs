@@ -30,12 +30,12 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
         protected override void OnGotItButtonClick()
         {
-            Navigator.NavigateTo(1, false);
+            Navigator.NavigateTo((int)ScreenKey.Account, false);
         }
 
         protected override void OnSkipButtonClick(object sender, EventArgs e)
         {
-            Navigator.NavigateTo(1, false);
+            Navigator.NavigateTo((int)ScreenKey.Account, false);
         }
     }
 }

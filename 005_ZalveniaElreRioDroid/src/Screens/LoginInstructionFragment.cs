@@ -1,4 +1,5 @@
 using Android.Views;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Resources;
 using System;
 
@@ -22,13 +23,13 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
         protected override void OnGotItButtonClick()
         {
-            // Target 8, with false as the second argument; both buttons must stay in sync.
-            Navigator.NavigateTo(8, false);
+            // Target Main, with false as the second argument; both buttons must stay in sync.
+            Navigator.NavigateTo((int)ScreenKey.Main, false);
         }
 
         protected override void OnSkipButtonClick(object sender, EventArgs e)
         {
-            Navigator.NavigateTo(8, false);
+            Navigator.NavigateTo((int)ScreenKey.Main, false);
         }
     }
 }

@@ -97,7 +97,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                             subTabItems.Add(new SubTabItem
                             {
                                 Title = menu.Name,
-                                ContentType = 111,
+                                ContentType = (int)ScreenKey.ExternalPage,
                                 Parameters = new object[] { menu.Url }
                             });
                         }

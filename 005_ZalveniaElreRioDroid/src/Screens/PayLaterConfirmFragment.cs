@@ -6,6 +6,7 @@ using Android.Widget;
 using Dorveza.Droid.Helpers;
 using FFImageLoading.Views;
 using GalaSoft.MvvmLight.Helpers;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views;
@@ -42,9 +43,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
             ZalveniaHeaderItem backButton = ZalveniaHeaderItem.CreateImageButton(Activity, Resource.Drawable.ic_back, () =>
             {
-                // Back navigation passes 132 to the navigator; the meaning of that value lives in
-                // the navigator, not here.
-                Navigator.GoBack(132);
+                Navigator.GoBack((int)ScreenKey.PayLater);
             });
 
             List<ZalveniaHeaderItem> leftItems = new List<ZalveniaHeaderItem>

@@ -6,6 +6,7 @@ using Android.Widget;
 using Dorveza.Droid.Helpers;
 using FFImageLoading.Views;
 using GalaSoft.MvvmLight.Helpers;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
 using Zalvenia.ElreRio.Droid.Views;
@@ -43,8 +44,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
                         Resource.Drawable.ic_back,
                         () =>
                         {
-                            // Goes back with the argument 104 instead of a plain back step.
-                            Navigator.GoBack(104);
+                            // Goes back to the Pay with Grab screen instead of a plain back step.
+                            Navigator.GoBack((int)ScreenKey.PayWithGrab);
                         }
                         );
 

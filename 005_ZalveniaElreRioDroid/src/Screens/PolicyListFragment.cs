@@ -3,6 +3,7 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Support.V4.Widget;
 using GalaSoft.MvvmLight.Helpers;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views.Headers;
 using Zalvenia.ElreRio.Core.Resources;
@@ -108,7 +109,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 			{
 				// Goes back several screens at once on the notification bell; the count is passed
 				// to the navigator as is.
-				this.Navigator.GoBack(8);
+				this.Navigator.GoBack((int)ScreenKey.Main);
 			};
 		}
 

@@ -1,6 +1,7 @@
 using Dorveza.Core.Models;
 using Dorveza.Droid.Helpers;
 using GalaSoft.MvvmLight.Helpers;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
@@ -31,8 +32,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
         /// </summary>
         protected override IEnumerable<SubTabItem> TabItems => _tabItems ?? (_tabItems = new List<SubTabItem>()
                     {
-                        new SubTabItem() { Title = AppResources.Details, ContentType = 150, Parameters = new object[] { ViewModel.Model } },
-                        new SubTabItem() { Title = AppResources.Comments, ContentType = 37, Parameters = new object[] { ViewModel.Model } }
+                        new SubTabItem() { Title = AppResources.Details, ContentType = (int)ScreenKey.QuoteDetails, Parameters = new object[] { ViewModel.Model } },
+                        new SubTabItem() { Title = AppResources.Comments, ContentType = (int)ScreenKey.QuoteComments, Parameters = new object[] { ViewModel.Model } }
                     });
         #endregion Properties
 
@@ -82,8 +83,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
             HeaderView.OnBackButtonClicked += OnBackButtonClicked;
             HeaderView.OnAvatarClicked = () => ViewModel.NavigateToAgentDetailsScreenCommand
                                                         .Execute(null);
-            // Goes back 8 levels in the navigator's stack, not just one.
-            HeaderView.OnNotificationItemClicked = () => Navigator.GoBack(8);
+            // Goes back to the main screen, not just one step.
+            HeaderView.OnNotificationItemClicked = () => Navigator.GoBack((int)ScreenKey.Main);
             HeaderView.OnAccept = () => ViewModel.AcceptQuote();
             HeaderView.OnDecline = () => ViewModel.DeclineQuote();
         }

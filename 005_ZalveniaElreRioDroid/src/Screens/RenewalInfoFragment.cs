@@ -88,8 +88,8 @@ namespace Zalvenia.ElreRio.Droid.Screens
             // These callbacks are assigned rather than added, so UnregisterEvents clears them by
             // setting them to null.
             HeaderView.OnAvatarClicked = () => { ViewModel.NavigateToAgentDetailsScreenCommand.Execute(null); };
-            // The notification item navigates back by 8 steps in one call.
-            HeaderView.OnNotificationItemClicked = () => { Navigator.GoBack(8); };
+            // The notification item goes back to the main screen in one call.
+            HeaderView.OnNotificationItemClicked = () => { Navigator.GoBack((int)ScreenKey.Main); };
             // Both actions pass null as the command argument.
             HeaderView.OnAccept = () => { ViewModel.AcceptRenewal(null); };
             HeaderView.OnDecline = () => { ViewModel.DeclineRenewal(null); };

@@ -34,7 +34,7 @@ namespace Zalvenia.ElreRio.Droid.Screens.AddPolicy
             {
                 Title = o.ProductCategory.Name,
                 IconUrl = o.ProductCategory.IconURL,
-                OnClick = () => ViewModel.Navigator.NavigateTo(122, o.ProductCategory, false),
+                OnClick = () => ViewModel.Navigator.NavigateTo((int)ScreenKey.AddPolicy, o.ProductCategory, false),
             });
 
             return new AsyncGridLayoutAdapter { Items = gridItems };

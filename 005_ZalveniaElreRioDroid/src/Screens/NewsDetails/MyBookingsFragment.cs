@@ -6,6 +6,7 @@ using Android.Views;
 using Dorveza.Droid.Helpers;
 using Dorveza.Droid.Views;
 using Microsoft.Practices.ServiceLocation;
+using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Models;
 
 namespace Zalvenia.ElreRio.Droid.Screens.NewsDetails
@@ -161,7 +162,7 @@ namespace Zalvenia.ElreRio.Droid.Screens.MyBookings
                 BookingTimeLocationTextView.Text = model.TimeDateLocation;
                 // Set before the avatar await, so a tap made while the avatar is still loading
                 // targets this booking.
-                onItemSelected = () => ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>().NavigateTo(163, model.BookingId, false);
+                onItemSelected = () => ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>().NavigateTo((int)ScreenKey.MyBookingDetails, model.BookingId, false);
                 await ApplyAvatar(model);
             });
         }
