@@ -6,6 +6,7 @@ using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Ioc;
 using Microsoft.Practices.ServiceLocation;
+using FeatureConstant = Zalvenia.ElreRio.Core.Definition.FeatureConstant;
 using Zalvenia.ElreRio.Core.Definition.Classes;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
 using Zalvenia.ElreRio.Core.Managers;
@@ -104,9 +105,9 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             whatsAppService = ServiceLocator.Current.GetInstance<IWhatsAppService>();
             contactSelector = ServiceLocator.Current.GetInstance<IContactSelector>();
-            _membershipCardAvailable = Configs.IsFeatureEnabled("601");
-            ContactAvailable = Configs.IsFeatureEnabled("202");
-            IsShowBookingButton = Configs.IsFeatureEnabled("314");
+            _membershipCardAvailable = Configs.IsFeatureEnabled(FeatureConstant.MembershipCard);
+            ContactAvailable = Configs.IsFeatureEnabled(FeatureConstant.Community);
+            IsShowBookingButton = Configs.IsFeatureEnabled(FeatureConstant.AgentListDisplayBookingButton);
         }
 
         public void NavigateToAgentQuote()

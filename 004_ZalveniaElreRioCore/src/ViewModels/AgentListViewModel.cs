@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Dorveza.Core.Helpers;
 using Dorveza.Core.Definition;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Helpers;
 using Zalvenia.ElreRio.Core.Models;
 using Microsoft.Practices.ServiceLocation;
@@ -20,8 +21,8 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             // Adding is allowed when either feature "313" or "708" is enabled; this is checked
             // once at construction.
-            AddAvalable = Configs.IsFeatureEnabled("313")
-                          || Configs.IsFeatureEnabled("708");
+            AddAvalable = Configs.IsFeatureEnabled(FeatureConstant.ServiceMyPartnerContactsCommunity)
+                          || Configs.IsFeatureEnabled(FeatureConstant.MorePartnerMyContactsCommunity);
         }
 
         #region Fields

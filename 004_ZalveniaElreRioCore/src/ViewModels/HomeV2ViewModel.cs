@@ -3,6 +3,7 @@ using Dorveza.Core.Definition;
 using Dorveza.Core.Models;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Ioc;
+using Zalvenia.ElreRio.Core.Definition;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
 {
@@ -41,26 +42,26 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             // A "PartnerLifeStyle" link takes precedence over the feature's own "201" link when
             // configured.
-            if (Configs.IsFeatureEnabled("201"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.PartnersAndBenefits))
                 tabItems.Add(new SubTabItem
                 {
-                    Title = Configs.Features["201"].Name,
+                    Title = Configs.Features[FeatureConstant.PartnersAndBenefits].Name,
                     ContentType = (int)ScreenKey.ExternalPage,
                     Parameters = new object[] {Configs.HasConfig("PartnerLifeStyle")
                     ? Configs.GetExternalWebLink("PartnerLifeStyle")
-                    : Configs.GetExternalWebLink("201")}
+                    : Configs.GetExternalWebLink(FeatureConstant.PartnersAndBenefits)}
                 });
 
             // _visible is a false constant, so the "202" tab is never added whatever the feature
             // config says.
-            if (Configs.IsFeatureEnabled("202") && _visible)
+            if (Configs.IsFeatureEnabled(FeatureConstant.Community) && _visible)
                 tabItems.Add(new SubTabItem
                 {
-                    Title = Configs.Features["202"].Name,
+                    Title = Configs.Features[FeatureConstant.Community].Name,
                     ContentType = (int)ScreenKey.ExternalPage,
                     Parameters = new object[] {Configs.HasConfig("PartnerMotor") 
                     ? Configs.GetExternalWebLink("PartnerMotor")
-                    : Configs.GetExternalWebLink("202")}
+                    : Configs.GetExternalWebLink(FeatureConstant.Community)}
                 });
 
             return tabItems;

@@ -4,6 +4,7 @@ using Dorveza.Core.Helpers;
 using Dorveza.Core.Interfaces.Views;
 using Microsoft.Practices.ServiceLocation;
 using Dorveza.Core.ViewModels;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Dorveza.Core.Definition;
@@ -36,7 +37,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
         public void NavigateToInsurerPortals()
         {
-            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.ExternalPage, Configs.GetExternalWebLink("610"));
+            ServiceLocator.Current.GetInstance<INavigator>().NavigateTo((int)ScreenKey.ExternalPage, Configs.GetExternalWebLink(FeatureConstant.InsurerPortals));
         }
 
         public void NavigateInsuranceContainer()
@@ -78,107 +79,107 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             var itemList = new List<GridItem>();
             // Each enabled feature must also have an entry in Features, or the indexer lookup for
             // its name throws.
-            if (Configs.IsFeatureEnabled("608"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyPolicies))
             {
                 itemList.Add(new GridItem
                 {
-                    Title = Configs.Features["608"].Name,
+                    Title = Configs.Features[FeatureConstant.MyPolicies].Name,
                     Icon = "ic_insurance",
-                    IconUrl = Configs.GetLogoUrl("608"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MyPolicies),
                     OnClick = NavigateToMyPolicies
                 });
             }
-            if (Configs.IsFeatureEnabled("609"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.AddPolicy))
             {
                 itemList.Add(new GridItem
                 {
-                    Title = Configs.Features["609"].Name,
+                    Title = Configs.Features[FeatureConstant.AddPolicy].Name,
                     Icon = "ic_add_policy",
-                    IconUrl = Configs.GetLogoUrl("609"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.AddPolicy),
                     OnClick = NavigateToAddPolicy
                 });
             }
-            if (Configs.IsFeatureEnabled("610"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.InsurerPortals))
             {
                 itemList.Add(new GridItem
                 {
-                    Title = Configs.Features["610"].Name,
+                    Title = Configs.Features[FeatureConstant.InsurerPortals].Name,
                     Icon = "ic_insurer_portal",
-                    IconUrl = Configs.GetLogoUrl("610"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.InsurerPortals),
                     OnClick = NavigateToInsurerPortals
                 });
             }
-            if (Configs.IsFeatureEnabled("611"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.FastPlanner))
             {
                 itemList.Add(new GridItem
                 {
-                    Title = Configs.Features["611"].Name,
+                    Title = Configs.Features[FeatureConstant.FastPlanner].Name,
                     Icon = "ic_portfolio",
-                    IconUrl = Configs.GetLogoUrl("611"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.FastPlanner),
                     OnClick = NavigateToFastPlanner
                 });
             }
-            if (Configs.IsFeatureEnabled("612"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyReports))
             {
                 itemList.Add(new GridItem
                 {
-                    Title = Configs.Features["612"].Name,
+                    Title = Configs.Features[FeatureConstant.MyReports].Name,
                     Icon = "ic_download_report",
-                    IconUrl = Configs.GetLogoUrl("612"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MyReports),
                     OnClick = NavigateToDownloadReport
                 });
             }
 
             // This tile is switched by "618" but takes its title from the ParentMenuName of "613",
             // so both entries must exist in Features.
-            if (Configs.IsFeatureEnabled("618"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.QuotationRenewClaims))
             {
-                itemList.Add(new GridItem() { Title = Configs.Features["613"].ParentMenuName,
+                itemList.Add(new GridItem() { Title = Configs.Features[FeatureConstant.IQuote].ParentMenuName,
                      Icon = "ic_robot_advisors", 
-                     IconUrl = Configs.GetLogoUrl("618"), 
+                     IconUrl = Configs.GetLogoUrl(FeatureConstant.QuotationRenewClaims), 
                      OnClick = NavigateInsuranceContainer });
             }
 
             // The web link tiles go through ExecuteActionWithTracking with the feature code, so
             // each click is tracked under that code.
-            if (Configs.IsFeatureEnabled("621"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyInsuranceFunction1))
             {
                 itemList.Add(new GridItem
                 {
-                    Title = Configs.Features["621"].Name,
+                    Title = Configs.Features[FeatureConstant.MyInsuranceFunction1].Name,
                     Icon = "ic_insurance",
-                    IconUrl = Configs.GetLogoUrl("621"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MyInsuranceFunction1),
                     OnClick = () =>
                     {
-                        ExecuteActionWithTracking(() => OpenWebsite("621"), "621");
+                        ExecuteActionWithTracking(() => OpenWebsite(FeatureConstant.MyInsuranceFunction1), FeatureConstant.MyInsuranceFunction1);
                     }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("622"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyInsuranceFunction2))
             {
                 itemList.Add(new GridItem
                 {
-                    Title = Configs.Features["622"].Name,
+                    Title = Configs.Features[FeatureConstant.MyInsuranceFunction2].Name,
                     Icon = "ic_insurance",
-                    IconUrl = Configs.GetLogoUrl("622"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MyInsuranceFunction2),
                     OnClick = () =>
                     {
-                        ExecuteActionWithTracking(() => OpenWebsite("622"), "622");
+                        ExecuteActionWithTracking(() => OpenWebsite(FeatureConstant.MyInsuranceFunction2), FeatureConstant.MyInsuranceFunction2);
                     }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("623"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyInsuranceFunction3))
             {
                 itemList.Add(new GridItem
                 {
-                    Title = Configs.Features["623"].Name,
+                    Title = Configs.Features[FeatureConstant.MyInsuranceFunction3].Name,
                     Icon = "ic_insurance",
-                    IconUrl = Configs.GetLogoUrl("623"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MyInsuranceFunction3),
                     OnClick = () =>
                     {
-                        ExecuteActionWithTracking(() => OpenWebsite("623"), "623");
+                        ExecuteActionWithTracking(() => OpenWebsite(FeatureConstant.MyInsuranceFunction3), FeatureConstant.MyInsuranceFunction3);
                     }
                 });
             }

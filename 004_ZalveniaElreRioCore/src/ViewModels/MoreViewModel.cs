@@ -12,6 +12,7 @@ using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Definition.Classes;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
@@ -177,52 +178,52 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         public IEnumerable<GridItem> GetItems()
         {
             List<GridItem> list = new List<GridItem>();
-            if (Configs.IsFeatureEnabled("701"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.TermsAndConditions))
             {
                 list.Add(new GridItem
                 {
-                    Title = Configs.Features["701"].Name,
+                    Title = Configs.Features[FeatureConstant.TermsAndConditions].Name,
                     Icon = "ic_checked_document",
-                    IconUrl = Configs.GetLogoUrl("701"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.TermsAndConditions),
                     OnClick = delegate
                     {
-                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("701"));
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink(FeatureConstant.TermsAndConditions));
                     }
                 });
             }
-            if (Configs.IsFeatureEnabled("702"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.ChangePassword))
             {
                 list.Add(new GridItem
                 {
-                    Title = Configs.Features["702"].Name,
+                    Title = Configs.Features[FeatureConstant.ChangePassword].Name,
                     Icon = "ic_lock",
-                    IconUrl = Configs.GetLogoUrl("702"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.ChangePassword),
                     OnClick = delegate
                     {
                         Navigator.NavigateTo((int)ScreenKey.Settings);
                     }
                 });
             }
-            if (Configs.IsFeatureEnabled("703"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.LogOut))
             {
                 list.Add(new GridItem
                 {
-                    Title = Configs.Features["703"].Name,
+                    Title = Configs.Features[FeatureConstant.LogOut].Name,
                     Icon = "ic_log_out",
-                    IconUrl = Configs.GetLogoUrl("703"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.LogOut),
                     OnClick = delegate
                     {
                         LogoutCommand.Execute(null);
                     }
                 });
             }
-            if (Configs.IsFeatureEnabled("704"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.BNPL))
             {
                 list.Add(new GridItem
                 {
-                    Title = Configs.Features["704"].Name,
+                    Title = Configs.Features[FeatureConstant.BNPL].Name,
                     Icon = "ic_grab_pay_square",
-                    IconUrl = Configs.GetLogoUrl("704"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.BNPL),
                     HasColor = true,
                     OnClick = delegate
                     {
@@ -230,41 +231,41 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     }
                 });
             }
-            if (Configs.IsFeatureEnabled("705"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.FAQ))
             {
                 list.Add(new GridItem
                 {
-                    Title = Configs.Features["705"].Name,
+                    Title = Configs.Features[FeatureConstant.FAQ].Name,
                     Icon = "ic_faq",
-                    IconUrl = Configs.GetLogoUrl("705"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.FAQ),
                     OnClick = delegate
                     {
-                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("705"));
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink(FeatureConstant.FAQ));
                     }
                 });
             }
             // Either 706 or 709 turns on the profile tile, but its title and icon are always read
             // from feature 706, so Features must contain 706 whenever 709 alone is enabled.
-            if (Configs.IsFeatureEnabled("706") || Configs.IsFeatureEnabled("709"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.EditMyProfile) || Configs.IsFeatureEnabled(FeatureConstant.EditKeyProfile))
             {
                 list.Add(new GridItem
                 {
-                    Title = Configs.Features["706"].Name,
+                    Title = Configs.Features[FeatureConstant.EditMyProfile].Name,
                     Icon = "ic_edit_my_profile",
-                    IconUrl = Configs.GetLogoUrl("706"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.EditMyProfile),
                     OnClick = delegate
                     {
                         Navigator.NavigateTo((int)ScreenKey.QAProfileEdit);
                     }
                 });
             }
-            if (Configs.IsFeatureEnabled("707"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MorePartnerMyContacts))
             {
                 list.Add(new GridItem
                 {
-                    Title = Configs.Features["707"].Name,
+                    Title = Configs.Features[FeatureConstant.MorePartnerMyContacts].Name,
                     Icon = "icon_mypartnercontacts",
-                    IconUrl = Configs.GetLogoUrl("707"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MorePartnerMyContacts),
                     OnClick = delegate
                     {
                         Navigator.NavigateTo((int)ScreenKey.AgentList, (object)true);

@@ -7,6 +7,7 @@ using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Ioc;
 using Microsoft.Practices.ServiceLocation;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 using Zalvenia.ElreRio.Core.Services;
@@ -156,50 +157,50 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             // Reading the name by key assumes that an enabled feature always has an entry in
             // Features; an enabled key with no entry would throw here.
-            if (_configs.IsFeatureEnabled("613"))
+            if (_configs.IsFeatureEnabled(FeatureConstant.IQuote))
                 items.Add(new GridItem
                 {
-                    Title = _configs.Features["613"].Name,
+                    Title = _configs.Features[FeatureConstant.IQuote].Name,
                     Icon = "ic_calculator_stroke",
-                    IconUrl = _configs.GetLogoUrl("613"),
+                    IconUrl = _configs.GetLogoUrl(FeatureConstant.IQuote),
                     OnClick = NavigateToIQuoteScreen
                 });
 
-            if (_configs.IsFeatureEnabled("614"))
+            if (_configs.IsFeatureEnabled(FeatureConstant.MyQuote))
                 items.Add(new GridItem
                 {
-                    Title = _configs.Features["614"].Name,
+                    Title = _configs.Features[FeatureConstant.MyQuote].Name,
                     Icon = "ic_book",
-                    IconUrl = _configs.GetLogoUrl("614"),
+                    IconUrl = _configs.GetLogoUrl(FeatureConstant.MyQuote),
                     OnClick = NavigateToQuotesScreen
                 });
 
-            if (_configs.IsFeatureEnabled("615"))
+            if (_configs.IsFeatureEnabled(FeatureConstant.IRenew))
                 items.Add(new GridItem
                 {
-                    Title = _configs.Features["615"].Name,
+                    Title = _configs.Features[FeatureConstant.IRenew].Name,
                     Icon = "ic_rouned_arrow",
-                    IconUrl = _configs.GetLogoUrl("615"),
+                    IconUrl = _configs.GetLogoUrl(FeatureConstant.IRenew),
                     OnClick = NavigateToRenewalsScreen
                 });
 
-            if (_configs.IsFeatureEnabled("617"))
+            if (_configs.IsFeatureEnabled(FeatureConstant.MyClaims))
                 items.Add(new GridItem
                 {
-                    Title = _configs.Features["617"].Name,
+                    Title = _configs.Features[FeatureConstant.MyClaims].Name,
                     Icon = "ic_outline",
-                    IconUrl = _configs.GetLogoUrl("617"),
+                    IconUrl = _configs.GetLogoUrl(FeatureConstant.MyClaims),
                     OnClick = NavigateToClaimsScreen
                 });
 
             // The buy tile needs the feature switched on and at least one quick-buy agent as well;
             // with a null or empty agent list it is left out even when enabled.
-            if (_configs.IsFeatureEnabled("616") && quickBuyAgents != null && quickBuyAgents.Any())
+            if (_configs.IsFeatureEnabled(FeatureConstant.IBuy) && quickBuyAgents != null && quickBuyAgents.Any())
                 items.Add(new GridItem
                 {
-                    Title = _configs.Features["616"].Name,
+                    Title = _configs.Features[FeatureConstant.IBuy].Name,
                     Icon = "ic_shopping_cart_stroke",
-                    IconUrl = _configs.GetLogoUrl("616"),
+                    IconUrl = _configs.GetLogoUrl(FeatureConstant.IBuy),
                     OnClick = NavigateToIBuyScreen
                 });
 

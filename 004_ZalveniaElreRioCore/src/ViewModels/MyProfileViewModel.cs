@@ -9,6 +9,7 @@ using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
@@ -85,7 +86,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         /// True when feature "710" is disabled. The value is read from Configs on every access, not
         /// cached.
         /// </summary>
-        public bool IsHidingButtons => !Configs.IsFeatureEnabled("710");
+        public bool IsHidingButtons => !Configs.IsFeatureEnabled(FeatureConstant.MyProfileDisplayTopButtons);
 
         RelayCommandEx<User> _updateProfileCommand;
         RelayCommand<byte[], bool> _callServiceChangeAvatarCommand;
@@ -321,7 +322,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         public List<SubTabItem> GetSubTabItems()
         {
             var target = new List<SubTabItem>();
-            if (Configs.IsFeatureEnabled("602"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyDetails))
             {
                 target.Add(new SubTabItem
                 {
@@ -329,7 +330,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     ContentType = (int)ScreenKey.QAProfileDetail
                 });
             }
-            if (Configs.IsFeatureEnabled("606"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyVehicle))
             {
                 target.Add(new SubTabItem
                 {
@@ -337,7 +338,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     ContentType = (int)ScreenKey.ProfileVehicle
                 });
             }
-            if (Configs.IsFeatureEnabled("604"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyProperty))
             {
                 target.Add(new SubTabItem
                 {
@@ -345,7 +346,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     ContentType = (int)ScreenKey.ProfileProperty
                 });
             }
-           if (Configs.IsFeatureEnabled("711"))
+           if (Configs.IsFeatureEnabled(FeatureConstant.MyProfileDependant))
             {
                 target.Add(new SubTabItem
                 {

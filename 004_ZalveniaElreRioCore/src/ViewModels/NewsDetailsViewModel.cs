@@ -8,6 +8,7 @@ using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Views;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Services;
@@ -120,7 +121,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             // The interest control is hidden when the post does not show interest, when a post of
             // type 0 has no maximum, or when the branding feature flag is off.
-            InterestedHidden = newPromotion.ShowInterested == 0 || (newPromotion.CreatedByType == 0 && !newPromotion.MaximumInterested.HasValue) || !Configs.IsFeatureEnabled("102");
+            InterestedHidden = newPromotion.ShowInterested == 0 || (newPromotion.CreatedByType == 0 && !newPromotion.MaximumInterested.HasValue) || !Configs.IsFeatureEnabled(FeatureConstant.FavoriteNews);
 
             IamInterestedString = Interested ? "I am interested!" : "Tap to show interest";
 

@@ -3,6 +3,7 @@ using Dorveza.Core.Definition;
 using Dorveza.Core.Models;
 using Dorveza.Core.ViewModels;
 using Microsoft.Practices.ServiceLocation;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
 
@@ -24,7 +25,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             var tabItems = new List<SubTabItem>();
            
-            if (Configs.IsFeatureEnabled("101"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.NewsAndOffers))
             {
                 tabItems.Add(new SubTabItem()
                 {
@@ -34,7 +35,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 });
             }
 
-            if (Configs.IsFeatureEnabled("102"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.FavoriteNews))
             {
                 tabItems.Add(new SubTabItem()
                 {
@@ -44,11 +45,11 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 });
             }
 
-            if (Configs.IsFeatureEnabled("103"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyPosts))
             {
                 tabItems.Add(new SubTabItem()
                 {
-                    Title = Configs.Features["103"].Name,
+                    Title = Configs.Features[FeatureConstant.MyPosts].Name,
                     ContentType = (int)ScreenKey.LoyaltyProgramWinners,
                     Parameters = new object[] { NewsType.NewsAndOffers, NewsCategory.LifestyleInsurance }
                 });

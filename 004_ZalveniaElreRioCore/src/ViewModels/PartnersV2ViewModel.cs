@@ -3,6 +3,7 @@ using Dorveza.Core.Definition;
 using Dorveza.Core.Models;
 using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Ioc;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Resources;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
@@ -24,11 +25,11 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 tabItems.Add(new SubTabItem { Title = AppResources.ToolBoxTabItem1, ContentType = (int)ScreenKey.PartnerInfo });
             }
-            if (this.Configs.IsFeatureEnabled("401"))
+            if (this.Configs.IsFeatureEnabled(FeatureConstant.MedicalBenefits))
             {
                 // Indexes Features["401"] after the enabled check; this throws if the enabled
                 // check passes without a matching entry in Features.
-                tabItems.Add(new SubTabItem { Title = this.Configs.Features["401"].Name, ContentType = (int)ScreenKey.ExternalPage, Parameters = new object[] { this.Configs.GetExternalWebLink("401") } });
+                tabItems.Add(new SubTabItem { Title = this.Configs.Features[FeatureConstant.MedicalBenefits].Name, ContentType = (int)ScreenKey.ExternalPage, Parameters = new object[] { this.Configs.GetExternalWebLink(FeatureConstant.MedicalBenefits) } });
             }
 
 

@@ -57,29 +57,29 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         public List<GridItem> GetGridItems()
         {
             List<GridItem> gridItems = new List<GridItem>();
-            if (Configs.IsFeatureEnabled("402"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.FindAClinic))
             {
                 gridItems.Add(new GridItem()
                 {
-                    Title = Configs.Features["402"].Name,
+                    Title = Configs.Features[FeatureConstant.FindAClinic].Name,
                     Icon = "ic_doctor",
-                    IconUrl = Configs.GetLogoUrl("402"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.FindAClinic),
                     OnClick = () =>
                     {
                         // The PartnerHealthFitness link, when configured, takes precedence over
                         // the feature's own link.
                         Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage,
-                            Configs.HasConfig("PartnerHealthFitness") ? Configs.GetExternalWebLink("PartnerHealthFitness") : Configs.GetExternalWebLink("402"));
+                            Configs.HasConfig("PartnerHealthFitness") ? Configs.GetExternalWebLink("PartnerHealthFitness") : Configs.GetExternalWebLink(FeatureConstant.FindAClinic));
                     }
                 });
             }
-            if (Configs.IsFeatureEnabled("403"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MedicalCard))
             {
                 gridItems.Add(new GridItem()
                 {
-                    Title = Configs.Features["403"].Name,
+                    Title = Configs.Features[FeatureConstant.MedicalCard].Name,
                     Icon = "ic_pin",
-                    IconUrl = Configs.GetLogoUrl("403"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MedicalCard),
                     OnClick = () =>
                     {
                         ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>().NavigateTo((int)ScreenKey.LocateClinics);
@@ -87,13 +87,13 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 });
             }
 
-            if (Configs.IsFeatureEnabled("404"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.ConsultationBooking))
             {
                 gridItems.Add(new GridItem()
                 {
-                    Title = Configs.Features["404"].Name,
+                    Title = Configs.Features[FeatureConstant.ConsultationBooking].Name,
                     Icon = "ic_conceirge",
-                    IconUrl = Configs.GetLogoUrl("404"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.ConsultationBooking),
                     OnClick = () =>
                     {
                         OpenCallDialog?.Invoke();
@@ -101,86 +101,86 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 });
             }
 
-            if (Configs.IsFeatureEnabled("405"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.CheckSymptoms))
             {
                 gridItems.Add(new GridItem()
                 {
-                    Title = Configs.Features["405"].Name,
+                    Title = Configs.Features[FeatureConstant.CheckSymptoms].Name,
                     Icon = "ic_ada",
-                    IconUrl = Configs.GetLogoUrl("405"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.CheckSymptoms),
                     OnClick = () =>
                     {
-                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("405"));
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink(FeatureConstant.CheckSymptoms));
                     }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("406"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.VaccinationHealthCert))
             {
                 gridItems.Add(new GridItem()
                 {
-                    Title = Configs.Features["406"].Name,
+                    Title = Configs.Features[FeatureConstant.VaccinationHealthCert].Name,
                     Icon = "ic_covid_res",
-                    IconUrl = Configs.GetLogoUrl("406"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.VaccinationHealthCert),
                     OnClick = () =>
                     {
-                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("406"));
+                        Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink(FeatureConstant.VaccinationHealthCert));
                     }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("407"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.TeleConsultation))
             {
                 gridItems.Add(new GridItem()
                 {
-                    Title = Configs.Features["407"].Name,
+                    Title = Configs.Features[FeatureConstant.TeleConsultation].Name,
                     Icon = "ic_covid_res",
-                    IconUrl = Configs.GetLogoUrl("407"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.TeleConsultation),
                     OnClick = () =>
                     {
-                        OpenMobileBrowser?.Invoke(Configs.GetExternalWebLink("407"));
+                        OpenMobileBrowser?.Invoke(Configs.GetExternalWebLink(FeatureConstant.TeleConsultation));
                     }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("408"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.HealthFunction1))
             {
                 gridItems.Add(new GridItem()
                 {
-                    Title = Configs.Features.GetNameOrDefault("408", "Functionality 1"),
+                    Title = Configs.Features.GetNameOrDefault(FeatureConstant.HealthFunction1, "Functionality 1"),
                     Icon = "ic_health_function",
-                    IconUrl = Configs.GetLogoUrl("408"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.HealthFunction1),
                     OnClick = () =>
                     {
-                        OpenWebsite("408");
+                        OpenWebsite(FeatureConstant.HealthFunction1);
                     }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("409"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.HealthFunction2))
             {
                 gridItems.Add(new GridItem()
                 {
-                    Title = Configs.Features.GetNameOrDefault("409", "Functionality 2"),
+                    Title = Configs.Features.GetNameOrDefault(FeatureConstant.HealthFunction2, "Functionality 2"),
                     Icon = "ic_health_function",
-                    IconUrl = Configs.GetLogoUrl("409"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.HealthFunction2),
                     OnClick = () =>
                     {
-                        OpenWebsite("409");
+                        OpenWebsite(FeatureConstant.HealthFunction2);
                     }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("410"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.HealthFunction3))
             {
                 gridItems.Add(new GridItem()
                 {
-                    Title = Configs.Features.GetNameOrDefault("410", "Functionality 3"),
+                    Title = Configs.Features.GetNameOrDefault(FeatureConstant.HealthFunction3, "Functionality 3"),
                     Icon = "ic_health_function",
-                    IconUrl = Configs.GetLogoUrl("410"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.HealthFunction3),
                     OnClick = () =>
                     {
-                        OpenWebsite("410");
+                        OpenWebsite(FeatureConstant.HealthFunction3);
                     }
                 });
             }

@@ -13,6 +13,7 @@ using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
@@ -415,54 +416,54 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             // Features is indexed directly after the enabled check, which assumes an enabled
             // feature always has an entry there.
-            if (Configs.IsFeatureEnabled("602"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyDetails))
             {
                 items.Add(new GridItem
                 {
-                    Title = Configs.Features["602"].Name,
+                    Title = Configs.Features[FeatureConstant.MyDetails].Name,
                     Icon = "ic_profile",
-                    IconUrl = Configs.GetLogoUrl("602"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MyDetails),
                     OnClick = NavigateToProfileScreen,
                     Warning = GetFieldMissingStatus(MissingFields, "PersonalDetail"),
                     DependentsWarning = false,
                 });
             }
 
-            if (Configs.IsFeatureEnabled("603"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyLifestyle))
             {
                 items.Add(new GridItem
                 {
-                    Title = Configs.Features["603"].Name,
+                    Title = Configs.Features[FeatureConstant.MyLifestyle].Name,
                     Icon = "ic_sunset",
-                    IconUrl = Configs.GetLogoUrl("603"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MyLifestyle),
                     OnClick = NavigateToLifeStyleScreen,
                     Warning = GetFieldMissingStatus(MissingFields, "Lifestyle"),
                     DependentsWarning = false,
                 });
             }
 
-            if (Configs.IsFeatureEnabled("604"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyProperty))
             {
                 items.Add(new GridItem
                 {
-                    Title = Configs.Features["604"].Name,
+                    Title = Configs.Features[FeatureConstant.MyProperty].Name,
                     Icon = "ic_property",
-                    IconUrl = Configs.GetLogoUrl("604"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MyProperty),
                     OnClick = NavigateToPropertyScreen,
                     Warning = GetFieldMissingStatus(MissingFields, "Property"),
                     DependentsWarning = false,
                 });
             }
 
-            if (Configs.IsFeatureEnabled("605"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyDependents))
             {
                 // Dependants carry no warning here; their completeness is tracked through
                 // DependentsCount on the observable.
                 items.Add(new GridItem
                 {
-                    Title = Configs.Features["605"].Name,
+                    Title = Configs.Features[FeatureConstant.MyDependents].Name,
                     Icon = "ic_baby",
-                    IconUrl = Configs.GetLogoUrl("605"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MyDependents),
                     OnClick = NavigateToDependentScreen,
                     Warning = false,
                     DependentsWarning = false,
@@ -471,24 +472,24 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 
             // Vehicles and documents have no required-data module, so their warning flags stay at
             // the GridItem defaults.
-            if (Configs.IsFeatureEnabled("606"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyVehicle))
             {
                 items.Add(new GridItem
                 {
-                    Title = Configs.Features["606"].Name,
+                    Title = Configs.Features[FeatureConstant.MyVehicle].Name,
                     Icon = "ic_vehicle",
-                    IconUrl = Configs.GetLogoUrl("606"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MyVehicle),
                     OnClick = NavigateToVehicleScreen,
                 });
             }
 
-            if (Configs.IsFeatureEnabled("607"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyDocuments))
             {
                 items.Add(new GridItem
                 {
-                    Title =Configs.Features["607"].Name,
+                    Title =Configs.Features[FeatureConstant.MyDocuments].Name,
                     Icon = "ic_my_doc",
-                    IconUrl = Configs.GetLogoUrl("607"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MyDocuments),
                     OnClick = NavigateToMyDocumentsScreen,
                 });
             }

@@ -46,7 +46,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         /// </summary>
         public bool ShowKeyProfile
         {
-            get => Configs.IsFeatureEnabled("709");
+            get => Configs.IsFeatureEnabled(FeatureConstant.EditKeyProfile);
         }
 
         /// <summary>

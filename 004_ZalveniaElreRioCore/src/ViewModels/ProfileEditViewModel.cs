@@ -8,6 +8,7 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
@@ -161,7 +162,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         /// <summary>
         /// Get the value to check if the key profile feature is enabled.
         /// </summary>
-        public bool ShowKeyProfile => Configs.IsFeatureEnabled("709");
+        public bool ShowKeyProfile => Configs.IsFeatureEnabled(FeatureConstant.EditKeyProfile);
 
 		#endregion
 

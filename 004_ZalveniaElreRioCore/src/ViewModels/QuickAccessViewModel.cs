@@ -12,6 +12,7 @@ using GalaSoft.MvvmLight.Views;
 using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
@@ -176,30 +177,30 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         {
             var configs = SimpleIoc.Default.GetInstance<IBrandingConfigs>();
             var tabItems = new List<SubTabItem>();
-            if (configs.IsFeatureEnabled("601"))
+            if (configs.IsFeatureEnabled(FeatureConstant.MembershipCard))
             {
                 tabItems.Add(new SubTabItem
                 {
-                    Title = configs.Features["601"].Name,
+                    Title = configs.Features[FeatureConstant.MembershipCard].Name,
                     ContentType = (int)ScreenKey.WidgetNearbyClinics,
                     Parameters = new object[] { this },
                 });
             }
 
-            if (configs.IsFeatureEnabled("620"))
+            if (configs.IsFeatureEnabled(FeatureConstant.MyProfile))
             {
                 tabItems.Add(new SubTabItem
                 {
-                    Title = configs.Features["620"].Name,
+                    Title = configs.Features[FeatureConstant.MyProfile].Name,
                     ContentType = (int)ScreenKey.WidgetKYCPanel,
                     Parameters = new object[] { this },
                 });
             }
-            if (configs.IsFeatureEnabled("619"))
+            if (configs.IsFeatureEnabled(FeatureConstant.MyInsurance))
             {
                 tabItems.Add(new SubTabItem
                 {
-                    Title = configs.Features["619"].Name,
+                    Title = configs.Features[FeatureConstant.MyInsurance].Name,
                     ContentType = (int)ScreenKey.WidgetTandingFeeds,
                 });
             }

@@ -8,6 +8,7 @@ using Dorveza.Core.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Definition.Enums;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.Resources;
@@ -82,7 +83,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                     ?? (_navigateToTermCondtionsCommand = new RelayCommand(() =>
                     {
                         var templateConfig = ServiceLocator.Current.GetInstance<IBrandingConfigs>();
-                        GlobalNavigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, templateConfig.GetExternalWebLink("701"), false);
+                        GlobalNavigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, templateConfig.GetExternalWebLink(FeatureConstant.TermsAndConditions), false);
                     }));
             }
         }

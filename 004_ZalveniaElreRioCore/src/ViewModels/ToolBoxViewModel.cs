@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Dorveza.Core.Definition;
 using Dorveza.Core.Models;
 using GalaSoft.MvvmLight.Ioc;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Models;
 
 namespace Zalvenia.ElreRio.Core.ViewModels
@@ -41,169 +42,169 @@ namespace Zalvenia.ElreRio.Core.ViewModels
         public List<GridItem> GetToolBoxGridItems()
         {
             var result = new List<GridItem>();
-            if (Configs.IsFeatureEnabled("302"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.FreeConcierge))
             {
                 // Features["302"] is indexed directly, so an enabled feature with no entry in
                 // Features throws here; only "309" to "311" and "314" fall back to a default name.
                 result.Add(new GridItem
                 {
-                    Title = Configs.Features["302"].Name,
+                    Title = Configs.Features[FeatureConstant.FreeConcierge].Name,
                     Icon = "ic_conceirge",
-                    IconUrl = Configs.GetLogoUrl("302"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.FreeConcierge),
                     OnClick = () => { OpenCallDialog?.Invoke(); }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("312"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.ServiceMyPartnerContacts))
             {
                 result.Add(new GridItem
                 {
-                    Title = Configs.Features["312"].Name,
+                    Title = Configs.Features[FeatureConstant.ServiceMyPartnerContacts].Name,
                     Icon = "icon_mypartnercontacts",
-                    IconUrl = Configs.GetLogoUrl("312"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.ServiceMyPartnerContacts),
                     OnClick = () => Navigator.NavigateTo((int)ScreenKey.Partners, true)
                 });
             }
 
-            if (Configs.IsFeatureEnabled("303"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.RoadsideAssistance))
             {
                 result.Add(new GridItem
                 {
-                    Title = Configs.Features["303"].Name,
+                    Title = Configs.Features[FeatureConstant.RoadsideAssistance].Name,
                     Icon = "ic_roadside",
-                    IconUrl = Configs.GetLogoUrl("303"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.RoadsideAssistance),
                     OnClick = () =>
                     {
                         // Only "303", "304" and "309" to "311" go through tracking, each under its
                         // own feature code; the other tiles navigate without it.
                         ExecuteActionWithTracking(() =>
                         {
-                            Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("303"));
-                        }, "303");
+                            Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink(FeatureConstant.RoadsideAssistance));
+                        }, FeatureConstant.RoadsideAssistance);
                     }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("304"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.RainTracker))
             {
                 result.Add(new GridItem
                 {
-                    Title = Configs.Features["304"].Name,
+                    Title = Configs.Features[FeatureConstant.RainTracker].Name,
                     Icon = "ic_weather",
-                    IconUrl = Configs.GetLogoUrl("304"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.RainTracker),
                     OnClick = () =>
                     {
                         ExecuteActionWithTracking(() =>
                         {
-                            Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("304"));
-                        }, "304");
+                            Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink(FeatureConstant.RainTracker));
+                        }, FeatureConstant.RainTracker);
                     }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("305"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.DocumentDepository))
             {
                 result.Add(new GridItem
                 {
-                    Title = Configs.Features["305"].Name,
+                    Title = Configs.Features[FeatureConstant.DocumentDepository].Name,
                     Icon = "ic_safe",
-                    IconUrl = Configs.GetLogoUrl("305"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.DocumentDepository),
                     OnClick = () => Navigator.NavigateTo((int)ScreenKey.SafeDriverTracker)
                 });
             }
 
-            if (Configs.IsFeatureEnabled("306"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.InsuranceWallet))
             {
                 result.Add(new GridItem
                 {
-                    Title = Configs.Features["306"].Name,
+                    Title = Configs.Features[FeatureConstant.InsuranceWallet].Name,
                     Icon = "ic_insurer_portal",
-                    IconUrl = Configs.GetLogoUrl("306"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.InsuranceWallet),
                     OnClick = () => Navigator.NavigateTo((int)ScreenKey.Main, "SET_MY_INSURANCE_TAB")
                 });
             }
 
             // Unlike "303" and "304", this web link opens in the in-app browser without tracking.
-            if (Configs.IsFeatureEnabled("308"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.HazeTracker))
             {
                 result.Add(new GridItem
                 {
-                    Title = Configs.Features["308"].Name,
+                    Title = Configs.Features[FeatureConstant.HazeTracker].Name,
                     Icon = "ic_haze_map",
-                    IconUrl = Configs.GetLogoUrl("308"),
-                    OnClick = () => { Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink("308")); }
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.HazeTracker),
+                    OnClick = () => { Navigator.NavigateTo((int)ScreenKey.ExternalHeaderPage, Configs.GetExternalWebLink(FeatureConstant.HazeTracker)); }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("307"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.NewsTracker))
             {
                 result.Add(new GridItem
                 {
-                    Title = Configs.Features["307"].Name,
+                    Title = Configs.Features[FeatureConstant.NewsTracker].Name,
                     Icon = "ic_toolbox",
-                    IconUrl = Configs.GetLogoUrl("307"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.NewsTracker),
                     OnClick = () => Navigator.NavigateTo((int)ScreenKey.ToolBoxVehicleCheckUp)
                 });
             }
 
-            if (Configs.IsFeatureEnabled("314"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.MyBookings))
             {
                 result.Add(new GridItem
                 {
-                    Title = Configs.Features.GetNameOrDefault("314", "My Bookings"),
+                    Title = Configs.Features.GetNameOrDefault(FeatureConstant.MyBookings, "My Bookings"),
                     Icon = "ic_booking",
-                    IconUrl = Configs.GetLogoUrl("314"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.MyBookings),
                     OnClick = () => Navigator.NavigateTo((int)ScreenKey.MyBookings)
                 });
             }
 
-            if (Configs.IsFeatureEnabled("309"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.AccessFunction1))
             {
                 result.Add(new GridItem
                 {
-                    Title = Configs.Features.GetNameOrDefault("309", "Functionality 1"),
+                    Title = Configs.Features.GetNameOrDefault(FeatureConstant.AccessFunction1, "Functionality 1"),
                     Icon = "ic_services_function",
-                    IconUrl = Configs.GetLogoUrl("309"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.AccessFunction1),
                     OnClick = () =>
                     {
                         ExecuteActionWithTracking(() =>
                         {
-                            OpenWebsite("309");
-                        }, "309");
+                            OpenWebsite(FeatureConstant.AccessFunction1);
+                        }, FeatureConstant.AccessFunction1);
                     }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("310"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.AccessFunction2))
             {
                 result.Add(new GridItem
                 {
-                    Title = Configs.Features.GetNameOrDefault("310", "Functionality 2"),
+                    Title = Configs.Features.GetNameOrDefault(FeatureConstant.AccessFunction2, "Functionality 2"),
                     Icon = "ic_services_function",
-                    IconUrl = Configs.GetLogoUrl("310"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.AccessFunction2),
                     OnClick = () =>
                     {
                         ExecuteActionWithTracking(() =>
                         {
-                            OpenWebsite("310");
-                        }, "310");
+                            OpenWebsite(FeatureConstant.AccessFunction2);
+                        }, FeatureConstant.AccessFunction2);
                     }
                 });
             }
 
-            if (Configs.IsFeatureEnabled("311"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.AccessFunction3))
             {
                 result.Add(new GridItem
                 {
-                    Title = Configs.Features.GetNameOrDefault("311", "Functionality 3"),
+                    Title = Configs.Features.GetNameOrDefault(FeatureConstant.AccessFunction3, "Functionality 3"),
                     Icon = "ic_services_function",
-                    IconUrl = Configs.GetLogoUrl("311"),
+                    IconUrl = Configs.GetLogoUrl(FeatureConstant.AccessFunction3),
                     OnClick = () =>
                     {
                         ExecuteActionWithTracking(() =>
                         {
-                            OpenWebsite("311");
-                        }, "311");
+                            OpenWebsite(FeatureConstant.AccessFunction3);
+                        }, FeatureConstant.AccessFunction3);
                     }
                 });
             }
@@ -244,19 +245,19 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 result.Add(new SubTabItem
                 {
-                    Title = Configs.Features["302"].ParentMenuName,
+                    Title = Configs.Features[FeatureConstant.FreeConcierge].ParentMenuName,
                     ContentType = (int)ScreenKey.RoadsideAssistanceOthers
                 });
             }
 
-            if (Configs.IsFeatureEnabled("301"))
+            if (Configs.IsFeatureEnabled(FeatureConstant.ConciergeServices))
             {
                 result.Add(new SubTabItem
                 {
-                    Title = Configs.Features["301"].Name,
+                    Title = Configs.Features[FeatureConstant.ConciergeServices].Name,
                     ContentType = (int)ScreenKey.ExternalPage,
-                    Parameters = new object[] {Configs.GetExternalWebLink("301")},
-                    Feature = "301"
+                    Parameters = new object[] {Configs.GetExternalWebLink(FeatureConstant.ConciergeServices)},
+                    Feature = FeatureConstant.ConciergeServices
                 });
             }
 

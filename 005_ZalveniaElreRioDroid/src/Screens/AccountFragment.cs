@@ -5,6 +5,7 @@ using Android.Views;
 using Android.Widget;
 using Android.OS;
 using Dorveza.Droid.Views;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
@@ -142,7 +143,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
                         // Navigates only on first creation. Later switches back to the tab keep
                         // the page it already shows.
-                        _signUpNavigationFragment.NavigateTo(ScreenKey.SignUp, App.Instance.Configs.Features["801"].Url);
+                        _signUpNavigationFragment.NavigateTo(ScreenKey.SignUp, App.Instance.Configs.Features[FeatureConstant.Explore].Url);
                     }
 
                     if (_signUpNavigationFragment.View != null)

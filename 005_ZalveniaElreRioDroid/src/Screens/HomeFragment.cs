@@ -4,6 +4,7 @@ using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Dorveza.Droid.Views;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Views.HeaderViews;
 using System;
@@ -81,7 +82,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                         var nav = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Dorveza.Core.Interfaces.Views.INavigator>();
                         // The portal address comes from app configuration by key "610" and is
                         // passed to the web screen as its argument.
-                        nav.NavigateTo((int)Core.ScreenKey.ExternalHeaderPage, App.Instance.Configs.GetExternalWebLink("610"), false);
+                        nav.NavigateTo((int)Core.ScreenKey.ExternalHeaderPage, App.Instance.Configs.GetExternalWebLink(FeatureConstant.InsurerPortals), false);
                 }
             });
             items.Add(new Core.Models.GridItem()

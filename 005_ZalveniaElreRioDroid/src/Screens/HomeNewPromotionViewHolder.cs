@@ -80,7 +80,7 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 }
 
                 // The return value is discarded, so this call does not gate the navigation below.
-                App.Instance.Configs.IsFeatureEnabled("101");
+                App.Instance.Configs.IsFeatureEnabled(FeatureConstant.NewsAndOffers);
                 ViewModel.NavigateToNewsDetailsCommand.Execute(null);
             };
 

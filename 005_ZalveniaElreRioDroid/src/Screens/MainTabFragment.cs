@@ -23,6 +23,7 @@ using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Views;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.Practices.ServiceLocation;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.Definition.Enums;
 using Zalvenia.ElreRio.Core.Definition.Interfaces;
@@ -75,16 +76,16 @@ namespace Zalvenia.ElreRio.Droid.Screens
                 SimpleIoc.Default.Register<IReloadableTab>(() => this);
                 listTab = new List<Tuple<ScreenKey, string, string, string>>
                 {
-                    new Tuple<ScreenKey, string, string, string>(ScreenKey.Home, Configs.Features.GetNameOrDefault("100", AppResources.HomeTab, maxChar: maxChars),
-                        "tab_icon_home", Configs.GetLogoUrl("100")),
-                    new Tuple<ScreenKey, string, string, string>(ScreenKey.Partners, Configs.Features.GetNameOrDefault("200", AppResources.MainTabLifeStyleItem, maxChar: maxChars), 
-                        "ic_tab_benefits", Configs.GetLogoUrl("200")),
-                    new Tuple<ScreenKey, string, string, string>(ScreenKey.MyServices, Configs.Features.GetNameOrDefault("300", AppResources.MyServicesTab, maxChar: maxChars), 
-                       "ic_newspaper", Configs.GetLogoUrl("300")),
-                    new Tuple<ScreenKey, string, string, string>(ScreenKey.PartnerInfo, Configs.Features.GetNameOrDefault("400", AppResources.MainTabHealthItem, maxChar: maxChars), 
-                        "ic_tab_partners", Configs.GetLogoUrl("400")),
-                    new Tuple<ScreenKey, string, string, string>(ScreenKey.More, Configs.Features.GetNameOrDefault("700", AppResources.MoreTab, maxChar: maxChars),
-                        "tab_icon_menu", Configs.GetLogoUrl("700")),
+                    new Tuple<ScreenKey, string, string, string>(ScreenKey.Home, Configs.Features.GetNameOrDefault(FeatureConstant.Home, AppResources.HomeTab, maxChar: maxChars),
+                        "tab_icon_home", Configs.GetLogoUrl(FeatureConstant.Home)),
+                    new Tuple<ScreenKey, string, string, string>(ScreenKey.Partners, Configs.Features.GetNameOrDefault(FeatureConstant.LifeStyle, AppResources.MainTabLifeStyleItem, maxChar: maxChars), 
+                        "ic_tab_benefits", Configs.GetLogoUrl(FeatureConstant.LifeStyle)),
+                    new Tuple<ScreenKey, string, string, string>(ScreenKey.MyServices, Configs.Features.GetNameOrDefault(FeatureConstant.Service, AppResources.MyServicesTab, maxChar: maxChars), 
+                       "ic_newspaper", Configs.GetLogoUrl(FeatureConstant.Service)),
+                    new Tuple<ScreenKey, string, string, string>(ScreenKey.PartnerInfo, Configs.Features.GetNameOrDefault(FeatureConstant.Health, AppResources.MainTabHealthItem, maxChar: maxChars), 
+                        "ic_tab_partners", Configs.GetLogoUrl(FeatureConstant.Health)),
+                    new Tuple<ScreenKey, string, string, string>(ScreenKey.More, Configs.Features.GetNameOrDefault(FeatureConstant.More, AppResources.MoreTab, maxChar: maxChars),
+                        "tab_icon_menu", Configs.GetLogoUrl(FeatureConstant.More)),
                 };
                 InitViews();
             }
@@ -133,15 +134,15 @@ namespace Zalvenia.ElreRio.Droid.Screens
             // Tabs are removed from the highest index down, so each RemoveAt still points at the
             // entry it was written for. Checking "100" first would shift the later entries and
             // remove the wrong tab, or throw once the list is shorter than the fixed index.
-            if (!App.Instance.Configs.IsFeatureEnabled("700"))
+            if (!App.Instance.Configs.IsFeatureEnabled(FeatureConstant.More))
                 listTab.RemoveAt(4);
-            if (!App.Instance.Configs.IsFeatureEnabled("400"))
+            if (!App.Instance.Configs.IsFeatureEnabled(FeatureConstant.Health))
                 listTab.RemoveAt(3);
-            if (!App.Instance.Configs.IsFeatureEnabled("300"))
+            if (!App.Instance.Configs.IsFeatureEnabled(FeatureConstant.Service))
                 listTab.RemoveAt(2);
-            if (!App.Instance.Configs.IsFeatureEnabled("200"))
+            if (!App.Instance.Configs.IsFeatureEnabled(FeatureConstant.LifeStyle))
                 listTab.RemoveAt(1);
-            if (!App.Instance.Configs.IsFeatureEnabled("100"))
+            if (!App.Instance.Configs.IsFeatureEnabled(FeatureConstant.Home))
                 listTab.RemoveAt(0);
             if (listTab != null && listTab.Count > 0)
                 InitTabBarItems();

@@ -3,6 +3,7 @@ using Android.Views;
 
 using Dorveza.Core.Models;
 
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Core.ViewModels;
 
@@ -81,9 +82,9 @@ namespace Zalvenia.ElreRio.Droid.Screens
             var configs = App.Instance.Configs;
             var subTabItems = new System.Collections.Generic.List<SubTabItem>();
 
-            if (configs.Features.ContainsKey("307") && configs.Features["307"].IsEnabled)
+            if (configs.Features.ContainsKey(FeatureConstant.NewsTracker) && configs.Features[FeatureConstant.NewsTracker].IsEnabled)
             {
-                var subMenu = configs.Features["307"].SubMenu;
+                var subMenu = configs.Features[FeatureConstant.NewsTracker].SubMenu;
                 if (subMenu != null && subMenu.Count > 0)
                 {
                     foreach (var menu in subMenu)

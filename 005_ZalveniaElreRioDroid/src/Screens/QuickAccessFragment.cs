@@ -10,6 +10,7 @@ using Dorveza.Droid.Helpers;
 using GalaSoft.MvvmLight.Helpers;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.ServiceLocation;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core.Models;
 using Zalvenia.ElreRio.Core.ViewModels;
 using Zalvenia.ElreRio.Droid.Helper;
@@ -120,12 +121,12 @@ namespace Zalvenia.ElreRio.Droid.Screens
             if ((argString != null) && argString.Equals("SET_MY_CARD_TAB"))
             {
                 index = (SubTabView.Adapter.Items as List<SubTabItem>)
-                        .FindIndex(i => i.Title.Equals(brandingConfigs.Features["602"].ParentMenuName));
+                        .FindIndex(i => i.Title.Equals(brandingConfigs.Features[FeatureConstant.MyDetails].ParentMenuName));
             }
             if ((argString != null) && argString.Equals("SET_MY_INSURANCE_TAB"))
             {
                 index = (SubTabView.Adapter.Items as List<SubTabItem>)
-                        .FindIndex(i => i.Title.Equals(brandingConfigs.Features["609"].ParentMenuName));
+                        .FindIndex(i => i.Title.Equals(brandingConfigs.Features[FeatureConstant.AddPolicy].ParentMenuName));
             }
 
             // Without a recognised argument the first tab (index 0) is selected.

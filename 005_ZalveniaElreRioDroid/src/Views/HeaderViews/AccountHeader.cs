@@ -6,6 +6,7 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Dorveza.Droid.Helpers;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Droid.Helper;
 using System;
@@ -67,8 +68,8 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
             
             this.SignUpButton.Typeface = typeface;
             // Feature "801" is read only when enabled, since the configuration may have no such entry.
-            if (App.Instance.Configs.IsFeatureEnabled("801"))
-                this.SignUpButton.Text = App.Instance.Configs.Features["801"].Name;
+            if (App.Instance.Configs.IsFeatureEnabled(FeatureConstant.Explore))
+                this.SignUpButton.Text = App.Instance.Configs.Features[FeatureConstant.Explore].Name;
             this.SignUpButton.Click += (sender, e) =>
             {
                 this.SetCurrentItem(ScreenKey.SignUp);
@@ -85,7 +86,7 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
             }
 
             // Sign-up is removed from the layout, not just hidden, when the feature is off.
-            this.SignUpButton.Visibility = App.Instance.Configs.IsFeatureEnabled("801") ?  ViewStates.Visible : ViewStates.Gone;
+            this.SignUpButton.Visibility = App.Instance.Configs.IsFeatureEnabled(FeatureConstant.Explore) ?  ViewStates.Visible : ViewStates.Gone;
         }
 
         public void SetCurrentItem(ScreenKey key)

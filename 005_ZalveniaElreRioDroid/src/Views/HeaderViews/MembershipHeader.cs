@@ -9,6 +9,7 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
     using Android.Views;
     using Android.Widget;
     using Dorveza.Droid.Helpers;
+    using Zalvenia.ElreRio.Core.Definition;
     using Zalvenia.ElreRio.Core.Resources;
     using Android.Support.V7.Widget;
 
@@ -29,7 +30,7 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
         private void Initialize()
         {
             // When none of the features is on, no left item is set and the event is never raised.
-            if (App.Instance.Configs.IsFeatureEnabled("601") || App.Instance.Configs.IsFeatureEnabled("600") || App.Instance.Configs.IsFeatureEnabled("619"))
+            if (App.Instance.Configs.IsFeatureEnabled(FeatureConstant.MembershipCard) || App.Instance.Configs.IsFeatureEnabled(FeatureConstant.Profile) || App.Instance.Configs.IsFeatureEnabled(FeatureConstant.MyInsurance))
             {
                 var btnMember = ZalveniaHeaderItem.CreateImageButton(context: Context, imageResourceId: Resource.Drawable.ic_member, onClicked: () =>
                 {

@@ -7,6 +7,7 @@ using Android.Widget;
 using Dorveza.Core.Interfaces.Views;
 using Dorveza.Droid.Helpers;
 using Microsoft.Practices.ServiceLocation;
+using Zalvenia.ElreRio.Core.Definition;
 using Zalvenia.ElreRio.Core;
 using Zalvenia.ElreRio.Droid.Screens;
 using System;
@@ -313,7 +314,7 @@ namespace Zalvenia.ElreRio.Droid.Views.HeaderViews
         /// </summary>
         public void AddNotificationBell()
         {
-            if(App.Instance.Configs.IsFeatureEnabled("501"))
+            if(App.Instance.Configs.IsFeatureEnabled(FeatureConstant.Notification))
             {
                 var notificationView = new Zalvenia.ElreRio.Droid.Views.NotificationView(base.Context);
                 // The click action first calls the header's callback and then opens the
