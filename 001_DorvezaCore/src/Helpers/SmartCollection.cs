@@ -20,8 +20,8 @@ namespace Dorveza.Core.Helpers
         }
 
         /// <summary>
-        /// Adds through Items, so no per-item CollectionChanged or property notifications are
-        /// raised.
+        /// Adds through Items, so no per-item notifications are raised; one set (Count, Item[]
+        /// and a Reset) follows the whole range.
         /// </summary>
         public void AddRange(IEnumerable<T> range)
         {
