@@ -94,8 +94,8 @@ foreach (var item in payload)
             // From API 31 a PendingIntent must declare its mutability, so Immutable is used there.
             // Older versions get OneShot instead. UpdateCurrent puts a new push's extras into the
             // pending intent that an earlier notification still holds.
-            var flag = sdkVer >= 31 ?
-                PendingIntentFlags.Immutable | PendingIntentFlags.UpdateCurrent : PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent;
+            var flag = (sdkVer >= 31 ?
+                PendingIntentFlags.Immutable : PendingIntentFlags.OneShot) | PendingIntentFlags.UpdateCurrent;
             var pendingIntent = PendingIntent.GetActivity(this, 0, intent, flag);
 
             var defaultSoundUri = RingtoneManager.GetDefaultUri(RingtoneType.Notification);

@@ -76,10 +76,8 @@ namespace Zalvenia.ElreRio.Droid.Views.InputFields
 
             if (Decimals)
             {
-                // The digits are cents, converted to units: "SGD 12.34" gives 12.
-                double db;
-                System.Double.TryParse(regex.Replace(Text, ""), out db);
-                value = (int)System.Math.Round(db / 100);
+                // The units of GetCleanDoubleValue, rounded: "SGD 12.34" gives 12.
+                value = (int)System.Math.Round(GetCleanDoubleValue());
             }
             else
             {
