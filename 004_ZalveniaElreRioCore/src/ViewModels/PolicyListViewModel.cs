@@ -196,14 +196,13 @@ namespace Zalvenia.ElreRio.Core.ViewModels
                 return _navigateToCreateClaimCommand ?? (_navigateToCreateClaimCommand = new RelayCommand(async () =>
                 {
                     DialogService?.ShowLoading();
-                    // This overwrites Policy with the detail result, or with null on failure,
-                    // which also rewrites the row text only when the result is not null. After a
-                    // failure the row keeps its old text but Policy becomes null, so a second tap
-                    // requests a null id.
-                    Policy = await GetPolicyServerAsync();
+                    // The detail result replaces Policy and rewrites the row text. After a failure
+                    // the row keeps its policy, so a later tap asks for the same id again.
+                    var policy = await GetPolicyServerAsync();
                     DialogService?.HideLoading();
-                    if (Policy != null)
+                    if (policy != null)
                     {
+                        Policy = policy;
                         Navigator.NavigateTo((int)ScreenKey.CreateClaim, Policy);
                     }
                 }));

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Dorveza.Core.Definition.Interfaces.Repository;
 using Dorveza.Core.Repository;
@@ -34,10 +35,28 @@ namespace ElreRio.Tests.Core
 
         public IRepository Repository { get; }
 
+        /// <summary>
+        /// An implementation of T whose calls the answer takes, method by method.
+        /// </summary>
+        public static T Proxy<T>(Func<string, object[], object> answer)
+        {
+            var proxy = DispatchProxy.Create<T, Server>();
+            ((Server)(object)proxy).Answer = answer;
+            return proxy;
+        }
+
+        /// <summary>
+        /// The services join those the locator already gives, each under the types it is.
+        /// </summary>
+        public void Add(params object[] services)
+        {
+            var inner = ServiceLocator.Current;
+            ServiceLocator.SetLocatorProvider(() => new ServiceProviderLocator(type => services.FirstOrDefault(type.IsInstanceOfType) ?? inner.GetInstance(type)));
+        }
+
         public CoreHost(Func<string, object[], object> answer)
         {
-            var server = DispatchProxy.Create<IServiceManager, Server>();
-            ((Server)(object)server).Answer = answer;
+            var server = Proxy<IServiceManager>(answer);
             var sqlite = new FileSQLite();
             IRepository repository = null;
             var config = new ServiceConfig();

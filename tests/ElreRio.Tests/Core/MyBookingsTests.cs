@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Microsoft.Practices.ServiceLocation;
 using Xunit;
 using Zalvenia.ElreRio.Core.Managers;
 using Zalvenia.ElreRio.Core.Models;
@@ -16,16 +15,14 @@ namespace ElreRio.Tests.Core
         public void TheListHoldsEveryPageOfTheAgentsBookings()
         {
             var agents = new List<string>();
-            new CoreHost((method, args) =>
+            var host = new CoreHost((method, args) =>
             {
                 var take = (int)args[0];
                 var skip = (int)args[1];
                 agents.Add((string)args[2]);
                 return Enumerable.Range(skip, Math.Max(0, Math.Min(take, 25 - skip))).Select(i => new Booking { BookingId = "b" + i }).ToList();
             });
-            var manager = new BookingManager();
-            var inner = ServiceLocator.Current;
-            ServiceLocator.SetLocatorProvider(() => new ServiceProviderLocator(t => t == typeof(BookingManager) ? manager : inner.GetInstance(t)));
+            host.Add(new BookingManager());
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             var viewModel = new MyBookingsViewModel();
             var loaded = new ManualResetEventSlim();
