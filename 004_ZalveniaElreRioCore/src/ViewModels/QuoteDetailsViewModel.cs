@@ -1,3 +1,4 @@
+using Dorveza.Core.Helpers;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ServiceLocation;
 using Zalvenia.ElreRio.Core.Managers;
@@ -33,9 +34,9 @@ namespace Zalvenia.ElreRio.Core.ViewModels
 			{
 				if(yes)
 				{
-					// Execute runs synchronously, unlike the ExecuteAsync calls elsewhere, and
-					// this method neither navigates nor reports a result afterwards.
-					_deleteQuoteCommand.Execute(quote);
+					// The delete runs off the UI thread; once it succeeds the page of the deleted
+					// quote is left, and a failure goes to the error handler.
+					_deleteQuoteCommand.ExecuteAsync(quote, this, () => Navigator.GoBack());
                 }
 			});
 		}
