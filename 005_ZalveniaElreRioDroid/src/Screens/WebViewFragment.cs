@@ -206,15 +206,14 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
         protected override void OnCreatedView(LayoutInflater inflater)
         {
-            // Both hooks call InitControls, so the click handlers may be attached twice, and the
-            // page loads again on each call.
+            // Runs once per inflated view, so the click handlers are attached and the page is
+            // loaded once.
             InitControls();
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            InitControls();
         }
 
         public override void OnStart()
