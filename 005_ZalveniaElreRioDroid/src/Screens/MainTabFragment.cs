@@ -160,10 +160,11 @@ namespace Zalvenia.ElreRio.Droid.Screens
 
         private void NavigateToMyDoctor(string obj)
         {
-            // Index 3 is the Consult tab only when features "100" through "400" are all enabled.
-            // If an earlier tab is disabled, this selects a different tab or a position that does
-            // not exist.
-            SetCurrentTab(3, ScreenKey.PartnerInfo);
+            // The Consult tab's position depends on which tabs are enabled; without that tab
+            // there is nothing to select.
+            var position = listTab.FindIndex(tab => tab.Item1 == ScreenKey.PartnerInfo);
+            if (position >= 0)
+                SetCurrentTab(position, ScreenKey.PartnerInfo);
         }
 
         private void InitTabBarItems()
