@@ -363,8 +363,8 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             IsLoadMore = false;
             skipFavourite = 0;
             time = DateTime.UtcNow;
-            // With keepData the current favourites stay visible and the new results are appended
-            // to them, while paging still restarts at zero.
+            // With keepData the current favourites stay visible until the first page arrives
+            // and takes their place, as paging restarts at zero.
             if (!keepData)
             {
                 NewsFavourites.Clear();
@@ -374,6 +374,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 _getFavouriteNewsServiceCommand.ExecuteAsync(this, (obj) =>
                 {
+                    if (keepData) NewsFavourites.Clear();
                     OnFavouriteNewsReturned(obj);
                     onCompleted?.Invoke();
                 }, OnLoadFavouritedFromServerGetError, true);
@@ -382,6 +383,7 @@ namespace Zalvenia.ElreRio.Core.ViewModels
             {
                 _getFavouriteNewsServiceCommand.ExecuteAsync((obj) =>
                 {
+                    if (keepData) NewsFavourites.Clear();
                     OnFavouriteNewsReturned(obj);
                     onCompleted?.Invoke();
                 }, OnLoadFavouritedFromServerGetError, true);
