@@ -60,14 +60,13 @@ namespace Dorveza.Droid.Views
         }
 
         /// <summary>
-        /// _currentPosition is set from the first page-selected event only, while _isShowing is
-        /// false.
+        /// _currentPosition follows the page selected while the viewer is showing, so closing it
+        /// reports the page last viewed.
         /// </summary>
         private void OnPageSelected(object sender, ViewPager.PageSelectedEventArgs e)
         {
-            if (!_isShowing)
+            if (_isShowing)
             {
-                _isShowing = true;
                 _currentPosition = e.Position;
             }
         }
