@@ -268,9 +268,7 @@ namespace Zalvenia.ElreRio.Droid.Views.Benefit
 
             PercentColor = typedArray.GetColor(Resource.Styleable.SumAssuredTotalAmountView_percentColor, PercentColor);
 
-            // Reads the same percent attribute as above, so PercentWidthRatio ends up equal to
-            // Percent whenever that attribute parses.
-            var percentWidthRatioValue = typedArray.GetString(Resource.Styleable.SumAssuredTotalAmountView_percent);
+            var percentWidthRatioValue = typedArray.GetString(Resource.Styleable.SumAssuredTotalAmountView_percentWidthRatio);
             if (float.TryParse(percentWidthRatioValue, out var percentWidthRatio))
             {
                 PercentWidthRatio = percentWidthRatio;
