@@ -211,11 +211,6 @@ namespace Zalvenia.ElreRio.Droid.Screens
             InitControls();
         }
 
-        public override void OnViewCreated(View view, Bundle savedInstanceState)
-        {
-            base.OnViewCreated(view, savedInstanceState);
-        }
-
         public override void OnStart()
         {
             base.OnStart();

@@ -23,7 +23,13 @@ namespace ElreRio.Tests.Core
                     throw new TimeoutException("no network");
                 return new Policy { PolicyId = (string)args[0], CompanyPolicyNumber = "HL-778812" };
             });
-            host.Add(new PolicyManager());
+            var loadings = 0;
+            host.Add(new PolicyManager(), CoreHost.Proxy<IDialogServiceEx>((method, args) =>
+            {
+                if (method == nameof(IDialogServiceEx.HideLoading))
+                    Interlocked.Increment(ref loadings);
+                return null;
+            }));
             var opened = new List<object[]>();
             var row = new PolicyListItemViewModel
             {
@@ -32,8 +38,7 @@ namespace ElreRio.Tests.Core
             };
 
             row.NavigateToCreateClaimCommand.Execute(null);
-            Assert.True(SpinWait.SpinUntil(() => asked.Count == 1, 5000));
-            Thread.Sleep(200);
+            Assert.True(SpinWait.SpinUntil(() => loadings == 1, 5000));
             row.NavigateToCreateClaimCommand.Execute(null);
 
             Assert.True(SpinWait.SpinUntil(() => opened.Count == 1, 5000));
